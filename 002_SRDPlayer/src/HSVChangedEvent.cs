@@ -1,0 +1,8 @@
+using UnityEngine.Events;
+
+/// <summary>
+/// Carries hue, saturation and value as three floats.
+/// </summary>
+public class HSVChangedEvent : UnityEvent<float, float, float>
+{
+}

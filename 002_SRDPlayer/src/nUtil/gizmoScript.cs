@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace nUtil {
+	/// <summary>
+	/// Holds no members.
+	/// </summary>
+	public class gizmoScript : MonoBehaviour {
+	}
+}
