@@ -156,9 +156,9 @@ namespace Assimp
         }
 
         /// <summary>
-        /// Also builds modelDir as every part of the path before the last backslash, ending in a
-        /// backslash. Example: "C:\a\b\m.fbx" gives "C:\a\b\"; a path with no backslash gives an
-        /// empty string.
+        /// Also builds modelDir as every part of the path before the last separator (\ or /), ending
+        /// in the platform's separator. Example: "/a/b/m.fbx" gives "/a/b/"; a path with no separator
+        /// gives an empty string.
         /// </summary>
         public void SetModelLoaderParams(string _modelPath, ProgressDelegate _progressCallback, bool _preservedPivots, aiPostProcessSteps _pFlags = 0)
         {
@@ -168,11 +168,11 @@ namespace Assimp
             pFlags = _pFlags;
 
             modelDir = "";
-            string[] splittedPaths = modelPath.Split('\\');
+            string[] splittedPaths = modelPath.Split('\\', '/');
             for (int i = 0; i < splittedPaths.Length - 1; i++)
             {
                 modelDir += splittedPaths[i];
-                modelDir += '\\';
+                modelDir += Path.DirectorySeparatorChar;
             }
         }
 

@@ -19,17 +19,19 @@ namespace Assimp.Unmanaged
         [MarshalAs(UnmanagedType.LPStr)] public string type;
 
         /// <summary>
-        /// Path of an external texture, relative to the model's folder
+        /// Path of the texture as the model file gives it (external ones relative to the model's
+        /// folder, with '/' separators)
         /// </summary>
         [MarshalAs(UnmanagedType.LPStr)] public string path;
 
         /// <summary>
-        /// Size of the embedded texture data behind pixels
+        /// Size in bytes of the data behind pixels
         /// </summary>
         public uint sizeInBytes;
 
         /// <summary>
-        /// Pointer to the embedded texture data (the compressed file or raw texels)
+        /// Image file bytes: an embedded texture's file (raw texels come as a TGA file); when the model
+        /// has embedded textures, external files are read into it too
         /// </summary>
         public IntPtr pixels;
     }
