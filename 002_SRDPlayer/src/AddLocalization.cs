@@ -49,7 +49,7 @@ public class AddLocalization : MonoBehaviour
             LocalizeStringEvent localizeStringEvent = text.transform.gameObject.GetComponent<LocalizeStringEvent>();
             localizeStringEvent.SetTable(tableReference);
             TableEntryReference refereceKeyEntry = text.text;
-            LocalizedString localizedString = new LocalizedString(tableReference, refereceKeyEntry);
+            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString(tableReference, refereceKeyEntry);
             // Only replaces an existing reference; the table set above still applies either way.
             if (localizeStringEvent.StringReference != null)
             {
@@ -62,7 +62,7 @@ public class AddLocalization : MonoBehaviour
             LocalizeStringEvent localizeStringEvent = text.transform.gameObject.GetComponent<LocalizeStringEvent>();
             localizeStringEvent.SetTable(tableReference);
             TableEntryReference refereceKeyEntry = text.text;
-            LocalizedString localizedString = new LocalizedString(tableReference, refereceKeyEntry);
+            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString(tableReference, refereceKeyEntry);
             if (localizeStringEvent.StringReference != null)
             {
                 localizeStringEvent.StringReference = localizedString;
@@ -74,7 +74,7 @@ public class AddLocalization : MonoBehaviour
             LocalizeStringEvent localizeStringEvent = text.transform.gameObject.GetComponent<LocalizeStringEvent>();
             localizeStringEvent.SetTable(tableReference);
             TableEntryReference refereceKeyEntry = text.text;
-            LocalizedString localizedString = new LocalizedString(tableReference, refereceKeyEntry);
+            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString(tableReference, refereceKeyEntry);
             if (localizeStringEvent.StringReference != null)
             {
                 localizeStringEvent.StringReference = localizedString;
@@ -181,7 +181,7 @@ public class AddLocalization : MonoBehaviour
         {
             LocalizeStringEvent localizeStringEvent = text.transform.gameObject.GetComponent<LocalizeStringEvent>();
             TableEntryReference refereceKeyEntry = key;
-            LocalizedString localizedString = new LocalizedString("SRDPlayerLocals", refereceKeyEntry);
+            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", refereceKeyEntry);
             localizeStringEvent.StringReference = localizedString;
         }
     }
@@ -191,7 +191,7 @@ public class AddLocalization : MonoBehaviour
         {
             LocalizeStringEvent localizeStringEvent = text.transform.gameObject.GetComponent<LocalizeStringEvent>();
             TableEntryReference refereceKeyEntry = key;
-            LocalizedString localizedString = new LocalizedString("SRDPlayerLocals", refereceKeyEntry);
+            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", refereceKeyEntry);
             localizeStringEvent.StringReference = localizedString;
         }
     }
@@ -203,7 +203,7 @@ public class AddLocalization : MonoBehaviour
         {
             LocalizeStringEvent localizeStringEvent = text.transform.gameObject.GetComponent<LocalizeStringEvent>();
             TableEntryReference refereceKeyEntry = key;
-            LocalizedString localizedString = new LocalizedString("SRDPlayerLocals", refereceKeyEntry);
+            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", refereceKeyEntry);
             localizeStringEvent.StringReference = localizedString;
         }
     }

@@ -2,10 +2,9 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Assimp;
-using Assimp.Managed;
+using VectorKey = Assimp.Animation.VectorKey;
+using QuatKey = Assimp.Animation.QuatKey;
 
-using RootConfig = GlobalConfig.RootConfig;
-using Michsky.MUIP;
 
 /// <summary>
 /// Turns Assimp animations into legacy Unity clips stored per model UUID.

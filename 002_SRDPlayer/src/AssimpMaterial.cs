@@ -1,8 +1,6 @@
 using UnityEngine;
 using Assimp.Managed;
-using Assimp.Serialization;
 using System;
-using TexturePacker;
 using Material = UnityEngine.Material;
 
 #region Animation Material Components
@@ -40,15 +38,15 @@ public class AssimpMaterial
         {
             // The mapping is not one-to-one: metalness sets the specular flag and reflection sets
             // the metalness flag, and the branches below rely on these flags as set here.
-            if (tex.type == TextureType.Metalness) textueTypeSet.hasSpecularMap = true;
-            if (tex.type == TextureType.Roughness) textueTypeSet.hasGlossinessMap = true;
-            if (tex.type == TextureType.Reflection) textueTypeSet.hasMetalnessMap = true;
-            if (tex.type == TextureType.Emissive) textueTypeSet.hasEmissiveMap = true;
-            if (tex.type == TextureType.Diffuse) textueTypeSet.hasDiffuseAlbedoMap = true;
-            if (tex.type == TextureType.BaseColor) textueTypeSet.hasDiffuseAlbedoMap = true;
-            if (tex.type == TextureType.Opacity) textueTypeSet.hasOpacityMap = true;
-            if (tex.type == TextureType.Ambient) textueTypeSet.hasAmbientOcclusionMap = true;
-            if (tex.type == TextureType.Height || tex.type == TextureType.Normals) textueTypeSet.hasNormalMap = true;
+            if (tex.type == TextureType.METALNESS) textueTypeSet.hasSpecularMap = true;
+            if (tex.type == TextureType.DIFFUSE_ROUGHNESS) textueTypeSet.hasGlossinessMap = true;
+            if (tex.type == TextureType.REFLECTION) textueTypeSet.hasMetalnessMap = true;
+            if (tex.type == TextureType.EMISSIVE) textueTypeSet.hasEmissiveMap = true;
+            if (tex.type == TextureType.DIFFUSE) textueTypeSet.hasDiffuseAlbedoMap = true;
+            if (tex.type == TextureType.BASE_COLOR) textueTypeSet.hasDiffuseAlbedoMap = true;
+            if (tex.type == TextureType.OPACITY) textueTypeSet.hasOpacityMap = true;
+            if (tex.type == TextureType.AMBIENT) textueTypeSet.hasAmbientOcclusionMap = true;
+            if (tex.type == TextureType.HEIGHT || tex.type == TextureType.NORMALS) textueTypeSet.hasNormalMap = true;
         }
     }
 

@@ -246,14 +246,14 @@ public class BGMFileBrowser : Singleton<BGMFileBrowser>
     {
         int caption = audioDropdown.value;
         
-        LocalizedString localizedString;
+        UnityEngine.Localization.LocalizedString localizedString;
         
         // Store all localized Text in a container
         List<string> newTexts = new List<string>();
         // Fill in the newTexts container
         for (int i = 0; i < defaultOptions.Length; i++) // 4 Default Audios
         {
-            localizedString = new LocalizedString("SRDPlayerLocals", defaultOptions[i]);
+            localizedString = new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", defaultOptions[i]);
             newTexts.Add(localizedString.GetLocalizedString());
         }
         
@@ -263,7 +263,7 @@ public class BGMFileBrowser : Singleton<BGMFileBrowser>
             newTexts.Add(audioDropdown.options[i].text);
         }
         
-        localizedString = new LocalizedString("SRDPlayerLocals", FILE_BROWSER);
+        localizedString = new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", FILE_BROWSER);
         newTexts.Add(localizedString.GetLocalizedString());
         
         // Update the dropdown option's text
@@ -276,7 +276,7 @@ public class BGMFileBrowser : Singleton<BGMFileBrowser>
         // Update the caption text when default option is active
         if (caption < 4 || caption == audioDropdown.options.Count - 1) /* Hotfix for localization */
         {
-            localizedString = new LocalizedString("SRDPlayerLocals", caption < 4 ? defaultOptions[caption] : FILE_BROWSER);
+            localizedString = new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", caption < 4 ? defaultOptions[caption] : FILE_BROWSER);
             audioDropdown.captionText.text = localizedString.GetLocalizedString();
         }
         else

@@ -180,7 +180,7 @@ public class BuildMenuItem : MonoBehaviour {
             // subMenuTextString doubles as the localization entry key, with leading spaces
             // trimmed.
             var entryKey = (TableEntryReference) pressSubmenuItemTextPrefab.GetComponent<TMP_Text>().text.TrimStart();
-            var localizedString = new LocalizedString(tableReference, entryKey);
+            var localizedString = new UnityEngine.Localization.LocalizedString(tableReference, entryKey);
             
             // The reference is replaced only when the prefab's LocalizeStringEvent already holds
             // one.

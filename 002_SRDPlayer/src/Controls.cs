@@ -6,6 +6,7 @@ using SRDPlayer.SRDSettings;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
+using Gamepad = UnityEngine.InputSystem.Gamepad;
 using UnityEngine.InputSystem.DualShock;
 using UnityEngine.InputSystem.Switch;
 using UnityEngine.InputSystem.XInput;

@@ -142,7 +142,7 @@ public class DemoPlay : Singleton<DemoPlay>
 
     String GetSampleDemoLocalizedString()
     {
-        return new LocalizedString("SRDPlayerLocals", DEMO_SAMPLE).GetLocalizedString();
+        return new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", DEMO_SAMPLE).GetLocalizedString();
     }
 
     /// <summary>

@@ -383,7 +383,7 @@ public class DynamicDemoSetList : Singleton<DynamicDemoSetList>
     }
     string GetSampleDemoLocalizedString()
     {
-        return new LocalizedString(TABLE_REF, DEMO_SAMPLE).GetLocalizedString();
+        return new UnityEngine.Localization.LocalizedString(TABLE_REF, DEMO_SAMPLE).GetLocalizedString();
     }
     public void SelectModelForDeletion()
     {

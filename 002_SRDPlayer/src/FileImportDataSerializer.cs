@@ -281,7 +281,7 @@ public class FileImportDataSerializer : Singleton<FileImportDataSerializer>
     /// After adding, the handler keeps a reference to that same list entry, so category edits on
     /// the handler and in the list stay in step until the list is rebuilt.
     /// </summary>
-    internal void AddDioramaToDataBlob(LayoutDataTuple layoutDataTuple, bool overLoadThreshold)
+    internal void AddDioramaToDataBlob(LayoutDataTuple layoutDataTuple, bool overLoadThreshold = false)
     {
         string categoryStr = "";
         CategoryHelper.CategoryNameMap.TryGetValue(layoutDataTuple.m_DummyThumbnailHandler.ModelRef_Diorama.Category, out categoryStr);

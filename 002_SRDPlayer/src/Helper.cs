@@ -1,7 +1,6 @@
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
-using Assimp.Managed;
 using System;
 
 /// <summary>

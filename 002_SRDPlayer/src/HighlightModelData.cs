@@ -111,7 +111,7 @@ public class HighlightModelData : Singleton<HighlightModelData>
         }
 
         Singleton<LayoutHandler>.Instance.LayoutData.currentCellIndex = 0;
-        Singleton<LayoutHandler>.Instance.UpdateHighlightPosition(LayoutHandler.LayoutType.ORDER, 5);
+        Singleton<LayoutHandler>.Instance.UpdateHighlightPosition((int)LayoutHandler.LayoutType.ORDER, 5);
         displayName.text = Singleton<LayoutDataHandler>.Instance.CurrentName();
         displayName.GetComponent<TextAnimation>().ResetTextPlacement();
     }

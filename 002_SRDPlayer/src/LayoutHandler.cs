@@ -13,6 +13,7 @@ using Debug = UnityEngine.Debug;
 /// </summary>
 public class LayoutHandler : Singleton<LayoutHandler>
 {
+    public enum LayoutType { ORDER }
     public static System.Action<int> OnValidUpNavigationOperationEvent;
     public static System.Action<int> OnInvalidUpNavigationOperationEvent;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ObmeRiaTools;
 using Paroxe.PdfRenderer;
 using SRDPlayer.SRDSettings;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using seldebex;
 
 public static class MaterialExtensions
 {

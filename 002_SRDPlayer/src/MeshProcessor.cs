@@ -2,7 +2,6 @@ using Assimp.Managed;
 using System.Collections.Generic;
 using System.Linq;
 using Assimp;
-using Node = seldebex.Node;
 
 /// <summary>
 /// Builds render descriptors per node from mesh data. It needs NodeProcessor to have filled

@@ -1,5 +1,4 @@
 using SRDPlayer.Theme;
-using SRDPlayer.Player;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

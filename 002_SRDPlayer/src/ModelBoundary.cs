@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using static Dummiesman.OBJLoader;
 using static Model;
 using static SRD.Core.SRDCameras;
 using System;

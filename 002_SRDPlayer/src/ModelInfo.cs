@@ -1,6 +1,4 @@
-using Assimp.Managed;
 using DG.Tweening;
-using Michsky.MUIP;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -33,12 +33,12 @@ public class ModelLoadingProgress : MonoBehaviour
 
     private string LOADING_KEY = "Loading_Progress";
 
-    private LocalizedString m_loadingProgressLocalizedString;
-    private LocalizedString loadingProgressLocalizedString
+    private UnityEngine.Localization.LocalizedString m_loadingProgressLocalizedString;
+    private UnityEngine.Localization.LocalizedString loadingProgressLocalizedString
     {
         get
         {
-            m_loadingProgressLocalizedString ??= new LocalizedString("SRDPlayerLocals", LOADING_KEY);
+            m_loadingProgressLocalizedString ??= new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", LOADING_KEY);
             return m_loadingProgressLocalizedString;
         }
     }

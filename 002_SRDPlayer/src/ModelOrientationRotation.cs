@@ -1,4 +1,3 @@
-using Dummiesman;
 using UnityEngine;
 
 /// <summary>

@@ -7,6 +7,8 @@ using System.Threading;
 using Assimp;
 using Assimp.Managed;
 using UnityEngine;
+using Mesh = UnityEngine.Mesh;
+using Vector3 = UnityEngine.Vector3;
 
 public abstract class ModelSceneHandler : MonoBehaviour
 {
@@ -48,7 +50,7 @@ public abstract class ModelSceneHandler : MonoBehaviour
 
 
     private ModelLoadDataPacket mPacket;
-    private Model mAssimpModel;
+    private Assimp.Model mAssimpModel;
     private Animations mAssimpAnimations;
 
     private bool mEnableNativeLogging = false;
@@ -156,7 +158,7 @@ public abstract class ModelSceneHandler : MonoBehaviour
     {
         mModelLoadingCompleted = false;
 
-        mAssimpModel = new Model();
+        mAssimpModel = new Assimp.Model();
 
         if (mEnableNativeLogging)
         {
@@ -330,7 +332,7 @@ public abstract class ModelSceneHandler : MonoBehaviour
         }
         else
         {
-            if (Singleton<MenuController>.Instance.ActiveMenuCategory == ActiveMenuCategory.FILE_BROWSER)
+            if (Singleton<MenuController>.Instance.ActiveMenuCategory == MenuCategory.EXPLORE)
             {
                 // The diorama path is taken only when the diorama prefab is selected and no model
                 // is being added.
@@ -388,7 +390,7 @@ public abstract class ModelSceneHandler : MonoBehaviour
 
     #region Generate Scene Data
 
-    private void InitiateModelDataProcessing(Model model, ModelLoadDataPacket packet)
+    private void InitiateModelDataProcessing(Assimp.Model model, ModelLoadDataPacket packet)
     {
         ModelReference = StateProcessor.Create(model, packet);
         MaterialProcessor.Process(ModelReference, model);

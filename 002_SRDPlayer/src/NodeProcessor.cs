@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Assimp.Managed;
 using Assimp;
-using Node = Assimp.Managed.Node;
 
 /// <summary>
 /// Flattens the imported node tree into modelNodeMap in depth-first pre-order, linking parents and
@@ -12,19 +11,19 @@ public static class NodeProcessor
 {
     public static void Process(ModelUUID uuid, Assimp.Managed.Node rootNode)
     {
-        ModelDataRegistry.modelNodeMap[uuid] = new List<seldebex.Node>();
+        ModelDataRegistry.modelNodeMap[uuid] = new List<Node>();
         // The root is written straight into the model state, which must already exist (see
         // StateProcessor.Create).
         AddNodesForModel(uuid, rootNode, null, out ModelDataRegistry.modelStateMap[uuid].rootNode);
     }
 
-    private static void AddNodesForModel(ModelUUID uuid, Node assimpNode, seldebex.Node parent, out seldebex.Node generatedNode)
+    private static void AddNodesForModel(ModelUUID uuid, Assimp.Managed.Node assimpNode, Node parent, out Node generatedNode)
     {
-        seldebex.Node node = new seldebex.Node
+        Node node = new Node
         {
             nodeName = assimpNode.name,
             parent = parent,
-            children = new List<seldebex.Node>(),
+            children = new List<Node>(),
             meshIndices = assimpNode.meshIndices,
             isBone = assimpNode.isBone,
             relativePath = assimpNode.relativePath,
@@ -45,9 +44,9 @@ public static class NodeProcessor
 
         ModelDataRegistry.modelNodeMap[uuid].Add(node);
 
-        foreach (Node child in assimpNode.children)
+        foreach (Assimp.Managed.Node child in assimpNode.children)
         {
-            AddNodesForModel(uuid, child, node, out seldebex.Node childNode);
+            AddNodesForModel(uuid, child, node, out Node childNode);
         }
 
         // The node is returned only after all descendants are built, so the node-created event

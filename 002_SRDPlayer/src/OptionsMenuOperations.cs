@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using System.Collections.Generic;
 using System;
-using AnimationOptions;
 using Assimp;
 using JetBrains.Annotations;
 using UnityEngine;
 using UnityEngine.Localization.Components;
 using UnityEngine.UI;
-using GalleryHandler;
 using SRDPlayer.Theme;
 
 /// <summary>

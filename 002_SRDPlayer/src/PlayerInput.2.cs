@@ -5,6 +5,143 @@ public partial class @PlayerInput: IInputActionCollection2, IDisposable
 {
     public partial struct Keyboard_Preset1Actions
     {
+        private @PlayerInput m_Wrapper;
+        public Keyboard_Preset1Actions(@PlayerInput wrapper) { m_Wrapper = wrapper; }
+        public InputAction @MoveModel => m_Wrapper.m_Keyboard_Preset1_MoveModel;
+        public InputAction @RotateModel => m_Wrapper.m_Keyboard_Preset1_RotateModel;
+        public InputAction @ZoomIn => m_Wrapper.m_Keyboard_Preset1_ZoomIn;
+        public InputAction @ZoomOut => m_Wrapper.m_Keyboard_Preset1_ZoomOut;
+        public InputAction @NavigateLeft => m_Wrapper.m_Keyboard_Preset1_NavigateLeft;
+        public InputAction @NavigateRight => m_Wrapper.m_Keyboard_Preset1_NavigateRight;
+        public InputAction @NavigateUp => m_Wrapper.m_Keyboard_Preset1_NavigateUp;
+        public InputAction @NavigateDown => m_Wrapper.m_Keyboard_Preset1_NavigateDown;
+        public InputAction @Options => m_Wrapper.m_Keyboard_Preset1_Options;
+        public InputAction @Back => m_Wrapper.m_Keyboard_Preset1_Back;
+        public InputAction @AnimationToggle => m_Wrapper.m_Keyboard_Preset1_AnimationToggle;
+        public InputAction @DemoSettings => m_Wrapper.m_Keyboard_Preset1_DemoSettings;
+        public InputAction @GlobalMenu => m_Wrapper.m_Keyboard_Preset1_GlobalMenu;
+        public InputAction @Password => m_Wrapper.m_Keyboard_Preset1_Password;
+        public InputAction @PasscodeBackKeyboard => m_Wrapper.m_Keyboard_Preset1_PasscodeBackKeyboard;
+        public InputAction @PasscodeSelect => m_Wrapper.m_Keyboard_Preset1_PasscodeSelect;
+        public InputAction @Debug => m_Wrapper.m_Keyboard_Preset1_Debug;
+        public InputAction @OperationGuide => m_Wrapper.m_Keyboard_Preset1_OperationGuide;
+        public InputAction @RealScale => m_Wrapper.m_Keyboard_Preset1_RealScale;
+        public InputAction @TrueScale => m_Wrapper.m_Keyboard_Preset1_TrueScale;
+        public InputAction @Select => m_Wrapper.m_Keyboard_Preset1_Select;
+        public InputAction @DoubleTapSelect => m_Wrapper.m_Keyboard_Preset1_DoubleTapSelect;
+        public InputAction @PrevModel => m_Wrapper.m_Keyboard_Preset1_PrevModel;
+        public InputAction @NextModel => m_Wrapper.m_Keyboard_Preset1_NextModel;
+        public InputAction @PagePrev => m_Wrapper.m_Keyboard_Preset1_PagePrev;
+        public InputAction @PageNext => m_Wrapper.m_Keyboard_Preset1_PageNext;
+        public InputAction @PageScroll => m_Wrapper.m_Keyboard_Preset1_PageScroll;
+        public InputAction @DioramaModelsSelectPrev => m_Wrapper.m_Keyboard_Preset1_DioramaModelsSelectPrev;
+        public InputAction @DioramaModelsSelectNext => m_Wrapper.m_Keyboard_Preset1_DioramaModelsSelectNext;
+        public InputAction @DioramaModelsSelectVDParent => m_Wrapper.m_Keyboard_Preset1_DioramaModelsSelectVDParent;
+        public InputAction @DioramaModelsSelectVDChild => m_Wrapper.m_Keyboard_Preset1_DioramaModelsSelectVDChild;
+        public InputActionMap Get() { return m_Wrapper.m_Keyboard_Preset1; }
+        public void Enable() { Get().Enable(); }
+        public void Disable() { Get().Disable(); }
+        public bool enabled => Get().enabled;
+        public static implicit operator InputActionMap(Keyboard_Preset1Actions set) { return set.Get(); }
+        public void AddCallbacks(IKeyboard_Preset1Actions instance)
+        {
+            if (instance == null || m_Wrapper.m_Keyboard_Preset1ActionsCallbackInterfaces.Contains(instance)) return;
+            m_Wrapper.m_Keyboard_Preset1ActionsCallbackInterfaces.Add(instance);
+            @MoveModel.started += instance.OnMoveModel;
+            @MoveModel.performed += instance.OnMoveModel;
+            @MoveModel.canceled += instance.OnMoveModel;
+            @RotateModel.started += instance.OnRotateModel;
+            @RotateModel.performed += instance.OnRotateModel;
+            @RotateModel.canceled += instance.OnRotateModel;
+            @ZoomIn.started += instance.OnZoomIn;
+            @ZoomIn.performed += instance.OnZoomIn;
+            @ZoomIn.canceled += instance.OnZoomIn;
+            @ZoomOut.started += instance.OnZoomOut;
+            @ZoomOut.performed += instance.OnZoomOut;
+            @ZoomOut.canceled += instance.OnZoomOut;
+            @NavigateLeft.started += instance.OnNavigateLeft;
+            @NavigateLeft.performed += instance.OnNavigateLeft;
+            @NavigateLeft.canceled += instance.OnNavigateLeft;
+            @NavigateRight.started += instance.OnNavigateRight;
+            @NavigateRight.performed += instance.OnNavigateRight;
+            @NavigateRight.canceled += instance.OnNavigateRight;
+            @NavigateUp.started += instance.OnNavigateUp;
+            @NavigateUp.performed += instance.OnNavigateUp;
+            @NavigateUp.canceled += instance.OnNavigateUp;
+            @NavigateDown.started += instance.OnNavigateDown;
+            @NavigateDown.performed += instance.OnNavigateDown;
+            @NavigateDown.canceled += instance.OnNavigateDown;
+            @Options.started += instance.OnOptions;
+            @Options.performed += instance.OnOptions;
+            @Options.canceled += instance.OnOptions;
+            @Back.started += instance.OnBack;
+            @Back.performed += instance.OnBack;
+            @Back.canceled += instance.OnBack;
+            @AnimationToggle.started += instance.OnAnimationToggle;
+            @AnimationToggle.performed += instance.OnAnimationToggle;
+            @AnimationToggle.canceled += instance.OnAnimationToggle;
+            @DemoSettings.started += instance.OnDemoSettings;
+            @DemoSettings.performed += instance.OnDemoSettings;
+            @DemoSettings.canceled += instance.OnDemoSettings;
+            @GlobalMenu.started += instance.OnGlobalMenu;
+            @GlobalMenu.performed += instance.OnGlobalMenu;
+            @GlobalMenu.canceled += instance.OnGlobalMenu;
+            @Password.started += instance.OnPassword;
+            @Password.performed += instance.OnPassword;
+            @Password.canceled += instance.OnPassword;
+            @PasscodeBackKeyboard.started += instance.OnPasscodeBackKeyboard;
+            @PasscodeBackKeyboard.performed += instance.OnPasscodeBackKeyboard;
+            @PasscodeBackKeyboard.canceled += instance.OnPasscodeBackKeyboard;
+            @PasscodeSelect.started += instance.OnPasscodeSelect;
+            @PasscodeSelect.performed += instance.OnPasscodeSelect;
+            @PasscodeSelect.canceled += instance.OnPasscodeSelect;
+            @Debug.started += instance.OnDebug;
+            @Debug.performed += instance.OnDebug;
+            @Debug.canceled += instance.OnDebug;
+            @OperationGuide.started += instance.OnOperationGuide;
+            @OperationGuide.performed += instance.OnOperationGuide;
+            @OperationGuide.canceled += instance.OnOperationGuide;
+            @RealScale.started += instance.OnRealScale;
+            @RealScale.performed += instance.OnRealScale;
+            @RealScale.canceled += instance.OnRealScale;
+            @TrueScale.started += instance.OnTrueScale;
+            @TrueScale.performed += instance.OnTrueScale;
+            @TrueScale.canceled += instance.OnTrueScale;
+            @Select.started += instance.OnSelect;
+            @Select.performed += instance.OnSelect;
+            @Select.canceled += instance.OnSelect;
+            @DoubleTapSelect.started += instance.OnDoubleTapSelect;
+            @DoubleTapSelect.performed += instance.OnDoubleTapSelect;
+            @DoubleTapSelect.canceled += instance.OnDoubleTapSelect;
+            @PrevModel.started += instance.OnPrevModel;
+            @PrevModel.performed += instance.OnPrevModel;
+            @PrevModel.canceled += instance.OnPrevModel;
+            @NextModel.started += instance.OnNextModel;
+            @NextModel.performed += instance.OnNextModel;
+            @NextModel.canceled += instance.OnNextModel;
+            @PagePrev.started += instance.OnPagePrev;
+            @PagePrev.performed += instance.OnPagePrev;
+            @PagePrev.canceled += instance.OnPagePrev;
+            @PageNext.started += instance.OnPageNext;
+            @PageNext.performed += instance.OnPageNext;
+            @PageNext.canceled += instance.OnPageNext;
+            @PageScroll.started += instance.OnPageScroll;
+            @PageScroll.performed += instance.OnPageScroll;
+            @PageScroll.canceled += instance.OnPageScroll;
+            @DioramaModelsSelectPrev.started += instance.OnDioramaModelsSelectPrev;
+            @DioramaModelsSelectPrev.performed += instance.OnDioramaModelsSelectPrev;
+            @DioramaModelsSelectPrev.canceled += instance.OnDioramaModelsSelectPrev;
+            @DioramaModelsSelectNext.started += instance.OnDioramaModelsSelectNext;
+            @DioramaModelsSelectNext.performed += instance.OnDioramaModelsSelectNext;
+            @DioramaModelsSelectNext.canceled += instance.OnDioramaModelsSelectNext;
+            @DioramaModelsSelectVDParent.started += instance.OnDioramaModelsSelectVDParent;
+            @DioramaModelsSelectVDParent.performed += instance.OnDioramaModelsSelectVDParent;
+            @DioramaModelsSelectVDParent.canceled += instance.OnDioramaModelsSelectVDParent;
+            @DioramaModelsSelectVDChild.started += instance.OnDioramaModelsSelectVDChild;
+            @DioramaModelsSelectVDChild.performed += instance.OnDioramaModelsSelectVDChild;
+            @DioramaModelsSelectVDChild.canceled += instance.OnDioramaModelsSelectVDChild;
+        }
+
         /// <summary>
         /// Removes each of the instance's handlers from the started, performed and canceled events
         /// of every action in this preset. The list of actions and phases here must match what

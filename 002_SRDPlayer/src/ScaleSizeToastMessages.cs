@@ -1,5 +1,4 @@
 using UnityEngine;
-using static Dummiesman.OBJLoader;
 
 public class ScaleSizeToastMessages : Singleton<ScaleSizeToastMessages>
 {

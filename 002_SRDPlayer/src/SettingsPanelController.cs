@@ -12,6 +12,7 @@ using SRDPlayer.SRDSettings;
 /// </summary>
 public class SettingsPanelController : Singleton<SettingsPanelController>
 {
+    public enum LanguageTypes { FR = 2, DE = 5 }
     [Header("Security")]
     [SerializeField] private Toggle translateModelToggle = null;
     [SerializeField] private Toggle slideshowControlToggle = null;
@@ -185,7 +186,7 @@ public class SettingsPanelController : Singleton<SettingsPanelController>
         Controls.OnInputDeviceChange += InputDeviceChanged;
         // On SRD1 the SRD and wall-mount tabs are hidden. The language button moves into the
         // wall-mount button's slot.
-        if (Controls.SRTypeCheck() == Controls.SRType.SRD1)
+        if (Controls.SRTypeCheck() == Controls.SRDType.SR1)
         {
             SRDSettingButton.SetActive(false);
             WMMSettingsButton.SetActive(false);
@@ -772,7 +773,7 @@ public class SettingsPanelController : Singleton<SettingsPanelController>
     /// </summary>
     public void SRDWallMountModeSaveChack()
     {
-        if (currentSettings.srd.wallMountModeEnabled == true && Controls.SRTypeCheck() != Controls.SRType.SRD1)
+        if (currentSettings.srd.wallMountModeEnabled == true && Controls.SRTypeCheck() != Controls.SRDType.SR1)
         {
             localization.setTextProperties(SRDWMMtxt, "Enable");
             SRDWMMtoggle.isOn = true;

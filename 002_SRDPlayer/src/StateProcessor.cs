@@ -40,7 +40,7 @@ public static class StateProcessor
     /// Creates a placeholder state with no file or geometry, and gives it a unit-sized bounds box
     /// around the origin.
     /// </summary>
-    public static ModelUUID CreateDioramaStateDescriptor(string Dio_name, seldebex.Category category)
+    public static ModelUUID CreateDioramaStateDescriptor(string Dio_name, Category category)
     {
         ModelUUID uuid = new ModelUUID();
         ModelDataRegistry.modelList.Add(uuid);

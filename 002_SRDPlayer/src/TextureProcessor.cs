@@ -29,18 +29,18 @@ public static class TextureProcessor
 
     private static readonly Dictionary<MaterialMapFlags, TextureType> flagTypeMap = new()
     {
-        { MaterialMapFlags.HasAmbient, TextureType.Ambient },
-        { MaterialMapFlags.HasDiffuse, TextureType.Diffuse },
-        { MaterialMapFlags.HasOpacity, TextureType.Opacity },
-        { MaterialMapFlags.HasNormals, TextureType.Normals },
-        { MaterialMapFlags.HasHeight, TextureType.Height },
-        { MaterialMapFlags.HasSpecular, TextureType.Specular },
-        { MaterialMapFlags.HasMetalness, TextureType.Reflection },
-        { MaterialMapFlags.HasOcclusionAndLightmap, TextureType.Unknown },
-        { MaterialMapFlags.HasEmissive, TextureType.Emissive },
-        { MaterialMapFlags.HasDisplacement, TextureType.Displacement },
-        { MaterialMapFlags.HasOcclusion, TextureType.Unknown },
-        { MaterialMapFlags.HasDiffuseRoughness, TextureType.DiffuseRoughness },
+        { MaterialMapFlags.HasAmbient, TextureType.AMBIENT },
+        { MaterialMapFlags.HasDiffuse, TextureType.DIFFUSE },
+        { MaterialMapFlags.HasOpacity, TextureType.OPACITY },
+        { MaterialMapFlags.HasNormals, TextureType.NORMALS },
+        { MaterialMapFlags.HasHeight, TextureType.HEIGHT },
+        { MaterialMapFlags.HasSpecular, TextureType.SPECULAR },
+        { MaterialMapFlags.HasMetalness, TextureType.REFLECTION },
+        { MaterialMapFlags.HasOcclusionAndLightmap, TextureType.LIGHTMAP },
+        { MaterialMapFlags.HasEmissive, TextureType.EMISSIVE },
+        { MaterialMapFlags.HasDisplacement, TextureType.DISPLACEMENT },
+        { MaterialMapFlags.HasOcclusion, TextureType.AMBIENT_OCCLUSION },
+        { MaterialMapFlags.HasDiffuseRoughness, TextureType.DIFFUSE_ROUGHNESS },
     };
 
     /// <summary>
@@ -76,7 +76,7 @@ public static class TextureProcessor
         foreach (Texture tx in batch.textures)
         {
             // Normal and height maps are loaded as linear textures; other maps use sRGB.
-            UnityEngine.Texture2D texture = tx.type == TextureType.Normals || tx.type == TextureType.Height
+            UnityEngine.Texture2D texture = tx.type == TextureType.NORMALS || tx.type == TextureType.HEIGHT
                 ? new UnityEngine.Texture2D(0, 0, UnityEngine.TextureFormat.DXT5Crunched, true, true)
                 : new UnityEngine.Texture2D(0, 0);
 
@@ -101,9 +101,9 @@ public static class TextureProcessor
         {
             // The gloss channel is packed into the alpha of the spec or metal map. This assumes a
             // Shininess texture was loaded and throws otherwise.
-            loadedTexMap[batch.flags.HasSpecAndGloss() ? TextureType.Specular : TextureType.Reflection] = PackTextureChannelGPU(
-                loadedTexMap[batch.flags.HasSpecAndGloss() ? TextureType.Specular : TextureType.Reflection],
-                loadedTexMap[TextureType.Shininess],
+            loadedTexMap[batch.flags.HasSpecAndGloss() ? TextureType.SPECULAR : TextureType.REFLECTION] = PackTextureChannelGPU(
+                loadedTexMap[batch.flags.HasSpecAndGloss() ? TextureType.SPECULAR : TextureType.REFLECTION],
+                loadedTexMap[TextureType.SHININESS],
                 batch.flags.HasMetalAndGloss());
         }
 

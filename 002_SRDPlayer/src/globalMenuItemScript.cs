@@ -4,7 +4,6 @@ using UnityEngine.Rendering;
 using SRD;
 using SRDPlayer.Theme;
 using UnityEngine.EventSystems;
-using SRDPlayer.Demo;
 using UnityEngine.UI;
 using DG.Tweening;
 

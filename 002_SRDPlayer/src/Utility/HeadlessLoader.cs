@@ -3,13 +3,12 @@ using System.Runtime.InteropServices;
 using Assimp;
 using Assimp.Managed;
 using UnityEngine;
-using Utility.States;
-using Utility.States.Processors.Materials;
 
 // Loads models and their animations. It is not a singleton nor is it bound to a GameObject.
 
 namespace Utility
 {
+	using Model = Assimp.Model;
 	public static class HeadlessLoader
 	{
 		// Delegate references. These must be stored so they stay alive while native code uses them.
@@ -27,7 +26,7 @@ namespace Utility
 		/// Used for both model and animation import so they share handedness and winding.
 		/// Left-handed matches Unity, and the winding flip keeps faces front-facing.
 		/// </summary>
-		public const aiPostProcessSteps PFLAGS = aiPostProcessSteps.MakeLeftHanded | aiPostProcessSteps.Triangulate | aiPostProcessSteps.ImproveCacheLocality | aiPostProcessSteps.FlipWindingOrder;
+		public const aiPostProcessSteps PFLAGS = aiPostProcessSteps.aiProcess_MakeLeftHanded | aiPostProcessSteps.aiProcess_Triangulate | aiPostProcessSteps.aiProcess_ImproveCacheLocality | aiPostProcessSteps.aiProcess_FlipWindingOrder;
 		
 		// This function is bound to the model import progress.
 		private static void ReceiveModelProgress(float percent) { }

@@ -1,10 +1,8 @@
-using nMathExtended;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.Video;
 using UnityEngine.Rendering;
-using nFoundation;
 
 namespace nUtil {
     /// <summary>

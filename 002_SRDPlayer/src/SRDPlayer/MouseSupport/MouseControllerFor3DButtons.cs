@@ -49,7 +49,7 @@ namespace SRDPlayer.MouseSupport
 
             // On SR1 displays, the alternate collider set can replace the buttons. The event
             // indices then refer to that array.
-            if (Controls.SRTypeCheck() == eSrDisplayType.SR1)
+            if (Controls.SRTypeCheck() == Controls.SRDType.SR1)
             {
                 if (_onlySR1Enabled)
                 {

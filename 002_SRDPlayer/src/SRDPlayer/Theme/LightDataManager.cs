@@ -1,4 +1,3 @@
-using Michsky.UI.Heat;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine.Localization;
@@ -196,7 +195,7 @@ namespace SRDPlayer.Theme
                 // the template must contain a child with that name.
                 if (i == 0)
                 {
-                    transform.GetComponent<Michsky.UI.Heat.Menu>().m_FirstSelectedGameObject = lightButtonManager.transform.Find("_Toggle").gameObject;
+                    transform.GetComponent<Menu>().m_FirstSelectedGameObject = lightButtonManager.transform.Find("_Toggle").gameObject;
                 }
             }
         }

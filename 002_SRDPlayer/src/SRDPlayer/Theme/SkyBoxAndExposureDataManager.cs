@@ -1,4 +1,3 @@
-using Michsky.UI.Heat;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Rendering;
@@ -12,6 +11,8 @@ namespace SRDPlayer.Theme
     // Semua variabel yang bertujuan untuk data
     public class SkyBoxAndExposureDataManager : Singleton<SkyBoxAndExposureDataManager>
     {
+        public enum SettingMode { Fixed = 1 }
+        public enum EnvironmentMode { StaticLighting = 1 }
         /// <summary>
         /// Indexed by volume profile index; each profile keeps its own exposure and skybox values.
         /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Michsky.UI.Heat;
 using UnityEngine.UI;
 
 

@@ -1,4 +1,3 @@
-using DigitalRuby.Dith;
 using SRDPlayer.Theme;
 using System.Collections.Generic;
 using TMPro;
@@ -6,7 +5,6 @@ using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.Rendering.HighDefinition;
 using UnityEngine.UI;
-using static AlertManager;
 
 namespace SRDPlayer.Theme
 {

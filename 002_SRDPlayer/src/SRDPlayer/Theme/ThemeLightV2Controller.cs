@@ -1,11 +1,9 @@
-using DigitalRuby.Dith;
 using SRDPlayer.Theme;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
-using static AlertManager;
 
 namespace SRDPlayer.Theme
 {

@@ -1,6 +1,4 @@
-using RioInputControls;
 using SRDPlayer.MouseSupport;
-using RioCommon;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System;
-using SRDPlayer.Controls;
 using UnityEngine;
 using UnityEngine.XR;
 using nUtil;
@@ -135,7 +134,7 @@ namespace SRDPlayer.Utils
                // SR1 does not show this entry, so ExitApplication moves up into slot 11.
                case "UsageEnvironmentSetting":
                     {
-                        if (Controls.Controls.SRTypeCheck() == SR_TYPE.SR1)
+                        if (Controls.SRTypeCheck() == Controls.SRDType.SR1)
                         {
                             MoveSloter();
                             break;
@@ -154,7 +153,7 @@ namespace SRDPlayer.Utils
                 // entry.
                 case "ExitApplication":
                     {
-                        if (Controls.Controls.SRTypeCheck() == SR_TYPE.SR1)
+                        if (Controls.SRTypeCheck() == Controls.SRDType.SR1)
                         {
                             EnableTexts();
                             SetTransformPostion(11);
@@ -245,7 +244,7 @@ namespace SRDPlayer.Utils
                     }
                case "UsageEnvironmentSetting":
                     {
-                        if (Controls.Controls.SRTypeCheck() == SR_TYPE.SR1)
+                        if (Controls.SRTypeCheck() == Controls.SRDType.SR1)
                         {
                             MoveSloter();
                             break;
@@ -264,7 +263,7 @@ namespace SRDPlayer.Utils
                 // when that entry is shown.
                 case "ExitApplication":
                     {
-                        if (Controls.Controls.SRTypeCheck() == SR_TYPE.SR1)
+                        if (Controls.SRTypeCheck() == Controls.SRDType.SR1)
                         {
                             EnableTexts();
                             SetTransformPostion(8);
@@ -434,7 +433,7 @@ namespace SRDPlayer.Utils
                 // the third anchor.
                 case "ExitDemoMode":
                     {
-                        if(Controls.Controls.SRTypeCheck()==SR_TYPE.SR1)
+                        if(Controls.SRTypeCheck() == Controls.SRDType.SR1)
                         {
                             EnableTexts();
                             transform.position = DemoPlayOptionsGameObjectList[0].transform.position;
@@ -490,7 +489,7 @@ namespace SRDPlayer.Utils
                     }
                 case "ExitDemoMode":
                     {
-                        if(Controls.Controls.SRTypeCheck()==SR_TYPE.SR1)
+                        if(Controls.SRTypeCheck() == Controls.SRDType.SR1)
                         {
                             EnableTexts();
                             transform.position = DemoPlayOptionsGameObjectList[0].transform.position;
@@ -512,7 +511,7 @@ namespace SRDPlayer.Utils
         /// </summary>
         public void EnableOrDisableOption()
         {
-            if(Controls.Controls.SRTypeCheck()==SR_TYPE.SR1)
+            if(Controls.SRTypeCheck() == Controls.SRDType.SR1)
             {
                  if (enableForSR1)
                        EnableTexts();

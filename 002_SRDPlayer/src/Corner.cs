@@ -1,0 +1,10 @@
+/// <summary>
+/// A corner of a RectTransform, for RectTransformUtil's relative positions.
+/// </summary>
+public enum Corner
+{
+    LeftTop,
+    RightTop,
+    LeftBottom,
+    RightBottom
+}

@@ -1,0 +1,11 @@
+public enum DemoToast
+{
+    NONE,
+    CREATEDEMOTOAST,
+    DEMOPLAY,
+    DEMONAMESAVED,
+    REORDERDONE,
+    DELETEDONE,
+    EXITDEMO,
+    DEMODELETE
+}

@@ -1,0 +1,6 @@
+public enum ScaleSizeToast
+{
+    NONE,
+    VALUE,
+    SELECT_MODEL
+}

@@ -1,0 +1,8 @@
+public enum SceneLightType
+{
+    NONE,
+    SUN,
+    FOCUS,
+    CANDLE,
+    SceneLight0
+}

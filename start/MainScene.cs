@@ -1,0 +1,420 @@
+using System;
+using System.Collections.Generic;
+using nUtil;
+using SRD.Core;
+using SRD.Utils;
+using SRDPlayer.MouseSupport;
+using SRDPlayer.Theme;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using static Start.SceneKit;
+using Object = UnityEngine.Object;
+
+namespace Start
+{
+    // The app's main scene, written in code: the managers, the Explore grid with the sample models,
+    // the menus and the UI that the code reads. Art is a blank placeholder.
+    public static class MainScene
+    {
+        // Sample models on the grid: game object name, model name, category.
+        public static readonly (string prefab, string model, Category category)[] Samples =
+        {
+            ("Couch", "Couch", Category.ARCHITECTURE_HOME),
+            ("RotateTrex", "Trex", Category.ANIMAL),
+            ("RotateEV Car", "EV Car", Category.VEHICLES),
+            ("KartonCity", "City", Category.PLACE_NATURE),
+            ("Chair", "Chair", Category.ARCHITECTURE_HOME),
+        };
+
+        // Per-model components that the code adds to each viewer model, so not in the scene.
+        static readonly Type[] PerModel = { typeof(ModelOrientationHandler), typeof(ModelTransformationHandler), typeof(ModelAnimationDataHandler) };
+
+        // Built last, on one object, so that the grid starts after the label and the managers.
+        static readonly Type[] Grid = { typeof(LayoutHandler), typeof(LayoutDataHandler) };
+
+        static readonly Dictionary<string, MenuCategory> MenuCategories = new Dictionary<string, MenuCategory>
+        {
+            { "m_ExploreMenu", MenuCategory.EXPLORE },
+            { "m_ExploreOptionsMenu", MenuCategory.EXPLOREOPTIONSMENU },
+            { "m_SingleViewMenu", MenuCategory.SINGLEVIEW },
+            { "m_SingleViewOptionsMenu", MenuCategory.SINGLEVIEWOPTIONSMENU },
+            { "m_DemoPlayOptionsMenu", MenuCategory.DEMOPLAYOPTIONSMENU },
+            { "m_GlobalMenu", MenuCategory.GLOBALMENU },
+            { "m_CreateDemo", MenuCategory.DEMOCREATION },
+            { "m_DemoPlay", MenuCategory.DEMOPLAY },
+            { "m_SearchMenu", MenuCategory.SEARCHMENU },
+            { "m_SortMenu", MenuCategory.SORTMENU },
+            { "m_AdjustOrientationMenu", MenuCategory.ADJUSTORIENTATION },
+            { "m_AdjustOrientationAdjustPositionMenu", MenuCategory.ADJUSTORIENTATION_ADJUSTPOSITION },
+            { "m_AdjustOrientationAdjustScaleMenu", MenuCategory.ADJUSTORIENTATION_ADJUSTSCALE },
+            { "m_AdjustOrientationPreviewMenu", MenuCategory.ADJUSTORIENTATION_PREVIEW },
+            { "m_AnimationControlMenu", MenuCategory.ANIMATIONCONTROLMENU },
+            { "m_LightingHomeMenu", MenuCategory.LIGHTHOMEMENU },
+            { "m_LightingAdjustMenu", MenuCategory.LIGHTADJUSTMENTMENU },
+            { "m_LightingPreviewMenu", MenuCategory.LIGHTSETTINGPREVIEW },
+            { "m_MaterialSettingMenu", MenuCategory.MATERIALSETTINGS },
+            { "m_SettingsMenu", MenuCategory.SETTINGSMENU },
+            { "m_ManualMenu", MenuCategory.MANUALMENU },
+            { "m_EditTagMenu", MenuCategory.EDITCATEGORY },
+            { "m_ThemesMenu", MenuCategory.LIGHTUIADJUSTMENTMENU },
+            { "m_PasswordMenu", MenuCategory.PASSWORDMENU },
+            { "m_NewPasswordMenu", MenuCategory.NEWPASSWORDMENU },
+            { "m_RetypeNewPasswordMenu", MenuCategory.RETYPENEWPASSWORDMENU },
+            { "srdUsageEnvMenu", MenuCategory.USAGEENVIRONMENTSETTINGS },
+            { "srdCrosstalkMenu", MenuCategory.CROSSTALKAJUSTMENT },
+            { "srdRealityCreationMenu", MenuCategory.REALITYCREATION },
+            { "m_DemoMode", MenuCategory.SELECTDEMO },
+            { "m_DemoReorderList", MenuCategory.DEMOREORDER },
+            { "m_DemoPreview", MenuCategory.DEMOPREVIEW },
+            { "m_DemoSettings", MenuCategory.DEMOSETTINGS },
+            { "m_FileBrowserMenu", MenuCategory.FILEIMPORT },
+            { "m_FileBrowserSelectCategoryMenu", MenuCategory.FILEIMPORTSELECTCATEGORY },
+        };
+
+        public static void Load()
+        {
+            Host.BuildScene(Build);
+        }
+
+        public static void Build()
+        {
+            SceneKit.Reset();
+
+            // The display and its watcher camera; a Presence scale other than 1 means an SR2 display.
+            var srd = Go("SRDisplayManager").AddComponent<SRDManager>();
+            srd.Presence.localScale = Vector3.one * 1.5f;
+            var cameraGo = Go("Main Camera", srd.Presence);
+            cameraGo.tag = "MainCamera";
+            cameraGo.transform.localPosition = new Vector3(0f, 0f, -0.6f);
+            cameraGo.AddComponent<Camera>();
+            cameraGo.AddComponent<AudioListener>();
+            NewLight("Directional Light", null, LightType.Directional, 1f);
+
+            var eventSystem = Go("EventSystem").AddComponent<EventSystem>();
+            eventSystem.gameObject.AddComponent<SRDStandaloneInputModule>();
+
+            // Every manager of the scene on its own object, in this order.
+            foreach (Type type in typeof(Menu).Assembly.GetTypes())
+            {
+                if (!type.IsAbstract && !type.IsGenericType && IsSingleton(type) && typeof(MonoBehaviour).IsAssignableFrom(type)
+                    && Array.IndexOf(PerModel, type) < 0 && Array.IndexOf(Grid, type) < 0 && Object.FindObjectOfType(type, true) == null)
+                {
+                    Go(type.Name).AddComponent(type);
+                }
+            }
+            foreach (Type type in new[] { typeof(AppEventDispatcher), typeof(ApplicationManager), typeof(DemoModeThumbnailHandler), typeof(LocalSelector), typeof(DebugLogExporter) })
+            {
+                Go(type.Name).AddComponent(type);
+            }
+
+            var game = Object.FindObjectOfType<GameController>(true);
+            game.m_EventSystem = eventSystem;
+
+            var audio = Object.FindObjectOfType<AudioManager>(true);
+            audio.sounds = new[] { Sound("Background", false), Sound("Click", true) };
+
+            Set(Find<DebugLogExporter>(), "textAsset", new TextAsset(
+                "{\"name\":\"com.sony.srd\",\"displayName\":\"Spatial Reality Display Plugin\",\"version\":\"2.2.0\",\"unity\":\"2021.3\",\"description\":\"stand-in\"}"));
+            Set(Object.FindObjectOfType<DebugLogExporter>(true), "fpsObject", FpsObject());
+
+            // The viewer: the parent of the models shown in single view, and the stand under them.
+            var stand = Go("ViewerSceneDisplayStand");
+            stand.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.01f, 0.3f);
+            stand.AddComponent<ViewerSceneDisplayStand>();
+
+            BuildMenus();
+            BuildThemes();
+            BuildGrid();
+            BuildNameLabel();
+
+            FillAll();
+        }
+
+        static Sound Sound(string name, bool sfx)
+        {
+            return new Sound { Name = name, Clip = AudioClip.Create(name, 4410, 1, 44100, false), m_IsSFX = sfx, volume = 1f, pitch = 1f };
+        }
+
+        static GameObject FpsObject()
+        {
+            GameObject fps = MeshObject("FPS", Object.FindObjectOfType<DebugLogExporter>(true).transform, 0.01f);
+            fps.AddComponent<TextMesh>();
+            fps.GetComponent<MeshRenderer>().enabled = false;
+            return fps;
+        }
+
+        // The menus that MenuController switches between, each with its category and panel.
+        static void BuildMenus()
+        {
+            var menus = Object.FindObjectOfType<MenuController>(true);
+            foreach (KeyValuePair<string, MenuCategory> entry in MenuCategories)
+            {
+                Set(menus, entry.Key, NewMenu(entry.Key.Replace("m_", ""), entry.Value));
+            }
+            menus.m_SearchMenu.gameObject.AddComponent<FilterControlPanel>();
+            menus.m_ManualMenu.gameObject.AddComponent<ManualController>();
+
+            // The app opens on the Explore grid.
+            Set(menus, "mActiveMenuCategory", MenuCategory.EXPLORE);
+            Set(menus, "mActiveScene", ActiveScene.EXPLORE);
+            Set(menus, "mCurrentMenu", menus.m_ExploreMenu);
+            menus.m_ExploreMenu.Active = true;
+            menus.m_ExploreMenu.m_Panel.SetActive(true);
+
+            menus.m_GlobalMenuGlobalMenu = GlobalMenu(menus.m_GlobalMenu);
+            menus.m_ExploreOptionsCommonList = OptionsList("ExploreOptions", menus.m_ExploreOptionsMenu);
+            menus.m_SingleViewOptionsCommonList = OptionsList("SingleViewOptions", menus.m_SingleViewOptionsMenu);
+            menus.m_DemoPlayOptionsCommonList = OptionsList("DemoPlayOptions", menus.m_DemoPlayOptionsMenu);
+        }
+
+        // The themes (lights, volume, two-surface backgrounds), the theme menu and the background menu.
+        static void BuildThemes()
+        {
+            var menus = Find<MenuController>();
+            var controller = Find<ThemeController>();
+            var themes = ScriptableObject.CreateInstance<Themes>();
+            themes.name = "Themes";
+            themes.themes = new[] { Theme("Gallery", false), Theme("Studio", false) };
+            themes.customThemes = new[] { Theme("Custom", true) };
+            themes.defaultThemes = new DefaultTheme[0];
+            themes.addPngIcon = BlankSprite;
+            themes.lightIntensities = new List<LightIntensity>
+            {
+                new LightIntensity { type = LightType.Spot, minIntensity = 0f, maxIntensity = 1000f, defaultIntensity = 400f },
+                new LightIntensity { type = LightType.Point, minIntensity = 0f, maxIntensity = 1000f, defaultIntensity = 400f },
+                new LightIntensity { type = LightType.Directional, minIntensity = 0f, maxIntensity = 10f, defaultIntensity = 1f },
+            };
+            Set(controller, "m_themes", themes);
+            Set(controller, "m_themeParent", Go("ThemeObjects").transform);
+            GameObject imh = Prefab("InformationPanel", typeof(MeshFilter), typeof(MeshRenderer), typeof(SRDWallMountModeCheck));
+            imh.GetComponent<MeshRenderer>().sharedMaterial = new Material(BlankMaterial);
+            Set(controller, "m_imhPanel", imh);
+            controller.m_wallUserPng = SurfacePrefab("WallUserPNG");
+            controller.m_floorUserPng = SurfacePrefab("FloorUserPNG");
+
+            var surfaces = Find<TwoSurfaceThemes>();
+            surfaces.floors = new List<TwoSurfaceThemes.TwoSurfaceParam> { Surface("Wood"), Surface("Nothing") };
+            surfaces.walls = new List<TwoSurfaceThemes.TwoSurfaceParam> { Surface("Concrete"), Surface("Nothing") };
+
+            Menu themeMenu = menus.m_ThemesMenu;
+            var ui = themeMenu.gameObject.AddComponent<ThemeUIController>();
+            Transform themeList = ScrollList("ThemeList", themeMenu.m_Panel.transform);
+            Set(ui, "m_themeButtonTemplate", ThemeButton("ThemeButton", themeList, false));
+            Set(ui, "m_themeCustomButtonTemplate", ThemeButton("ThemeCustomButton", themeList, true));
+            Set(ui, "m_panel", themeMenu.m_Panel);
+
+            Menu twoSurface = NewMenu("TwoSurfaceMenu", MenuCategory.TWOSURFACESETTING);
+            var surfaceUi = twoSurface.gameObject.AddComponent<ThemeUI2SurfaceController>();
+            Menu wallMenu = NewMenu("WallSelectMenu", MenuCategory.TWOSURFACE_WALL_SELECT);
+            Menu floorMenu = NewMenu("FloorSelectMenu", MenuCategory.TWOSURFACE_FLOOR_SELECT);
+            Transform walls = ScrollList("WallList", wallMenu.m_Panel.transform);
+            Transform floors = ScrollList("FloorList", floorMenu.m_Panel.transform);
+            Set(surfaceUi, "m_wallThemeButtonTemplate", ThemeButton("WallButton", walls, false));
+            Set(surfaceUi, "m_wallAddButtonTemplate", ThemeButton("WallAddButton", walls, false));
+            Set(surfaceUi, "m_floorThemeButtonTemplate", ThemeButton("FloorButton", floors, false));
+            Set(surfaceUi, "m_wallMouseScroll", walls.GetComponentInParent<SelectThemeMouseScroll>());
+            Set(surfaceUi, "m_floorMouseScroll", floors.GetComponentInParent<SelectThemeMouseScroll>());
+            Set(surfaceUi, "m_wallSelectMenu", wallMenu);
+            Set(surfaceUi, "m_floorSelectMenu", floorMenu);
+            Set(surfaceUi, "m_wallDeleteMenu", NewMenu("WallDeleteMenu", MenuCategory.TWOSURFACE_WALL_DELETE));
+            Set(surfaceUi, "m_floorDeleteMenu", NewMenu("FloorDeleteMenu", MenuCategory.TWOSURFACE_FLOOR_DELETE));
+            Set(surfaceUi, "m_wallUserPngPrefab", controller.m_wallUserPng);
+            Set(surfaceUi, "m_floorUserPngPrefab", controller.m_floorUserPng);
+            Set(surfaceUi, "userPngLimitCount", 3);
+            Set(surfaceUi, "themeUIController", ui);
+            Set(ui, "themeUI2SurfaceController", surfaceUi);
+            Set(ui, "m_twoSurfaceMenu", twoSurface);
+            Set(controller, "m_themeUIController", ui);
+            Set(controller, "m_themeUI2SurfaceController", surfaceUi);
+        }
+
+        static Theme Theme(string name, bool twoSurface)
+        {
+            GameObject prefab = Prefab(name);
+            NewLight("Spotlight 1", prefab.transform, LightType.Spot, 400f);
+            NewLight("Spotlight 2", prefab.transform, LightType.Spot, 400f);
+            NewLight("Pointlight 1", prefab.transform, LightType.Point, 400f);
+            NewLight("Fixed Light", prefab.transform, LightType.Directional, 1f);
+            Go("Volume", prefab.transform).AddComponent<UnityEngine.Rendering.Volume>().sharedProfile = Profile();
+            if (twoSurface)
+            {
+                Go("Floor", prefab.transform);
+                Go("Wall", prefab.transform);
+            }
+            return new Theme
+            {
+                name = name, nameKey = name, icon = BlankSprite, prefab = prefab, twoSurface = twoSurface, temperatures = new[] { 6500f },
+                globalMenuFaderParam = new GlobalMenuFaderParam(),
+                volumeProfile = new List<UnityEngine.Rendering.VolumeProfile> { Profile() },
+            };
+        }
+
+        static GameObject SurfacePrefab(string name)
+        {
+            GameObject prefab = Prefab(name, typeof(MeshFilter), typeof(MeshRenderer));
+            prefab.GetComponent<MeshFilter>().sharedMesh = Cube;
+            prefab.GetComponent<MeshRenderer>().sharedMaterial = new Material(BlankMaterial);
+            return prefab;
+        }
+
+        static TwoSurfaceThemes.TwoSurfaceParam Surface(string name)
+        {
+            return new TwoSurfaceThemes.TwoSurfaceParam { name = name, nameKey = name, icon = BlankSprite, prefab = SurfacePrefab(name) };
+        }
+
+        // A theme button: an icon (with the tick of the chosen one) and a localized label; the
+        // custom-theme button shows the wall and floor icons instead.
+        static Button ThemeButton(string name, Transform parent, bool custom)
+        {
+            var button = Add<Button>(name, parent);
+            if (custom)
+            {
+                GameObject viewport = UiGo("IconViewport", button.transform);
+                UiGo("NothingFloor", viewport.transform, false);
+                UiGo("NothingWall", viewport.transform, false);
+                Add<Image>("WallIcon", viewport.transform);
+                Add<Image>("FloorIcon", viewport.transform);
+            }
+            else
+            {
+                Image icon = Add<Image>("Icon", button.transform);
+                UiGo("GreenTick", icon.transform, false);
+            }
+            var label = Add<TextMeshProUGUI>("Text", button.transform);
+            label.gameObject.AddComponent<UnityEngine.Localization.Components.LocalizeStringEvent>();
+            return button;
+        }
+
+        // A horizontal list with its scroll view, as the theme pickers use; returns the content.
+        static Transform ScrollList(string name, Transform parent)
+        {
+            var scroll = Add<ScrollRect>(name, parent);
+            scroll.content = (RectTransform)UiGo("Content", scroll.transform).transform;
+            scroll.gameObject.AddComponent<SelectThemeMouseScroll>();
+            return scroll.content;
+        }
+
+        static Menu NewMenu(string name, MenuCategory category)
+        {
+            var menu = Add<Menu>(name, Find<MenuController>().transform);
+            menu.m_MenuCategory = category;
+            menu.m_Panel = Go("Panel", menu.transform, false);
+            return menu;
+        }
+
+        // The global menu: Explore, file import, demo mode, settings, manual.
+        static globalMenuScript2 GlobalMenu(Menu menu)
+        {
+            GameObject root = Go("GlobalMenu3D", menu.transform);
+            root.AddComponent<fadeClass2>();
+            root.AddComponent<MeshFilter>().sharedMesh = Cube;
+            root.AddComponent<MeshRenderer>().sharedMaterial = new Material(BlankMaterial);
+            var global = root.AddComponent<globalMenuScript2>();
+            global.MENU_COUNT = 5;
+            global.rotrig = Go("Rotrig", root.transform).AddComponent<fadeClass2>();
+            global.elements = Go("Elements", root.transform, false);
+            var focus = Go("Focus", root.transform);
+            focus.AddComponent<fadeClass2>();
+            focus.AddComponent<fadeClassQueue>();
+            global._focus = focus.AddComponent<focusLightScript>();
+            global.focusPosition = new Vector3[5];
+            global.menuItems = new globalMenuItemScript[5];
+            string[] names = { "Explore", "FileImport", "DemoMode", "Settings", "Manual" };
+            for (int i = 0; i < names.Length; i++)
+            {
+                GameObject item = Go(names[i], global.elements.transform);
+                item.transform.localPosition = new Vector3(0.05f * (i - 2), 0f, 0f);
+                var faders = item.AddComponent<fadersScript>();
+                faders.faders = new[] { item.AddComponent<fadeClass2>() };
+                var script = item.AddComponent<globalMenuItemScript>();
+                script.elements = new[] { Go("Label", item.transform).AddComponent<fadeClass2>() };
+                global.menuItems[i] = script;
+                global.focusPosition[i] = item.transform.localPosition;
+            }
+            return global;
+        }
+
+        static commonListScriptv1 OptionsList(string name, Menu menu)
+        {
+            var list = Go(name, menu.transform).AddComponent<commonListScriptv1>();
+            list._items = new commonListItemSciprt_v1[0];
+            list._OnlyEnableSR1items = new commonListItemSciprt_v1[0];
+            list.faders = new fadeClass2[0];
+            return list;
+        }
+
+        // The name label under the grid: a legacy Text with its scrolling animation, and the spot
+        // light that pops when a move is refused.
+        static void BuildNameLabel()
+        {
+            var highlight = Object.FindObjectOfType<HighlightModelData>(true);
+            GameObject canvas = UiGo("NameCanvas", highlight.transform);
+            canvas.AddComponent<Canvas>();
+            ((RectTransform)canvas.transform).sizeDelta = new Vector2(400f, 60f);
+            var text = Add<Text>("ModelName", canvas.transform);
+            ((RectTransform)text.transform).sizeDelta = new Vector2(300f, 50f);
+            var animation = text.gameObject.AddComponent<TextAnimation>();
+            animation.layout_Handler = Object.FindObjectOfType<LayoutHandler>(true);
+            animation.controls = Object.FindObjectOfType<Controls>(true);
+            highlight.displayName = text;
+            Light spot = NewLight("SpotLight", highlight.transform, LightType.Spot, 1f);
+            spot.gameObject.AddComponent<fadeClass2>();
+            highlight.spotLight = spot.gameObject.AddComponent<lightPopScript>();
+            Set(highlight, "objectsToHideWhenNotInFocus", new GameObject[0]);
+        }
+
+        // The Explore grid: five columns, three rows, pages stacked in +Z; the sample models.
+        static void BuildGrid()
+        {
+            var layout = Go("Grid").AddComponent<LayoutHandler>();
+            var data = layout.gameObject.AddComponent<LayoutDataHandler>();
+            var grid = ScriptableObject.CreateInstance<GridLayout>();
+            grid.name = "Grid";
+            Set(grid, "variation", GridLayout.VARIATION.VARIATION_7);
+            Set(grid, "cellGap", 0.05f);
+            Set(grid, "pageGap", 0.05f);
+            layout.LayoutData = grid;
+            layout.ReferencePoint = Go("ReferencePoint", layout.transform).transform;
+            layout.Highlight = MeshObject("Highlight", layout.transform, 0.045f).transform;
+            layout.lowpassFactor = 10f;
+            layout.menuController = Object.FindObjectOfType<MenuController>(true);
+            layout.exploreMoveHighlightCollider = Go("ExploreMoveHighlightCollider", layout.transform);
+            Object.FindObjectOfType<MenuController>(true).m_LayoutHandler = layout;
+
+            Set(Object.FindObjectOfType<GridViewControllerByMouse>(true), "m_colliderPrefab", Prefab("GridCellCollider", typeof(BoxCollider)));
+
+            var prefabs = new List<PrefabDataHandler>();
+            foreach ((string prefab, string model, Category category) in Samples)
+            {
+                prefabs.Add(SampleModel(prefab, model, category));
+            }
+            Set(data, "prefabs", prefabs);
+
+            GameObject dummy = Prefab("DummyThumbnail", typeof(DummyThumbnailHandler));
+            GameObject quad = MeshObject("Thumbnail", dummy.transform, 0.04f);
+            dummy.GetComponent<DummyThumbnailHandler>().thumbnailQuadRenderer = quad.GetComponent<MeshRenderer>();
+            data.m_DummyThumbnailPrefab = dummy;
+            var volume = Go("ExploreVolume", layout.transform).AddComponent<UnityEngine.Rendering.Volume>();
+            volume.sharedProfile = Profile();
+            data.exploreVolume = volume.gameObject;
+        }
+
+        // A sample model: a prefab with its PrefabDataHandler and a child holding a small cube.
+        static PrefabDataHandler SampleModel(string prefab, string model, Category category)
+        {
+            GameObject go = Prefab(prefab, typeof(PrefabDataHandler));
+            MeshObject(model, go.transform, 0.03f);
+            var handler = go.GetComponent<PrefabDataHandler>();
+            handler.ModelName = model;
+            handler.Category = category;
+            handler.Extension = ".fbx";
+            handler.FileSize = 1024;
+            handler.LastModifiedTime = new DateTime(2023, 1, 1);
+            handler.LastModifiedTimeBinary = handler.LastModifiedTime.ToBinary();
+            handler.Bounds = new Bounds(Vector3.zero, Vector3.one * 0.03f);
+            return handler;
+        }
+    }
+}

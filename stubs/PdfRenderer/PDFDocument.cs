@@ -1,0 +1,38 @@
+// Stand-in for the Paroxe PDF Renderer asset: a loaded PDF document (its bytes and page count; pages are not rendered).
+using System.IO;
+using Paroxe.PDFRenderer;
+
+namespace Paroxe.PdfRenderer
+{
+    public class PDFDocument
+    {
+        private readonly byte[] m_Bytes;
+        private readonly int m_PageCount;
+
+        public PDFDocument(byte[] buffer)
+        {
+            m_Bytes = buffer;
+            m_PageCount = PDFFileParser.CountPages(buffer);
+        }
+
+        public PDFDocument(string filePath)
+            : this(File.Exists(filePath) ? File.ReadAllBytes(filePath) : null)
+        {
+        }
+
+        public bool IsValid
+        {
+            get { return PDFFileParser.IsPdf(m_Bytes); }
+        }
+
+        public byte[] DocumentBuffer
+        {
+            get { return m_Bytes; }
+        }
+
+        public int GetPageCount()
+        {
+            return m_PageCount;
+        }
+    }
+}

@@ -1,0 +1,105 @@
+// Stand-in for the Unity engine (UnityEngine.UI): InputField, keeping its text and focus and raising its events.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class InputField : Selectable, IPointerClickHandler, ISubmitHandler
+    {
+        [Serializable]
+        public class SubmitEvent : UnityEvent<string>
+        {
+        }
+
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string>
+        {
+        }
+
+        [SerializeField] private SubmitEvent m_OnEndEdit = new SubmitEvent();
+        [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+        [SerializeField] protected string m_Text = string.Empty;
+
+        private bool m_AllowInput;
+
+        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
+        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        public bool isFocused => m_AllowInput;
+
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                value = value ?? "";
+                if (m_Text == value)
+                {
+                    return;
+                }
+                m_Text = value;
+                m_OnValueChanged.Invoke(m_Text);
+            }
+        }
+
+        protected override void OnDisable()
+        {
+            DeactivateInputField();
+            base.OnDisable();
+        }
+
+        public void ActivateInputField()
+        {
+            if (IsActive() && IsInteractable())
+            {
+                m_AllowInput = true;
+            }
+        }
+
+        public void DeactivateInputField()
+        {
+            if (!m_AllowInput)
+            {
+                return;
+            }
+            m_AllowInput = false;
+            m_OnEndEdit.Invoke(m_Text);
+        }
+
+        public override void OnSelect(BaseEventData eventData)
+        {
+            base.OnSelect(eventData);
+            ActivateInputField();
+        }
+
+        public override void OnDeselect(BaseEventData eventData)
+        {
+            DeactivateInputField();
+            base.OnDeselect(eventData);
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button == PointerEventData.InputButton.Left)
+            {
+                ActivateInputField();
+            }
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable())
+            {
+                return;
+            }
+            if (isFocused)
+            {
+                DeactivateInputField();
+            }
+            else
+            {
+                ActivateInputField();
+            }
+        }
+    }
+}
