@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ProjectDawn.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

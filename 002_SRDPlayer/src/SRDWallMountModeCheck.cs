@@ -1,11 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using SRD.Core.Configuration;
 using SRD.Core;
-using SRD.Core.XR;
-using SRD.Core.Factories;
 using DG.Tweening;
-using SRD.Unity;
 
 /// <summary>
 /// Every frame, keeps this object at a preset chosen by wall-mount mode and by scene. EXPLORE and

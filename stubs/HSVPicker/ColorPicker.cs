@@ -159,10 +159,9 @@ namespace HSVPicker
         private void RGBChanged()
         {
             HsvColor hsv = HSVUtil.ConvertRgbToHsv(CurrentColor);
-            // HSVUtil reports the hue as 360 minus the angle; turn it back into the angle that
-            // ConvertHsvToRgb takes. A grey has no hue, so the last hue is kept.
+            // A grey has no hue, so the last hue is kept.
             if (hsv.S > 0)
-                _hue = (float)(((360 - hsv.H) % 360) / 360);
+                _hue = (float)(hsv.H % 360 / 360);
             _saturation = (float)hsv.S;
             _brightness = (float)hsv.V;
         }

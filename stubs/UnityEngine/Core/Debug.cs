@@ -59,6 +59,12 @@ namespace UnityEngine
 
         public static bool isDebugBuild => Host.DebugBuild;
 
+        internal static void ResetLogger()
+        {
+            s_Logger.logEnabled = true;
+            s_Logger.filterLogType = LogType.Log;
+        }
+
         internal static void Write(LogType type, object message, Object context, string stackTrace)
         {
             if (!s_Logger.logEnabled || type > s_Logger.filterLogType && type != LogType.Exception)

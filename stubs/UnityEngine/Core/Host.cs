@@ -410,6 +410,7 @@ namespace UnityEngine
             FrameCount = 0;
             SceneBuilder = null;
             Time.ResetClock();
+            Debug.ResetLogger();
             Random.InitState(0);
             SceneManager.ResetState();
             PlayerPrefs.ResetCache();

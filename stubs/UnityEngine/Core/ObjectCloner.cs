@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         const int MaxDepth = 10;
         static readonly Dictionary<Type, FieldInfo[]> s_CloneFields = new Dictionary<Type, FieldInfo[]>();
+        static readonly Dictionary<Type, bool> s_HasReferences = new Dictionary<Type, bool>();
         static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
         internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
@@ -221,9 +222,19 @@ namespace UnityEngine
             {
                 return e.CloneWith(x => x != null && map.TryGetValue(x, out object m) ? m : x);
             }
+            if (!t.IsValueType && map.TryGetValue(v, out object done))
+            {
+                return done;
+            }
             if (v is Array array)
             {
-                var copy = Array.CreateInstance(t.GetElementType(), array.Length);
+                Type et = t.GetElementType();
+                if (et.IsPrimitive || et.IsEnum || (et.IsValueType && SerializationRules.IsEngineType(et) && !HasReferenceFields(et)))
+                {
+                    return map[v] = array.Clone();
+                }
+                var copy = Array.CreateInstance(et, array.Length);
+                map[v] = copy;
                 for (int i = 0; i < array.Length; i++)
                 {
                     copy.SetValue(CopyValue(array.GetValue(i), map, depth + 1), i);
@@ -233,6 +244,7 @@ namespace UnityEngine
             if (SerializationRules.IsList(t))
             {
                 var copy = (IList)Activator.CreateInstance(t);
+                map[v] = copy;
                 foreach (object item in (IList)v)
                 {
                     copy.Add(CopyValue(item, map, depth + 1));
@@ -244,6 +256,10 @@ namespace UnityEngine
                 return v;
             }
             object result = SerializationRules.CreateInstance(t);
+            if (!t.IsValueType)
+            {
+                map[v] = result;
+            }
             CopyFields(v, result, map, depth + 1);
             return result;
         }
@@ -257,6 +273,19 @@ namespace UnityEngine
         }
 
         static bool HasReferenceFields(Type t)
+        {
+            lock (s_HasReferences)
+            {
+                if (!s_HasReferences.TryGetValue(t, out bool result))
+                {
+                    result = ComputeHasReferenceFields(t);
+                    s_HasReferences[t] = result;
+                }
+                return result;
+            }
+        }
+
+        static bool ComputeHasReferenceFields(Type t)
         {
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {

@@ -159,18 +159,18 @@ namespace UnityEngine
                 return null;
             }
             object value = CreateInstance(t);
-            FillNulls(value, depth + 1);
+            FillNulls(value, depth + 1, new HashSet<object>(ReferenceEqualityComparer.Instance));
             return value;
         }
 
         internal static void FillNulls(object obj)
         {
-            FillNulls(obj, 0);
+            FillNulls(obj, 0, new HashSet<object>(ReferenceEqualityComparer.Instance));
         }
 
-        static void FillNulls(object obj, int depth)
+        static void FillNulls(object obj, int depth, HashSet<object> visited)
         {
-            if (obj == null || depth >= MaxDepth)
+            if (obj == null || depth >= MaxDepth || (!obj.GetType().IsValueType && !visited.Add(obj)))
             {
                 return;
             }
@@ -192,7 +192,7 @@ namespace UnityEngine
                 }
                 else if (t.IsValueType)
                 {
-                    FillNulls(value, depth + 1);
+                    FillNulls(value, depth + 1, visited);
                     f.SetValue(obj, value);
                 }
                 else if (value is IList list && !(value is UnityEventBase))
@@ -205,7 +205,7 @@ namespace UnityEngine
                             object item = list[i] ?? DefaultValue(e, depth);
                             if (item != null && !e.IsValueType)
                             {
-                                FillNulls(item, depth + 1);
+                                FillNulls(item, depth + 1, visited);
                             }
                             list[i] = item;
                         }
@@ -213,7 +213,7 @@ namespace UnityEngine
                 }
                 else if (!(value is string) && !(value is UnityEventBase))
                 {
-                    FillNulls(value, depth + 1);
+                    FillNulls(value, depth + 1, visited);
                 }
             }
         }

@@ -15,32 +15,6 @@ namespace UnityEngine
         Clamp = 1
     }
 
-    public enum PlayMode
-    {
-        StopSameLayer = 0,
-        StopAll = 4
-    }
-
-    public enum AnimationBlendMode
-    {
-        Blend = 0,
-        Additive = 1
-    }
-
-    public enum AnimationCullingType
-    {
-        AlwaysAnimate = 0,
-        BasedOnRenderers = 1
-    }
-
-    public enum WeightedMode
-    {
-        None = 0,
-        In = 1,
-        Out = 2,
-        Both = 3
-    }
-
     [Serializable]
     public struct Keyframe
     {
@@ -48,9 +22,6 @@ namespace UnityEngine
         [SerializeField] private float m_Value;
         [SerializeField] private float m_InTangent;
         [SerializeField] private float m_OutTangent;
-        [SerializeField] private float m_InWeight;
-        [SerializeField] private float m_OutWeight;
-        [SerializeField] private WeightedMode m_WeightedMode;
 
         public Keyframe(float time, float value) : this(time, value, 0f, 0f)
         {
@@ -62,29 +33,16 @@ namespace UnityEngine
             m_Value = value;
             m_InTangent = inTangent;
             m_OutTangent = outTangent;
-            m_InWeight = 1f / 3f;
-            m_OutWeight = 1f / 3f;
-            m_WeightedMode = WeightedMode.None;
-        }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent, float inWeight, float outWeight)
-            : this(time, value, inTangent, outTangent)
-        {
-            m_InWeight = inWeight;
-            m_OutWeight = outWeight;
         }
 
         public float time { get => m_Time; set => m_Time = value; }
         public float value { get => m_Value; set => m_Value = value; }
         public float inTangent { get => m_InTangent; set => m_InTangent = value; }
         public float outTangent { get => m_OutTangent; set => m_OutTangent = value; }
-        public float inWeight { get => m_InWeight; set => m_InWeight = value; }
-        public float outWeight { get => m_OutWeight; set => m_OutWeight = value; }
-        public WeightedMode weightedMode { get => m_WeightedMode; set => m_WeightedMode = value; }
     }
 
     [Serializable]
-    public class AnimationCurve : IEquatable<AnimationCurve>
+    public class AnimationCurve
     {
         [SerializeField] private List<Keyframe> m_Keys = new List<Keyframe>();
 
@@ -162,17 +120,6 @@ namespace UnityEngine
             }
             return index;
         }
-
-        public int MoveKey(int index, Keyframe key)
-        {
-            Keys.RemoveAt(index);
-            int i = AddKey(key);
-            return i >= 0 ? i : index;
-        }
-
-        public void RemoveKey(int index) => Keys.RemoveAt(index);
-
-        public void ClearKeys() => Keys.Clear();
 
         public void SmoothTangents(int index, float weight)
         {
@@ -291,8 +238,6 @@ namespace UnityEngine
             return h00 * a.value + h10 * dt * m0 + h01 * b.value + h11 * dt * m1;
         }
 
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) => Linear(timeStart, value, timeEnd, value);
-
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             if (timeStart == timeEnd)
@@ -311,36 +256,6 @@ namespace UnityEngine
             }
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
         }
-
-        public bool Equals(AnimationCurve other)
-        {
-            if (other == null || other.length != length)
-            {
-                return false;
-            }
-            for (int i = 0; i < length; i++)
-            {
-                if (!Keys[i].Equals(other.Keys[i]))
-                {
-                    return false;
-                }
-            }
-            return true;
-        }
-
-        public override bool Equals(object o) => o is AnimationCurve c && Equals(c);
-
-        public override int GetHashCode() => length;
-    }
-
-    public sealed class AnimationEvent
-    {
-        public float time;
-        public string functionName = "";
-        public string stringParameter = "";
-        public float floatParameter;
-        public int intParameter;
-        public Object objectReferenceParameter;
     }
 
     public sealed class AnimationClip : Object
@@ -354,7 +269,6 @@ namespace UnityEngine
         }
 
         internal readonly List<Binding> m_Bindings = new List<Binding>();
-        private readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
 
         public AnimationClip()
         {
@@ -364,9 +278,6 @@ namespace UnityEngine
         public float frameRate { get; set; } = 60f;
         public bool legacy { get; set; }
         public WrapMode wrapMode { get; set; }
-        public Bounds localBounds { get; set; }
-        public bool empty => m_Bindings.Count == 0;
-        public bool isLooping => wrapMode == WrapMode.Loop;
 
         public float length
         {
@@ -382,24 +293,6 @@ namespace UnityEngine
                 }
                 return len;
             }
-        }
-
-        public AnimationEvent[] events
-        {
-            get => m_Events.ToArray();
-            set
-            {
-                m_Events.Clear();
-                if (value != null)
-                {
-                    m_Events.AddRange(value);
-                }
-            }
-        }
-
-        public void AddEvent(AnimationEvent evt)
-        {
-            m_Events.Add(evt);
         }
 
         public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
@@ -471,14 +364,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public void SampleAnimation(GameObject go, float time)
-        {
-            if (go != null)
-            {
-                Animation.ApplyClip(this, go.transform, time, null);
-            }
-        }
     }
 
     public sealed class AnimationState
@@ -492,8 +377,6 @@ namespace UnityEngine
         public bool enabled { get; set; }
         public float weight { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
-        public int layer { get; set; }
-        public AnimationBlendMode blendMode { get; set; }
 
         public float speed
         {
@@ -512,16 +395,6 @@ namespace UnityEngine
             }
             set => time = value * length;
         }
-
-        public float normalizedSpeed
-        {
-            get
-            {
-                float len = length;
-                return len > 0f ? speed / len : 0f;
-            }
-            set => speed = value * length;
-        }
     }
 
     public sealed class Animation : Behaviour, IEnumerable
@@ -532,11 +405,6 @@ namespace UnityEngine
         [SerializeField] private List<AnimationState> m_States = new List<AnimationState>();
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
-        public WrapMode wrapMode { get; set; }
-        public bool animatePhysics { get; set; }
-        public AnimationCullingType cullingType { get; set; }
-        public Bounds localBounds { get; set; }
 
         private List<AnimationState> States => m_States ?? (m_States = new List<AnimationState>());
 
@@ -584,35 +452,23 @@ namespace UnityEngine
             }
         }
 
-        public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame) => AddClip(clip, newName);
-
-        public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame, bool addLoopFrame) => AddClip(clip, newName);
-
-        public void RemoveClip(string clipName) => States.RemoveAll(s => s.name == clipName);
-
-        public void RemoveClip(AnimationClip clip) => States.RemoveAll(s => s.clip == clip);
-
         public bool IsPlaying(string name)
         {
             AnimationState s = this[name];
             return s != null && s.enabled;
         }
 
-        public bool Play() => Play(PlayMode.StopSameLayer);
-
-        public bool Play(PlayMode mode)
+        public bool Play()
         {
             if (clip == null)
             {
                 return false;
             }
             AnimationState state = States.Find(s => s.clip == clip) ?? this[clip.name];
-            return state != null && Play(state.name, mode);
+            return state != null && Play(state.name);
         }
 
-        public bool Play(string animation) => Play(animation, PlayMode.StopSameLayer);
-
-        public bool Play(string animation, PlayMode mode)
+        public bool Play(string animation)
         {
             AnimationState state = this[animation];
             if (state == null)
@@ -622,7 +478,7 @@ namespace UnityEngine
             }
             foreach (AnimationState s in States)
             {
-                if (s != state && s.enabled && (mode == PlayMode.StopAll || s.layer == state.layer))
+                if (s != state && s.enabled)
                 {
                     s.enabled = false;
                     s.time = 0f;
@@ -634,24 +490,6 @@ namespace UnityEngine
             Host.FrameStart -= s_Tick;
             Host.FrameStart += s_Tick;
             return true;
-        }
-
-        public void CrossFade(string animation) => Play(animation);
-
-        public void CrossFade(string animation, float fadeLength) => Play(animation);
-
-        public void CrossFade(string animation, float fadeLength, PlayMode mode) => Play(animation, mode);
-
-        public void Blend(string animation)
-        {
-            AnimationState state = this[animation];
-            if (state != null)
-            {
-                state.enabled = true;
-                s_Active.Add(this);
-                Host.FrameStart -= s_Tick;
-                Host.FrameStart += s_Tick;
-            }
         }
 
         public void Stop()
@@ -669,23 +507,6 @@ namespace UnityEngine
             if (s != null)
             {
                 s.enabled = false;
-                s.time = 0f;
-            }
-        }
-
-        public void Rewind()
-        {
-            foreach (AnimationState s in States)
-            {
-                s.time = 0f;
-            }
-        }
-
-        public void Rewind(string name)
-        {
-            AnimationState s = this[name];
-            if (s != null)
-            {
                 s.time = 0f;
             }
         }

@@ -13,39 +13,11 @@ namespace UnityEngine
         Nothing = 4
     }
 
-    [Flags]
-    public enum DepthTextureMode
-    {
-        None = 0,
-        Depth = 1,
-        DepthNormals = 2,
-        MotionVectors = 4
-    }
-
     public class Camera : Behaviour
     {
-        public enum StereoscopicEye
-        {
-            Left,
-            Right
-        }
-
-        public enum MonoOrStereoscopicEye
-        {
-            Left,
-            Right,
-            Mono
-        }
-
-        public delegate void CameraCallback(Camera cam);
-
-        public static CameraCallback onPreCull;
-        public static CameraCallback onPreRender;
-        public static CameraCallback onPostRender;
-
         private float m_Aspect = -1f;
-        private Matrix4x4? m_Projection;
-        private Matrix4x4? m_WorldToCamera;
+        private Matrix4x4 m_Projection;
+        private bool m_HasProjection;
 
         public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
@@ -58,18 +30,6 @@ namespace UnityEngine
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
         public float depth { get; set; }
-        public int targetDisplay { get; set; }
-        public bool allowHDR { get; set; } = true;
-        public bool allowMSAA { get; set; } = true;
-        public bool useOcclusionCulling { get; set; } = true;
-        public DepthTextureMode depthTextureMode { get; set; }
-        public bool stereoEnabled => false;
-        public float stereoSeparation { get; set; } = 0.022f;
-        public float stereoConvergence { get; set; } = 10f;
-        public bool usePhysicalProperties { get; set; }
-        public Vector2 sensorSize { get; set; } = new Vector2(36f, 24f);
-        public Vector2 lensShift { get; set; }
-        public float focalLength { get; set; } = 50f;
 
         public static Camera main
         {
@@ -95,10 +55,6 @@ namespace UnityEngine
             }
         }
 
-        public static Camera current => null;
-
-        public static int allCamerasCount => allCameras.Length;
-
         public static Camera[] allCameras
         {
             get
@@ -115,18 +71,8 @@ namespace UnityEngine
             }
         }
 
-        public static int GetAllCameras(Camera[] cameras)
-        {
-            Camera[] all = allCameras;
-            int n = Math.Min(all.Length, cameras.Length);
-            Array.Copy(all, cameras, n);
-            return n;
-        }
-
         public int pixelWidth => (int)Math.Round(pixelRect.width);
         public int pixelHeight => (int)Math.Round(pixelRect.height);
-        public int scaledPixelWidth => pixelWidth;
-        public int scaledPixelHeight => pixelHeight;
 
         private int TargetWidth => targetTexture != null ? targetTexture.width : Screen.width;
         private int TargetHeight => targetTexture != null ? targetTexture.height : Screen.height;
@@ -169,9 +115,9 @@ namespace UnityEngine
         {
             get
             {
-                if (m_Projection.HasValue)
+                if (m_HasProjection)
                 {
-                    return m_Projection.Value;
+                    return m_Projection;
                 }
                 if (orthographic)
                 {
@@ -181,42 +127,28 @@ namespace UnityEngine
                 }
                 return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
             }
-            set => m_Projection = value;
-        }
-
-        public Matrix4x4 nonJitteredProjectionMatrix
-        {
-            get => projectionMatrix;
-            set => projectionMatrix = value;
+            set
+            {
+                m_Projection = value;
+                m_HasProjection = true;
+            }
         }
 
         public void ResetProjectionMatrix()
         {
-            m_Projection = null;
+            m_HasProjection = false;
         }
 
         public Matrix4x4 worldToCameraMatrix
         {
             get
             {
-                if (m_WorldToCamera.HasValue)
-                {
-                    return m_WorldToCamera.Value;
-                }
                 Matrix4x4 camToWorld = Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one);
                 return Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * camToWorld.inverse;
             }
-            set => m_WorldToCamera = value;
         }
 
         public Matrix4x4 cameraToWorldMatrix => worldToCameraMatrix.inverse;
-
-        public void ResetWorldToCameraMatrix()
-        {
-            m_WorldToCamera = null;
-        }
-
-        public Matrix4x4 previousViewProjectionMatrix => projectionMatrix * worldToCameraMatrix;
 
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
@@ -226,16 +158,7 @@ namespace UnityEngine
             return new Vector3((clip.x / w + 1f) * 0.5f, (clip.y / w + 1f) * 0.5f, -view.z);
         }
 
-        public Vector3 WorldToViewportPoint(Vector3 position, MonoOrStereoscopicEye eye) => WorldToViewportPoint(position);
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 vp = WorldToViewportPoint(position);
-            Rect pr = pixelRect;
-            return new Vector3(pr.x + vp.x * pr.width, pr.y + vp.y * pr.height, vp.z);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position, MonoOrStereoscopicEye eye) => WorldToScreenPoint(position);
+        public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
 
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
@@ -248,8 +171,6 @@ namespace UnityEngine
             Vector3 view = proj.inverse.MultiplyPoint(ndc);
             return cameraToWorldMatrix.MultiplyPoint3x4(view);
         }
-
-        public Vector3 ViewportToWorldPoint(Vector3 position, MonoOrStereoscopicEye eye) => ViewportToWorldPoint(position);
 
         public Vector3 ScreenToViewportPoint(Vector3 position)
         {
@@ -265,8 +186,6 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
 
-        public Vector3 ScreenToWorldPoint(Vector3 position, MonoOrStereoscopicEye eye) => ScreenToWorldPoint(position);
-
         public Ray ViewportPointToRay(Vector3 pos)
         {
             Vector3 near = ViewportToWorldPoint(new Vector3(pos.x, pos.y, nearClipPlane));
@@ -274,41 +193,10 @@ namespace UnityEngine
             return new Ray(near, far - near);
         }
 
-        public Ray ViewportPointToRay(Vector3 pos, MonoOrStereoscopicEye eye) => ViewportPointToRay(pos);
-
         public Ray ScreenPointToRay(Vector3 pos) => ViewportPointToRay(ScreenToViewportPoint(pos));
-
-        public Ray ScreenPointToRay(Vector3 pos, MonoOrStereoscopicEye eye) => ScreenPointToRay(pos);
 
         public void Render()
         {
-        }
-
-        public void CopyFrom(Camera other)
-        {
-            if (other == null)
-            {
-                return;
-            }
-            fieldOfView = other.fieldOfView;
-            orthographic = other.orthographic;
-            orthographicSize = other.orthographicSize;
-            nearClipPlane = other.nearClipPlane;
-            farClipPlane = other.farClipPlane;
-            rect = other.rect;
-            targetTexture = other.targetTexture;
-            cullingMask = other.cullingMask;
-            clearFlags = other.clearFlags;
-            backgroundColor = other.backgroundColor;
-            depth = other.depth;
-            m_Aspect = other.m_Aspect;
-            m_Projection = other.m_Projection;
-            m_WorldToCamera = other.m_WorldToCamera;
-            if (transform != null && other.transform != null)
-            {
-                transform.position = other.transform.position;
-                transform.rotation = other.transform.rotation;
-            }
         }
     }
 }

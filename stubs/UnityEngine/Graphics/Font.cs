@@ -19,11 +19,6 @@ namespace UnityEngine
         public int advance;
         public int glyphWidth;
         public int glyphHeight;
-        public int bearing;
-        public int minY;
-        public int maxY;
-        public int minX;
-        public int maxX;
     }
 
     public sealed class Font : Object
@@ -38,38 +33,16 @@ namespace UnityEngine
         }
 
         public int fontSize { get; set; } = 16;
-        public bool dynamic => true;
-        public int ascent => (int)Math.Round(fontSize * 0.8f);
-        public int lineHeight => (int)Math.Round(fontSize * 1.15f);
-        public string[] fontNames { get; set; } = new string[0];
-        public Material material { get; set; }
-
-        public static Font CreateDynamicFontFromOSFont(string fontname, int size) => new Font(fontname) { fontSize = size };
-
-        public static Font CreateDynamicFontFromOSFont(string[] fontnames, int size) =>
-            new Font(fontnames != null && fontnames.Length > 0 ? fontnames[0] : "") { fontSize = size, fontNames = fontnames ?? new string[0] };
-
-        public static string[] GetOSInstalledFontNames() => new string[0];
 
         public bool HasCharacter(char c) => !char.IsControl(c);
-
-        public void RequestCharactersInTexture(string characters)
-        {
-        }
-
-        public void RequestCharactersInTexture(string characters, int size)
-        {
-        }
 
         public void RequestCharactersInTexture(string characters, int size, FontStyle style)
         {
         }
 
-        public bool GetCharacterInfo(char ch, out CharacterInfo info) => GetCharacterInfo(ch, out info, 0, FontStyle.Normal);
-
         public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) => GetCharacterInfo(ch, out info, size, FontStyle.Normal);
 
-        // Without glyph data every printable character gets a monospace advance of 0.6 em.
+        // Without glyph data every printable character gets a monospace advance: 0.6 em, 0.3 em for white space.
         public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
         {
             info = new CharacterInfo();
@@ -81,13 +54,9 @@ namespace UnityEngine
             info.index = ch;
             info.size = size;
             info.style = style;
-            info.advance = char.IsWhiteSpace(ch) ? (int)Math.Round(px * 0.3f) : (int)Math.Round(px * 0.6f);
+            info.advance = (int)Math.Round(px * (char.IsWhiteSpace(ch) ? 0.3f : 0.6f));
             info.glyphWidth = char.IsWhiteSpace(ch) ? 0 : info.advance;
             info.glyphHeight = px;
-            info.minX = 0;
-            info.maxX = info.glyphWidth;
-            info.minY = 0;
-            info.maxY = px;
             return true;
         }
     }

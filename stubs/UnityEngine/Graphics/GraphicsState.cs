@@ -8,24 +8,19 @@ namespace UnityEngine
         internal static void Reset()
         {
             RenderTexture.active = null;
-            Screen.SetResolution(1920, 1080, true);
-            Screen.fullScreenMode = FullScreenMode.FullScreenWindow;
+            Screen.SetResolution(1920, 1080, FullScreenMode.FullScreenWindow);
             Screen.sleepTimeout = SleepTimeout.SystemSetting;
             Cursor.visible = true;
             Cursor.lockState = CursorLockMode.None;
             QualitySettings.vSyncCount = 1;
+            QualitySettings.renderPipeline = null;
             RenderSettings.ambientMode = AmbientMode.Skybox;
             RenderSettings.ambientSkyColor = new Color(0.212f, 0.227f, 0.259f, 1f);
             RenderSettings.skybox = null;
-            RenderSettings.sun = null;
             GraphicsSettings.defaultRenderPipeline = null;
-            QualitySettings.renderPipeline = null;
             Physics.queriesHitTriggers = true;
             AudioListener.volume = 1f;
             AudioListener.pause = false;
-            Camera.onPreCull = null;
-            Camera.onPreRender = null;
-            Camera.onPostRender = null;
             RenderPipelineManager.ResetEvents();
             Animation.ResetPlaying();
         }

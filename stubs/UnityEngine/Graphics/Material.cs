@@ -4,16 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum MaterialGlobalIlluminationFlags
-    {
-        None = 0,
-        RealtimeEmissive = 1,
-        BakedEmissive = 2,
-        EmissiveIsBlack = 4,
-        AnyEmissive = 3
-    }
-
     internal sealed class PropertyStore : Dictionary<string, object>
     {
         public PropertyStore()
@@ -53,60 +43,15 @@ namespace UnityEngine
             return 0f;
         }
 
-        internal int GetInt(string name)
-        {
-            if (name != null && TryGetValue(name, out object v))
-            {
-                if (v is int i)
-                {
-                    return i;
-                }
-                if (v is float f)
-                {
-                    return (int)f;
-                }
-            }
-            return 0;
-        }
-
         internal void SetFloat(string name, float value) => this[name] = value;
-
-        internal void SetInt(string name, int value) => this[name] = value;
 
         internal void SetVector(string name, Vector4 value) => this[name] = value;
 
         internal void SetTexture(string name, Texture value) => this[name] = value;
 
-        internal void SetMatrix(string name, Matrix4x4 value) => this[name] = value;
-
         internal Vector4 GetVector(string name) => name != null && TryGetValue(name, out object v) && v is Vector4 vec ? vec : Vector4.zero;
 
         internal Texture GetTexture(string name) => name != null && TryGetValue(name, out object v) ? v as Texture : null;
-
-        internal bool TryGetMatrix(string name, out Matrix4x4 m)
-        {
-            if (name != null && TryGetValue(name, out object v) && v is Matrix4x4 mm)
-            {
-                m = mm;
-                return true;
-            }
-            m = Matrix4x4.identity;
-            return false;
-        }
-
-        internal IEnumerable<string> TextureNames
-        {
-            get
-            {
-                foreach (KeyValuePair<string, object> p in this)
-                {
-                    if (p.Value is Texture)
-                    {
-                        yield return p.Key;
-                    }
-                }
-            }
-        }
     }
 
     public class Shader : Object
@@ -114,9 +59,8 @@ namespace UnityEngine
         private static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
         private static readonly Dictionary<string, int> s_Ids = new Dictionary<string, int>();
         private static readonly List<string> s_IdNames = new List<string>();
-        private static readonly HashSet<string> s_GlobalKeywords = new HashSet<string>();
-        private static readonly PropertyStore s_Globals = new PropertyStore();
 
+        // Properties that HDRP's Lit and Unlit shaders declare (HasProperty answers from them), with their defaults.
         private static readonly string[] s_Common =
         {
             "_Color", "_MainTex", "_EmissionColor", "_SurfaceType", "_BlendMode", "_AlphaCutoff", "_AlphaCutoffEnable",
@@ -139,20 +83,20 @@ namespace UnityEngine
 
         private readonly HashSet<string> m_Properties = new HashSet<string>();
         private readonly Dictionary<string, float> m_DefaultFloats = new Dictionary<string, float>();
-        private readonly Dictionary<string, Vector4> m_DefaultVectors = new Dictionary<string, Vector4>();
+        private readonly Dictionary<string, Color> m_DefaultColors = new Dictionary<string, Color>();
 
         private Shader(string shaderName)
         {
             name = shaderName;
             string lower = shaderName.ToLowerInvariant();
-            bool lit = lower.EndsWith("/lit") || lower == "standard" || lower.EndsWith("layeredlit") || lower.EndsWith("/simple lit");
+            bool lit = lower.EndsWith("/lit") || lower.EndsWith("layeredlit") || lower == "standard";
             bool unlit = lower.EndsWith("/unlit");
             if (lit || unlit)
             {
                 m_Properties.UnionWith(s_Common);
-                m_DefaultVectors["_Color"] = Color.white;
-                m_DefaultVectors["_EmissiveColor"] = Color.black;
-                m_DefaultVectors["_EmissionColor"] = Color.black;
+                m_DefaultColors["_Color"] = Color.white;
+                m_DefaultColors["_EmissiveColor"] = Color.black;
+                m_DefaultColors["_EmissionColor"] = Color.black;
                 m_DefaultFloats["_ZWrite"] = 1f;
                 m_DefaultFloats["_SrcBlend"] = 1f;
                 m_DefaultFloats["_CullMode"] = 2f;
@@ -165,8 +109,8 @@ namespace UnityEngine
                 m_Properties.UnionWith(s_Lit);
                 mainColorProperty = "_BaseColor";
                 mainTextureProperty = "_BaseColorMap";
-                m_DefaultVectors["_BaseColor"] = Color.white;
-                m_DefaultVectors["_SpecularColor"] = Color.white;
+                m_DefaultColors["_BaseColor"] = Color.white;
+                m_DefaultColors["_SpecularColor"] = Color.white;
                 m_DefaultFloats["_Smoothness"] = 0.5f;
                 m_DefaultFloats["_NormalScale"] = 1f;
                 m_DefaultFloats["_MaterialID"] = 1f;
@@ -181,17 +125,12 @@ namespace UnityEngine
                 m_Properties.UnionWith(s_Unlit);
                 mainColorProperty = "_UnlitColor";
                 mainTextureProperty = "_UnlitColorMap";
-                m_DefaultVectors["_UnlitColor"] = Color.white;
+                m_DefaultColors["_UnlitColor"] = Color.white;
             }
         }
 
         internal string mainColorProperty { get; } = "_Color";
         internal string mainTextureProperty { get; } = "_MainTex";
-
-        public bool isSupported => true;
-        public int renderQueue => 2000;
-        public int maximumLOD { get; set; } = -1;
-        public static int globalMaximumLOD { get; set; } = int.MaxValue;
 
         internal bool Declares(string propertyName) => propertyName != null && m_Properties.Contains(propertyName);
 
@@ -204,7 +143,7 @@ namespace UnityEngine
                     store.SetFloat(p.Key, p.Value);
                 }
             }
-            foreach (KeyValuePair<string, Vector4> p in m_DefaultVectors)
+            foreach (KeyValuePair<string, Color> p in m_DefaultColors)
             {
                 if (!store.Has(p.Key))
                 {
@@ -251,24 +190,6 @@ namespace UnityEngine
                 return id >= 1 && id <= s_IdNames.Count ? s_IdNames[id - 1] : "";
             }
         }
-
-        public static void EnableKeyword(string keyword) => s_GlobalKeywords.Add(keyword);
-        public static void DisableKeyword(string keyword) => s_GlobalKeywords.Remove(keyword);
-        public static bool IsKeywordEnabled(string keyword) => s_GlobalKeywords.Contains(keyword);
-        public static void SetGlobalFloat(string name, float value) => s_Globals.SetFloat(name, value);
-        public static void SetGlobalFloat(int nameID, float value) => s_Globals.SetFloat(IdToName(nameID), value);
-        public static void SetGlobalInt(string name, int value) => s_Globals.SetInt(name, value);
-        public static void SetGlobalColor(string name, Color value) => s_Globals.SetVector(name, value);
-        public static void SetGlobalColor(int nameID, Color value) => s_Globals.SetVector(IdToName(nameID), value);
-        public static void SetGlobalVector(string name, Vector4 value) => s_Globals.SetVector(name, value);
-        public static void SetGlobalVector(int nameID, Vector4 value) => s_Globals.SetVector(IdToName(nameID), value);
-        public static void SetGlobalTexture(string name, Texture value) => s_Globals.SetTexture(name, value);
-        public static void SetGlobalTexture(int nameID, Texture value) => s_Globals.SetTexture(IdToName(nameID), value);
-        public static float GetGlobalFloat(string name) => s_Globals.GetFloat(name);
-        public static int GetGlobalInt(string name) => s_Globals.GetInt(name);
-        public static Color GetGlobalColor(string name) => s_Globals.GetVector(name);
-        public static Vector4 GetGlobalVector(string name) => s_Globals.GetVector(name);
-        public static Texture GetGlobalTexture(string name) => s_Globals.GetTexture(name);
     }
 
     public class Material : Object
@@ -304,9 +225,6 @@ namespace UnityEngine
                 m_Tags[t.Key] = t.Value;
             }
             m_DisabledPasses.UnionWith(source.m_DisabledPasses);
-            enableInstancing = source.enableInstancing;
-            globalIlluminationFlags = source.globalIlluminationFlags;
-            doubleSidedGI = source.doubleSidedGI;
         }
 
         public Shader shader
@@ -334,110 +252,28 @@ namespace UnityEngine
             set => SetTexture(TextureName, value);
         }
 
-        public Vector2 mainTextureOffset
-        {
-            get => GetTextureOffset(TextureName);
-            set => SetTextureOffset(TextureName, value);
-        }
-
-        public Vector2 mainTextureScale
-        {
-            get => GetTextureScale(TextureName);
-            set => SetTextureScale(TextureName, value);
-        }
-
         public int renderQueue
         {
-            get => m_RenderQueue >= 0 ? m_RenderQueue : (m_Shader != null ? m_Shader.renderQueue : 2000);
+            get => m_RenderQueue >= 0 ? m_RenderQueue : 2000;
             set => m_RenderQueue = value;
         }
 
-        public bool enableInstancing { get; set; }
-        public MaterialGlobalIlluminationFlags globalIlluminationFlags { get; set; } = MaterialGlobalIlluminationFlags.EmissiveIsBlack;
-        public bool doubleSidedGI { get; set; }
-        public int passCount => 1;
-
-        public string[] shaderKeywords
-        {
-            get => new List<string>(m_Keywords).ToArray();
-            set
-            {
-                m_Keywords.Clear();
-                if (value != null)
-                {
-                    foreach (string k in value)
-                    {
-                        if (!string.IsNullOrEmpty(k))
-                        {
-                            m_Keywords.Add(k);
-                        }
-                    }
-                }
-            }
-        }
-
-        public bool HasProperty(string name) => (m_Shader != null && m_Shader.Declares(name)) || (name != null && m_Props.Has(name));
+        public bool HasProperty(string name) => (m_Shader != null && m_Shader.Declares(name)) || m_Props.Has(name);
         public bool HasProperty(int nameID) => HasProperty(Shader.IdToName(nameID));
-        public bool HasFloat(string name) => HasProperty(name);
-        public bool HasColor(string name) => HasProperty(name);
-        public bool HasTexture(string name) => HasProperty(name);
-        public bool HasVector(string name) => HasProperty(name);
-        public bool HasInt(string name) => HasProperty(name);
-
         public void SetFloat(string name, float value) => m_Props.SetFloat(name, value);
         public void SetFloat(int nameID, float value) => SetFloat(Shader.IdToName(nameID), value);
         public float GetFloat(string name) => m_Props.GetFloat(name);
         public float GetFloat(int nameID) => GetFloat(Shader.IdToName(nameID));
         public void SetInt(string name, int value) => m_Props.SetFloat(name, value);
-        public void SetInt(int nameID, int value) => SetInt(Shader.IdToName(nameID), value);
         public int GetInt(string name) => (int)m_Props.GetFloat(name);
-        public int GetInt(int nameID) => GetInt(Shader.IdToName(nameID));
-        public void SetInteger(string name, int value) => m_Props.SetInt(name, value);
-        public void SetInteger(int nameID, int value) => SetInteger(Shader.IdToName(nameID), value);
-        public int GetInteger(string name) => m_Props.GetInt(name);
-        public int GetInteger(int nameID) => GetInteger(Shader.IdToName(nameID));
         public void SetColor(string name, Color value) => m_Props.SetVector(name, value);
         public void SetColor(int nameID, Color value) => SetColor(Shader.IdToName(nameID), value);
         public Color GetColor(string name) => m_Props.GetVector(name);
         public Color GetColor(int nameID) => GetColor(Shader.IdToName(nameID));
         public void SetVector(string name, Vector4 value) => m_Props.SetVector(name, value);
-        public void SetVector(int nameID, Vector4 value) => SetVector(Shader.IdToName(nameID), value);
         public Vector4 GetVector(string name) => m_Props.GetVector(name);
-        public Vector4 GetVector(int nameID) => GetVector(Shader.IdToName(nameID));
-        public void SetMatrix(string name, Matrix4x4 value) => m_Props.SetMatrix(name, value);
-        public Matrix4x4 GetMatrix(string name) => m_Props.TryGetMatrix(name, out Matrix4x4 m) ? m : Matrix4x4.identity;
         public void SetTexture(string name, Texture value) => m_Props.SetTexture(name, value);
-        public void SetTexture(int nameID, Texture value) => SetTexture(Shader.IdToName(nameID), value);
         public Texture GetTexture(string name) => m_Props.GetTexture(name);
-        public Texture GetTexture(int nameID) => GetTexture(Shader.IdToName(nameID));
-
-        public void SetTextureOffset(string name, Vector2 value)
-        {
-            Vector4 st = GetST(name);
-            m_Props.SetVector(name + "_ST", new Vector4(st.x, st.y, value.x, value.y));
-        }
-
-        public void SetTextureScale(string name, Vector2 value)
-        {
-            Vector4 st = GetST(name);
-            m_Props.SetVector(name + "_ST", new Vector4(value.x, value.y, st.z, st.w));
-        }
-
-        public Vector2 GetTextureOffset(string name)
-        {
-            Vector4 st = GetST(name);
-            return new Vector2(st.z, st.w);
-        }
-
-        public Vector2 GetTextureScale(string name)
-        {
-            Vector4 st = GetST(name);
-            return new Vector2(st.x, st.y);
-        }
-
-        private Vector4 GetST(string name) => m_Props.Has(name + "_ST") ? m_Props.GetVector(name + "_ST") : new Vector4(1f, 1f, 0f, 0f);
-
-        public string[] GetTexturePropertyNames() => new List<string>(m_Props.TextureNames).ToArray();
 
         public void EnableKeyword(string keyword)
         {
@@ -468,8 +304,6 @@ namespace UnityEngine
                 m_Tags[tag] = val;
             }
         }
-
-        public string GetTag(string tag, bool searchFallbacks) => GetTag(tag, searchFallbacks, "");
 
         public string GetTag(string tag, bool searchFallbacks, string defaultValue) => m_Tags.TryGetValue(tag, out string v) ? v : defaultValue;
 
@@ -509,32 +343,24 @@ namespace UnityEngine
 
         internal void CopyFrom(MaterialPropertyBlock other) => m_Props.CopyFrom(other.m_Props);
 
-        public bool HasProperty(string name) => m_Props.Has(name);
         public void SetFloat(string name, float value) => m_Props.SetFloat(name, value);
         public void SetFloat(int nameID, float value) => SetFloat(Shader.IdToName(nameID), value);
         public float GetFloat(string name) => m_Props.GetFloat(name);
         public float GetFloat(int nameID) => GetFloat(Shader.IdToName(nameID));
-        public void SetInt(string name, int value) => m_Props.SetFloat(name, value);
-        public int GetInt(string name) => (int)m_Props.GetFloat(name);
         public void SetColor(string name, Color value) => m_Props.SetVector(name, value);
         public void SetColor(int nameID, Color value) => SetColor(Shader.IdToName(nameID), value);
         public Color GetColor(string name) => m_Props.GetVector(name);
         public Color GetColor(int nameID) => GetColor(Shader.IdToName(nameID));
         public void SetVector(string name, Vector4 value) => m_Props.SetVector(name, value);
-        public void SetVector(int nameID, Vector4 value) => SetVector(Shader.IdToName(nameID), value);
         public Vector4 GetVector(string name) => m_Props.GetVector(name);
-        public Vector4 GetVector(int nameID) => GetVector(Shader.IdToName(nameID));
         public void SetTexture(string name, Texture value) => m_Props.SetTexture(name, value);
-        public void SetTexture(int nameID, Texture value) => SetTexture(Shader.IdToName(nameID), value);
         public Texture GetTexture(string name) => m_Props.GetTexture(name);
-        public Texture GetTexture(int nameID) => GetTexture(Shader.IdToName(nameID));
     }
 
     public sealed class ComputeShader : Object
     {
         private readonly List<string> m_Kernels = new List<string>();
         private readonly PropertyStore m_Props = new PropertyStore();
-        private readonly Dictionary<string, Texture> m_KernelTextures = new Dictionary<string, Texture>();
 
         public int FindKernel(string name)
         {
@@ -547,14 +373,11 @@ namespace UnityEngine
             return index;
         }
 
-        public bool HasKernel(string name) => m_Kernels.Contains(name);
+        public void SetTexture(int kernelIndex, string name, Texture texture) => m_Props.SetTexture(kernelIndex + ":" + name, texture);
 
-        public void SetTexture(int kernelIndex, string name, Texture texture) => m_KernelTextures[kernelIndex + ":" + name] = texture;
-        public void SetBool(string name, bool val) => m_Props.SetInt(name, val ? 1 : 0);
-        public void SetInt(string name, int val) => m_Props.SetInt(name, val);
-        public void SetFloat(string name, float val) => m_Props.SetFloat(name, val);
-        public void SetVector(string name, Vector4 val) => m_Props.SetVector(name, val);
+        public void SetBool(string name, bool val) => m_Props.SetFloat(name, val ? 1f : 0f);
 
+        // Compute kernels are GPU code: the stand-in keeps the bound values and runs nothing.
         public void Dispatch(int kernelIndex, int threadGroupsX, int threadGroupsY, int threadGroupsZ)
         {
         }

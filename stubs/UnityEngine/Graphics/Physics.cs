@@ -35,14 +35,6 @@ namespace UnityEngine
         }
 
         public bool isTrigger { get; set; }
-        public float contactOffset { get; set; } = 0.01f;
-        public PhysicMaterial sharedMaterial { get; set; }
-
-        public PhysicMaterial material
-        {
-            get => sharedMaterial;
-            set => sharedMaterial = value;
-        }
 
         internal virtual Bounds LocalBounds => new Bounds();
 
@@ -53,19 +45,6 @@ namespace UnityEngine
                 Transform t = transform;
                 return t != null ? Renderer.TransformBounds(LocalBounds, t.localToWorldMatrix) : LocalBounds;
             }
-        }
-
-        public Vector3 ClosestPointOnBounds(Vector3 position) => bounds.ClosestPoint(position);
-
-        public Vector3 ClosestPoint(Vector3 position)
-        {
-            Transform t = transform;
-            if (t == null)
-            {
-                return LocalBounds.ClosestPoint(position);
-            }
-            Vector3 local = t.worldToLocalMatrix.MultiplyPoint3x4(position);
-            return t.localToWorldMatrix.MultiplyPoint3x4(LocalBounds.ClosestPoint(local));
         }
 
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
@@ -146,13 +125,6 @@ namespace UnityEngine
             normal = toLocal.transpose.MultiplyVector(ln).normalized;
             return true;
         }
-    }
-
-    public class PhysicMaterial : Object
-    {
-        public float bounciness { get; set; }
-        public float dynamicFriction { get; set; } = 0.6f;
-        public float staticFriction { get; set; } = 0.6f;
     }
 
     public class BoxCollider : Collider
@@ -297,9 +269,6 @@ namespace UnityEngine
         public const int AllLayers = -1;
 
         public static bool queriesHitTriggers { get; set; } = true;
-        public static bool queriesHitBackfaces { get; set; }
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
-        public static bool autoSimulation { get; set; } = true;
 
         private static List<RaycastHit> CastAll(Ray ray, float maxDistance, int layerMask, QueryTriggerInteraction qti)
         {
@@ -389,20 +358,5 @@ namespace UnityEngine
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) => RaycastAll(new Ray(origin, direction), maxDistance);
 
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) => RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
-
-        public static int RaycastNonAlloc(Ray ray, RaycastHit[] results) => RaycastNonAlloc(ray, results, float.PositiveInfinity, DefaultRaycastLayers);
-
-        public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance) => RaycastNonAlloc(ray, results, maxDistance, DefaultRaycastLayers);
-
-        public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance, int layerMask)
-        {
-            List<RaycastHit> hits = CastAll(ray, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal);
-            int n = Math.Min(hits.Count, results.Length);
-            for (int i = 0; i < n; i++)
-            {
-                results[i] = hits[i];
-            }
-            return n;
-        }
     }
 }

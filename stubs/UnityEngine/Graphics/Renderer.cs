@@ -5,27 +5,6 @@ using UnityEngine.Rendering;
 
 namespace UnityEngine
 {
-    public enum SkinQuality
-    {
-        Auto = 0,
-        Bone1 = 1,
-        Bone2 = 2,
-        Bone4 = 4
-    }
-
-    public enum LineAlignment
-    {
-        View = 0,
-        TransformZ = 1
-    }
-
-    public enum TextAlignment
-    {
-        Left = 0,
-        Center = 1,
-        Right = 2
-    }
-
     public class Renderer : Component
     {
         [SerializeField] private Material[] m_Materials = new Material[0];
@@ -40,18 +19,8 @@ namespace UnityEngine
             set => m_Enabled = value;
         }
 
-        public bool isVisible => m_Enabled && gameObject != null && gameObject.activeInHierarchy;
         public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
         public bool receiveShadows { get; set; } = true;
-        public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public uint renderingLayerMask { get; set; } = 1;
-        public int rendererPriority { get; set; }
-        public bool allowOcclusionWhenDynamic { get; set; } = true;
-        public bool forceRenderingOff { get; set; }
-        public Matrix4x4 localToWorldMatrix => transform.localToWorldMatrix;
-        public Matrix4x4 worldToLocalMatrix => transform.worldToLocalMatrix;
 
         internal Material[] MaterialSlots => m_Materials ?? (m_Materials = new Material[0]);
 
@@ -113,24 +82,6 @@ namespace UnityEngine
             return copy;
         }
 
-        public void GetMaterials(List<Material> m)
-        {
-            m.Clear();
-            m.AddRange(materials);
-        }
-
-        public void GetSharedMaterials(List<Material> m)
-        {
-            m.Clear();
-            m.AddRange(MaterialSlots);
-        }
-
-        public void SetMaterials(List<Material> materials) => sharedMaterials = materials?.ToArray();
-
-        public void SetSharedMaterials(List<Material> materials) => sharedMaterials = materials?.ToArray();
-
-        public bool HasPropertyBlock() => m_PropertyBlock != null && !m_PropertyBlock.isEmpty;
-
         public void SetPropertyBlock(MaterialPropertyBlock properties)
         {
             if (properties == null)
@@ -142,8 +93,6 @@ namespace UnityEngine
             m_PropertyBlock.CopyFrom(properties);
         }
 
-        public void SetPropertyBlock(MaterialPropertyBlock properties, int materialIndex) => SetPropertyBlock(properties);
-
         public void GetPropertyBlock(MaterialPropertyBlock dest)
         {
             dest.Clear();
@@ -152,8 +101,6 @@ namespace UnityEngine
                 dest.CopyFrom(m_PropertyBlock);
             }
         }
-
-        public void GetPropertyBlock(MaterialPropertyBlock dest, int materialIndex) => GetPropertyBlock(dest);
 
         internal virtual Bounds MeshBounds => new Bounds();
 
@@ -167,11 +114,6 @@ namespace UnityEngine
                 m_LocalBoundsOverride = value;
                 m_HasLocalBounds = true;
             }
-        }
-
-        public void ResetLocalBounds()
-        {
-            m_HasLocalBounds = false;
         }
 
         public Bounds bounds
@@ -189,11 +131,6 @@ namespace UnityEngine
             }
         }
 
-        public void ResetBounds()
-        {
-            m_HasLocalBounds = false;
-        }
-
         internal static Bounds TransformBounds(Bounds b, Matrix4x4 m)
         {
             Vector3 center = m.MultiplyPoint3x4(b.center);
@@ -208,9 +145,6 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer
     {
-        public Mesh additionalVertexStreams { get; set; }
-        public int subMeshStartIndex => 0;
-
         internal override Bounds MeshBounds
         {
             get
@@ -228,9 +162,6 @@ namespace UnityEngine
         public Mesh sharedMesh { get; set; }
         public Transform rootBone { get; set; }
         public bool updateWhenOffscreen { get; set; }
-        public SkinQuality quality { get; set; } = SkinQuality.Auto;
-        public bool skinnedMotionVectors { get; set; } = true;
-        public bool forceMatrixRecalculationPerRender { get; set; }
 
         public Transform[] bones
         {
@@ -241,12 +172,6 @@ namespace UnityEngine
         internal override Bounds MeshBounds => sharedMesh != null ? sharedMesh.bounds : new Bounds();
 
         internal override Transform BoundsTransform => rootBone != null ? rootBone : transform;
-
-        public float GetBlendShapeWeight(int index) => 0f;
-
-        public void SetBlendShapeWeight(int index, float value)
-        {
-        }
 
         public void BakeMesh(Mesh mesh) => BakeMesh(mesh, false);
 
@@ -369,9 +294,6 @@ namespace UnityEngine
         public float widthMultiplier { get; set; } = 1f;
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
-        public int numCapVertices { get; set; }
-        public int numCornerVertices { get; set; }
-        public LineAlignment alignment { get; set; } = LineAlignment.View;
 
         public int positionCount
         {
@@ -430,27 +352,18 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-        public Vector2 size { get; set; } = Vector2.one;
 
         internal override Bounds MeshBounds => sprite != null ? sprite.bounds : new Bounds();
     }
 
     public sealed class TextMesh : Component
     {
-        public string text { get; set; } = "Hello World";
+        public string text { get; set; } = "";
         public Color color { get; set; } = Color.white;
         public int fontSize { get; set; }
         public Font font { get; set; }
         public FontStyle fontStyle { get; set; }
         public float characterSize { get; set; } = 1f;
-        public float lineSpacing { get; set; } = 1f;
-        public float offsetZ { get; set; }
-        public float tabSize { get; set; } = 4f;
-        public bool richText { get; set; } = true;
-        public TextAnchor anchor { get; set; } = TextAnchor.UpperLeft;
-        public TextAlignment alignment { get; set; } = TextAlignment.Left;
     }
 
     public sealed class Skybox : Behaviour

@@ -94,7 +94,6 @@ namespace UnityEngine
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
         public int anisoLevel { get; set; } = 1;
-        public float mipMapBias { get; set; }
         public virtual bool isReadable => true;
         public virtual int mipmapCount => 1;
 
@@ -191,8 +190,6 @@ namespace UnityEngine
 
         public static Texture2D whiteTexture => Filled(Color.white);
         public static Texture2D blackTexture => Filled(Color.black);
-        public static Texture2D grayTexture => Filled(new Color(0.5f, 0.5f, 0.5f, 0.5f));
-        public static Texture2D normalTexture => Filled(new Color(0.5f, 0.5f, 1f, 0.5f));
 
         private static Texture2D Filled(Color c)
         {
@@ -274,28 +271,7 @@ namespace UnityEngine
             return Pixels[Wrap(y, m_Height) * m_Width + Wrap(x, m_Width)];
         }
 
-        public Color GetPixel(int x, int y, int mipLevel) => GetPixel(x, y);
-
-        public Color GetPixelBilinear(float u, float v)
-        {
-            if (m_Width == 0 || m_Height == 0)
-            {
-                return Color.clear;
-            }
-            float fx = u * m_Width - 0.5f;
-            float fy = v * m_Height - 0.5f;
-            int x0 = (int)Math.Floor(fx);
-            int y0 = (int)Math.Floor(fy);
-            float tx = fx - x0;
-            float ty = fy - y0;
-            Color a = Color.LerpUnclamped(GetPixel(x0, y0), GetPixel(x0 + 1, y0), tx);
-            Color b = Color.LerpUnclamped(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), tx);
-            return Color.LerpUnclamped(a, b, ty);
-        }
-
         public Color[] GetPixels() => (Color[])Pixels.Clone();
-
-        public Color[] GetPixels(int miplevel) => GetPixels();
 
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
@@ -321,8 +297,6 @@ namespace UnityEngine
             return result;
         }
 
-        public Color32[] GetPixels32(int miplevel) => GetPixels32();
-
         public void SetPixel(int x, int y, Color color)
         {
             if (x < 0 || y < 0 || x >= m_Width || y >= m_Height)
@@ -331,8 +305,6 @@ namespace UnityEngine
             }
             Pixels[y * m_Width + x] = Store(color);
         }
-
-        public void SetPixel(int x, int y, Color color, int mipLevel) => SetPixel(x, y, color);
 
         public void SetPixels(Color[] colors)
         {
@@ -344,14 +316,6 @@ namespace UnityEngine
             for (int i = 0; i < p.Length; i++)
             {
                 p[i] = Store(colors[i]);
-            }
-        }
-
-        public void SetPixels(Color[] colors, int miplevel)
-        {
-            if (miplevel == 0)
-            {
-                SetPixels(colors);
             }
         }
 
@@ -379,14 +343,6 @@ namespace UnityEngine
             }
         }
 
-        public void SetPixels32(Color32[] colors, int miplevel)
-        {
-            if (miplevel == 0)
-            {
-                SetPixels32(colors);
-            }
-        }
-
         public void Apply()
         {
         }
@@ -401,10 +357,6 @@ namespace UnityEngine
             {
                 m_Readable = false;
             }
-        }
-
-        public void Compress(bool highQuality)
-        {
         }
 
         public bool Reinitialize(int width, int height)
@@ -429,11 +381,6 @@ namespace UnityEngine
         public bool Resize(int width, int height) => Reinitialize(width, height);
 
         public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) => Reinitialize(width, height, format, hasMipMap);
-
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
-        {
-            ReadPixels(source, destX, destY);
-        }
 
         public void ReadPixels(Rect source, int destX, int destY)
         {
@@ -715,15 +662,6 @@ namespace UnityEngine
                 return ms.ToArray();
             }
         }
-
-        public byte[] EncodeToTGA()
-        {
-            using (MemoryStream ms = new MemoryStream())
-            {
-                new StbImageWriteSharp.ImageWriter().WriteTga(ToRgbaTopDown(true), m_Width, m_Height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms);
-                return ms.ToArray();
-            }
-        }
     }
 
     public static class ImageConversion
@@ -733,7 +671,6 @@ namespace UnityEngine
         public static byte[] EncodeToPNG(this Texture2D tex) => tex.EncodeToPNG();
         public static byte[] EncodeToJPG(this Texture2D tex) => tex.EncodeToJPG();
         public static byte[] EncodeToJPG(this Texture2D tex, int quality) => tex.EncodeToJPG(quality);
-        public static byte[] EncodeToTGA(this Texture2D tex) => tex.EncodeToTGA();
     }
 
     public class RenderTexture : Texture
@@ -760,11 +697,6 @@ namespace UnityEngine
             sRGB = readWrite != RenderTextureReadWrite.Linear;
         }
 
-        public RenderTexture(RenderTexture textureToCopy)
-            : this(textureToCopy.width, textureToCopy.height, textureToCopy.depth, textureToCopy.format)
-        {
-        }
-
         public static RenderTexture active
         {
             get => s_Active;
@@ -775,11 +707,6 @@ namespace UnityEngine
         public RenderTextureFormat format { get; set; }
         public bool sRGB { get; private set; }
         public bool enableRandomWrite { get; set; }
-        public int antiAliasing { get; set; } = 1;
-        public bool useMipMap { get; set; }
-        public bool autoGenerateMips { get; set; } = true;
-        public int volumeDepth { get; set; } = 1;
-        internal bool IsTemporary { get; set; }
 
         public bool Create()
         {
@@ -795,24 +722,13 @@ namespace UnityEngine
 
         public bool IsCreated() => m_Created;
 
-        public void DiscardContents()
-        {
-        }
-
         public static RenderTexture GetTemporary(int width, int height) => GetTemporary(width, height, 0, RenderTextureFormat.Default);
 
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => GetTemporary(width, height, depthBuffer, RenderTextureFormat.Default);
 
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
         {
-            RenderTexture rt = new RenderTexture(width, height, depthBuffer, format) { IsTemporary = true };
-            rt.Create();
-            return rt;
-        }
-
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite)
-        {
-            RenderTexture rt = new RenderTexture(width, height, depthBuffer, format, readWrite) { IsTemporary = true };
+            RenderTexture rt = new RenderTexture(width, height, depthBuffer, format);
             rt.Create();
             return rt;
         }

@@ -30,20 +30,6 @@ namespace UnityEngine
         Failed = 3
     }
 
-    public enum AudioClipLoadType
-    {
-        DecompressOnLoad = 0,
-        CompressedInMemory = 1,
-        Streaming = 2
-    }
-
-    public enum AudioRolloffMode
-    {
-        Logarithmic = 0,
-        Linear = 1,
-        Custom = 2
-    }
-
     public sealed class AudioClip : Object
     {
         private float[] m_Data;
@@ -58,10 +44,6 @@ namespace UnityEngine
         public int frequency { get; private set; } = 44100;
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
         public AudioDataLoadState loadState { get; internal set; } = AudioDataLoadState.Loaded;
-        public AudioClipLoadType loadType => AudioClipLoadType.DecompressOnLoad;
-        public bool preloadAudioData => true;
-        public bool loadInBackground => false;
-        public bool ambisonic => false;
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
@@ -77,18 +59,6 @@ namespace UnityEngine
                 frequency = frequency,
                 m_Data = new float[lengthSamples * channels]
             };
-        }
-
-        public bool LoadAudioData()
-        {
-            loadState = AudioDataLoadState.Loaded;
-            return true;
-        }
-
-        public bool UnloadAudioData()
-        {
-            loadState = AudioDataLoadState.Unloaded;
-            return true;
         }
 
         public bool GetData(float[] data, int offsetSamples)
@@ -211,17 +181,6 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public bool mute { get; set; }
         public float spatialBlend { get; set; }
-        public float panStereo { get; set; }
-        public int priority { get; set; } = 128;
-        public float dopplerLevel { get; set; } = 1f;
-        public float minDistance { get; set; } = 1f;
-        public float maxDistance { get; set; } = 500f;
-        public float spread { get; set; }
-        public float reverbZoneMix { get; set; } = 1f;
-        public bool bypassEffects { get; set; }
-        public bool ignoreListenerPause { get; set; }
-        public bool ignoreListenerVolume { get; set; }
-        public AudioRolloffMode rolloffMode { get; set; } = AudioRolloffMode.Logarithmic;
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
 
         public AudioClip clip
@@ -256,12 +215,6 @@ namespace UnityEngine
                 Advance();
                 m_Time = m_Clip != null && m_Clip.length > 0f ? Mathf.Clamp(value, 0f, m_Clip.length) : Math.Max(0f, value);
             }
-        }
-
-        public int timeSamples
-        {
-            get => m_Clip != null ? (int)(time * m_Clip.frequency) : 0;
-            set => time = m_Clip != null && m_Clip.frequency > 0 ? (float)value / m_Clip.frequency : 0f;
         }
 
         private void Advance()
@@ -302,12 +255,6 @@ namespace UnityEngine
             m_Paused = false;
         }
 
-        public void Play(ulong delay) => Play();
-
-        public void PlayDelayed(float delay) => Play();
-
-        public void PlayScheduled(double time) => Play();
-
         public void PlayOneShot(AudioClip clip)
         {
         }
@@ -338,14 +285,6 @@ namespace UnityEngine
             Advance();
             m_Paused = false;
         }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-        {
-        }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
-        {
-        }
     }
 
     public sealed class AudioListener : Behaviour
@@ -375,9 +314,5 @@ namespace UnityEngine.Audio
         }
 
         public bool GetFloat(string name, out float value) => m_Values.TryGetValue(name, out value);
-
-        public bool ClearFloat(string name) => m_Values.Remove(name);
-
-        public AudioMixerGroup[] FindMatchingGroups(string subPath) => new AudioMixerGroup[0];
     }
 }

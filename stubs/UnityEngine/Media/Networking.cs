@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Networking): UnityWebRequest loading local files (file:// URLs and plain paths) into bytes, text, textures and audio clips; there is no network.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -29,24 +28,6 @@ namespace UnityEngine.Networking
     public sealed class DownloadHandlerBuffer : DownloadHandler
     {
         public static string GetContent(UnityWebRequest www) => www.downloadHandler?.text;
-    }
-
-    public sealed class DownloadHandlerFile : DownloadHandler
-    {
-        private readonly string m_Path;
-
-        public DownloadHandlerFile(string path)
-        {
-            m_Path = path;
-        }
-
-        public bool removeFileOnAbort { get; set; }
-
-        internal override void Receive(UnityWebRequest request, byte[] bytes)
-        {
-            base.Receive(request, bytes);
-            File.WriteAllBytes(m_Path, bytes);
-        }
     }
 
     public sealed class DownloadHandlerTexture : DownloadHandler
@@ -96,13 +77,7 @@ namespace UnityEngine.Networking
             this.audioType = audioType;
         }
 
-        public DownloadHandlerAudioClip(Uri uri, AudioType audioType) : this(uri?.ToString(), audioType)
-        {
-        }
-
         public AudioType audioType { get; }
-        public bool streamAudio { get; set; }
-        public bool compressed { get; set; }
         public AudioClip audioClip { get; private set; }
 
         internal override void Receive(UnityWebRequest request, byte[] bytes)
@@ -119,24 +94,6 @@ namespace UnityEngine.Networking
         }
     }
 
-    public class UploadHandler : IDisposable
-    {
-        public byte[] data { get; protected set; }
-        public string contentType { get; set; }
-
-        public void Dispose()
-        {
-        }
-    }
-
-    public sealed class UploadHandlerRaw : UploadHandler
-    {
-        public UploadHandlerRaw(byte[] data)
-        {
-            this.data = data;
-        }
-    }
-
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
         public UnityWebRequest webRequest { get; internal set; }
@@ -150,10 +107,7 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbPOST = "POST";
-        public const string kHttpVerbPUT = "PUT";
         public const string kHttpVerbHEAD = "HEAD";
-        public const string kHttpVerbDELETE = "DELETE";
 
         public enum Result
         {
@@ -164,7 +118,6 @@ namespace UnityEngine.Networking
             DataProcessingError = 4
         }
 
-        private readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>();
         private bool m_Sent;
 
         public UnityWebRequest()
@@ -181,60 +134,25 @@ namespace UnityEngine.Networking
             this.method = method;
         }
 
-        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler) : this(url, method)
+        internal UnityWebRequest(string url, DownloadHandler downloadHandler) : this(url, kHttpVerbGET)
         {
             this.downloadHandler = downloadHandler;
-            this.uploadHandler = uploadHandler;
-        }
-
-        public UnityWebRequest(Uri uri) : this(uri?.ToString())
-        {
         }
 
         public string url { get; set; }
-        public Uri uri
-        {
-            get => url != null ? new Uri(url, UriKind.RelativeOrAbsolute) : null;
-            set => url = value?.ToString();
-        }
-
         public string method { get; set; } = kHttpVerbGET;
         public DownloadHandler downloadHandler { get; set; }
-        public UploadHandler uploadHandler { get; set; }
         public bool disposeDownloadHandlerOnDispose { get; set; } = true;
-        public bool disposeUploadHandlerOnDispose { get; set; } = true;
-        public int timeout { get; set; }
-        public int redirectLimit { get; set; } = 32;
         public Result result { get; private set; } = Result.InProgress;
         public string error { get; private set; }
         public bool isDone { get; private set; }
         public long responseCode { get; private set; }
         public float downloadProgress => isDone ? 1f : 0f;
-        public float uploadProgress => isDone ? 1f : 0f;
         public ulong downloadedBytes => downloadHandler?.data != null ? (ulong)downloadHandler.data.Length : 0;
         public bool isNetworkError => result == Result.ConnectionError;
         public bool isHttpError => result == Result.ProtocolError;
-        public bool isModifiable => !m_Sent;
 
-        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
-
-        public static UnityWebRequest Get(Uri uri) => Get(uri?.ToString());
-
-        public void SetRequestHeader(string name, string value) => m_Headers[name] = value;
-
-        public string GetRequestHeader(string name) => m_Headers.TryGetValue(name, out string v) ? v : null;
-
-        public string GetResponseHeader(string name) => null;
-
-        public Dictionary<string, string> GetResponseHeaders() => new Dictionary<string, string>();
-
-        public void Abort()
-        {
-            if (!isDone)
-            {
-                SetResult(Result.ConnectionError, "Request aborted");
-            }
-        }
+        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, new DownloadHandlerBuffer());
 
         internal void SetResult(Result r, string message)
         {
@@ -329,10 +247,6 @@ namespace UnityEngine.Networking
             {
                 downloadHandler?.Dispose();
             }
-            if (disposeUploadHandlerOnDispose)
-            {
-                uploadHandler?.Dispose();
-            }
         }
     }
 
@@ -341,16 +255,12 @@ namespace UnityEngine.Networking
         public static UnityWebRequest GetTexture(string uri) => GetTexture(uri, false);
 
         public static UnityWebRequest GetTexture(string uri, bool nonReadable) =>
-            new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerTexture(!nonReadable), null);
-
-        public static UnityWebRequest GetTexture(Uri uri) => GetTexture(uri?.ToString(), false);
+            new UnityWebRequest(uri, new DownloadHandlerTexture(!nonReadable));
     }
 
     public static class UnityWebRequestMultimedia
     {
         public static UnityWebRequest GetAudioClip(string uri, AudioType audioType) =>
-            new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerAudioClip(uri, audioType), null);
-
-        public static UnityWebRequest GetAudioClip(Uri uri, AudioType audioType) => GetAudioClip(uri?.ToString(), audioType);
+            new UnityWebRequest(uri, new DownloadHandlerAudioClip(uri, audioType));
     }
 }

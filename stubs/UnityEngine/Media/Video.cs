@@ -18,22 +18,11 @@ namespace UnityEngine.Video
         APIOnly = 4
     }
 
-    public enum VideoAudioOutputMode
-    {
-        None = 0,
-        AudioSource = 1,
-        Direct = 2,
-        APIOnly = 3
-    }
-
     public sealed class VideoClip : Object
     {
         public string originalPath { get; internal set; } = "";
         public double length { get; internal set; }
         public ulong frameCount { get; internal set; }
-        public double frameRate { get; internal set; } = 30.0;
-        public uint width { get; internal set; }
-        public uint height { get; internal set; }
     }
 
     public sealed class VideoPlayer : Behaviour
@@ -46,21 +35,14 @@ namespace UnityEngine.Video
         private VideoClip m_Clip;
 
         public event EventHandler prepareCompleted;
-        public event EventHandler started;
         public event EventHandler loopPointReached;
         public event ErrorEventHandler errorReceived;
 
         public VideoSource source { get; set; } = VideoSource.VideoClip;
         public VideoRenderMode renderMode { get; set; } = VideoRenderMode.CameraFarPlane;
-        public VideoAudioOutputMode audioOutputMode { get; set; } = VideoAudioOutputMode.Direct;
         public RenderTexture targetTexture { get; set; }
-        public Camera targetCamera { get; set; }
-        public Renderer targetMaterialRenderer { get; set; }
-        public string targetMaterialProperty { get; set; } = "_MainTex";
         public bool playOnAwake { get; set; } = true;
-        public bool waitForFirstFrame { get; set; } = true;
         public bool isLooping { get; set; }
-        public bool skipOnDrop { get; set; } = true;
         public float playbackSpeed { get; set; } = 1f;
         public bool isPlaying { get; private set; }
         public bool isPaused { get; private set; }
@@ -128,13 +110,8 @@ namespace UnityEngine.Video
             {
                 return;
             }
-            bool wasPlaying = isPlaying;
             isPlaying = true;
             isPaused = false;
-            if (!wasPlaying)
-            {
-                started?.Invoke(this);
-            }
         }
 
         public void Pause()
@@ -153,14 +130,6 @@ namespace UnityEngine.Video
             isPrepared = false;
             time = 0.0;
             frame = -1;
-        }
-
-        public void SetDirectAudioMute(ushort trackIndex, bool mute)
-        {
-        }
-
-        public void SetDirectAudioVolume(ushort trackIndex, float volume)
-        {
         }
     }
 }

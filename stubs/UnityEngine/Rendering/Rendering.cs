@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.Rendering): render-pipeline settings, enums and events; data holders, nothing is drawn.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.Rendering
 {
@@ -41,26 +40,6 @@ namespace UnityEngine.Rendering
         OneMinusSrcAlpha = 10
     }
 
-    public enum CompareFunction
-    {
-        Disabled = 0,
-        Never = 1,
-        Less = 2,
-        Equal = 3,
-        LessEqual = 4,
-        Greater = 5,
-        NotEqual = 6,
-        GreaterEqual = 7,
-        Always = 8
-    }
-
-    public enum CullMode
-    {
-        Off = 0,
-        Front = 1,
-        Back = 2
-    }
-
     public class RenderPipelineAsset : ScriptableObject
     {
     }
@@ -68,24 +47,12 @@ namespace UnityEngine.Rendering
     public static class GraphicsSettings
     {
         public static RenderPipelineAsset defaultRenderPipeline { get; set; }
-        public static RenderPipelineAsset renderPipelineAsset
-        {
-            get => defaultRenderPipeline;
-            set => defaultRenderPipeline = value;
-        }
-
-        public static RenderPipelineAsset currentRenderPipeline => QualitySettings.renderPipeline != null ? QualitySettings.renderPipeline : defaultRenderPipeline;
         public static bool lightsUseLinearIntensity { get; set; }
         public static bool lightsUseColorTemperature { get; set; }
-        public static bool useScriptableRenderPipelineBatching { get; set; }
-        public static uint defaultRenderingLayerMask => 1;
     }
 
     public struct ScriptableRenderContext
     {
-        public void Submit()
-        {
-        }
     }
 
     public static class RenderPipelineManager
@@ -94,8 +61,6 @@ namespace UnityEngine.Rendering
         public static event Action<ScriptableRenderContext, Camera[]> endFrameRendering;
         public static event Action<ScriptableRenderContext, Camera> beginCameraRendering;
         public static event Action<ScriptableRenderContext, Camera> endCameraRendering;
-        public static event Action<ScriptableRenderContext, List<Camera>> beginContextRendering;
-        public static event Action<ScriptableRenderContext, List<Camera>> endContextRendering;
 
         // The stand-in's frame "render": the host calls it once a frame after LateUpdate, so code that
         // waits for a frame to be rendered (screenshots) runs where it would in Unity.
@@ -103,9 +68,7 @@ namespace UnityEngine.Rendering
         {
             Camera[] cameras = Camera.allCameras;
             Array.Sort(cameras, (a, b) => a.depth.CompareTo(b.depth));
-            List<Camera> list = new List<Camera>(cameras);
             ScriptableRenderContext context = new ScriptableRenderContext();
-            beginContextRendering?.Invoke(context, list);
             beginFrameRendering?.Invoke(context, cameras);
             foreach (Camera cam in cameras)
             {
@@ -113,7 +76,6 @@ namespace UnityEngine.Rendering
                 endCameraRendering?.Invoke(context, cam);
             }
             endFrameRendering?.Invoke(context, cameras);
-            endContextRendering?.Invoke(context, list);
         }
 
         internal static void ResetEvents()
@@ -122,8 +84,6 @@ namespace UnityEngine.Rendering
             endFrameRendering = null;
             beginCameraRendering = null;
             endCameraRendering = null;
-            beginContextRendering = null;
-            endContextRendering = null;
         }
     }
 }
