@@ -98,13 +98,13 @@ namespace Start
             // Every manager of the scene on its own object, in this order.
             foreach (Type type in typeof(Menu).Assembly.GetTypes())
             {
-                if (!type.IsAbstract && !type.IsGenericType && IsSingleton(type) && typeof(MonoBehaviour).IsAssignableFrom(type)
+                if (!type.IsAbstract && !type.IsGenericType && IsSceneManager(type)
                     && Array.IndexOf(PerModel, type) < 0 && Array.IndexOf(Grid, type) < 0 && Object.FindObjectOfType(type, true) == null)
                 {
                     Go(type.Name).AddComponent(type);
                 }
             }
-            foreach (Type type in new[] { typeof(AppEventDispatcher), typeof(ApplicationManager), typeof(DemoModeThumbnailHandler), typeof(LocalSelector), typeof(DebugLogExporter) })
+            foreach (Type type in new[] { typeof(AudioManager), typeof(AppEventDispatcher), typeof(ApplicationManager), typeof(DemoModeThumbnailHandler), typeof(AddLocalization), typeof(LocalSelector), typeof(DebugLogExporter) })
             {
                 Go(type.Name).AddComponent(type);
             }
@@ -125,11 +125,32 @@ namespace Start
             stand.AddComponent<ViewerSceneDisplayStand>();
 
             BuildMenus();
+            BuildPanels();
+            BuildGuides();
+            BuildLights();
             BuildThemes();
             BuildGrid();
             BuildNameLabel();
 
             FillAll();
+            foreach (MiniMenuController mini in Object.FindObjectsOfType<MiniMenuController>(true))
+            {
+                var panel = (RectTransform)Get(mini, "m_panel");
+                panel.gameObject.SetActive(false);
+                panel.gameObject.AddComponent<GridLayoutGroup>();
+            }
+        }
+
+        static bool IsSceneManager(Type type)
+        {
+            for (Type b = type.BaseType; b != null; b = b.BaseType)
+            {
+                if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(Singleton<>))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         static Sound Sound(string name, bool sfx)
@@ -167,6 +188,205 @@ namespace Start
             menus.m_ExploreOptionsCommonList = OptionsList("ExploreOptions", menus.m_ExploreOptionsMenu);
             menus.m_SingleViewOptionsCommonList = OptionsList("SingleViewOptions", menus.m_SingleViewOptionsMenu);
             menus.m_DemoPlayOptionsCommonList = OptionsList("DemoPlayOptions", menus.m_DemoPlayOptionsMenu);
+        }
+
+        // Controllers that sit on the menus they drive, and the UI they find by name.
+        static void BuildPanels()
+        {
+            var menus = Find<MenuController>();
+
+            // Animation control: its object is switched on when the menu opens.
+            menus.m_AnimationControlMenuGo = Go("AnimationControl", menus.transform, false);
+            menus.m_AnimationControlMenu.transform.SetParent(menus.m_AnimationControlMenuGo.transform, false);
+            Find<AnimationControlPanel>().transform.SetParent(menus.m_AnimationControlMenuGo.transform, false);
+
+            // Material settings: the controller is the menu's panel, with its own "Panel".
+            var material = menus.m_MaterialSettingMenu.m_Panel.AddComponent<MaterialParamController>();
+            Go("Panel", material.transform);
+            menus.m_MaterialParamController = material;
+
+            Find<DemoSettings>().gameObject.AddComponent<AudioSource>();
+
+            var guide = Find<OperationsGuideManager>().gameObject.AddComponent<BuildMenuItem>();
+
+            var keylock = Find<KeylockController>();
+            foreach (string field in new[] { "current_passwordInputField", "new_passwordInputField", "retype_passwordInputField", "delete_passwordInputField" })
+            {
+                Set(keylock, field, Add<PasscodeInputFieldHandler>(field, keylock.transform).GetComponent<TMP_InputField>());
+            }
+
+            var manual = menus.m_ManualMenu.GetComponent<ManualController>();
+            var pdf = Add<Paroxe.PdfRenderer.PDFViewer>("PDFViewer", menus.m_ManualMenu.transform);
+            var pdfScroll = Add<ScrollRect>("ScrollView", pdf.transform);
+            pdfScroll.content = (RectTransform)UiGo("Content", pdfScroll.transform).transform;
+            pdfScroll.verticalScrollbar = Add<Scrollbar>("Scrollbar", pdfScroll.transform);
+            Set(manual, "m_pdfViewer", pdf);
+            Set(manual, "m_pdfPaths", new[] { "Manual_en.pdf", "Manual_zh.pdf", "Manual_fr-CA.pdf", "Manual_ja.pdf", "Manual_en-GB.pdf", "Manual_fr-FR.pdf" });
+
+            // The display settings of the SR2, found by path under each menu's panel (child 1).
+            var sr2 = Find<SRDSR2Settings>();
+            Set(sr2, "usageEnvMenu", Sr2Menu("UsageEnvironmentMenu", MenuCategory.USAGEENVIRONMENTSETTINGS,
+                "Creation Mode/Toggle_Radio:Toggle", "Exhibition Mode/Toggle_Radio:Toggle", "Viewer Switching Mode/Toggle_Radio:Toggle",
+                "V2_ButtonLong:Button", "V2_ButtonLong/Text (TMP):TextColorSwitch", "V2_ButtonRegular (1):Button"));
+            Set(sr2, "crosstalkMenu", Sr2Menu("CrosstalkMenu", MenuCategory.CROSSTALKAJUSTMENT,
+                "TokyoV2_Toggle:Toggle", "V2_Slider:Slider", "V2_RegualarText:TMP", "V2_RegualarText (1):TMP", "V2_ButtonRegular (1):Button"));
+            Set(sr2, "realityCreationMenu", Sr2Menu("RealityCreationMenu", MenuCategory.REALITYCREATION,
+                "V2_Dropdown:Dropdown", "V2_ButtonRegular (1):Button"));
+
+            var diorama = Find<Diorama_EditUI>();
+            var images = new GameObject[3];
+            var texts = new TextMeshProUGUI[3];
+            var parents = new GameObject[3];
+            for (int i = 0; i < 3; i++)
+            {
+                parents[i] = UiGo("Model" + i, diorama.transform, false);
+                images[i] = Add<Image>("Image", parents[i].transform).gameObject;
+                images[i].AddComponent<UI_Highlight>();
+                texts[i] = Add<TextMeshProUGUI>("Text", parents[i].transform);
+            }
+            Set(diorama, "Image", images);
+            Set(diorama, "ModelText", texts);
+            Set(diorama, "ModelCanvasParent", parents);
+        }
+
+        // The key configuration rows of the settings and the operation guide, for every device and
+        // preset: a few rows each, as the templates the scene holds.
+        static void BuildGuides()
+        {
+            var settings = Find<SettingsPanelController>();
+            var keyConfig = Add<BuildKeyConfigItem>("KeyConfig", settings.transform);
+            Set(keyConfig, "_applyAlwaysOnTopToUI", keyConfig.gameObject.AddComponent<ApplyAlwaysOnTopToUI>());
+            Set(keyConfig, "parentTransformController", UiGo("ControllerRows", keyConfig.transform).transform);
+            Set(keyConfig, "parentTransformKeyboard", UiGo("KeyboardRows", keyConfig.transform).transform);
+            GameObject row = Prefab("KeyConfigRow", typeof(RectTransform), typeof(KeyConfigItemData));
+            var data = row.GetComponent<KeyConfigItemData>();
+            data._titleText = Localized(Add<TextMeshProUGUI>("Title", row.transform));
+            data._subtitleText = Localized(Add<TextMeshProUGUI>("Subtitle", row.transform));
+            data._imageParent = UiGo("Icons", row.transform).transform;
+            data._image = Add<Image>("Icon", data._imageParent);
+            data._image.gameObject.SetActive(false);
+            Set(keyConfig, "keyconfigItemControllerPrefab", row);
+            Set(keyConfig, "keyconfigItemKeyboardPrefab", row);
+            Set(keyConfig, "KeyConfigUITemplatesKB", KeyConfigTemplates(4));
+            Set(keyConfig, "KeyConfigUITemplatesPS", KeyConfigTemplates(2));
+            Set(keyConfig, "KeyConfigUITemplatesXBOX", KeyConfigTemplates(2));
+            Set(keyConfig, "KeyConfigUITemplatesSWITCHPRO", KeyConfigTemplates(2));
+            Set(settings, "buildKeyConfig", keyConfig);
+
+            var guide = Find<OperationsGuideManager>().GetComponent<BuildMenuItem>();
+            guide.MenuItemPrefab = Prefab("MenuItem", typeof(RectTransform));
+            UiGo("Panel", guide.MenuItemPrefab.transform);
+            guide.LPanelPrefab = Prefab("LPanel", typeof(RectTransform));
+            guide.RPanelPrefab = Prefab("RPanel", typeof(RectTransform));
+            guide.SubMenuItemPrefab = Prefab("SubMenuItem", typeof(RectTransform));
+            guide.SubMenuItemImagePrefab = Prefab("SubMenuItemImage", typeof(RectTransform), typeof(Image));
+            guide.SubMenuItemTextprefab = Prefab("SubMenuItemText", typeof(RectTransform), typeof(TextMeshProUGUI), typeof(UnityEngine.Localization.Components.LocalizeStringEvent));
+            guide.font = new Font("Arial");
+            guide.tableReference = "SRDPlayerLocals";
+            guide.helperGuideUITemplatesKB = GuideTemplates();
+            guide.helperGuideUITemplatesPS = GuideTemplates();
+            guide.helperGuideUITemplatesXBOX = GuideTemplates();
+            guide.helperGuideUITemplatesSWITCH = GuideTemplates();
+            guide.helperGuideUITemplatesMouse = GuideTemplates();
+        }
+
+        static List<KeyConfigUITemplate> KeyConfigTemplates(int presets)
+        {
+            var list = new List<KeyConfigUITemplate>();
+            for (int i = 0; i < presets; i++)
+            {
+                var template = ScriptableObject.CreateInstance<KeyConfigUITemplate>();
+                template.KeyConfigUIMenuItems = new List<KeyConfigSubMenuItem>
+                {
+                    new KeyConfigSubMenuItem { titleValue = "Move", subtitleValue = "Move", icons = new[] { BlankSprite } },
+                    new KeyConfigSubMenuItem { titleValue = "Select", subtitleValue = "Select", icons = new[] { BlankSprite } },
+                    new KeyConfigSubMenuItem { titleValue = "Back", subtitleValue = "Back", icons = new[] { BlankSprite } },
+                };
+                list.Add(template);
+            }
+            return list;
+        }
+
+        // One guide per screen (OperationsGuideManager numbers them 0 to 12).
+        static List<HelperGuideUITemplate> GuideTemplates()
+        {
+            var list = new List<HelperGuideUITemplate>();
+            for (int i = 0; i < 13; i++)
+            {
+                var template = ScriptableObject.CreateInstance<HelperGuideUITemplate>();
+                template.uISubMenuItems = new List<UISubMenuItem>
+                {
+                    GuideItem("Select", true),
+                    GuideItem("Back", false),
+                };
+                list.Add(template);
+            }
+            return list;
+        }
+
+        static UISubMenuItem GuideItem(string text, bool left)
+        {
+            var sprites = new List<Sprite> { BlankSprite };
+            return new UISubMenuItem
+            {
+                subMenuTextString = text, itemName = text, isPlaceItemOnLeft = left,
+                sprites = sprites, replacementSprites = sprites, replacementSprites2 = sprites, replacementSprites3 = sprites,
+            };
+        }
+
+        // A display-settings menu: child 0 a title, child 1 "Panel/UI/BackgroundImage" holding the
+        // named controls ("path:kind").
+        static Menu Sr2Menu(string name, MenuCategory category, params string[] controls)
+        {
+            Menu menu = NewMenu(name, category);
+            UiGo("Title", menu.transform).transform.SetAsFirstSibling();
+            menu.m_Panel.transform.SetSiblingIndex(1);
+            Transform background = UiGo("BackgroundImage", UiGo("UI", menu.m_Panel.transform).transform).transform;
+            foreach (string control in controls)
+            {
+                string[] parts = control.Split(':');
+                Transform parent = background;
+                string[] path = parts[0].Split('/');
+                for (int i = 0; i < path.Length - 1; i++)
+                {
+                    parent = parent.Find(path[i]) ?? UiGo(path[i], parent).transform;
+                }
+                string leaf = path[path.Length - 1];
+                switch (parts[1])
+                {
+                    case "Toggle": Add<Toggle>(leaf, parent); break;
+                    case "Button": Add<Button>(leaf, parent).gameObject.AddComponent<TextMeshProUGUI>(); break;
+                    case "Slider": Add<Slider>(leaf, parent); break;
+                    case "TMP": Add<TextMeshProUGUI>(leaf, parent); break;
+                    case "TextColorSwitch": Add<TextMeshProUGUI>(leaf, parent).gameObject.AddComponent<TextColorSwitch>(); break;
+                    case "Dropdown":
+                        var dropdown = Add<TMP_Dropdown>(leaf, parent);
+                        dropdown.captionText = Add<TextMeshProUGUI>("Label", dropdown.transform);
+                        dropdown.template = (RectTransform)UiGo("Template", dropdown.transform, false).transform;
+                        break;
+                }
+            }
+            return menu;
+        }
+
+        // The explore-view lights that fade when single view opens, and the thumbnail label.
+        static void BuildLights()
+        {
+            var fading = Find<LightFadingController>();
+            var lights = new Light[6];
+            for (int i = 0; i < lights.Length; i++)
+            {
+                lights[i] = NewLight("ExploreLight" + i, fading.transform, i < 3 ? LightType.Directional : LightType.Spot, 1f);
+            }
+            Set(fading, "exploreViewLights", lights);
+            fading.gameObject.AddComponent<MeshFilter>().sharedMesh = Cube;
+            fading.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(BlankMaterial);
+            Set(fading, "quadLabel", MeshObject("QuadLabel", fading.transform, 0.05f));
+            Set(fading, "labelText", Add<Text>("LabelText", fading.transform).gameObject);
+            Set(fading, "panel", Go("Panel", fading.transform, false));
+            var volume = Go("ExploreVolume", fading.transform).AddComponent<UnityEngine.Rendering.Volume>();
+            volume.sharedProfile = Profile();
+            Set(fading, "Explorevolume", volume);
         }
 
         // The themes (lights, volume, two-surface backgrounds), the theme menu and the background menu.
@@ -214,8 +434,8 @@ namespace Start
             Set(surfaceUi, "m_wallThemeButtonTemplate", ThemeButton("WallButton", walls, false));
             Set(surfaceUi, "m_wallAddButtonTemplate", ThemeButton("WallAddButton", walls, false));
             Set(surfaceUi, "m_floorThemeButtonTemplate", ThemeButton("FloorButton", floors, false));
-            Set(surfaceUi, "m_wallMouseScroll", walls.GetComponentInParent<SelectThemeMouseScroll>());
-            Set(surfaceUi, "m_floorMouseScroll", floors.GetComponentInParent<SelectThemeMouseScroll>());
+            Set(surfaceUi, "m_wallMouseScroll", walls.GetComponentInParent<SelectThemeMouseScroll>(true));
+            Set(surfaceUi, "m_floorMouseScroll", floors.GetComponentInParent<SelectThemeMouseScroll>(true));
             Set(surfaceUi, "m_wallSelectMenu", wallMenu);
             Set(surfaceUi, "m_floorSelectMenu", floorMenu);
             Set(surfaceUi, "m_wallDeleteMenu", NewMenu("WallDeleteMenu", MenuCategory.TWOSURFACE_WALL_DELETE));
@@ -282,9 +502,16 @@ namespace Start
                 Image icon = Add<Image>("Icon", button.transform);
                 UiGo("GreenTick", icon.transform, false);
             }
-            var label = Add<TextMeshProUGUI>("Text", button.transform);
-            label.gameObject.AddComponent<UnityEngine.Localization.Components.LocalizeStringEvent>();
+            Localized(Add<TextMeshProUGUI>("Text", button.transform));
             return button;
+        }
+
+        // A text whose string comes from the string table, as the scene wires LocalizeStringEvent.
+        public static TextMeshProUGUI Localized(TextMeshProUGUI text)
+        {
+            var localize = text.gameObject.AddComponent<UnityEngine.Localization.Components.LocalizeStringEvent>();
+            localize.OnUpdateString.AddListener(value => text.text = value);
+            return text;
         }
 
         // A horizontal list with its scroll view, as the theme pickers use; returns the content.
@@ -298,10 +525,7 @@ namespace Start
 
         static Menu NewMenu(string name, MenuCategory category)
         {
-            var menu = Add<Menu>(name, Find<MenuController>().transform);
-            menu.m_MenuCategory = category;
-            menu.m_Panel = Go("Panel", menu.transform, false);
-            return menu;
+            return SceneKit.NewMenu(name, category, Find<MenuController>().transform);
         }
 
         // The global menu: Explore, file import, demo mode, settings, manual.
@@ -356,9 +580,15 @@ namespace Start
             var text = Add<Text>("ModelName", canvas.transform);
             ((RectTransform)text.transform).sizeDelta = new Vector2(300f, 50f);
             var animation = text.gameObject.AddComponent<TextAnimation>();
+            animation.text_legacy = text;
             animation.layout_Handler = Object.FindObjectOfType<LayoutHandler>(true);
             animation.controls = Object.FindObjectOfType<Controls>(true);
             highlight.displayName = text;
+            Find<MenuController>().textAnimation = animation;
+            foreach (commonListScriptv1 list in Object.FindObjectsOfType<commonListScriptv1>(true))
+            {
+                list.resetTextAnimation = animation;
+            }
             Light spot = NewLight("SpotLight", highlight.transform, LightType.Spot, 1f);
             spot.gameObject.AddComponent<fadeClass2>();
             highlight.spotLight = spot.gameObject.AddComponent<lightPopScript>();

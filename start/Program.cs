@@ -1,17 +1,41 @@
 using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
 namespace Start
 {
-    // The host's part: load the main scene, take the typed input as the devices, run the player loop.
+    // The host's part: load the main scene, take the typed lines as the devices, run the player loop.
     public static class Program
     {
         public static int Main(string[] args)
         {
             MainScene.Load();
-            ConsoleDevices.Attach(Console.In);
+            ConsoleDevices.Attach(new AfterFirstFrame(Console.In));
             return Host.Run();
+        }
+
+        // The first frame is drawn before anything typed is read, as a window opens before it
+        // takes keys: an empty line, then the input.
+        sealed class AfterFirstFrame : TextReader
+        {
+            readonly TextReader input;
+            bool first = true;
+
+            public AfterFirstFrame(TextReader input)
+            {
+                this.input = input;
+            }
+
+            public override string ReadLine()
+            {
+                if (first)
+                {
+                    first = false;
+                    return "";
+                }
+                return input.ReadLine();
+            }
         }
     }
 }

@@ -18,8 +18,6 @@ namespace HSVPicker
         [SerializeField]
         private float m_MaxValue = 1;
         [SerializeField]
-        private bool m_WholeNumbers = false;
-        [SerializeField]
         private float m_Value = 0;
         [SerializeField]
         private float m_ValueY = 0;
@@ -46,25 +44,15 @@ namespace HSVPicker
             }
         }
 
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set
-            {
-                m_WholeNumbers = value;
-                Set(m_Value, m_ValueY, true);
-            }
-        }
-
         public float value
         {
-            get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
+            get { return m_Value; }
             set { Set(value, m_ValueY, true); }
         }
 
         public float valueY
         {
-            get { return m_WholeNumbers ? Mathf.Round(m_ValueY) : m_ValueY; }
+            get { return m_ValueY; }
             set { Set(m_Value, value, true); }
         }
 
@@ -78,11 +66,6 @@ namespace HSVPicker
         {
             get { return Normalize(valueY); }
             set { valueY = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
-        }
-
-        public void SetValueWithoutNotify(float x, float y)
-        {
-            Set(x, y, false);
         }
 
         internal void Set(float x, float y, bool sendCallback)
@@ -106,10 +89,7 @@ namespace HSVPicker
 
         private float ClampValue(float input)
         {
-            float newValue = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
-            if (m_WholeNumbers)
-                newValue = Mathf.Round(newValue);
-            return newValue;
+            return Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
         }
     }
 }

@@ -6,17 +6,5 @@ namespace HSVPicker
         public double H;
         public double S;
         public double V;
-
-        public HsvColor(double h, double s, double v)
-        {
-            H = h;
-            S = s;
-            V = v;
-        }
-
-        public override string ToString()
-        {
-            return "{" + H.ToString("f2") + "," + S.ToString("f2") + "," + V.ToString("f2") + "}";
-        }
     }
 }

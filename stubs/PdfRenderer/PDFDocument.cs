@@ -1,5 +1,4 @@
 // Stand-in for the Paroxe PDF Renderer asset: a loaded PDF document (its bytes and page count; pages are not rendered).
-using System.IO;
 using Paroxe.PDFRenderer;
 
 namespace Paroxe.PdfRenderer
@@ -15,19 +14,9 @@ namespace Paroxe.PdfRenderer
             m_PageCount = PDFFileParser.CountPages(buffer);
         }
 
-        public PDFDocument(string filePath)
-            : this(File.Exists(filePath) ? File.ReadAllBytes(filePath) : null)
-        {
-        }
-
         public bool IsValid
         {
             get { return PDFFileParser.IsPdf(m_Bytes); }
-        }
-
-        public byte[] DocumentBuffer
-        {
-            get { return m_Bytes; }
         }
 
         public int GetPageCount()

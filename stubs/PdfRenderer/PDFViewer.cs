@@ -95,7 +95,7 @@ namespace Paroxe.PdfRenderer
             set { GoToPage(value); }
         }
 
-        public string FileLocation
+        private string FileLocation
         {
             get
             {

@@ -159,11 +159,6 @@ namespace SimpleFileBrowser
             }
         }
 
-        public static PickMode CurrentPickMode
-        {
-            get { return Instance.m_pickMode; }
-        }
-
         public string CurrentPath
         {
             get { return m_currentPath; }

@@ -15,7 +15,7 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public struct BoneWeight : IEquatable<BoneWeight>
+    public struct BoneWeight
     {
         [SerializeField] private float m_Weight0;
         [SerializeField] private float m_Weight1;
@@ -34,15 +34,6 @@ namespace UnityEngine
         public int boneIndex1 { get => m_BoneIndex1; set => m_BoneIndex1 = value; }
         public int boneIndex2 { get => m_BoneIndex2; set => m_BoneIndex2 = value; }
         public int boneIndex3 { get => m_BoneIndex3; set => m_BoneIndex3 = value; }
-
-        public bool Equals(BoneWeight other) =>
-            boneIndex0 == other.boneIndex0 && boneIndex1 == other.boneIndex1 && boneIndex2 == other.boneIndex2 && boneIndex3 == other.boneIndex3 &&
-            weight0.Equals(other.weight0) && weight1.Equals(other.weight1) && weight2.Equals(other.weight2) && weight3.Equals(other.weight3);
-
-        public override bool Equals(object other) => other is BoneWeight b && Equals(b);
-        public override int GetHashCode() => boneIndex0.GetHashCode() ^ (boneIndex1.GetHashCode() << 2) ^ (weight0.GetHashCode() >> 2) ^ (weight1.GetHashCode() >> 1);
-        public static bool operator ==(BoneWeight a, BoneWeight b) => a.Equals(b);
-        public static bool operator !=(BoneWeight a, BoneWeight b) => !a.Equals(b);
     }
 
     public struct CombineInstance
@@ -50,8 +41,6 @@ namespace UnityEngine
         public Mesh mesh { get; set; }
         public int subMeshIndex { get; set; }
         public Matrix4x4 transform { get; set; }
-        public Vector4 lightmapScaleOffset { get; set; }
-        public Vector4 realtimeLightmapScaleOffset { get; set; }
     }
 
     public sealed class Mesh : Object
@@ -77,9 +66,7 @@ namespace UnityEngine
         }
 
         public IndexFormat indexFormat { get; set; } = IndexFormat.UInt16;
-        public bool isReadable => true;
         public int vertexCount => m_Vertices.Length;
-        public int blendShapeCount => 0;
 
         public Bounds bounds
         {
@@ -132,32 +119,6 @@ namespace UnityEngine
         {
             get => (Color[])m_Colors.Clone();
             set => m_Colors = Channel(value, "colors");
-        }
-
-        public Color32[] colors32
-        {
-            get
-            {
-                Color32[] result = new Color32[m_Colors.Length];
-                for (int i = 0; i < result.Length; i++)
-                {
-                    result[i] = m_Colors[i];
-                }
-                return result;
-            }
-            set
-            {
-                Color[] c = null;
-                if (value != null)
-                {
-                    c = new Color[value.Length];
-                    for (int i = 0; i < c.Length; i++)
-                    {
-                        c[i] = value[i];
-                    }
-                }
-                colors = c;
-            }
         }
 
         public Vector2[] uv { get => GetUV2(0); set => SetUV2(0, value); }
@@ -328,77 +289,17 @@ namespace UnityEngine
         }
 
         public void SetVertices(List<Vector3> inVertices) => vertices = inVertices?.ToArray();
-        public void SetVertices(Vector3[] inVertices) => vertices = inVertices;
         public void SetNormals(List<Vector3> inNormals) => normals = inNormals?.ToArray();
-        public void SetNormals(Vector3[] inNormals) => normals = inNormals;
         public void SetTangents(List<Vector4> inTangents) => tangents = inTangents?.ToArray();
-        public void SetTangents(Vector4[] inTangents) => tangents = inTangents;
         public void SetColors(List<Color> inColors) => colors = inColors?.ToArray();
-        public void SetColors(Color[] inColors) => colors = inColors;
-        public void SetColors(List<Color32> inColors) => colors32 = inColors?.ToArray();
-        public void SetBoneWeights(BoneWeight[] weights) => boneWeights = weights;
 
-        public void SetUVs(int channel, List<Vector2> uvs) => SetUV2OrClear(channel, uvs?.ToArray());
-        public void SetUVs(int channel, Vector2[] uvs) => SetUV2OrClear(channel, uvs);
-
-        public void SetUVs(int channel, List<Vector3> uvs)
-        {
-            Vector4[] v = uvs == null ? null : uvs.ConvertAll(u => (Vector4)u).ToArray();
-            SetUVChannel(channel, v);
-        }
-
-        public void SetUVs(int channel, List<Vector4> uvs) => SetUVChannel(channel, uvs?.ToArray());
-        public void SetUVs(int channel, Vector4[] uvs) => SetUVChannel(channel, uvs == null ? null : (Vector4[])uvs.Clone());
-
-        private void SetUV2OrClear(int channel, Vector2[] uvs) => SetUV2(channel, uvs);
-
-        public void GetVertices(List<Vector3> result)
-        {
-            result.Clear();
-            result.AddRange(m_Vertices);
-        }
-
-        public void GetNormals(List<Vector3> result)
-        {
-            result.Clear();
-            result.AddRange(m_Normals);
-        }
-
-        public void GetTangents(List<Vector4> result)
-        {
-            result.Clear();
-            result.AddRange(m_Tangents);
-        }
-
-        public void GetColors(List<Color> result)
-        {
-            result.Clear();
-            result.AddRange(m_Colors);
-        }
-
-        public void GetUVs(int channel, List<Vector2> result)
-        {
-            result.Clear();
-            result.AddRange(GetUV2(channel));
-        }
-
-        public void GetUVs(int channel, List<Vector4> result)
-        {
-            result.Clear();
-            result.AddRange(m_UVs[channel]);
-        }
+        public void SetUVs(int channel, List<Vector2> uvs) => SetUV2(channel, uvs?.ToArray());
 
         public void SetTriangles(int[] triangles, int submesh) => SetTriangles(triangles, submesh, true);
 
         public void SetTriangles(int[] triangles, int submesh, bool calculateBounds) => SetIndices(triangles, MeshTopology.Triangles, submesh, calculateBounds);
 
-        public void SetTriangles(List<int> triangles, int submesh) => SetTriangles(triangles?.ToArray(), submesh, true);
-
-        public void SetTriangles(List<int> triangles, int submesh, bool calculateBounds) => SetTriangles(triangles?.ToArray(), submesh, calculateBounds);
-
         public void SetIndices(int[] indices, MeshTopology topology, int submesh) => SetIndices(indices, topology, submesh, true);
-
-        public void SetIndices(List<int> indices, MeshTopology topology, int submesh) => SetIndices(indices?.ToArray(), topology, submesh, true);
 
         public void SetIndices(int[] indices, MeshTopology topology, int submesh, bool calculateBounds)
         {
@@ -450,8 +351,6 @@ namespace UnityEngine
 
         public MeshTopology GetTopology(int submesh) => m_Topologies[submesh];
 
-        public uint GetIndexCount(int submesh) => (uint)m_SubMeshes[submesh].Length;
-
         public void Clear() => Clear(true);
 
         public void Clear(bool keepVertexLayout)
@@ -497,10 +396,6 @@ namespace UnityEngine
         }
 
         public void UploadMeshData(bool markNoLongerReadable)
-        {
-        }
-
-        public void Optimize()
         {
         }
 

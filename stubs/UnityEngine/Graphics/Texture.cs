@@ -77,7 +77,8 @@ namespace UnityEngine
     {
         internal int m_Width;
         internal int m_Height;
-        internal Color[] m_Pixels;
+        internal Color32[] m_Pixels32;
+        internal Color[] m_PixelsHdr;
 
         public virtual int width
         {
@@ -97,47 +98,77 @@ namespace UnityEngine
         public virtual bool isReadable => true;
         public virtual int mipmapCount => 1;
 
-        internal Color[] Pixels
+        // 8-bit textures keep 4 bytes a pixel, float/half ones a Color; rows run bottom to top as in Unity.
+        internal virtual bool IsHdr => false;
+
+        internal int PixelCount => Math.Max(0, m_Width) * Math.Max(0, m_Height);
+
+        internal Color32[] Pixels32
         {
             get
             {
-                int count = Math.Max(0, m_Width) * Math.Max(0, m_Height);
-                if (m_Pixels == null || m_Pixels.Length != count)
+                if (m_Pixels32 == null || m_Pixels32.Length != PixelCount)
                 {
-                    m_Pixels = new Color[count];
+                    m_Pixels32 = new Color32[PixelCount];
                 }
-                return m_Pixels;
+                return m_Pixels32;
             }
         }
 
-        internal Color SampleNearest(float u, float v)
+        internal Color[] PixelsHdr
         {
-            if (m_Width <= 0 || m_Height <= 0)
+            get
             {
-                return Color.clear;
+                if (m_PixelsHdr == null || m_PixelsHdr.Length != PixelCount)
+                {
+                    m_PixelsHdr = new Color[PixelCount];
+                }
+                return m_PixelsHdr;
             }
-            int x = Mathf.Clamp((int)(u * m_Width), 0, m_Width - 1);
-            int y = Mathf.Clamp((int)(v * m_Height), 0, m_Height - 1);
-            return Pixels[y * m_Width + x];
+        }
+
+        internal void ClearPixels()
+        {
+            m_Pixels32 = null;
+            m_PixelsHdr = null;
+        }
+
+        internal virtual Color Mask(Color c) => c;
+
+        internal Color GetPx(int i) => IsHdr ? PixelsHdr[i] : (Color)Pixels32[i];
+
+        internal void SetPx(int i, Color c)
+        {
+            c = Mask(c);
+            if (IsHdr)
+            {
+                PixelsHdr[i] = c;
+            }
+            else
+            {
+                Pixels32[i] = c;
+            }
         }
 
         internal void CopyPixelsFrom(Texture source)
         {
-            if (source == null)
+            if (source == null || PixelCount == 0)
             {
                 return;
             }
-            Color[] dst = Pixels;
-            if (source.m_Width == m_Width && source.m_Height == m_Height)
-            {
-                Array.Copy(source.Pixels, dst, dst.Length);
-                return;
-            }
+            bool same = source.m_Width == m_Width && source.m_Height == m_Height;
             for (int y = 0; y < m_Height; y++)
             {
                 for (int x = 0; x < m_Width; x++)
                 {
-                    dst[y * m_Width + x] = source.SampleNearest((x + 0.5f) / m_Width, (y + 0.5f) / m_Height);
+                    int si = y * m_Width + x;
+                    if (!same)
+                    {
+                        int sx = Math.Min(source.m_Width - 1, (int)((x + 0.5f) / m_Width * source.m_Width));
+                        int sy = Math.Min(source.m_Height - 1, (int)((y + 0.5f) / m_Height * source.m_Height));
+                        si = source.PixelCount == 0 ? -1 : sy * source.m_Width + sx;
+                    }
+                    SetPx(y * m_Width + x, si >= 0 ? source.GetPx(si) : Color.clear);
                 }
             }
         }
@@ -166,11 +197,6 @@ namespace UnityEngine
             m_MipCount = mipChain ? MipCount(m_Width, m_Height) : 1;
         }
 
-        public Texture2D(int width, int height, TextureFormat textureFormat, int mipCount, bool linear)
-            : this(width, height, textureFormat, mipCount != 1, linear)
-        {
-        }
-
         public bool linear { get; }
         public TextureFormat format => m_Format;
         public override int mipmapCount => m_MipCount;
@@ -179,14 +205,18 @@ namespace UnityEngine
         public override int width
         {
             get => m_Width;
-            set => throw new Exception("Texture2D width is read-only; use Reinitialize.");
+            set => throw new UnityException("Texture2D width cannot be set; use Reinitialize.");
         }
 
         public override int height
         {
             get => m_Height;
-            set => throw new Exception("Texture2D height is read-only; use Reinitialize.");
+            set => throw new UnityException("Texture2D height cannot be set; use Reinitialize.");
         }
+
+        internal override bool IsHdr =>
+            m_Format == TextureFormat.RHalf || m_Format == TextureFormat.RGHalf || m_Format == TextureFormat.RGBAHalf ||
+            m_Format == TextureFormat.RFloat || m_Format == TextureFormat.RGFloat || m_Format == TextureFormat.RGBAFloat;
 
         public static Texture2D whiteTexture => Filled(Color.white);
         public static Texture2D blackTexture => Filled(Color.black);
@@ -194,10 +224,9 @@ namespace UnityEngine
         private static Texture2D Filled(Color c)
         {
             Texture2D t = new Texture2D(4, 4, TextureFormat.RGBA32, false);
-            Color[] p = t.Pixels;
-            for (int i = 0; i < p.Length; i++)
+            for (int i = 0; i < t.PixelCount; i++)
             {
-                p[i] = c;
+                t.SetPx(i, c);
             }
             return t;
         }
@@ -214,13 +243,7 @@ namespace UnityEngine
             return n;
         }
 
-        private bool IsEightBit =>
-            m_Format != TextureFormat.RHalf && m_Format != TextureFormat.RGHalf && m_Format != TextureFormat.RGBAHalf &&
-            m_Format != TextureFormat.RFloat && m_Format != TextureFormat.RGFloat && m_Format != TextureFormat.RGBAFloat;
-
-        private static float Q8(float v) => (float)Math.Round(Mathf.Clamp01(v) * 255f) / 255f;
-
-        private Color Store(Color c)
+        internal override Color Mask(Color c)
         {
             switch (m_Format)
             {
@@ -229,27 +252,21 @@ namespace UnityEngine
                 case TextureFormat.DXT1:
                 case TextureFormat.DXT1Crunched:
                     c.a = 1f;
-                    break;
+                    return c;
                 case TextureFormat.Alpha8:
-                    c = new Color(1f, 1f, 1f, c.a);
-                    break;
+                    return new Color(1f, 1f, 1f, c.a);
                 case TextureFormat.R8:
                 case TextureFormat.R16:
                 case TextureFormat.RHalf:
                 case TextureFormat.RFloat:
-                    c = new Color(c.r, 0f, 0f, 1f);
-                    break;
+                    return new Color(c.r, 0f, 0f, 1f);
                 case TextureFormat.RG16:
                 case TextureFormat.RGHalf:
                 case TextureFormat.RGFloat:
-                    c = new Color(c.r, c.g, 0f, 1f);
-                    break;
+                    return new Color(c.r, c.g, 0f, 1f);
+                default:
+                    return c;
             }
-            if (IsEightBit)
-            {
-                c = new Color(Q8(c.r), Q8(c.g), Q8(c.b), Q8(c.a));
-            }
-            return c;
         }
 
         private int Wrap(int v, int size)
@@ -268,10 +285,18 @@ namespace UnityEngine
             {
                 return Color.clear;
             }
-            return Pixels[Wrap(y, m_Height) * m_Width + Wrap(x, m_Width)];
+            return GetPx(Wrap(y, m_Height) * m_Width + Wrap(x, m_Width));
         }
 
-        public Color[] GetPixels() => (Color[])Pixels.Clone();
+        public Color[] GetPixels()
+        {
+            Color[] result = new Color[PixelCount];
+            for (int i = 0; i < result.Length; i++)
+            {
+                result[i] = GetPx(i);
+            }
+            return result;
+        }
 
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
@@ -288,34 +313,31 @@ namespace UnityEngine
 
         public Color32[] GetPixels32()
         {
-            Color[] p = Pixels;
-            Color32[] result = new Color32[p.Length];
-            for (int i = 0; i < p.Length; i++)
+            Color32[] result = new Color32[PixelCount];
+            for (int i = 0; i < result.Length; i++)
             {
-                result[i] = p[i];
+                result[i] = IsHdr ? (Color32)PixelsHdr[i] : Pixels32[i];
             }
             return result;
         }
 
         public void SetPixel(int x, int y, Color color)
         {
-            if (x < 0 || y < 0 || x >= m_Width || y >= m_Height)
+            if (x >= 0 && y >= 0 && x < m_Width && y < m_Height)
             {
-                return;
+                SetPx(y * m_Width + x, color);
             }
-            Pixels[y * m_Width + x] = Store(color);
         }
 
         public void SetPixels(Color[] colors)
         {
-            Color[] p = Pixels;
-            if (colors == null || colors.Length < p.Length)
+            if (colors == null || colors.Length < PixelCount)
             {
                 throw new ArgumentException("Texture2D.SetPixels: size of data to be filled was larger than the size of data provided");
             }
-            for (int i = 0; i < p.Length; i++)
+            for (int i = 0; i < PixelCount; i++)
             {
-                p[i] = Store(colors[i]);
+                SetPx(i, colors[i]);
             }
         }
 
@@ -332,14 +354,13 @@ namespace UnityEngine
 
         public void SetPixels32(Color32[] colors)
         {
-            Color[] p = Pixels;
-            if (colors == null || colors.Length < p.Length)
+            if (colors == null || colors.Length < PixelCount)
             {
                 throw new ArgumentException("Texture2D.SetPixels32: size of data to be filled was larger than the size of data provided");
             }
-            for (int i = 0; i < p.Length; i++)
+            for (int i = 0; i < PixelCount; i++)
             {
-                p[i] = Store(colors[i]);
+                SetPx(i, colors[i]);
             }
         }
 
@@ -363,7 +384,7 @@ namespace UnityEngine
         {
             m_Width = Math.Max(0, width);
             m_Height = Math.Max(0, height);
-            m_Pixels = null;
+            ClearPixels();
             if (m_MipCount > 1)
             {
                 m_MipCount = MipCount(m_Width, m_Height);
@@ -382,6 +403,7 @@ namespace UnityEngine
 
         public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) => Reinitialize(width, height, format, hasMipMap);
 
+        // Copies from the active render texture (blank unless something was blitted into it); with none active, from the black screen.
         public void ReadPixels(Rect source, int destX, int destY)
         {
             RenderTexture rt = RenderTexture.active;
@@ -400,7 +422,7 @@ namespace UnityEngine
                     {
                         if (x >= 0 && y >= 0 && x < rt.width && y < rt.height)
                         {
-                            c = rt.Pixels[y * rt.width + x];
+                            c = rt.GetPx(y * rt.width + x);
                         }
                     }
                     else if (x >= 0 && y >= 0 && x < Screen.width && y < Screen.height)
@@ -414,27 +436,25 @@ namespace UnityEngine
 
         public byte[] GetRawTextureData()
         {
-            Color[] p = Pixels;
             int bpp = BytesPerPixel(m_Format);
-            byte[] data = new byte[p.Length * bpp];
-            for (int i = 0; i < p.Length; i++)
+            byte[] data = new byte[PixelCount * bpp];
+            for (int i = 0; i < PixelCount; i++)
             {
-                WritePixel(data, i * bpp, p[i]);
+                WritePixel(data, i * bpp, GetPx(i));
             }
             return data;
         }
 
         public void LoadRawTextureData(byte[] data)
         {
-            Color[] p = Pixels;
             int bpp = BytesPerPixel(m_Format);
-            if (data == null || data.Length < p.Length * bpp)
+            if (data == null || data.Length < PixelCount * bpp)
             {
                 throw new UnityException("LoadRawTextureData: not enough data provided (will result in overread).");
             }
-            for (int i = 0; i < p.Length; i++)
+            for (int i = 0; i < PixelCount; i++)
             {
-                p[i] = Store(ReadPixel(data, i * bpp));
+                SetPx(i, ReadPixel(data, i * bpp));
             }
         }
 
@@ -589,8 +609,7 @@ namespace UnityEngine
             m_Width = image.Width;
             m_Height = image.Height;
             m_MipCount = mips ? MipCount(m_Width, m_Height) : 1;
-            m_Pixels = null;
-            Color[] p = Pixels;
+            ClearPixels();
             byte[] src = image.Data;
             for (int y = 0; y < m_Height; y++)
             {
@@ -598,7 +617,7 @@ namespace UnityEngine
                 for (int x = 0; x < m_Width; x++)
                 {
                     int o = srcRow + x * 4;
-                    p[y * m_Width + x] = Store(new Color(src[o] / 255f, src[o + 1] / 255f, src[o + 2] / 255f, src[o + 3] / 255f));
+                    SetPx(y * m_Width + x, new Color32(src[o], src[o + 1], src[o + 2], src[o + 3]));
                 }
             }
             if (markNonReadable)
@@ -611,21 +630,21 @@ namespace UnityEngine
         internal byte[] ToRgbaTopDown(bool alpha)
         {
             int comps = alpha ? 4 : 3;
-            Color[] p = Pixels;
             byte[] data = new byte[m_Width * m_Height * comps];
             for (int y = 0; y < m_Height; y++)
             {
                 int dstRow = (m_Height - 1 - y) * m_Width * comps;
                 for (int x = 0; x < m_Width; x++)
                 {
-                    Color c = p[y * m_Width + x];
+                    int i = y * m_Width + x;
+                    Color32 c = IsHdr ? (Color32)PixelsHdr[i] : Pixels32[i];
                     int o = dstRow + x * comps;
-                    data[o] = B(c.r);
-                    data[o + 1] = B(c.g);
-                    data[o + 2] = B(c.b);
+                    data[o] = c.r;
+                    data[o + 1] = c.g;
+                    data[o + 2] = c.b;
                     if (alpha)
                     {
-                        data[o + 3] = B(c.a);
+                        data[o + 3] = c.a;
                     }
                 }
             }
@@ -717,10 +736,14 @@ namespace UnityEngine
         public void Release()
         {
             m_Created = false;
-            m_Pixels = null;
+            ClearPixels();
         }
 
         public bool IsCreated() => m_Created;
+
+        internal override bool IsHdr =>
+            format == RenderTextureFormat.ARGBHalf || format == RenderTextureFormat.ARGBFloat || format == RenderTextureFormat.DefaultHDR ||
+            format == RenderTextureFormat.RGFloat || format == RenderTextureFormat.RGHalf || format == RenderTextureFormat.RFloat || format == RenderTextureFormat.RHalf;
 
         public static RenderTexture GetTemporary(int width, int height) => GetTemporary(width, height, 0, RenderTextureFormat.Default);
 

@@ -57,8 +57,6 @@ namespace UnityEngine.Rendering.HighDefinition
         public FloatParameter compensation = new FloatParameter(0f);
         public FloatParameter limitMin = new FloatParameter(-1f);
         public FloatParameter limitMax = new FloatParameter(14f);
-        public MinFloatParameter adaptationSpeedDarkToLight = new MinFloatParameter(3f, 0.001f);
-        public MinFloatParameter adaptationSpeedLightToDark = new MinFloatParameter(1f, 0.001f);
     }
 
     public abstract class SkySettings : VolumeComponent
@@ -66,16 +64,12 @@ namespace UnityEngine.Rendering.HighDefinition
         public ClampedFloatParameter rotation = new ClampedFloatParameter(0f, 0f, 360f);
         public FloatParameter exposure = new FloatParameter(0f);
         public MinFloatParameter multiplier = new MinFloatParameter(1f, 0f);
-        public FloatParameter desiredLuxValue = new FloatParameter(20000f);
-        public BoolParameter includeSunInBaking = new BoolParameter(false);
     }
 
     [Serializable]
     public sealed class HDRISky : SkySettings
     {
         public CubemapParameter hdriSky = new CubemapParameter(null);
-        public BoolParameter enableBackplate = new BoolParameter(false);
-        public FloatParameter plateRotation = new FloatParameter(0f);
     }
 
     public class HDAdditionalLightData : MonoBehaviour
@@ -85,17 +79,6 @@ namespace UnityEngine.Rendering.HighDefinition
         private Color m_OwnColor = Color.white;
 
         public LightUnit lightUnit { get; set; } = LightUnit.Lumen;
-        public float luxAtDistance { get; set; } = 1f;
-        public bool affectDiffuse { get; set; } = true;
-        public bool affectSpecular { get; set; } = true;
-        public float volumetricDimmer { get; set; } = 1f;
-        public float lightDimmer { get; set; } = 1f;
-        public float fadeDistance { get; set; } = 10000f;
-        public float shapeWidth { get; set; } = 0.5f;
-        public float shapeHeight { get; set; } = 0.5f;
-        public float shapeRadius { get; set; }
-        public float innerSpotPercent { get; set; }
-        public bool useColorTemperature => LegacyLight != null && LegacyLight.useColorTemperature;
 
         private Light LegacyLight => gameObject != null ? gameObject.GetComponent<Light>() : null;
 
@@ -160,8 +143,6 @@ namespace UnityEngine.Rendering.HighDefinition
             this.intensity = intensity;
         }
 
-        public void SetLightUnit(LightUnit unit) => lightUnit = unit;
-
         public void SetColor(Color color)
         {
             m_OwnColor = color;
@@ -195,26 +176,6 @@ namespace UnityEngine.Rendering.HighDefinition
                 LegacyLight.spotAngle = angle;
             }
         }
-
-        public void SetSpotAngle(float angle, float innerSpotPercent)
-        {
-            SetSpotAngle(angle);
-            this.innerSpotPercent = innerSpotPercent;
-        }
-
-        public void SetRange(float range)
-        {
-            if (LegacyLight != null)
-            {
-                LegacyLight.range = range;
-            }
-        }
-
-        public void SetAreaLightSize(Vector2 size)
-        {
-            shapeWidth = size.x;
-            shapeHeight = size.y;
-        }
     }
 
     [Serializable]
@@ -222,23 +183,13 @@ namespace UnityEngine.Rendering.HighDefinition
     {
         public string name = "Custom Pass";
         public bool enabled = true;
-        public CustomPassInjectionPoint injectionPoint { get; internal set; }
     }
 
     public class CustomPassVolume : MonoBehaviour
     {
         public bool isGlobal = true;
-        public float fadeRadius;
         public float priority;
         public CustomPassInjectionPoint injectionPoint = CustomPassInjectionPoint.BeforeTransparent;
-        public Camera targetCamera;
         public List<CustomPass> customPasses = new List<CustomPass>();
-
-        public CustomPass AddPassOfType<T>() where T : CustomPass, new()
-        {
-            T pass = new T { injectionPoint = injectionPoint };
-            customPasses.Add(pass);
-            return pass;
-        }
     }
 }
