@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.UI): Dropdown, keeping its options and value and raising onValueChanged; Show opens a list of items that a click or a submit picks.
+// DropdownBase holds what Dropdown and TMPro's TMP_Dropdown share; they differ only in their text types.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -6,7 +7,16 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
+    public class Dropdown : DropdownBase<Text, Text>
+    {
+        protected override void SetText(Text text, string value)
+        {
+            text.text = value;
+        }
+    }
+
+    public abstract class DropdownBase<TCaption, TLabel> : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
+        where TCaption : Component where TLabel : TCaption
     {
         [Serializable]
         public class OptionData
@@ -31,7 +41,7 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] private RectTransform m_Template;
-        [SerializeField] private Text m_CaptionText;
+        [SerializeField] private TCaption m_CaptionText;
         [SerializeField] private int m_Value;
         [SerializeField] private List<OptionData> m_Options = new List<OptionData>();
         [SerializeField] private DropdownEvent m_OnValueChanged = new DropdownEvent();
@@ -39,7 +49,7 @@ namespace UnityEngine.UI
         private GameObject m_Dropdown;
 
         public RectTransform template { get { return m_Template; } set { m_Template = value; } }
-        public Text captionText { get { return m_CaptionText; } set { m_CaptionText = value; RefreshShownValue(); } }
+        public TCaption captionText { get { return m_CaptionText; } set { m_CaptionText = value; RefreshShownValue(); } }
         public DropdownEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         public List<OptionData> options
@@ -81,7 +91,7 @@ namespace UnityEngine.UI
         {
             if (m_CaptionText != null)
             {
-                m_CaptionText.text = m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value].text ?? "" : "";
+                SetText(m_CaptionText, m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value].text ?? "" : "");
             }
         }
 
@@ -112,8 +122,10 @@ namespace UnityEngine.UI
             {
                 labels.Add(option.text ?? "");
             }
-            m_Dropdown = DropdownList.Create<Text>(this, labels, m_Value, (s, t) => t.text = s, OnSelectItem, Hide);
+            m_Dropdown = DropdownList.Create<TLabel>(this, labels, m_Value, (s, t) => SetText(t, s), OnSelectItem, Hide);
         }
+
+        protected abstract void SetText(TCaption text, string value);
 
         private void OnSelectItem(int index)
         {
