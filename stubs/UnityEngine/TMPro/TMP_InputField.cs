@@ -1,119 +1,13 @@
 // Stand-in for TextMesh Pro (TMPro): TMP_InputField, keeping its text and focus and raising its events.
-using System;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace TMPro
 {
-    public class TMP_InputField : Selectable, IPointerClickHandler, ISubmitHandler
+    public class TMP_InputField : InputFieldBase
     {
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
-        [Serializable]
-        public class OnChangeEvent : UnityEvent<string>
-        {
-        }
-
         [SerializeField] private char m_AsteriskChar = '*';
-        [SerializeField] private SubmitEvent m_OnEndEdit = new SubmitEvent();
-        [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-        [SerializeField] protected string m_Text = string.Empty;
-
-        private bool m_AllowInput;
 
         public char asteriskChar { get { return m_AsteriskChar; } set { m_AsteriskChar = value; } }
-        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
-        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public bool isFocused => m_AllowInput;
-
-        public string text
-        {
-            get { return m_Text; }
-            set { SetText(value, true); }
-        }
-
-        public void SetTextWithoutNotify(string input)
-        {
-            SetText(input, false);
-        }
-
-        private void SetText(string value, bool sendCallback)
-        {
-            value = value ?? "";
-            if (m_Text == value)
-            {
-                return;
-            }
-            m_Text = value;
-            if (sendCallback)
-            {
-                m_OnValueChanged.Invoke(m_Text);
-            }
-        }
-
-        protected override void OnDisable()
-        {
-            DeactivateInputField();
-            base.OnDisable();
-        }
-
-        public void ActivateInputField()
-        {
-            if (IsActive() && IsInteractable())
-            {
-                m_AllowInput = true;
-            }
-        }
-
-        public void DeactivateInputField(bool preserveSelection = false)
-        {
-            if (!m_AllowInput)
-            {
-                return;
-            }
-            m_AllowInput = false;
-            m_OnEndEdit.Invoke(m_Text);
-        }
-
-        public override void OnSelect(BaseEventData eventData)
-        {
-            base.OnSelect(eventData);
-            ActivateInputField();
-        }
-
-        public override void OnDeselect(BaseEventData eventData)
-        {
-            DeactivateInputField();
-            base.OnDeselect(eventData);
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData.button == PointerEventData.InputButton.Left)
-            {
-                ActivateInputField();
-            }
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable())
-            {
-                return;
-            }
-            if (isFocused)
-            {
-                DeactivateInputField();
-            }
-            else
-            {
-                ActivateInputField();
-            }
-        }
     }
 }

@@ -1,11 +1,16 @@
 // Stand-in for the Unity engine (UnityEngine.UI): InputField, keeping its text and focus and raising its events.
+// InputFieldBase holds what InputField and TMPro's TMP_InputField share.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class InputField : Selectable, IPointerClickHandler, ISubmitHandler
+    public class InputField : InputFieldBase
+    {
+    }
+
+    public class InputFieldBase : Selectable, IPointerClickHandler, ISubmitHandler
     {
         [Serializable]
         public class SubmitEvent : UnityEvent<string>
@@ -30,14 +35,24 @@ namespace UnityEngine.UI
         public string text
         {
             get { return m_Text; }
-            set
+            set { SetText(value, true); }
+        }
+
+        public void SetTextWithoutNotify(string input)
+        {
+            SetText(input, false);
+        }
+
+        private void SetText(string value, bool sendCallback)
+        {
+            value = value ?? "";
+            if (m_Text == value)
             {
-                value = value ?? "";
-                if (m_Text == value)
-                {
-                    return;
-                }
-                m_Text = value;
+                return;
+            }
+            m_Text = value;
+            if (sendCallback)
+            {
                 m_OnValueChanged.Invoke(m_Text);
             }
         }
@@ -56,7 +71,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public void DeactivateInputField()
+        public void DeactivateInputField(bool preserveSelection = false)
         {
             if (!m_AllowInput)
             {
