@@ -25,6 +25,8 @@ namespace Start
             ("RotateTrex", "Trex", Category.ANIMAL),
             ("RotateEV Car", "EV Car", Category.VEHICLES),
             ("KartonCity", "City", Category.PLACE_NATURE),
+            ("Robot", "Robot", Category.ROBOT),
+            ("Guitar", "Guitar", Category.ART_MUSIC),
             ("Chair", "Chair", Category.ARCHITECTURE_HOME),
         };
 
@@ -33,6 +35,9 @@ namespace Start
 
         // Built last, on one object, so that the grid starts after the label and the managers.
         static readonly Type[] Grid = { typeof(LayoutHandler), typeof(LayoutDataHandler) };
+
+        // Managers that sit on the menu they drive (built with the menus).
+        static readonly Type[] OnMenus = { typeof(DynamicDemoSetList) };
 
         static readonly Dictionary<string, MenuCategory> MenuCategories = new Dictionary<string, MenuCategory>
         {
@@ -87,7 +92,9 @@ namespace Start
             srd.Presence.localScale = Vector3.one * 1.5f;
             var cameraGo = Go("Main Camera", srd.Presence);
             cameraGo.tag = "MainCamera";
-            cameraGo.transform.localPosition = new Vector3(0f, 0f, -0.6f);
+            // The viewer's eye: in front of the display and above it, looking down at the grid.
+            cameraGo.transform.localPosition = new Vector3(0f, 0.2f, -0.2f);
+            cameraGo.transform.localRotation = Quaternion.Euler(45f, 0f, 0f);
             cameraGo.AddComponent<Camera>();
             cameraGo.AddComponent<AudioListener>();
             NewLight("Directional Light", null, LightType.Directional, 1f);
@@ -99,7 +106,7 @@ namespace Start
             foreach (Type type in typeof(Menu).Assembly.GetTypes())
             {
                 if (!type.IsAbstract && !type.IsGenericType && IsSceneManager(type)
-                    && Array.IndexOf(PerModel, type) < 0 && Array.IndexOf(Grid, type) < 0 && Object.FindObjectOfType(type, true) == null)
+                    && Array.IndexOf(PerModel, type) < 0 && Array.IndexOf(Grid, type) < 0 && Array.IndexOf(OnMenus, type) < 0 && Object.FindObjectOfType(type, true) == null)
                 {
                     Go(type.Name).AddComponent(type);
                 }
@@ -109,15 +116,12 @@ namespace Start
                 Go(type.Name).AddComponent(type);
             }
 
-            var game = Object.FindObjectOfType<GameController>(true);
-            game.m_EventSystem = eventSystem;
-
-            var audio = Object.FindObjectOfType<AudioManager>(true);
-            audio.sounds = new[] { Sound("Background", false), Sound("Click", true) };
+            Find<GameController>().m_EventSystem = eventSystem;
+            Find<AudioManager>().sounds = new[] { Sound("Background", false), Sound("Click", true) };
 
             Set(Find<DebugLogExporter>(), "textAsset", new TextAsset(
-                "{\"name\":\"com.sony.srd\",\"displayName\":\"Spatial Reality Display Plugin\",\"version\":\"2.2.0\",\"unity\":\"2021.3\",\"description\":\"stand-in\"}"));
-            Set(Object.FindObjectOfType<DebugLogExporter>(true), "fpsObject", FpsObject());
+                "{\"name\":\"srd-plugin\",\"displayName\":\"SRD plugin\",\"version\":\"0.0.0\",\"unity\":\"2021.3\",\"description\":\"placeholder\"}"));
+            Set(Find<DebugLogExporter>(), "fpsObject", FpsObject());
 
             // The viewer: the parent of the models shown in single view, and the stand under them.
             var stand = Go("ViewerSceneDisplayStand");
@@ -132,6 +136,8 @@ namespace Start
             BuildGrid();
             BuildNameLabel();
 
+            BuildMouseMenus();
+
             FillAll();
             foreach (MiniMenuController mini in Object.FindObjectsOfType<MiniMenuController>(true))
             {
@@ -139,6 +145,32 @@ namespace Start
                 panel.gameObject.SetActive(false);
                 panel.gameObject.AddComponent<GridLayoutGroup>();
             }
+        }
+
+        // The right-click menus, each valid in its screen.
+        static void BuildMouseMenus()
+        {
+            Transform canvas = UiGo("MouseMenus").transform;
+            canvas.gameObject.AddComponent<Canvas>();
+            ((RectTransform)canvas).sizeDelta = new Vector2(1920f, 1080f);
+            MouseMenu<ExploreMiniMenuController>(canvas, ActiveScene.EXPLORE, MenuCategory.EXPLORE);
+            MouseMenu<SingleViewMiniMenuController>(canvas, ActiveScene.SINGLEVIEW, MenuCategory.SINGLEVIEW);
+            MouseMenu<DemoPlayMiniMenuController>(canvas, ActiveScene.DEMOPLAY, MenuCategory.DEMOPLAY);
+            MouseMenu<DemoPreviewMiniMenuController>(canvas, ActiveScene.DEMOPLAY, MenuCategory.DEMOPREVIEW);
+            MouseMenu<CreateDemoMiniMenuController>(canvas, ActiveScene.DEMOCREATION, MenuCategory.DEMOCREATION);
+            MouseMenu<ReorderMiniMenuController>(canvas, ActiveScene.DEMOCREATION, MenuCategory.DEMOREORDER);
+            MouseMenu<SelectDemoMiniMenuController>(canvas, ActiveScene.EXPLORE, MenuCategory.SELECTDEMO);
+            MouseMenu<SelectDemoBackMiniMenuController>(canvas, ActiveScene.EXPLORE, MenuCategory.SELECTDEMO);
+            MouseMenu<ManualMiniMenuController>(canvas, ActiveScene.EXPLORE, MenuCategory.MANUALMENU);
+        }
+
+        static void MouseMenu<T>(Transform canvas, ActiveScene scene, MenuCategory menu) where T : MiniMenuController
+        {
+            var mini = Add<T>(typeof(T).Name, canvas);
+            Set(mini, "m_scene", scene);
+            Set(mini, "m_menu", menu);
+            Set(mini, "m_considerMenu", true);
+            Set(mini, "m_panel", (RectTransform)UiGo("Panel", mini.transform).transform);
         }
 
         static bool IsSceneManager(Type type)
@@ -160,7 +192,7 @@ namespace Start
 
         static GameObject FpsObject()
         {
-            GameObject fps = MeshObject("FPS", Object.FindObjectOfType<DebugLogExporter>(true).transform, 0.01f);
+            GameObject fps = MeshObject("FPS", Find<DebugLogExporter>().transform, 0.01f);
             fps.AddComponent<TextMesh>();
             fps.GetComponent<MeshRenderer>().enabled = false;
             return fps;
@@ -169,7 +201,7 @@ namespace Start
         // The menus that MenuController switches between, each with its category and panel.
         static void BuildMenus()
         {
-            var menus = Object.FindObjectOfType<MenuController>(true);
+            var menus = Find<MenuController>();
             foreach (KeyValuePair<string, MenuCategory> entry in MenuCategories)
             {
                 Set(menus, entry.Key, NewMenu(entry.Key.Replace("m_", ""), entry.Value));
@@ -185,9 +217,16 @@ namespace Start
             menus.m_ExploreMenu.m_Panel.SetActive(true);
 
             menus.m_GlobalMenuGlobalMenu = GlobalMenu(menus.m_GlobalMenu);
-            menus.m_ExploreOptionsCommonList = OptionsList("ExploreOptions", menus.m_ExploreOptionsMenu);
-            menus.m_SingleViewOptionsCommonList = OptionsList("SingleViewOptions", menus.m_SingleViewOptionsMenu);
-            menus.m_DemoPlayOptionsCommonList = OptionsList("DemoPlayOptions", menus.m_DemoPlayOptionsMenu);
+            menus.m_ExploreOptionsCommonList = OptionsList("ExploreOptions", menus.m_ExploreOptionsMenu, ExploreOptions, out menus.m_ExplorerViewOptionsPanel);
+            menus.m_SingleViewOptionsCommonList = OptionsList("SingleViewOptions", menus.m_SingleViewOptionsMenu, SingleViewOptions, out menus.m_SingleViewOptionsPanel);
+            menus.m_DemoPlayOptionsCommonList = OptionsList("DemoPlayOptions", menus.m_DemoPlayOptionsMenu, DemoPlayOptions, out GameObject demoPanel);
+            demoPanel.SetActive(true);
+            Transform animationRow = menus.m_SingleViewOptionsPanel.transform.Find("AnimationControlPanel");
+            menus.textFader_tm_animPanel1 = animationRow.Find("Label").GetComponent<textFader_tm>();
+            menus.textFader_tm_animPanel2 = animationRow.Find("Selected").GetComponent<textFader_tm>();
+            var black = UiGo("BlackScreen", menus.transform, false);
+            black.AddComponent<CanvasGroup>();
+            Find<SingleViewScroll>().blackScreen = black;
         }
 
         // Controllers that sit on the menus they drive, and the UI they find by name.
@@ -207,7 +246,39 @@ namespace Start
 
             Find<DemoSettings>().gameObject.AddComponent<AudioSource>();
 
-            var guide = Find<OperationsGuideManager>().gameObject.AddComponent<BuildMenuItem>();
+            // The demo sets: a tile per set on the demo-mode menu, rebuilt whenever the menu opens.
+            var demoSets = menus.m_DemoMode.gameObject.AddComponent<DynamicDemoSetList>();
+            var demoScroll = Add<ScrollRect>("DemoSetList", menus.m_DemoMode.m_Panel.transform);
+            demoScroll.content = (RectTransform)UiGo("Content", demoScroll.transform).transform;
+            demoSets.mouseScroll = demoScroll.gameObject.AddComponent<SelectDemoMouseScroll>();
+            demoSets.ListParentObject = demoScroll.content.gameObject;
+            demoSets.ListPrefab = DemoSetTile();
+            menus.m_DemoMode.m_OnActivateEvent.AddListener(demoSets.ResetUI);
+            Button play = Button("PlayButton", menus.m_DemoMode.m_Panel.transform);
+            Button edit = Button("EditButton", menus.m_DemoMode.m_Panel.transform);
+            Button delete = Button("DeleteButton", menus.m_DemoMode.m_Panel.transform);
+            play.onClick.AddListener(demoSets.GoToDemoPlay);
+            edit.onClick.AddListener(demoSets.EditButtonEnabled);
+            delete.onClick.AddListener(demoSets.EnableDeleteDialogCanavas);
+            demoSets.buttonList = new List<GameObject> { play.gameObject, edit.gameObject, delete.gameObject };
+
+            // The notices about a model that cannot be loaded or was not found.
+            menus.m_UnsupportedModelCanvas = NewMenu("UnsupportedModelCanvas", MenuCategory.NULL).gameObject;
+            menus.m_NotFoundFileCanvas = NewMenu("NotFoundFileCanvas", MenuCategory.NULL).gameObject;
+
+            // The file browser's key navigation, switched on while the browser shows.
+            var navigator = Find<FileBrowserModule>().gameObject.AddComponent<FileBrowserNavigator>();
+            navigator.enabled = false;
+            navigator.m_UpButtonSelectable = Button("UpButton", navigator.transform);
+            navigator.m_ForwardButtonSelectable = Button("ForwardButton", navigator.transform);
+            navigator.m_BackButtonSelectable = Button("BackButton", navigator.transform);
+            navigator.m_FilterDropdownSelectable = Add<Dropdown>("FilterDropdown", navigator.transform);
+            navigator.m_SubmitButtonSelectable = Button("SubmitButton", navigator.transform);
+            navigator.m_CancelButtonSelectable = Button("CancelButton", navigator.transform);
+            foreach (Selectable highlighted in new[] { navigator.m_FilterDropdownSelectable, navigator.m_SubmitButtonSelectable, navigator.m_CancelButtonSelectable })
+            {
+                highlighted.gameObject.AddComponent<UI_Highlight>();
+            }
 
             var keylock = Find<KeylockController>();
             foreach (string field in new[] { "current_passwordInputField", "new_passwordInputField", "retype_passwordInputField", "delete_passwordInputField" })
@@ -222,16 +293,37 @@ namespace Start
             pdfScroll.verticalScrollbar = Add<Scrollbar>("Scrollbar", pdfScroll.transform);
             Set(manual, "m_pdfViewer", pdf);
             Set(manual, "m_pdfPaths", new[] { "Manual_en.pdf", "Manual_zh.pdf", "Manual_fr-CA.pdf", "Manual_ja.pdf", "Manual_en-GB.pdf", "Manual_fr-FR.pdf" });
+            // The language choice: toggles named "<1-based language>_...", and its two buttons.
+            GameObject languages = UiGo("LanguageSelectionPanel", menus.m_ManualMenu.transform, false);
+            string[] languageNames = { "1_English", "2_Chinese", "3_FrenchCanada", "4_Japanese", "5_EnglishUK", "6_French" };
+            var toggles = new Toggle[languageNames.Length];
+            for (int i = 0; i < toggles.Length; i++)
+            {
+                toggles[i] = Add<Toggle>(languageNames[i], languages.transform);
+            }
+            Set(manual, "m_languageSelectionPanel", languages);
+            Set(manual, "m_languageToggles", toggles);
+            Button cancel = Button("CancelButton", languages.transform);
+            Button submit = Button("SubmitButton", languages.transform);
+            cancel.gameObject.AddComponent<UI_Highlight>();
+            submit.gameObject.AddComponent<UI_Highlight>();
+            Set(manual, "m_cancelButton", cancel);
+            Set(manual, "m_submitButton", submit);
 
             // The display settings of the SR2, found by path under each menu's panel (child 1).
             var sr2 = Find<SRDSR2Settings>();
-            Set(sr2, "usageEnvMenu", Sr2Menu("UsageEnvironmentMenu", MenuCategory.USAGEENVIRONMENTSETTINGS,
+            Set(sr2, "usageEnvMenu", Sr2Menu((Menu)Get(menus, "srdUsageEnvMenu"),
                 "Creation Mode/Toggle_Radio:Toggle", "Exhibition Mode/Toggle_Radio:Toggle", "Viewer Switching Mode/Toggle_Radio:Toggle",
                 "V2_ButtonLong:Button", "V2_ButtonLong/Text (TMP):TextColorSwitch", "V2_ButtonRegular (1):Button"));
-            Set(sr2, "crosstalkMenu", Sr2Menu("CrosstalkMenu", MenuCategory.CROSSTALKAJUSTMENT,
+            Set(sr2, "crosstalkMenu", Sr2Menu((Menu)Get(menus, "srdCrosstalkMenu"),
                 "TokyoV2_Toggle:Toggle", "V2_Slider:Slider", "V2_RegualarText:TMP", "V2_RegualarText (1):TMP", "V2_ButtonRegular (1):Button"));
-            Set(sr2, "realityCreationMenu", Sr2Menu("RealityCreationMenu", MenuCategory.REALITYCREATION,
+            Set(sr2, "realityCreationMenu", Sr2Menu((Menu)Get(menus, "srdRealityCreationMenu"),
                 "V2_Dropdown:Dropdown", "V2_ButtonRegular (1):Button"));
+
+            foreach (string field in new[] { "usageEnvButton", "crosstalkButton", "realityCreationButton" })
+            {
+                Set(sr2, field, Button(field, sr2.transform));
+            }
 
             var diorama = Find<Diorama_EditUI>();
             var images = new GameObject[3];
@@ -247,6 +339,17 @@ namespace Start
             Set(diorama, "Image", images);
             Set(diorama, "ModelText", texts);
             Set(diorama, "ModelCanvasParent", parents);
+        }
+
+        // A demo set tile: its button (child 0), thumbnail (child 1) and name.
+        static GameObject DemoSetTile()
+        {
+            GameObject tile = Prefab("DemoSetTile", typeof(RectTransform), typeof(DemoSetListPrefabContent));
+            var content = tile.GetComponent<DemoSetListPrefabContent>();
+            Button("Button", tile.transform);
+            content.thumbnail2DImage = Add<RawImage>("Thumbnail", tile.transform);
+            content.demoNameText = Add<Text>("Name", tile.transform);
+            return tile;
         }
 
         // The key configuration rows of the settings and the operation guide, for every device and
@@ -273,7 +376,7 @@ namespace Start
             Set(keyConfig, "KeyConfigUITemplatesSWITCHPRO", KeyConfigTemplates(2));
             Set(settings, "buildKeyConfig", keyConfig);
 
-            var guide = Find<OperationsGuideManager>().GetComponent<BuildMenuItem>();
+            var guide = Find<OperationsGuideManager>().gameObject.AddComponent<BuildMenuItem>();
             guide.MenuItemPrefab = Prefab("MenuItem", typeof(RectTransform));
             UiGo("Panel", guide.MenuItemPrefab.transform);
             guide.LPanelPrefab = Prefab("LPanel", typeof(RectTransform));
@@ -336,9 +439,8 @@ namespace Start
 
         // A display-settings menu: child 0 a title, child 1 "Panel/UI/BackgroundImage" holding the
         // named controls ("path:kind").
-        static Menu Sr2Menu(string name, MenuCategory category, params string[] controls)
+        static Menu Sr2Menu(Menu menu, params string[] controls)
         {
-            Menu menu = NewMenu(name, category);
             UiGo("Title", menu.transform).transform.SetAsFirstSibling();
             menu.m_Panel.transform.SetSiblingIndex(1);
             Transform background = UiGo("BackgroundImage", UiGo("UI", menu.m_Panel.transform).transform).transform;
@@ -355,10 +457,13 @@ namespace Start
                 switch (parts[1])
                 {
                     case "Toggle": Add<Toggle>(leaf, parent); break;
-                    case "Button": Add<Button>(leaf, parent).gameObject.AddComponent<TextMeshProUGUI>(); break;
+                    case "Button": Add<Button>(leaf, parent).targetGraphic = parent.Find(leaf).gameObject.AddComponent<Image>(); break;
                     case "Slider": Add<Slider>(leaf, parent); break;
                     case "TMP": Add<TextMeshProUGUI>(leaf, parent); break;
-                    case "TextColorSwitch": Add<TextMeshProUGUI>(leaf, parent).gameObject.AddComponent<TextColorSwitch>(); break;
+                    case "TextColorSwitch":
+                        var colorSwitch = Add<TextMeshProUGUI>(leaf, parent).gameObject.AddComponent<TextColorSwitch>();
+                        Set(colorSwitch, "judgeButton", parent.GetComponent<Button>());
+                        break;
                     case "Dropdown":
                         var dropdown = Add<TMP_Dropdown>(leaf, parent);
                         dropdown.captionText = Add<TextMeshProUGUI>("Label", dropdown.transform);
@@ -489,6 +594,7 @@ namespace Start
         static Button ThemeButton(string name, Transform parent, bool custom)
         {
             var button = Add<Button>(name, parent);
+            button.targetGraphic = button.gameObject.AddComponent<Image>();
             if (custom)
             {
                 GameObject viewport = UiGo("IconViewport", button.transform);
@@ -496,6 +602,7 @@ namespace Start
                 UiGo("NothingWall", viewport.transform, false);
                 Add<Image>("WallIcon", viewport.transform);
                 Add<Image>("FloorIcon", viewport.transform);
+                UiGo("GreenTick", button.transform, false);
             }
             else
             {
@@ -528,24 +635,26 @@ namespace Start
             return SceneKit.NewMenu(name, category, Find<MenuController>().transform);
         }
 
-        // The global menu: Explore, file import, demo mode, settings, manual.
+        // The global menu: Explore, file import, demo mode, settings, manual. Its child 0 is the
+        // content, shown while the menu is open.
         static globalMenuScript2 GlobalMenu(Menu menu)
         {
             GameObject root = Go("GlobalMenu3D", menu.transform);
+            var global = root.AddComponent<globalMenuScript2>();
+            global.elements = Go("Elements", root.transform, false);
             root.AddComponent<fadeClass2>();
             root.AddComponent<MeshFilter>().sharedMesh = Cube;
             root.AddComponent<MeshRenderer>().sharedMaterial = new Material(BlankMaterial);
-            var global = root.AddComponent<globalMenuScript2>();
-            global.MENU_COUNT = 5;
             global.rotrig = Go("Rotrig", root.transform).AddComponent<fadeClass2>();
-            global.elements = Go("Elements", root.transform, false);
             var focus = Go("Focus", root.transform);
             focus.AddComponent<fadeClass2>();
             focus.AddComponent<fadeClassQueue>();
             global._focus = focus.AddComponent<focusLightScript>();
-            global.focusPosition = new Vector3[5];
-            global.menuItems = new globalMenuItemScript[5];
             string[] names = { "Explore", "FileImport", "DemoMode", "Settings", "Manual" };
+            global.MENU_COUNT = names.Length;
+            global.focusPosition = new Vector3[names.Length];
+            global.menuItems = new globalMenuItemScript[names.Length];
+            var options = new GameObject[names.Length];
             for (int i = 0; i < names.Length; i++)
             {
                 GameObject item = Go(names[i], global.elements.transform);
@@ -553,27 +662,87 @@ namespace Start
                 var faders = item.AddComponent<fadersScript>();
                 faders.faders = new[] { item.AddComponent<fadeClass2>() };
                 var script = item.AddComponent<globalMenuItemScript>();
-                script.elements = new[] { Go("Label", item.transform).AddComponent<fadeClass2>() };
+                GameObject label = Go("Label", item.transform);
+                label.AddComponent<MeshRenderer>();
+                label.AddComponent<TextMesh>().text = names[i];
+                script.elements = new[] { label.AddComponent<fadeClass2>() };
                 global.menuItems[i] = script;
                 global.focusPosition[i] = item.transform.localPosition;
+                options[i] = item;
             }
+            Find<MenuController>().GlobalMenuOptions = options;
             return global;
         }
 
-        static commonListScriptv1 OptionsList(string name, Menu menu)
+        // The options lists (Options button): the rows in the order the code numbers them, on a
+        // panel that shows while a list is open; child 0 and 1 are what the quit row hides.
+        static readonly string[] ExploreOptions =
+        {
+            "Search", "Sort", "Create Demo", "Remove", "Import Sample Models", "UsageEnvironmentSetting", "CrosstalkAdjustment",
+            "RealityCreation", "ExitApplication",
+        };
+
+        static readonly string[] SingleViewOptions =
+        {
+            "Reset Model Composition", "Auto Turn On/Off", "ModelOrientation", "Set Model Composition", "AnimationControlPanel",
+            "Change Model Background", "Tag Select", "Remove", "Add Model For Diorama", "ExitDioramaEditMode", "Set Infomation Panel",
+            "Surface Adjustment", "UsageEnvironmentSetting", "DioramaEditMode", "ExitApplication",
+        };
+
+        static readonly string[] DemoPlayOptions = { "UsageEnvironmentSetting", "CrosstalkAdjustment", "RealityCreation", "ExitDemoMode" };
+
+        static commonListScriptv1 OptionsList(string name, Menu menu, string[] rows, out GameObject panel)
         {
             var list = Go(name, menu.transform).AddComponent<commonListScriptv1>();
-            list._items = new commonListItemSciprt_v1[0];
-            list._OnlyEnableSR1items = new commonListItemSciprt_v1[0];
+            panel = Go(name + "Panel", list.transform, false);
+            Go("Background", list.transform);
+            list._items = new commonListItemSciprt_v1[rows.Length];
+            for (int i = 0; i < rows.Length; i++)
+            {
+                list._items[i] = OptionRow(rows[i], panel.transform, i, name == "DemoPlayOptions");
+            }
+            list._OnlyEnableSR1items = list._items;
             list.faders = new fadeClass2[0];
             return list;
+        }
+
+        // A row: its label in the normal and the selected look.
+        static commonListItemSciprt_v1 OptionRow(string name, Transform parent, int index, bool demoPlay)
+        {
+            GameObject row = Go(name, parent);
+            row.transform.localPosition = new Vector3(0f, -0.011f * index, 0f);
+            var item = row.AddComponent<commonListItemSciprt_v1>();
+            textFader_tm normal = RowLabel("Label", row.transform, name);
+            textFader_tm selected = RowLabel("Selected", row.transform, name);
+            item.normalFaders = new fadeClass2[] { normal };
+            item.selectedFaders = new fadeClass2[] { selected };
+            item.tms = new[] { normal.GetComponent<TextMesh>(), selected.GetComponent<TextMesh>() };
+            var enabler = row.AddComponent<SRDPlayer.Utils.OptionEnabler>();
+            Set(enabler, "enableForSR1", true);
+            Set(enabler, "enableForSR2", true);
+            Set(enabler, "text1", normal);
+            Set(enabler, "text2", selected);
+            enabler.DemoPlayEnable = demoPlay;
+            return item;
+        }
+
+        static textFader_tm RowLabel(string name, Transform parent, string text)
+        {
+            GameObject label = Go(name, parent);
+            label.AddComponent<MeshRenderer>();
+            label.AddComponent<TextMesh>().text = text;
+            var fader = label.AddComponent<textFader_tm>();
+            fader.duration = 0.2f;
+            fader.zeroValue = new Color(1f, 1f, 1f, 0f);
+            fader.oneValue = Color.white;
+            return fader;
         }
 
         // The name label under the grid: a legacy Text with its scrolling animation, and the spot
         // light that pops when a move is refused.
         static void BuildNameLabel()
         {
-            var highlight = Object.FindObjectOfType<HighlightModelData>(true);
+            var highlight = Find<HighlightModelData>();
             GameObject canvas = UiGo("NameCanvas", highlight.transform);
             canvas.AddComponent<Canvas>();
             ((RectTransform)canvas.transform).sizeDelta = new Vector2(400f, 60f);
@@ -581,8 +750,8 @@ namespace Start
             ((RectTransform)text.transform).sizeDelta = new Vector2(300f, 50f);
             var animation = text.gameObject.AddComponent<TextAnimation>();
             animation.text_legacy = text;
-            animation.layout_Handler = Object.FindObjectOfType<LayoutHandler>(true);
-            animation.controls = Object.FindObjectOfType<Controls>(true);
+            animation.layout_Handler = Find<LayoutHandler>();
+            animation.controls = Find<Controls>();
             highlight.displayName = text;
             Find<MenuController>().textAnimation = animation;
             foreach (commonListScriptv1 list in Object.FindObjectsOfType<commonListScriptv1>(true))
@@ -609,11 +778,14 @@ namespace Start
             layout.ReferencePoint = Go("ReferencePoint", layout.transform).transform;
             layout.Highlight = MeshObject("Highlight", layout.transform, 0.045f).transform;
             layout.lowpassFactor = 10f;
-            layout.menuController = Object.FindObjectOfType<MenuController>(true);
+            layout.menuController = Find<MenuController>();
             layout.exploreMoveHighlightCollider = Go("ExploreMoveHighlightCollider", layout.transform);
-            Object.FindObjectOfType<MenuController>(true).m_LayoutHandler = layout;
+            Find<MenuController>().m_LayoutHandler = layout;
 
-            Set(Object.FindObjectOfType<GridViewControllerByMouse>(true), "m_colliderPrefab", Prefab("GridCellCollider", typeof(BoxCollider)));
+            // The mouse picks a cell by the collider under an object named "<index>_...".
+            GameObject cell = Prefab("GridCell");
+            Go("Collider", cell.transform).AddComponent<BoxCollider>().size = Vector3.one * 0.045f;
+            Set(Find<GridViewControllerByMouse>(), "m_colliderPrefab", cell);
 
             var prefabs = new List<PrefabDataHandler>();
             foreach ((string prefab, string model, Category category) in Samples)
