@@ -33,8 +33,11 @@ public class StartTests
 
         // Quitting during a frame (ApplicationManager.Quit, the quit button's handler) ends the loop.
         int frame = Host.FrameCount;
-        Host.FrameStart += () => UnityEngine.Object.FindObjectOfType<ApplicationManager>().Quit();
-        Assert.Equal(0, Host.Run(600));
+        Action quit = () => UnityEngine.Object.FindObjectOfType<ApplicationManager>().Quit();
+        Host.FrameStart += quit;
+        int exitCode = Host.Run(600);
+        Host.FrameStart -= quit;
+        Assert.Equal(0, exitCode);
         Assert.Equal(frame + 1, Host.FrameCount);
     }
 }
