@@ -96,7 +96,6 @@ namespace Start
             cameraGo.transform.localPosition = new Vector3(0f, 0.2f, -0.2f);
             cameraGo.transform.localRotation = Quaternion.Euler(45f, 0f, 0f);
             cameraGo.AddComponent<Camera>();
-            cameraGo.AddComponent<AudioListener>();
             NewLight("Directional Light", null, LightType.Directional, 1f);
 
             var eventSystem = Go("EventSystem").AddComponent<EventSystem>();

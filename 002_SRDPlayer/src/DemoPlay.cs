@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using SRDPlayer.Theme;
 using UnityEngine.Localization;
-using Paroxe.PDFRenderer;
 
 
 /// <summary>

@@ -1,4 +1,3 @@
-using UnityEngine.Playables;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine;

@@ -4,7 +4,6 @@ using SRDPlayer;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using DG.Tweening;
 using CatalogueMode1;
 using UnityEngine.EventSystems;

@@ -1,4 +1,3 @@
-using Paroxe.PdfRenderer.Internal.Viewer;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -6,7 +6,6 @@ using System;
 using SRDPlayer.Theme;
 using System.Linq;
 using SRD.Core;
-using Unity.IO.LowLevel.Unsafe;
 
 /// <summary>
 /// Singleton that routes a user-picked image to the wall, floor or information panel background and

@@ -3,7 +3,6 @@ using nUtil;
 using UnityEngine.Events;
 using System;
 using DG.Tweening;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// Options menu shared by the explore, single-view and demo-play views; index is the highlighted

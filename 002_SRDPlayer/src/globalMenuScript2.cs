@@ -8,7 +8,6 @@ using SRDPlayer.Theme;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DG.Tweening;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// Global menu that highlights the item at index and moves the focus light onto that item.

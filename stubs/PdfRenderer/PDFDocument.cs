@@ -1,5 +1,4 @@
 // Stand-in for the Paroxe PDF Renderer asset: a loaded PDF document (its bytes and page count; pages are not rendered).
-using Paroxe.PDFRenderer;
 
 namespace Paroxe.PdfRenderer
 {

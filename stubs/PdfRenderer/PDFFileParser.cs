@@ -1,11 +1,11 @@
-// Stand-in for the Paroxe PDF Renderer asset (namespace spelt Paroxe.PDFRenderer, as DemoPlay imports it): reads the page count from a PDF file's bytes.
+// Stand-in for the Paroxe PDF Renderer asset: reads the page count from a PDF file's bytes.
 using System;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
 using System.Text.RegularExpressions;
 
-namespace Paroxe.PDFRenderer
+namespace Paroxe.PdfRenderer
 {
     public static class PDFFileParser
     {

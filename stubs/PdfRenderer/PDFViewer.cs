@@ -1,6 +1,5 @@
 // Stand-in for the Paroxe PDF Renderer asset: the PDF viewer component (loads a file, counts its pages, pages through it; nothing is drawn).
 using System.IO;
-using Paroxe.PdfRenderer.Internal.Viewer;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -154,7 +153,7 @@ namespace Paroxe.PdfRenderer
             m_CurrentPageIndex = Mathf.Clamp(pageIndex, 0, Mathf.Max(0, PageCount - 1));
             ScrollRect scrollRect = GetComponentInChildren<ScrollRect>();
             if (scrollRect != null && scrollRect.verticalScrollbar != null)
-                scrollRect.verticalScrollbar.value = PDFViewerLayout.ScrollPositionOfPage(m_CurrentPageIndex, PageCount);
+                scrollRect.verticalScrollbar.value = PageCount <= 1 ? 1f : 1f - (float)m_CurrentPageIndex / (PageCount - 1);
         }
 
         public void GoToNextPage()

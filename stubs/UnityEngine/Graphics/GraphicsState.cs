@@ -19,8 +19,6 @@ namespace UnityEngine
             RenderSettings.skybox = null;
             GraphicsSettings.defaultRenderPipeline = null;
             Physics.queriesHitTriggers = true;
-            AudioListener.volume = 1f;
-            AudioListener.pause = false;
             RenderPipelineManager.ResetEvents();
             Animation.ResetPlaying();
         }

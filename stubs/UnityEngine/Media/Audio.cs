@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.AudioSource, AudioClip, AudioListener, UnityEngine.Audio mixers): playback state is kept and follows the game clock; no sound is played.
+// Stand-in for the Unity engine (UnityEngine.AudioSource, AudioClip): playback state is kept and follows the game clock; no sound is played.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -181,7 +181,6 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public bool mute { get; set; }
         public float spatialBlend { get; set; }
-        public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
 
         public AudioClip clip
         {
@@ -285,34 +284,5 @@ namespace UnityEngine
             Advance();
             m_Paused = false;
         }
-    }
-
-    public sealed class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
-    }
-}
-
-namespace UnityEngine.Audio
-{
-    public class AudioMixerGroup : Object
-    {
-        public AudioMixer audioMixer { get; internal set; }
-    }
-
-    public class AudioMixer : Object
-    {
-        private readonly Dictionary<string, float> m_Values = new Dictionary<string, float>();
-
-        public AudioMixerGroup outputAudioMixerGroup { get; set; }
-
-        public bool SetFloat(string name, float value)
-        {
-            m_Values[name] = value;
-            return true;
-        }
-
-        public bool GetFloat(string name, out float value) => m_Values.TryGetValue(name, out value);
     }
 }
