@@ -1,4 +1,4 @@
-// Stand-in for the Spatial Reality Display SDK (SRD.Core): the display's cameras, handing on to the watcher UnityEngine.Camera; the window fills the 3840x2160 panel.
+// Stand-in for the 3D display's SDK (SRD.Core): the display's cameras, handing on to the watcher UnityEngine.Camera; the window fills the 3840x2160 panel.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Spatial Reality Display SDK (SRD.Core): the display manager, no device; settings sent to it are kept.
+// Stand-in for the 3D display's SDK (SRD.Core): the display manager, no device; settings sent to it are kept.
 using UnityEngine;
 
 namespace SRD.Core

@@ -1,4 +1,4 @@
-// Stand-in for the Spatial Reality Display SDK (SRD.Utils): scene lookup, project settings (run without the display), input module, raycaster, scale follower.
+// Stand-in for the 3D display's SDK (SRD.Utils): scene lookup, project settings (run without the display), input module, raycaster, scale follower.
 using SRD.Core;
 using UnityEngine;
 using UnityEngine.EventSystems;
