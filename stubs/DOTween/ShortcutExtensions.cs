@@ -30,41 +30,39 @@ namespace DG.Tweening
 
         public static Tweener DOMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Targeted(DOTween.To(() => target.position.z, x =>
-            {
-                Vector3 p = target.position;
-                p.z = Snap(x, snapping);
-                target.position = p;
-            }, endValue, duration), target);
+            return MoveAxis(target, false, 2, endValue, duration, snapping);
         }
 
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Targeted(DOTween.To(() => target.localPosition.x, x =>
-            {
-                Vector3 p = target.localPosition;
-                p.x = Snap(x, snapping);
-                target.localPosition = p;
-            }, endValue, duration), target);
+            return MoveAxis(target, true, 0, endValue, duration, snapping);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Targeted(DOTween.To(() => target.localPosition.y, y =>
-            {
-                Vector3 p = target.localPosition;
-                p.y = Snap(y, snapping);
-                target.localPosition = p;
-            }, endValue, duration), target);
+            return MoveAxis(target, true, 1, endValue, duration, snapping);
         }
 
         public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Targeted(DOTween.To(() => target.localPosition.z, z =>
+            return MoveAxis(target, true, 2, endValue, duration, snapping);
+        }
+
+        // Tweens one axis of the world or local position and leaves the other two as they are.
+        private static Tweener MoveAxis(Transform target, bool local, int axis, float endValue, float duration, bool snapping)
+        {
+            return Targeted(DOTween.To(() => (local ? target.localPosition : target.position)[axis], v =>
             {
-                Vector3 p = target.localPosition;
-                p.z = Snap(z, snapping);
-                target.localPosition = p;
+                Vector3 p = local ? target.localPosition : target.position;
+                p[axis] = Snap(v, snapping);
+                if (local)
+                {
+                    target.localPosition = p;
+                }
+                else
+                {
+                    target.position = p;
+                }
             }, endValue, duration), target);
         }
 
