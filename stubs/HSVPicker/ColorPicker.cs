@@ -57,30 +57,6 @@ namespace HSVPicker
             set { AssignColor(ColorValues.Value, value); }
         }
 
-        public float R
-        {
-            get { return _red; }
-            set { AssignColor(ColorValues.R, value); }
-        }
-
-        public float G
-        {
-            get { return _green; }
-            set { AssignColor(ColorValues.G, value); }
-        }
-
-        public float B
-        {
-            get { return _blue; }
-            set { AssignColor(ColorValues.B, value); }
-        }
-
-        public float A
-        {
-            get { return _alpha; }
-            set { AssignColor(ColorValues.A, value); }
-        }
-
         public void AssignColor(Color color)
         {
             _red = color.r;
