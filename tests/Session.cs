@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.InputSystem;
+
+// Test helper: runs the program as the start does (the main scene, typed lines as the devices)
+// in a persistent folder of its own, and restarts it in the same folder.
+public sealed class Session
+{
+    public readonly string PersistentPath;
+    readonly Queue<string> pending = new Queue<string>();
+
+    public Session()
+    {
+        PersistentPath = Path.Combine(Path.GetTempPath(), "srd-test-" + Guid.NewGuid().ToString("N"));
+        Start();
+    }
+
+    // Builds the main scene and runs the first frames, as `dotnet run --project start` does.
+    public void Start()
+    {
+        Environment.SetEnvironmentVariable("SRD_PERSISTENT_DATA_PATH", PersistentPath);
+        Host.Reset();
+        global::Start.MainScene.Load();
+        ConsoleDevices.Attach(new Lines(pending), TextWriter.Null);
+        Host.Step(1);
+    }
+
+    // Types the lines, one a frame (as the start reads them; `wait N` is N frames), then runs the
+    // frames after them.
+    public void Type(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            int frames = line.StartsWith("wait ") ? int.Parse(line.Substring(5)) : 1;
+            for (int i = 1; i < frames; i++)
+            {
+                pending.Enqueue("");
+            }
+            pending.Enqueue(frames > 1 ? "" : line);
+        }
+        while (pending.Count > 0)
+        {
+            Host.Step(1);
+        }
+        Host.Step(2);
+    }
+
+    // Quits as a closed window does, then starts again over the same saved data.
+    public void Restart()
+    {
+        pending.Clear();
+        Application.Quit();
+        Host.Run(1);
+        ConsoleDevices.Detach();
+        Start();
+    }
+
+    sealed class Lines : TextReader
+    {
+        readonly Queue<string> queue;
+
+        public Lines(Queue<string> queue)
+        {
+            this.queue = queue;
+        }
+
+        public override string ReadLine()
+        {
+            return queue.Count > 0 ? queue.Dequeue() : "";
+        }
+    }
+}
