@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
@@ -22,6 +23,7 @@ public sealed class Session
     {
         Environment.SetEnvironmentVariable("SRD_PERSISTENT_DATA_PATH", PersistentPath);
         Host.Reset();
+        ResetStatics();
         global::Start.MainScene.Load();
         ConsoleDevices.Attach(new Lines(pending), TextWriter.Null);
         Host.Step(1);
@@ -45,6 +47,28 @@ public sealed class Session
             Host.Step(1);
         }
         Host.Step(2);
+    }
+
+    // A new process starts with the code's static state fresh (ContentManager's lists and events):
+    // every static field of the project's classes back to its default, then their initializers again.
+    static void ResetStatics()
+    {
+        const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        Type[] types = Array.FindAll(typeof(Menu).Assembly.GetTypes(), t => !t.ContainsGenericParameters);
+        foreach (Type type in types)
+        {
+            foreach (FieldInfo field in type.GetFields(flags))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly)
+                {
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                }
+            }
+        }
+        foreach (Type type in types)
+        {
+            type.TypeInitializer?.Invoke(null, null);
+        }
     }
 
     // Quits as a closed window does, then starts again over the same saved data.

@@ -145,11 +145,11 @@ public static class ContentManager
                                             : tuple.prefabData.Extension;
         }
 
-        // A dummy thumbnail entry with no external handler gets no lastModifiedTime here, so it
-        // keeps default(DateTime) and sorts first by date ascending.
         if(!tuple.isPrefab && tuple.m_DummyThumbnailHandler)
         {
             layoutData.modelName = tuple.m_DummyThumbnailHandler.m_FileImportSaveData.modelName;
+
+            layoutData.lastModifiedTime = DateTime.FromBinary(tuple.m_DummyThumbnailHandler.m_FileImportSaveData.lastModifiedTimeBinary);
 
             layoutData.fileSize = tuple.m_DummyThumbnailHandler.m_FileImportSaveData.fileSize;
 

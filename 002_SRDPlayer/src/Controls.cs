@@ -1640,6 +1640,7 @@ public class Controls : Singleton<Controls>
 
     private void OnDioramaModelsSelectVDParentPerformed(InputAction.CallbackContext obj)
     {
+        SelectVDParent();
     }
     private void SelectVDParent()
     {
@@ -1654,6 +1655,7 @@ public class Controls : Singleton<Controls>
 
     private void OnDioramaModelsSelectVDChildPerformed(InputAction.CallbackContext obj)
     {
+        SelectVDChild();
     }
     private void SelectVDChild()
     {

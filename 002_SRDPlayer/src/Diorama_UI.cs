@@ -190,37 +190,8 @@ public class Diorama_UI : Singleton<Diorama_UI>
         //名前の引き継ぎ
         Singleton<MenuController>.Instance.now_DioramaName = dioramaName;
 
-        // Custom passes 0 and 1 draw outlines and similar overlays; they are off only for the
-        // capture, so the 1024x1024 screenshot shows the models alone.
-        customPassVolume.customPasses[0].enabled = false;
-        customPassVolume.customPasses[1].enabled = false;
-        SingleViewCameraScreenshotHandler.TakeScreenshot_Static(Singleton<ViewerDisplayParent>.Instance.gameObject, 1024, 1024, dioramaName);
-        customPassVolume.customPasses[0].enabled = true;
-        customPassVolume.customPasses[1].enabled = true;
+        //枠線等消去のため遅らせて保存
         Invoke("CreateThumbnail", 1.0f);
-
-        // Each model in the viewer is saved by index through ManualSaveCall.
-        for (int i = 0; i < Singleton<ViewerDisplayParent>.Instance.ModelGameObjectList.Count; i++)
-        {
-            Singleton<DioramaDataSerializer>.Instance.ManualSaveCall(i);
-        }
-
-        //ThemeControllerから
-        Singleton<LayoutDataHandler>.Instance.CreateDiomara3DThumbOnGrid(dioramaName);
-        for (int i = 0; i < Singleton<LayoutDataHandler>.Instance.originalSnapshot.Count; i++)
-        {
-            if (Singleton<LayoutDataHandler>.Instance.originalSnapshot[i].isDiorama == true
-                && Singleton<LayoutDataHandler>.Instance.originalSnapshot[i].m_DummyThumbnailHandler.m_FileImportSaveData.modelName == dioramaName)
-            {
-                // Adds the multi-model icon to the grid entry matching this diorama name.
-                GameObject diorama = Instantiate(multiIcon);
-                diorama.transform.SetParent(Singleton<LayoutDataHandler>.Instance.originalSnapshot[i].gameObject.transform);
-                diorama.transform.LocalReset();
-            }
-        }
-
-
-        ExitDioramaMode();
     }
 
     //使用しないボタンと戻るボタン

@@ -128,6 +128,7 @@ public class LayoutDataHandler : Singleton<LayoutDataHandler>
         ContentManager.OnSortEvent += RearrangeGrid;
         ContentManager.OnFilterEvent += RearrangeGrid;
         ContentManager.OnRestoreUIListEvent += RearrangeGrid;
+        ContentManager.OnSearchEvent += RearrangeGrid;
 
         OnStartEvent?.Invoke((int) Singleton<LayoutHandler>.Instance.LayoutData.currentCellIndex);
 

@@ -271,11 +271,12 @@ public class commonListScriptv1 : MonoBehaviour
 
             while (_flag)
             {
-                // Skips inactive rows downward; at the bottom clamp the same inactive row repeats,
-                // so the loop only ends if some row in range is active.
+                // Skips inactive rows downward; with none active below, the highlight stays put.
                 if (!_items[index].isActiveAndEnabled)
                 {
-                    if (MenuController.Instance.flag_EditDiorama)
+                    if (index == (MenuController.Instance.flag_EditDiorama ? _items.Length - 2 : _items.Length - 1))
+                        index = lastIndex;
+                    else if (MenuController.Instance.flag_EditDiorama)
                         index = Mathf.Min(index + 1, _items.Length - 2);
                     else
                         index = Mathf.Min(index + 1, _items.Length - 1);
