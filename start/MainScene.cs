@@ -16,7 +16,7 @@ namespace Start
 {
     // The app's main scene, written in code: the managers, the Explore grid with the sample models,
     // the menus and the UI that the code reads. Art is a blank placeholder.
-    public static class MainScene
+    public static partial class MainScene
     {
         // Sample models on the grid: game object name, model name, category.
         public static readonly (string prefab, string model, Category category)[] Samples =
@@ -136,6 +136,7 @@ namespace Start
             BuildNameLabel();
 
             BuildMouseMenus();
+            BuildImport();
 
             FillAll();
             foreach (MiniMenuController mini in Object.FindObjectsOfType<MiniMenuController>(true))
@@ -268,16 +269,6 @@ namespace Start
             // The file browser's key navigation, switched on while the browser shows.
             var navigator = Find<FileBrowserModule>().gameObject.AddComponent<FileBrowserNavigator>();
             navigator.enabled = false;
-            navigator.m_UpButtonSelectable = Button("UpButton", navigator.transform);
-            navigator.m_ForwardButtonSelectable = Button("ForwardButton", navigator.transform);
-            navigator.m_BackButtonSelectable = Button("BackButton", navigator.transform);
-            navigator.m_FilterDropdownSelectable = Add<Dropdown>("FilterDropdown", navigator.transform);
-            navigator.m_SubmitButtonSelectable = Button("SubmitButton", navigator.transform);
-            navigator.m_CancelButtonSelectable = Button("CancelButton", navigator.transform);
-            foreach (Selectable highlighted in new[] { navigator.m_FilterDropdownSelectable, navigator.m_SubmitButtonSelectable, navigator.m_CancelButtonSelectable })
-            {
-                highlighted.gameObject.AddComponent<UI_Highlight>();
-            }
 
             var keylock = Find<KeylockController>();
             foreach (string field in new[] { "current_passwordInputField", "new_passwordInputField", "retype_passwordInputField", "delete_passwordInputField" })
