@@ -16,7 +16,7 @@ namespace Start
 {
     // The app's main scene, written in code: the managers, the Explore grid with the sample models,
     // the menus and the UI that the code reads. Art is a blank placeholder.
-    public static class MainScene
+    public static partial class MainScene
     {
         // Sample models on the grid: game object name, model name, category.
         public static readonly (string prefab, string model, Category category)[] Samples =
@@ -129,6 +129,7 @@ namespace Start
 
             BuildMenus();
             BuildPanels();
+            BuildViewer();
             BuildGuides();
             BuildLights();
             BuildThemes();
