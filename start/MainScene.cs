@@ -131,6 +131,7 @@ namespace Start
             BuildPanels();
             BuildCategoryMenus();
             BuildDioramaPanel();
+            BuildViewer();
             BuildGuides();
             BuildLights();
             BuildThemes();
@@ -138,6 +139,7 @@ namespace Start
             BuildNameLabel();
 
             BuildMouseMenus();
+            BuildImport();
 
             FillAll();
             foreach (MiniMenuController mini in Object.FindObjectsOfType<MiniMenuController>(true))
@@ -270,16 +272,6 @@ namespace Start
             // The file browser's key navigation, switched on while the browser shows.
             var navigator = Find<FileBrowserModule>().gameObject.AddComponent<FileBrowserNavigator>();
             navigator.enabled = false;
-            navigator.m_UpButtonSelectable = Button("UpButton", navigator.transform);
-            navigator.m_ForwardButtonSelectable = Button("ForwardButton", navigator.transform);
-            navigator.m_BackButtonSelectable = Button("BackButton", navigator.transform);
-            navigator.m_FilterDropdownSelectable = Add<Dropdown>("FilterDropdown", navigator.transform);
-            navigator.m_SubmitButtonSelectable = Button("SubmitButton", navigator.transform);
-            navigator.m_CancelButtonSelectable = Button("CancelButton", navigator.transform);
-            foreach (Selectable highlighted in new[] { navigator.m_FilterDropdownSelectable, navigator.m_SubmitButtonSelectable, navigator.m_CancelButtonSelectable })
-            {
-                highlighted.gameObject.AddComponent<UI_Highlight>();
-            }
 
             var keylock = Find<KeylockController>();
             foreach (string field in new[] { "current_passwordInputField", "new_passwordInputField", "retype_passwordInputField", "delete_passwordInputField" })
