@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -12,9 +13,15 @@ public sealed class Session
     public readonly string PersistentPath;
     readonly Queue<string> pending = new Queue<string>();
 
-    public Session()
+    // `saved` writes saved data into the new persistent folder before the first start.
+    public Session(Action<string> saved = null)
     {
         PersistentPath = Path.Combine(Path.GetTempPath(), "srd-test-" + Guid.NewGuid().ToString("N"));
+        if (saved != null)
+        {
+            Directory.CreateDirectory(PersistentPath);
+            saved(PersistentPath);
+        }
         Start();
     }
 
@@ -50,24 +57,62 @@ public sealed class Session
     }
 
     // A new process starts with the code's static state fresh (ContentManager's lists and events):
-    // every static field of the project's classes back to its default, then their initializers again.
-    static void ResetStatics()
+    // the static fields of the project's classes as their initializers left them, recorded when the
+    // tests load, are put back at every start.
+    static readonly List<(FieldInfo field, object value, object[] items)> s_Fresh = new List<(FieldInfo, object, object[])>();
+
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void RecordStatics()
     {
         const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        Type[] types = Array.FindAll(typeof(Menu).Assembly.GetTypes(), t => !t.ContainsGenericParameters);
-        foreach (Type type in types)
+        foreach (Type type in typeof(Menu).Assembly.GetTypes())
         {
+            if (type.ContainsGenericParameters)
+            {
+                continue;
+            }
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
             foreach (FieldInfo field in type.GetFields(flags))
             {
-                if (!field.IsLiteral && !field.IsInitOnly)
+                if (!field.IsLiteral)
                 {
-                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                    object value = field.GetValue(null);
+                    object[] items = value is System.Collections.IList list && !(value is Array) ? list.Cast<object>().ToArray()
+                        : value is System.Collections.IDictionary map ? Entries(map) : null;
+                    s_Fresh.Add((field, value, items));
                 }
             }
         }
-        foreach (Type type in types)
+    }
+
+    static object[] Entries(System.Collections.IDictionary map)
+    {
+        var entries = new List<object>();
+        foreach (System.Collections.DictionaryEntry entry in map)
         {
-            type.TypeInitializer?.Invoke(null, null);
+            entries.Add(entry);
+        }
+        return entries.ToArray();
+    }
+
+    static void ResetStatics()
+    {
+        foreach ((FieldInfo field, object value, object[] items) in s_Fresh)
+        {
+            if (!field.IsInitOnly)
+            {
+                field.SetValue(null, value);
+            }
+            if (value is System.Collections.IList list && items != null)
+            {
+                list.Clear();
+                Array.ForEach(items, item => list.Add(item));
+            }
+            else if (value is System.Collections.IDictionary map && items != null)
+            {
+                map.Clear();
+                Array.ForEach(items, item => map.Add(((System.Collections.DictionaryEntry)item).Key, ((System.Collections.DictionaryEntry)item).Value));
+            }
         }
     }
 

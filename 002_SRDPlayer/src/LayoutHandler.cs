@@ -200,9 +200,7 @@ public class LayoutHandler : Singleton<LayoutHandler>
             }
         }
 
-        // The check lets an index equal to totalElementCount through, even though the largest
-        // valid index is one less.
-        if (pointerHoverIndex > (int)LayoutData.totalElementCount || pointerHoverIndex < 0) return;
+        if (pointerHoverIndex >= (int)LayoutData.totalElementCount || pointerHoverIndex < 0) return;
 
         Vector3 targetHighlightPos = LayoutData.GenerateLayoutPositions(onInvalidDestination, (int)LayoutData.totalElementCount)[pointerHoverIndex];
 
@@ -820,7 +818,9 @@ public class LayoutHandler : Singleton<LayoutHandler>
         ReferencePoint.transform.DOMoveZ(tempPosition, 0.1f, false).OnComplete(() =>
         {
             UpdateGridPositions();
-            UpdateHighlightPosition(0, 1);
+            // An empty grid (a filter or search that matched nothing) has no cell to highlight.
+            if (positions.Count > 0)
+                UpdateHighlightPosition(0, 1);
             if (Highlight.position.z != 0.045f)
             {
                 Vector3 cHighlightPosition = Highlight.position;
