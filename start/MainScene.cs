@@ -16,7 +16,7 @@ namespace Start
 {
     // The app's main scene, written in code: the managers, the Explore grid with the sample models,
     // the menus and the UI that the code reads. Art is a blank placeholder.
-    public static class MainScene
+    public static partial class MainScene
     {
         // Sample models on the grid: game object name, model name, category.
         public static readonly (string prefab, string model, Category category)[] Samples =
@@ -129,6 +129,7 @@ namespace Start
 
             BuildMenus();
             BuildPanels();
+            BuildDemo();
             BuildGuides();
             BuildLights();
             BuildThemes();
@@ -340,13 +341,13 @@ namespace Start
             Set(diorama, "ModelCanvasParent", parents);
         }
 
-        // A demo set tile: its button (child 0), thumbnail (child 1) and name.
+        // A demo set tile: its frame (child 0), its thumbnail that is its button (child 1) and name.
         static GameObject DemoSetTile()
         {
             GameObject tile = Prefab("DemoSetTile", typeof(RectTransform), typeof(DemoSetListPrefabContent));
             var content = tile.GetComponent<DemoSetListPrefabContent>();
-            Button("Button", tile.transform);
-            content.thumbnail2DImage = Add<RawImage>("Thumbnail", tile.transform);
+            content.highlightImage = Add<Image>("Frame", tile.transform);
+            content.thumbnail2DImage = ThumbnailButton(tile.transform);
             content.demoNameText = Add<Text>("Name", tile.transform);
             return tile;
         }

@@ -51,9 +51,7 @@ public class DemoModeSerializer : Singleton<DemoModeSerializer>
     /// </summary>
     public void SetDefaultValuesToDemoSettings()
     {
-        // Stored with a trailing carriage return, unlike the "None" initialiser above; comparisons
-        // against plain "None" will not match this value.
-        bgmSelectedName = "None\r";
+        bgmSelectedName = "None";
         transitionName = "None";
         intervalDropdownName = "5 sec";
         isLoop = false;

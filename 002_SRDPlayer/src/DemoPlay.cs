@@ -357,9 +357,13 @@ public class DemoPlay : Singleton<DemoPlay>
         }
         else if (!m_CurrentDemoSet.isAutoSlideShow && m_DemoPlayStatus)
         {
-            // Without auto slideshow only the first model is loaded and the coroutine does not
-            // wait for it.
+            // Without auto slideshow only the first model is loaded; its base is hidden once it
+            // has loaded.
             loadDemoModelCoroutine = StartCoroutine(LoadDemoModelCoroutine(0));
+            while (!loadModelExecutionStopped)
+            {
+                yield return null;
+            }
             if (ViewerDisplayParent.Instance.ModelGameObjectList[ViewerDisplayParent.Instance.ModelGameObjectList.Count - 1] != null)
                 if (ViewerDisplayParent.Instance.ModelGameObjectList[ViewerDisplayParent.Instance.ModelGameObjectList.Count - 1].transform.childCount == 2) //Diorama base can be a child
                     ViewerDisplayParent.Instance.ModelGameObjectList[ViewerDisplayParent.Instance.ModelGameObjectList.Count - 1].transform.GetChild(1).gameObject.SetActive(false);
