@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
@@ -22,6 +24,7 @@ public sealed class Session
     {
         Environment.SetEnvironmentVariable("SRD_PERSISTENT_DATA_PATH", PersistentPath);
         Host.Reset();
+        ResetStatics();
         global::Start.MainScene.Load();
         ConsoleDevices.Attach(new Lines(pending), TextWriter.Null);
         Host.Step(1);
@@ -55,6 +58,35 @@ public sealed class Session
         Host.Run(1);
         ConsoleDevices.Detach();
         Start();
+    }
+
+    // A new process starts with the app's static fields as their initializers leave them.
+    static void ResetStatics()
+    {
+        const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        foreach (System.Type type in typeof(Menu).Assembly.GetTypes())
+        {
+            if (type.ContainsGenericParameters)
+            {
+                continue;
+            }
+            foreach (FieldInfo field in type.GetFields(flags))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly)
+                {
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                }
+            }
+            if (type.TypeInitializer != null)
+            {
+                // The runtime runs a type initializer once; a call of our own runs it again.
+                var rerun = new DynamicMethod("Rerun" + type.Name, null, System.Type.EmptyTypes, type.Module, true);
+                ILGenerator il = rerun.GetILGenerator();
+                il.Emit(OpCodes.Call, type.TypeInitializer);
+                il.Emit(OpCodes.Ret);
+                rerun.Invoke(null, null);
+            }
+        }
     }
 
     sealed class Lines : TextReader
