@@ -1,4 +1,6 @@
 using SimpleFileBrowser;
+using UnityEngine;
+using UnityEngine.Rendering.HighDefinition;
 using UnityEngine.UI;
 using static Start.SceneKit;
 
@@ -38,6 +40,18 @@ namespace Start
             {
                 highlighted.gameObject.AddComponent<UI_Highlight>();
             }
+
+            // The custom pass volumes: the code turns their first two passes off while it takes a thumbnail.
+            Find<Thumbnail2DHandler>().customPassVolume = PassVolume(Find<Thumbnail2DHandler>().transform);
+            Find<Diorama_UI>().customPassVolume = PassVolume(Find<Diorama_UI>().transform);
+        }
+
+        static CustomPassVolume PassVolume(Transform parent)
+        {
+            var volume = Add<CustomPassVolume>("CustomPassVolume", parent);
+            volume.customPasses.Add(new CustomPass());
+            volume.customPasses.Add(new CustomPass());
+            return volume;
         }
     }
 }
