@@ -16,7 +16,7 @@ namespace Start
 {
     // The app's main scene, written in code: the managers, the Explore grid with the sample models,
     // the menus and the UI that the code reads. Art is a blank placeholder.
-    public static class MainScene
+    public static partial class MainScene
     {
         // Sample models on the grid: game object name, model name, category.
         public static readonly (string prefab, string model, Category category)[] Samples =
@@ -137,7 +137,9 @@ namespace Start
 
             BuildMouseMenus();
 
+            BuildSettings();
             FillAll();
+            WireSettings();
             foreach (MiniMenuController mini in Object.FindObjectsOfType<MiniMenuController>(true))
             {
                 var panel = (RectTransform)Get(mini, "m_panel");
@@ -279,12 +281,6 @@ namespace Start
                 highlighted.gameObject.AddComponent<UI_Highlight>();
             }
 
-            var keylock = Find<KeylockController>();
-            foreach (string field in new[] { "current_passwordInputField", "new_passwordInputField", "retype_passwordInputField", "delete_passwordInputField" })
-            {
-                Set(keylock, field, Add<PasscodeInputFieldHandler>(field, keylock.transform).GetComponent<TMP_InputField>());
-            }
-
             var manual = menus.m_ManualMenu.GetComponent<ManualController>();
             var pdf = Add<Paroxe.PdfRenderer.PDFViewer>("PDFViewer", menus.m_ManualMenu.transform);
             var pdfScroll = Add<ScrollRect>("ScrollView", pdf.transform);
@@ -369,10 +365,16 @@ namespace Start
             data._image.gameObject.SetActive(false);
             Set(keyConfig, "keyconfigItemControllerPrefab", row);
             Set(keyConfig, "keyconfigItemKeyboardPrefab", row);
-            Set(keyConfig, "KeyConfigUITemplatesKB", KeyConfigTemplates(4));
-            Set(keyConfig, "KeyConfigUITemplatesPS", KeyConfigTemplates(2));
-            Set(keyConfig, "KeyConfigUITemplatesXBOX", KeyConfigTemplates(2));
-            Set(keyConfig, "KeyConfigUITemplatesSWITCHPRO", KeyConfigTemplates(2));
+            // Each device's rows, a preset each: the action (a string-table key), then its keys.
+            Set(keyConfig, "KeyConfigUITemplatesKB", KeyConfigTemplates(
+                KeyRows("W A S D E Q", "I K J L O U", "Enter", "Esc"), KeyRows("I K J L O U", "W A S D E Q", "Enter", "Esc"),
+                KeyRows("Num 8 2 4 6 9 7", "W A S D E Q", "Enter", "Esc"), KeyRows("W A S D E Q", "Num 8 2 4 6 9 7", "Enter", "Esc")));
+            Set(keyConfig, "KeyConfigUITemplatesPS", KeyConfigTemplates(
+                KeyRows("Left_Stick", "Right_Stick", "PS_Cross", "PS_Circle"), KeyRows("Right_Stick", "Left_Stick", "PS_Cross", "PS_Circle")));
+            Set(keyConfig, "KeyConfigUITemplatesXBOX", KeyConfigTemplates(
+                KeyRows("Left_Stick", "Right_Stick", "XBOX_A", "XBOX_B"), KeyRows("Right_Stick", "Left_Stick", "XBOX_A", "XBOX_B")));
+            Set(keyConfig, "KeyConfigUITemplatesSWITCHPRO", KeyConfigTemplates(
+                KeyRows("Left_Stick", "Right_Stick", "SWITCH_B", "SWITCH_A"), KeyRows("Right_Stick", "Left_Stick", "SWITCH_B", "SWITCH_A")));
             Set(settings, "buildKeyConfig", keyConfig);
 
             var guide = Find<OperationsGuideManager>().gameObject.AddComponent<BuildMenuItem>();
@@ -385,32 +387,39 @@ namespace Start
             guide.SubMenuItemTextprefab = Prefab("SubMenuItemText", typeof(RectTransform), typeof(TextMeshProUGUI), typeof(UnityEngine.Localization.Components.LocalizeStringEvent));
             guide.font = new Font("Arial");
             guide.tableReference = "SRDPlayerLocals";
-            guide.helperGuideUITemplatesKB = GuideTemplates();
-            guide.helperGuideUITemplatesPS = GuideTemplates();
-            guide.helperGuideUITemplatesXBOX = GuideTemplates();
-            guide.helperGuideUITemplatesSWITCH = GuideTemplates();
-            guide.helperGuideUITemplatesMouse = GuideTemplates();
+            // Each device's guide names its own buttons; the keyboard's move keys follow its preset.
+            string[] sticks = { "Left_Stick", "Right_Stick" };
+            guide.helperGuideUITemplatesKB = GuideTemplates("Enter", "Esc", "W A S D E Q", "I K J L O U", "Num 8 2 4 6 9 7", "W A S D E Q");
+            guide.helperGuideUITemplatesPS = GuideTemplates("PS_Cross", "PS_Circle", sticks);
+            guide.helperGuideUITemplatesXBOX = GuideTemplates("XBOX_A", "XBOX_B", sticks);
+            guide.helperGuideUITemplatesSWITCH = GuideTemplates("SWITCH_B", "SWITCH_A", sticks);
+            guide.helperGuideUITemplatesMouse = GuideTemplates("Left_Click", "Right_Click", "Drag");
         }
 
-        static List<KeyConfigUITemplate> KeyConfigTemplates(int presets)
+        static string[] KeyRows(string move, string rotate, string select, string back)
+        {
+            return new[] { "Move_Model", move, "Rotate_Model", rotate, "Select", select, "Back", back };
+        }
+
+        static List<KeyConfigUITemplate> KeyConfigTemplates(params string[][] presets)
         {
             var list = new List<KeyConfigUITemplate>();
-            for (int i = 0; i < presets; i++)
+            foreach (string[] rows in presets)
             {
                 var template = ScriptableObject.CreateInstance<KeyConfigUITemplate>();
-                template.KeyConfigUIMenuItems = new List<KeyConfigSubMenuItem>
+                template.KeyConfigUIMenuItems = new List<KeyConfigSubMenuItem>();
+                for (int i = 0; i < rows.Length; i += 2)
                 {
-                    new KeyConfigSubMenuItem { titleValue = "Move", subtitleValue = "Move", icons = new[] { BlankSprite } },
-                    new KeyConfigSubMenuItem { titleValue = "Select", subtitleValue = "Select", icons = new[] { BlankSprite } },
-                    new KeyConfigSubMenuItem { titleValue = "Back", subtitleValue = "Back", icons = new[] { BlankSprite } },
-                };
+                    template.KeyConfigUIMenuItems.Add(new KeyConfigSubMenuItem { titleValue = rows[i], subtitleValue = rows[i + 1], icons = new[] { BlankSprite } });
+                }
                 list.Add(template);
             }
             return list;
         }
 
-        // One guide per screen (OperationsGuideManager numbers them 0 to 12).
-        static List<HelperGuideUITemplate> GuideTemplates()
+        // One guide per screen (OperationsGuideManager numbers them 0 to 12): select and back, named
+        // after the device's buttons, and the move item whose icons follow the preset (0 to 3).
+        static List<HelperGuideUITemplate> GuideTemplates(string select, string back, params string[] moveByPreset)
         {
             var list = new List<HelperGuideUITemplate>();
             for (int i = 0; i < 13; i++)
@@ -418,21 +427,28 @@ namespace Start
                 var template = ScriptableObject.CreateInstance<HelperGuideUITemplate>();
                 template.uISubMenuItems = new List<UISubMenuItem>
                 {
-                    GuideItem("Select", true),
-                    GuideItem("Back", false),
+                    GuideItem("Select", select, true, select),
+                    GuideItem("Back", back, false, back),
+                    GuideItem("Move_Model", "Move", true, moveByPreset),
                 };
                 list.Add(template);
             }
             return list;
         }
 
-        static UISubMenuItem GuideItem(string text, bool left)
+        static UISubMenuItem GuideItem(string text, string itemName, bool left, params string[] keysByPreset)
         {
-            var sprites = new List<Sprite> { BlankSprite };
+            var sprites = new List<Sprite>[4];
+            for (int p = 0; p < sprites.Length; p++)
+            {
+                Sprite icon = BlankSprite;
+                icon.name = keysByPreset[Math.Min(p, keysByPreset.Length - 1)];
+                sprites[p] = new List<Sprite> { icon };
+            }
             return new UISubMenuItem
             {
-                subMenuTextString = text, itemName = text, isPlaceItemOnLeft = left,
-                sprites = sprites, replacementSprites = sprites, replacementSprites2 = sprites, replacementSprites3 = sprites,
+                subMenuTextString = text, itemName = itemName, isPlaceItemOnLeft = left,
+                sprites = sprites[0], replacementSprites = sprites[1], replacementSprites2 = sprites[2], replacementSprites3 = sprites[3],
             };
         }
 
@@ -616,7 +632,8 @@ namespace Start
         public static TextMeshProUGUI Localized(TextMeshProUGUI text)
         {
             var localize = text.gameObject.AddComponent<UnityEngine.Localization.Components.LocalizeStringEvent>();
-            localize.OnUpdateString.AddListener(value => text.text = value);
+            // The text's own setter, so a clone of the text gets its own listener.
+            localize.OnUpdateString.AddListener(text.SetText);
             return text;
         }
 

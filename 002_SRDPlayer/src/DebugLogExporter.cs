@@ -177,6 +177,7 @@ public class DebugLogExporter : MonoBehaviour
             if (outLog)
             {
                 outLog = false;
+                Application.logMessageReceived -= OnReceived;
                 fpsObject.GetComponent<MeshRenderer>().enabled = false;
             }
             else
@@ -192,6 +193,7 @@ public class DebugLogExporter : MonoBehaviour
                     }
                 }
                 outLog = true;
+                Application.logMessageReceived += OnReceived;
                 fpsObject.GetComponent<MeshRenderer>().enabled = true;
             }
         }

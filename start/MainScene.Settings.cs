@@ -1,0 +1,141 @@
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using static Start.SceneKit;
+
+namespace Start
+{
+    // The settings screen, the passcode screens, the manual's language choice and the debug log's
+    // frame counter: the parts the code reads and the controls that reach its handlers.
+    public static partial class MainScene
+    {
+        // Built before the placeholders: the passcode screens, each field and highlight on its own
+        // menu's panel (so only the open screen's field takes the digits typed).
+        static void BuildSettings()
+        {
+            var menus = Find<MenuController>();
+            var keylock = Find<KeylockController>();
+            menus.m_DeletePasswordMenu = NewMenu("DeletePasswordMenu", MenuCategory.NULL);
+            var screens = new (string prefix, Menu menu)[]
+            {
+                ("current", menus.m_PasswordMenu), ("new", menus.m_NewPasswordMenu), ("retype", menus.m_RetypeNewPasswordMenu), ("delete", menus.m_DeletePasswordMenu),
+            };
+            foreach ((string prefix, Menu menu) in screens)
+            {
+                Transform panel = menu.m_Panel.transform;
+                Set(keylock, prefix + "_passwordInputField", Add<PasscodeInputFieldHandler>(prefix + "_passwordInputField", panel).GetComponent<TMP_InputField>());
+                Set(keylock, prefix + "_highlightImage", UiGo(prefix + "_highlightImage", panel));
+                if (menu != menus.m_DeletePasswordMenu)
+                {
+                    menu.m_OnActivateEvent.AddListener(keylock.OnCanvasActivate);
+                    menu.m_OnDeactivateEvent.AddListener(keylock.OnCanvasDeactivate);
+                }
+            }
+            // The refusals, shown for a while when a passcode is wrong or the retype differs.
+            keylock._wrongPasswordText = Localized(Add<TextMeshProUGUI>("WrongPasscode", menus.m_PasswordMenu.m_Panel.transform), "Wrong_Passcode").gameObject;
+            keylock.pwDoNotMatch_Text = Localized(Add<TextMeshProUGUI>("PasscodeMismatch", menus.m_RetypeNewPasswordMenu.m_Panel.transform), "Passcode_Mismatch").gameObject;
+            keylock._wrongPasswordText.SetActive(false);
+            Button reset = Button("ResetButton", menus.m_DeletePasswordMenu.m_Panel.transform);
+            Button cancel = Button("CancelButton", menus.m_DeletePasswordMenu.m_Panel.transform);
+            reset.onClick.AddListener(keylock.OnResetPasswordButtonPressed);
+            cancel.onClick.AddListener(keylock.OnCancelResetPasswordButtonPressed);
+            menus.m_DeletePasswordMenu.m_FirstSelectedGameObject = reset.gameObject;
+
+            // The settings tabs: a button each, as the code selects them and finds their Button.
+            var settings = Find<SettingsPanelController>();
+            Tab(settings, "SRDSettingButton", settings.SelectSRDSettingsPanel);
+            Tab(settings, "WMMSettingsButton", settings.SelectWMMSettingsPanel);
+            Tab(settings, "LanguageSettingButton", settings.SelectLanguagePanel);
+            Tab(settings, "OparationGuideSettingButton", settings.SelectOparationGuidePanel);
+            Button password = Button("PasswordButton", settings.transform);
+            password.onClick.AddListener(settings.EnableSetPasswordOrResetPasswordCanvas);
+            Set(settings, "_passwordButtonText", Localized(Add<TextMeshProUGUI>("_passwordButtonText", password.transform)));
+        }
+
+        static void Tab(SettingsPanelController settings, string field, UnityEngine.Events.UnityAction select)
+        {
+            Button tab = Button(field, settings.transform);
+            tab.onClick.AddListener(select);
+            Set(settings, field, tab.gameObject);
+        }
+
+        // After the placeholders: the choices each dropdown offers, the labels the code sets by
+        // key, the radio groups, and the controls joined to their handlers.
+        static void WireSettings()
+        {
+            var settings = Find<SettingsPanelController>();
+            // In the order of the settings' language index (LocalSelector maps it to the locales).
+            Options(settings, "languageDisplayLanguageDropdown", "English", "中文", "Français (Canada)", "日本語", "English (UK)", "Français (France)");
+            Options(settings, "gamepadPresetDropdown", "1", "2");
+            Options(settings, "keyboardPresetDropdown", "1", "2", "3", "4");
+            foreach (string field in new[] { "translateModelText", "slideshowControlText", "rotateYGamepadText", "rotateXGamepadText", "rotateYKeyboardText", "rotateXKeyboardText", "SRDWMMtxt" })
+            {
+                Localized((TextMeshProUGUI)Get(settings, field));
+            }
+            var wallMount = (Toggle)Get(settings, "SRDWMMtoggle");
+            wallMount.onValueChanged.AddListener(_ => settings.SRDWallMountModeCheck());
+
+            var keylock = Find<KeylockController>();
+            foreach (string device in new[] { "KB", "PS", "XBOX", "SWITCH" })
+            {
+                foreach (string screen in new[] { "current", "new", "retype" })
+                {
+                    Localized((TextMeshProUGUI)Get(keylock, screen + "_deleteText_" + device));
+                }
+            }
+
+            var sr2 = Find<SRDSR2Settings>();
+            Transform usageEnv = ((Menu)Get(sr2, "usageEnvMenu")).m_Panel.transform.Find("UI/BackgroundImage");
+            var group = usageEnv.gameObject.AddComponent<ToggleGroup>();
+            foreach (string mode in new[] { "Creation Mode", "Exhibition Mode", "Viewer Switching Mode" })
+            {
+                usageEnv.Find(mode + "/Toggle_Radio").GetComponent<Toggle>().group = group;
+            }
+            Transform crosstalk = ((Menu)Get(sr2, "crosstalkMenu")).m_Panel.transform.Find("UI/BackgroundImage");
+            Localized(crosstalk.Find("V2_RegualarText").GetComponent<TextMeshProUGUI>());
+            Transform realityCreation = ((Menu)Get(sr2, "realityCreationMenu")).m_Panel.transform.Find("UI/BackgroundImage");
+            // The levels the display takes (0 to 2).
+            realityCreation.Find("V2_Dropdown").GetComponent<TMP_Dropdown>().AddOptions(new List<string> { "0", "1", "2" });
+
+            // The manual's languages: one on at a time.
+            var manual = Find<ManualController>();
+            var languages = ((GameObject)Get(manual, "m_languageSelectionPanel")).AddComponent<ToggleGroup>();
+            foreach (Toggle toggle in (Toggle[])Get(manual, "m_languageToggles"))
+            {
+                toggle.group = languages;
+            }
+
+            ((GameObject)Get(Find<DebugLogExporter>(), "fpsObject")).AddComponent<FrameCounter>();
+        }
+
+        static void Options(SettingsPanelController settings, string field, params string[] options)
+        {
+            ((TMP_Dropdown)Get(settings, field)).AddOptions(new List<string>(options));
+        }
+
+        static TextMeshProUGUI Localized(TextMeshProUGUI text, string key)
+        {
+            Localized(text).GetComponent<UnityEngine.Localization.Components.LocalizeStringEvent>().StringReference =
+                new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", key);
+            return text;
+        }
+    }
+
+    // The frame counter on the debug log's FPS object: the frame rate, as F7 shows it and each log
+    // entry copies it.
+    public class FrameCounter : MonoBehaviour
+    {
+        TextMesh m_Text;
+
+        void Awake()
+        {
+            m_Text = GetComponent<TextMesh>();
+        }
+
+        void Update()
+        {
+            m_Text.text = "FPS " + (1f / Time.unscaledDeltaTime).ToString("F1", System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
+}
