@@ -129,6 +129,7 @@ namespace Start
 
             BuildMenus();
             BuildPanels();
+            BuildViewer();
             BuildGuides();
             BuildLights();
             BuildThemes();
