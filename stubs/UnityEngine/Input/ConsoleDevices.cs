@@ -1,4 +1,4 @@
-// Stand-in for the player's keyboard, mouse, gamepad and screen: one line of text input a frame drives the stand-in devices; `screen` prints the active objects and their texts.
+// Stand-in for the player's keyboard, mouse, gamepad and screen: one line of text input a frame drives the stand-in devices; `type` types text into the focused input field; `screen` prints the active objects and their texts.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,6 +9,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.InputSystem.DualShock;
 using UnityEngine.InputSystem.Switch;
 using UnityEngine.InputSystem.XInput;
+using UnityEngine.UI;
 
 namespace UnityEngine.InputSystem
 {
@@ -109,6 +110,9 @@ namespace UnityEngine.InputSystem
                     case "connect":
                         Connect(argument);
                         return;
+                    case "type":
+                        TypeText(argument);
+                        return;
                     case "disconnect":
                         foreach (Gamepad pad in Gamepad.all)
                             InputSystem.RemoveDevice(pad);
@@ -151,6 +155,15 @@ namespace UnityEngine.InputSystem
                 default:
                     throw new ArgumentException("unknown gamepad kind '" + kind + "'");
             }
+        }
+
+        private static void TypeText(string text)
+        {
+            GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
+            InputFieldBase field = selected != null ? selected.GetComponent<InputFieldBase>() : null;
+            if (field == null || !field.isFocused)
+                throw new ArgumentException("no input field has the focus");
+            field.Type(text);
         }
 
         private static void Click(string path)

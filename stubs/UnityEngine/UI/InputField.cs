@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.UI): InputField, keeping its text and focus and raising its events.
+// Stand-in for the Unity engine (UnityEngine.UI): InputField, keeping its text and focus, taking typed text and raising its events.
 // InputFieldBase holds what InputField and TMPro's TMP_InputField share.
 using System;
 using UnityEngine.Events;
@@ -27,6 +27,7 @@ namespace UnityEngine.UI
         [SerializeField] protected string m_Text = string.Empty;
 
         private bool m_AllowInput;
+        private bool m_SelectAll;
 
         public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
         public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
@@ -65,9 +66,11 @@ namespace UnityEngine.UI
 
         public void ActivateInputField()
         {
-            if (IsActive() && IsInteractable())
+            if (IsActive() && IsInteractable() && !m_AllowInput)
             {
                 m_AllowInput = true;
+                // Focus selects the whole text (onFocusSelectAll), so the first typed character replaces it.
+                m_SelectAll = true;
             }
         }
 
@@ -79,6 +82,16 @@ namespace UnityEngine.UI
             }
             m_AllowInput = false;
             m_OnEndEdit.Invoke(m_Text);
+        }
+
+        // Typed text while focused, a character at a time at the end of the text, as the keyboard's characters arrive.
+        internal void Type(string input)
+        {
+            foreach (char c in input)
+            {
+                SetText(m_SelectAll ? c.ToString() : m_Text + c, true);
+                m_SelectAll = false;
+            }
         }
 
         public override void OnSelect(BaseEventData eventData)
