@@ -32,6 +32,8 @@ namespace UnityEngine.EventSystems
             m_EventSystem = eventSystem;
         }
 
+        internal EventSystem eventSystem => m_EventSystem;
+
         public GameObject selectedObject
         {
             get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.EventSystems): UIBehaviour, the EventSystem (selection, pointer-over state), input modules and raycasters.
+// Stand-in for the Unity engine (UnityEngine.EventSystems): UIBehaviour, the EventSystem (selection, pointer-over state), input modules (the standalone one's keyboard and gamepad navigation) and raycasters.
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -43,6 +43,10 @@ namespace UnityEngine.EventSystems
         private bool m_SelectionGuard;
         private BaseInputModule m_CurrentInputModule;
         private BaseEventData m_DummyData;
+
+        // The frames a move and a submit were last sent through this event system (see StandaloneInputModule).
+        internal int m_MoveSentFrame = -1;
+        internal int m_SubmitSentFrame = -1;
 
         public static EventSystem current
         {
@@ -206,12 +210,98 @@ namespace UnityEngine.EventSystems
         }
     }
 
+    // The legacy input module: each frame an update to the selected object, then a move from the horizontal and vertical
+    // axes (repeated while held) and submit / cancel from their buttons, as Unity's does (pointer input is the console's
+    // `click`). A move or submit that a script already sent this frame (the project's Controls does on its own key
+    // bindings) is not sent again, so one press moves or submits once.
     public class StandaloneInputModule : BaseInputModule
     {
+        private float m_PrevActionTime;
+        private Vector2 m_LastMoveVector;
+        private int m_ConsecutiveMoveCount;
+
         public string horizontalAxis { get; set; } = "Horizontal";
         public string verticalAxis { get; set; } = "Vertical";
         public string submitButton { get; set; } = "Submit";
         public string cancelButton { get; set; } = "Cancel";
+        public float inputActionsPerSecond { get; set; } = 10f;
+        public float repeatDelay { get; set; } = 0.5f;
+
+        public override void Process()
+        {
+            var es = eventSystem;
+            if (es == null || es.currentSelectedGameObject == null)
+            {
+                return;
+            }
+            var data = new BaseEventData(es);
+            ExecuteEvents.Execute(es.currentSelectedGameObject, data, ExecuteEvents.updateSelectedHandler);
+            if (data.used || SendMoveEventToSelectedObject(es))
+            {
+                return;
+            }
+            SendSubmitEventToSelectedObject(es);
+        }
+
+        private bool SendMoveEventToSelectedObject(EventSystem es)
+        {
+            float time = Time.unscaledTime;
+            var movement = new Vector2(Input.GetAxisRaw(horizontalAxis), Input.GetAxisRaw(verticalAxis));
+            if (Mathf.Approximately(movement.x, 0f) && Mathf.Approximately(movement.y, 0f))
+            {
+                m_ConsecutiveMoveCount = 0;
+                return false;
+            }
+            bool similarDir = Vector2.Dot(movement, m_LastMoveVector) > 0;
+            if (similarDir && m_ConsecutiveMoveCount == 1 ? time <= m_PrevActionTime + repeatDelay : time <= m_PrevActionTime + 1f / inputActionsPerSecond)
+            {
+                return false;
+            }
+            var axisEventData = new AxisEventData(es) { moveVector = movement, moveDir = DetermineMoveDirection(movement, 0.6f) };
+            if (axisEventData.moveDir == MoveDirection.None)
+            {
+                m_ConsecutiveMoveCount = 0;
+                return false;
+            }
+            if (es.m_MoveSentFrame != Time.frameCount)
+            {
+                ExecuteEvents.Execute(es.currentSelectedGameObject, axisEventData, ExecuteEvents.moveHandler);
+            }
+            if (!similarDir)
+            {
+                m_ConsecutiveMoveCount = 0;
+            }
+            m_ConsecutiveMoveCount++;
+            m_PrevActionTime = time;
+            m_LastMoveVector = movement;
+            return axisEventData.used;
+        }
+
+        private static MoveDirection DetermineMoveDirection(Vector2 move, float deadZone)
+        {
+            if (move.sqrMagnitude < deadZone * deadZone)
+            {
+                return MoveDirection.None;
+            }
+            if (Mathf.Abs(move.x) > Mathf.Abs(move.y))
+            {
+                return move.x > 0 ? MoveDirection.Right : MoveDirection.Left;
+            }
+            return move.y > 0 ? MoveDirection.Up : MoveDirection.Down;
+        }
+
+        private void SendSubmitEventToSelectedObject(EventSystem es)
+        {
+            var data = new BaseEventData(es);
+            if (Input.GetButtonDown(submitButton) && es.m_SubmitSentFrame != Time.frameCount)
+            {
+                ExecuteEvents.Execute(es.currentSelectedGameObject, data, ExecuteEvents.submitHandler);
+            }
+            if (Input.GetButtonDown(cancelButton))
+            {
+                ExecuteEvents.Execute(es.currentSelectedGameObject, data, ExecuteEvents.cancelHandler);
+            }
+        }
     }
 
     public abstract class BaseRaycaster : UIBehaviour

@@ -143,6 +143,17 @@ namespace UnityEngine.EventSystems
 
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
+            if (eventData?.eventSystem != null)
+            {
+                if ((object)functor == moveHandler)
+                {
+                    eventData.eventSystem.m_MoveSentFrame = Time.frameCount;
+                }
+                else if ((object)functor == submitHandler)
+                {
+                    eventData.eventSystem.m_SubmitSentFrame = Time.frameCount;
+                }
+            }
             var handlers = GetEventList<T>(target);
             foreach (var handler in handlers)
             {

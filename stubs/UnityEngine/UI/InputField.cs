@@ -10,7 +10,7 @@ namespace UnityEngine.UI
     {
     }
 
-    public class InputFieldBase : Selectable, IPointerClickHandler, ISubmitHandler
+    public class InputFieldBase : Selectable, IPointerClickHandler, ISubmitHandler, IUpdateSelectedHandler
     {
         [Serializable]
         public class SubmitEvent : UnityEvent<string>
@@ -28,6 +28,7 @@ namespace UnityEngine.UI
 
         private bool m_AllowInput;
         private bool m_SelectAll;
+        private bool m_ShouldActivateNextUpdate;
 
         public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
         public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
@@ -114,20 +115,42 @@ namespace UnityEngine.UI
             }
         }
 
+        // Submit on the selected field focuses it on the next update; Enter while it has the focus ends the edit (OnUpdateSelected).
         public virtual void OnSubmit(BaseEventData eventData)
         {
             if (!IsActive() || !IsInteractable())
             {
                 return;
             }
-            if (isFocused)
+            if (!isFocused)
+            {
+                m_ShouldActivateNextUpdate = true;
+            }
+        }
+
+        protected virtual void LateUpdate()
+        {
+            if (m_ShouldActivateNextUpdate)
+            {
+                m_ShouldActivateNextUpdate = false;
+                ActivateInputField();
+            }
+        }
+
+        // The keys reach the focused field here (the input module's update of the selected object): Enter ends the edit.
+        // A focused field uses the event, so the module sends no move or submit while it is being typed in.
+        public virtual void OnUpdateSelected(BaseEventData eventData)
+        {
+            if (!isFocused)
+            {
+                return;
+            }
+            var keyboard = InputSystem.Keyboard.current;
+            if (keyboard != null && (keyboard[InputSystem.Key.Enter].wasPressedThisFrame || keyboard[InputSystem.Key.NumpadEnter].wasPressedThisFrame))
             {
                 DeactivateInputField();
             }
-            else
-            {
-                ActivateInputField();
-            }
+            eventData.Use();
         }
     }
 }
