@@ -237,12 +237,6 @@ namespace Start
             // Animation control: its object is switched on when the menu opens.
             menus.m_AnimationControlMenuGo = Go("AnimationControl", menus.transform, false);
             menus.m_AnimationControlMenu.transform.SetParent(menus.m_AnimationControlMenuGo.transform, false);
-            Find<AnimationControlPanel>().transform.SetParent(menus.m_AnimationControlMenuGo.transform, false);
-
-            // Material settings: the controller is the menu's panel, with its own "Panel".
-            var material = menus.m_MaterialSettingMenu.m_Panel.AddComponent<MaterialParamController>();
-            Go("Panel", material.transform);
-            menus.m_MaterialParamController = material;
 
             Find<DemoSettings>().gameObject.AddComponent<AudioSource>();
 

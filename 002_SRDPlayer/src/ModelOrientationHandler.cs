@@ -106,8 +106,8 @@ public class ModelOrientationHandler : Singleton<ModelOrientationHandler>
     }
 
     /// <summary>
-    /// Stores the current uniform scale and position on both this handler and the model before
-    /// UpdateScaleValues reads them; the transform is then snapped back to the stored values.
+    /// Stores the current uniform scale, position and rotation on both this handler and the model
+    /// before UpdateScaleValues reads them; the transform is then snapped back to the stored values.
     /// </summary>
     public void ApplyPositionAndScale()
     {
@@ -116,6 +116,8 @@ public class ModelOrientationHandler : Singleton<ModelOrientationHandler>
         
         ViewerDisplayParent.Instance.ModelGameObjectList[ViewerDisplayParent.Instance.ModelGameObjectList.Count - 1].gameObject.GetComponent<ModelTransformationHandler>().initialPosition =
             refPosition = transform.position;
+        ViewerDisplayParent.Instance.ModelGameObjectList[ViewerDisplayParent.Instance.ModelGameObjectList.Count - 1].gameObject.GetComponent<ModelTransformationHandler>().initialRotation =
+            refRotation = transform.rotation;
         ViewerDisplayParent.Instance.ModelGameObjectList[ViewerDisplayParent.Instance.ModelGameObjectList.Count - 1].gameObject.GetComponent<ModelTransformationHandler>().UpdateScaleValues();
         transform.localScale = refScale;
         transform.position = refPosition;

@@ -237,6 +237,8 @@ public class ModelOrientationSerializer : Singleton<ModelOrientationSerializer>
                     savedata.RefPosition = position;
                     savedata.RefScale    = scale;
                     savedata.RefRotation = rotation;
+                    savedata.ForwardAxis = (uint)ModelOrientationController.Instance.ForwardAxis;
+                    savedata.UpAxis = (uint)ModelOrientationController.Instance.UpAxis;
                     
                     Save();
                     return;
@@ -246,6 +248,8 @@ public class ModelOrientationSerializer : Singleton<ModelOrientationSerializer>
                     savedata.RefPosition = position;
                     savedata.RefScale    = scale;
                     savedata.RefRotation = rotation;
+                    savedata.ForwardAxis = (uint)ModelOrientationController.Instance.ForwardAxis;
+                    savedata.UpAxis = (uint)ModelOrientationController.Instance.UpAxis;
 
                     Save();
                     return;
@@ -264,7 +268,9 @@ public class ModelOrientationSerializer : Singleton<ModelOrientationSerializer>
             GameObjectName = tuple.isPrefab? tuple.prefabData.gameObject.name : tuple.externalHandler.ModelReference.ModelName,
             RefPosition = position,
             RefScale    = scale,
-            RefRotation = rotation
+            RefRotation = rotation,
+            ForwardAxis = (uint)ModelOrientationController.Instance.ForwardAxis,
+            UpAxis = (uint)ModelOrientationController.Instance.UpAxis
         });
         
         Save();

@@ -24,6 +24,7 @@ public class OrientationControlPanel : Singleton<OrientationControlPanel>
         {
             menu.m_OnActivateEvent.AddListener(MenuActivated);
         }
+        ModelOrientationController.OnOrientationChangedEvent += OnValuesUpdated;
     }
 
     private void OnDestroy() 
@@ -32,6 +33,7 @@ public class OrientationControlPanel : Singleton<OrientationControlPanel>
         {
             menu.m_OnActivateEvent.RemoveListener(MenuActivated);
         }
+        ModelOrientationController.OnOrientationChangedEvent -= OnValuesUpdated;
     }
 
     private void MenuActivated()
