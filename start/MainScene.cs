@@ -37,7 +37,7 @@ namespace Start
         static readonly Type[] Grid = { typeof(LayoutHandler), typeof(LayoutDataHandler) };
 
         // Managers that sit on the menu they drive (built with the menus).
-        static readonly Type[] OnMenus = { typeof(DynamicDemoSetList) };
+        static readonly Type[] OnMenus = { typeof(DynamicDemoSetList), typeof(LightDataManager) };
 
         static readonly Dictionary<string, MenuCategory> MenuCategories = new Dictionary<string, MenuCategory>
         {
@@ -133,6 +133,7 @@ namespace Start
             BuildGuides();
             BuildLights();
             BuildThemes();
+            BuildLighting();
             BuildGrid();
             BuildNameLabel();
 
@@ -523,7 +524,7 @@ namespace Start
             surfaces.floors = new List<TwoSurfaceThemes.TwoSurfaceParam> { Surface("Wood"), Surface("Nothing") };
             surfaces.walls = new List<TwoSurfaceThemes.TwoSurfaceParam> { Surface("Concrete"), Surface("Nothing") };
 
-            Menu themeMenu = menus.m_ThemesMenu;
+            Menu themeMenu = menus.m_LightingHomeMenu;
             var ui = themeMenu.gameObject.AddComponent<ThemeUIController>();
             Transform themeList = ScrollList("ThemeList", themeMenu.m_Panel.transform);
             Set(ui, "m_themeButtonTemplate", ThemeButton("ThemeButton", themeList, false));
@@ -617,7 +618,7 @@ namespace Start
         public static TextMeshProUGUI Localized(TextMeshProUGUI text)
         {
             var localize = text.gameObject.AddComponent<UnityEngine.Localization.Components.LocalizeStringEvent>();
-            localize.OnUpdateString.AddListener(value => text.text = value);
+            localize.OnUpdateString.AddListener(text.SetText);
             return text;
         }
 
