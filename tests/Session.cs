@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
@@ -56,66 +56,6 @@ public sealed class Session
         Host.Step(2);
     }
 
-    // A new process starts with the code's static state fresh (ContentManager's lists and events):
-    // the static fields of the project's classes as their initializers left them, recorded when the
-    // tests load, are put back at every start.
-    static readonly List<(FieldInfo field, object value, object[] items)> s_Fresh = new List<(FieldInfo, object, object[])>();
-
-    [System.Runtime.CompilerServices.ModuleInitializer]
-    internal static void RecordStatics()
-    {
-        const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        foreach (Type type in typeof(Menu).Assembly.GetTypes())
-        {
-            if (type.ContainsGenericParameters)
-            {
-                continue;
-            }
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
-            foreach (FieldInfo field in type.GetFields(flags))
-            {
-                if (!field.IsLiteral)
-                {
-                    object value = field.GetValue(null);
-                    object[] items = value is System.Collections.IList list && !(value is Array) ? list.Cast<object>().ToArray()
-                        : value is System.Collections.IDictionary map ? Entries(map) : null;
-                    s_Fresh.Add((field, value, items));
-                }
-            }
-        }
-    }
-
-    static object[] Entries(System.Collections.IDictionary map)
-    {
-        var entries = new List<object>();
-        foreach (System.Collections.DictionaryEntry entry in map)
-        {
-            entries.Add(entry);
-        }
-        return entries.ToArray();
-    }
-
-    static void ResetStatics()
-    {
-        foreach ((FieldInfo field, object value, object[] items) in s_Fresh)
-        {
-            if (!field.IsInitOnly)
-            {
-                field.SetValue(null, value);
-            }
-            if (value is System.Collections.IList list && items != null)
-            {
-                list.Clear();
-                Array.ForEach(items, item => list.Add(item));
-            }
-            else if (value is System.Collections.IDictionary map && items != null)
-            {
-                map.Clear();
-                Array.ForEach(items, item => map.Add(((System.Collections.DictionaryEntry)item).Key, ((System.Collections.DictionaryEntry)item).Value));
-            }
-        }
-    }
-
     // Quits as a closed window does, then starts again over the same saved data.
     public void Restart()
     {
@@ -124,6 +64,35 @@ public sealed class Session
         Host.Run(1);
         ConsoleDevices.Detach();
         Start();
+    }
+
+    // A new process starts with the app's static fields as their initializers leave them.
+    static void ResetStatics()
+    {
+        const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        foreach (System.Type type in typeof(Menu).Assembly.GetTypes())
+        {
+            if (type.ContainsGenericParameters)
+            {
+                continue;
+            }
+            foreach (FieldInfo field in type.GetFields(flags))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly)
+                {
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                }
+            }
+            if (type.TypeInitializer != null)
+            {
+                // The runtime runs a type initializer once; a call of our own runs it again.
+                var rerun = new DynamicMethod("Rerun" + type.Name, null, System.Type.EmptyTypes, type.Module, true);
+                ILGenerator il = rerun.GetILGenerator();
+                il.Emit(OpCodes.Call, type.TypeInitializer);
+                il.Emit(OpCodes.Ret);
+                rerun.Invoke(null, null);
+            }
+        }
     }
 
     sealed class Lines : TextReader
