@@ -129,12 +129,9 @@ namespace Start
 
             BuildMenus();
             BuildPanels();
-<<<<<<< HEAD
             BuildCategoryMenus();
             BuildDioramaPanel();
-=======
             BuildDemo();
->>>>>>> main
             BuildViewer();
             BuildGuides();
             BuildLights();
