@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using SimpleFileBrowser;
+using TMPro;
 using UnityEngine;
 using UnityEngine.Rendering.HighDefinition;
 using UnityEngine.UI;
@@ -40,6 +42,35 @@ namespace Start
             {
                 highlighted.gameObject.AddComponent<UI_Highlight>();
             }
+
+            // The category step, the browser menu's child: the categories in bit order, the unlit
+            // toggle, and Done, which loads the chosen files.
+            Menu categoryMenu = menus.m_FileBrowserSelectCategoryMenu;
+            menus.m_FileBrowserMenu.m_ChildMenu = categoryMenu;
+            module.m_FileImportSelectCategoryMenu = categoryMenu;
+            Transform panel = categoryMenu.m_Panel.transform;
+            var dropdown = Add<TMP_Dropdown>("CategoryDropdown", panel);
+            dropdown.template = (RectTransform)UiGo("Template", dropdown.transform, false).transform;
+            dropdown.captionText = Add<TextMeshProUGUI>("Label", dropdown.transform);
+            var names = new List<string>();
+            for (int bit = 0; (Category)(1 << bit) <= Category.SCANNED; bit++)
+            {
+                names.Add(CategoryHelper.CategoryNameMap[(Category)(1 << bit)]);
+            }
+            dropdown.AddOptions(names);
+            var categories = dropdown.gameObject.AddComponent<CategoryDropdown>();
+            Set(categories, "dropdownComponent", dropdown);
+            Set(module, "fileBrowserCategoryDropdown", categories);
+            module.m_UnlitToggle = Add<Toggle>("UnlitToggle", panel);
+            Button done = categoryMenu.m_FirstSelectedGameObject.GetComponent<Button>();
+            done.name = "DoneButton";
+            done.transform.SetAsLastSibling();
+            done.onClick.AddListener(module.LoadModel);
+            module.m_FileImportSelectCategoryDoneButton = done;
+            categoryMenu.m_FirstSelectedGameObject = dropdown.gameObject;
+            dropdown.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnDown = module.m_UnlitToggle };
+            module.m_UnlitToggle.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = dropdown, selectOnDown = done };
+            done.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = module.m_UnlitToggle };
 
             // The custom pass volumes: the code turns their first two passes off while it takes a thumbnail.
             Find<Thumbnail2DHandler>().customPassVolume = PassVolume(Find<Thumbnail2DHandler>().transform);
