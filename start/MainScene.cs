@@ -129,6 +129,7 @@ namespace Start
 
             BuildMenus();
             BuildPanels();
+            BuildDemo();
             BuildViewer();
             BuildGuides();
             BuildLights();
@@ -241,12 +242,6 @@ namespace Start
             // Animation control: its object is switched on when the menu opens.
             menus.m_AnimationControlMenuGo = Go("AnimationControl", menus.transform, false);
             menus.m_AnimationControlMenu.transform.SetParent(menus.m_AnimationControlMenuGo.transform, false);
-            Find<AnimationControlPanel>().transform.SetParent(menus.m_AnimationControlMenuGo.transform, false);
-
-            // Material settings: the controller is the menu's panel, with its own "Panel".
-            var material = menus.m_MaterialSettingMenu.m_Panel.AddComponent<MaterialParamController>();
-            Go("Panel", material.transform);
-            menus.m_MaterialParamController = material;
 
             Find<DemoSettings>().gameObject.AddComponent<AudioSource>();
 
@@ -329,13 +324,13 @@ namespace Start
             Set(diorama, "ModelCanvasParent", parents);
         }
 
-        // A demo set tile: its button (child 0), thumbnail (child 1) and name.
+        // A demo set tile: its frame (child 0), its thumbnail that is its button (child 1) and name.
         static GameObject DemoSetTile()
         {
             GameObject tile = Prefab("DemoSetTile", typeof(RectTransform), typeof(DemoSetListPrefabContent));
             var content = tile.GetComponent<DemoSetListPrefabContent>();
-            Button("Button", tile.transform);
-            content.thumbnail2DImage = Add<RawImage>("Thumbnail", tile.transform);
+            content.highlightImage = Add<Image>("Frame", tile.transform);
+            content.thumbnail2DImage = ThumbnailButton(tile.transform);
             content.demoNameText = Add<Text>("Name", tile.transform);
             return tile;
         }
