@@ -37,7 +37,7 @@ namespace Start
         static readonly Type[] Grid = { typeof(LayoutHandler), typeof(LayoutDataHandler) };
 
         // Managers that sit on the menu they drive (built with the menus).
-        static readonly Type[] OnMenus = { typeof(DynamicDemoSetList) };
+        static readonly Type[] OnMenus = { typeof(DynamicDemoSetList), typeof(LightDataManager) };
 
         static readonly Dictionary<string, MenuCategory> MenuCategories = new Dictionary<string, MenuCategory>
         {
@@ -133,6 +133,7 @@ namespace Start
             BuildGuides();
             BuildLights();
             BuildThemes();
+            BuildLighting();
             BuildGrid();
             BuildNameLabel();
 
@@ -240,12 +241,6 @@ namespace Start
             // Animation control: its object is switched on when the menu opens.
             menus.m_AnimationControlMenuGo = Go("AnimationControl", menus.transform, false);
             menus.m_AnimationControlMenu.transform.SetParent(menus.m_AnimationControlMenuGo.transform, false);
-            Find<AnimationControlPanel>().transform.SetParent(menus.m_AnimationControlMenuGo.transform, false);
-
-            // Material settings: the controller is the menu's panel, with its own "Panel".
-            var material = menus.m_MaterialSettingMenu.m_Panel.AddComponent<MaterialParamController>();
-            Go("Panel", material.transform);
-            menus.m_MaterialParamController = material;
 
             Find<DemoSettings>().gameObject.AddComponent<AudioSource>();
 
@@ -530,7 +525,7 @@ namespace Start
             surfaces.floors = new List<TwoSurfaceThemes.TwoSurfaceParam> { Surface("Wood"), Surface("Nothing") };
             surfaces.walls = new List<TwoSurfaceThemes.TwoSurfaceParam> { Surface("Concrete"), Surface("Nothing") };
 
-            Menu themeMenu = menus.m_ThemesMenu;
+            Menu themeMenu = menus.m_LightingHomeMenu;
             var ui = themeMenu.gameObject.AddComponent<ThemeUIController>();
             Transform themeList = ScrollList("ThemeList", themeMenu.m_Panel.transform);
             Set(ui, "m_themeButtonTemplate", ThemeButton("ThemeButton", themeList, false));
