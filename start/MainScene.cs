@@ -129,6 +129,7 @@ namespace Start
 
             BuildMenus();
             BuildPanels();
+            BuildDemo();
             BuildViewer();
             BuildGuides();
             BuildLights();
@@ -323,13 +324,13 @@ namespace Start
             Set(diorama, "ModelCanvasParent", parents);
         }
 
-        // A demo set tile: its button (child 0), thumbnail (child 1) and name.
+        // A demo set tile: its frame (child 0), its thumbnail that is its button (child 1) and name.
         static GameObject DemoSetTile()
         {
             GameObject tile = Prefab("DemoSetTile", typeof(RectTransform), typeof(DemoSetListPrefabContent));
             var content = tile.GetComponent<DemoSetListPrefabContent>();
-            Button("Button", tile.transform);
-            content.thumbnail2DImage = Add<RawImage>("Thumbnail", tile.transform);
+            content.highlightImage = Add<Image>("Frame", tile.transform);
+            content.thumbnail2DImage = ThumbnailButton(tile.transform);
             content.demoNameText = Add<Text>("Name", tile.transform);
             return tile;
         }
