@@ -123,7 +123,10 @@ namespace Start
             Set(Find<DebugLogExporter>(), "fpsObject", FpsObject());
 
             // The viewer: the parent of the models shown in single view, and the stand under them.
+            // Its top is the floor of the grid too: the pointer's ray lands on it, and the ray cast
+            // down from there finds the cell below.
             var stand = Go("ViewerSceneDisplayStand");
+            stand.transform.position = new Vector3(0f, -0.005f, 0.07f);
             stand.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.01f, 0.3f);
             stand.AddComponent<ViewerSceneDisplayStand>();
 
@@ -137,6 +140,7 @@ namespace Start
             BuildNameLabel();
 
             BuildMouseMenus();
+            BuildMouse();
 
             FillAll();
             foreach (MiniMenuController mini in Object.FindObjectsOfType<MiniMenuController>(true))
@@ -768,6 +772,9 @@ namespace Start
         static void BuildGrid()
         {
             var layout = Go("Grid").AddComponent<LayoutHandler>();
+            // The project's script execution order: LayoutHandler.Start builds the cells' colliders
+            // from the slots that LayoutDataHandler.Start fills, so it starts after it.
+            Host.ExecutionOrder[typeof(LayoutHandler)] = 1;
             var data = layout.gameObject.AddComponent<LayoutDataHandler>();
             var grid = ScriptableObject.CreateInstance<GridLayout>();
             grid.name = "Grid";
@@ -782,9 +789,12 @@ namespace Start
             layout.exploreMoveHighlightCollider = Go("ExploreMoveHighlightCollider", layout.transform);
             Find<MenuController>().m_LayoutHandler = layout;
 
-            // The mouse picks a cell by the collider under an object named "<index>_...".
+            // The mouse picks a cell by the collider under an object named "<index>_...": a tile
+            // of the cell's size just under the floor.
             GameObject cell = Prefab("GridCell");
-            Go("Collider", cell.transform).AddComponent<BoxCollider>().size = Vector3.one * 0.045f;
+            GameObject tile = Go("Collider", cell.transform);
+            tile.transform.localPosition = new Vector3(0f, -0.015f, 0f);
+            tile.AddComponent<BoxCollider>().size = new Vector3(0.05f, 0.01f, 0.05f);
             Set(Find<GridViewControllerByMouse>(), "m_colliderPrefab", cell);
 
             var prefabs = new List<PrefabDataHandler>();

@@ -15,9 +15,7 @@ public static class GridNavigation
                                                 Action<int> ValidNavigationCallback,
                                                 Action<int> InvalidNavigationCallback)
     {
-        // totalRow counts pages, not rows (elements divided by cells per page), yet it is compared
-        // with a row index below.
-        int totalRow = Mathf.CeilToInt(totalElementCount / (float)(columnCount * rowCount));
+        int totalRow = Mathf.CeilToInt(totalElementCount / (float)columnCount);
         int currentRow = Mathf.FloorToInt(currentCellIndex / columnCount);
         if (currentCellIndex + columnCount >= totalElementCount)
         {

@@ -94,8 +94,7 @@ public class LayoutHandler : Singleton<LayoutHandler>
     [SerializeField] public GameObject exploreMoveHighlightCollider;
 
     /// <summary>
-    /// Parsed from the collider parent's name, the part before the first '_'. It keeps its last
-    /// value while the pointer hits nothing.
+    /// Parsed from the collider parent's name, the part before the first '_'.
     /// </summary>
     int pointerHoverIndex;
     int backFrameIndex;
@@ -180,6 +179,7 @@ public class LayoutHandler : Singleton<LayoutHandler>
         RaycastHit[] raycastHits = Singleton<Pointer>.Instance.GetRaycastHits();
         if (raycastHits == null) return;
 
+        hitExploreModel = false;
         if (raycastHits.Length != 0)
         {
             // A second ray is cast straight down from the first pointer hit to find the cell
@@ -200,9 +200,7 @@ public class LayoutHandler : Singleton<LayoutHandler>
             }
         }
 
-        // The check lets an index equal to totalElementCount through, even though the largest
-        // valid index is one less.
-        if (pointerHoverIndex > (int)LayoutData.totalElementCount || pointerHoverIndex < 0) return;
+        if (!hitExploreModel || pointerHoverIndex >= (int)LayoutData.totalElementCount || pointerHoverIndex < 0) return;
 
         Vector3 targetHighlightPos = LayoutData.GenerateLayoutPositions(onInvalidDestination, (int)LayoutData.totalElementCount)[pointerHoverIndex];
 

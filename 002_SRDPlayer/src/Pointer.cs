@@ -44,6 +44,7 @@ public class Pointer : Singleton<Pointer>
         ray = _srdCameras.ScreenPointToRay(mousePosition);
 
         Vector3 pointer = _srdCameras.ScreenToWorldPoint(mousePosition);
+        raycastHits = Array.Empty<RaycastHit>();
 
         // 클릭이 UI인지 판별할 수 있다
         if (EventSystem.current.IsPointerOverGameObject())

@@ -31,6 +31,10 @@ namespace UnityEngine
 
         public static bool DebugBuild;
 
+        // Project Settings > Script Execution Order: a script listed here starts by its order
+        // (lower first); the others at 0, in scene order.
+        public static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
+
         public static int FrameCount { get; private set; }
 
         internal static Stage s_Stage;
@@ -486,7 +490,7 @@ namespace UnityEngine
         {
             for (int pass = 0; pass < 100 && s_PendingStart.Count > 0; pass++)
             {
-                MonoBehaviour[] batch = s_PendingStart.ToArray();
+                MonoBehaviour[] batch = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(s_PendingStart, mb => ExecutionOrder.TryGetValue(mb.GetType(), out int order) ? order : 0));
                 s_PendingStart.Clear();
                 foreach (MonoBehaviour mb in batch)
                 {

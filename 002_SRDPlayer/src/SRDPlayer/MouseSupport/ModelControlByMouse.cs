@@ -55,9 +55,9 @@ namespace SRDPlayer.MouseSupport
             // The mouse is mapped into SRD screen pixels. This is used to check whether a click
             // landed on the 3840x2160 display area before refocusing it.
             var _mousePosVec = _srdCameras.WorldToSRDScreenPoint(_srdCameras.ScreenToWorldPoint(m_mouseScreenPosition));
-            // Any other foreground window marks the SRD display inactive. The flag returns to true
-            // only through ActivateSrdDisplay.
-            if (GetForegroundWindow() != mainActiveWindow)
+            // Any other foreground window marks the SRD display inactive (Windows alone has
+            // user32). The flag returns to true only through ActivateSrdDisplay.
+            if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows) && GetForegroundWindow() != mainActiveWindow)
             {
                 isActiveMainDisplay = false;
             }
