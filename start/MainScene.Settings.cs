@@ -38,6 +38,8 @@ namespace Start
             keylock._wrongPasswordText.SetActive(false);
             Button reset = Button("ResetButton", menus.m_DeletePasswordMenu.m_Panel.transform);
             Button cancel = Button("CancelButton", menus.m_DeletePasswordMenu.m_Panel.transform);
+            Localized(reset.GetComponentInChildren<TextMeshProUGUI>(), "Reset_Password");
+            Localized(cancel.GetComponentInChildren<TextMeshProUGUI>(), "Back");
             reset.onClick.AddListener(keylock.OnResetPasswordButtonPressed);
             cancel.onClick.AddListener(keylock.OnCancelResetPasswordButtonPressed);
             menus.m_DeletePasswordMenu.m_FirstSelectedGameObject = reset.gameObject;

@@ -376,7 +376,7 @@ namespace Start
             guide.RPanelPrefab = Prefab("RPanel", typeof(RectTransform));
             guide.SubMenuItemPrefab = Prefab("SubMenuItem", typeof(RectTransform));
             guide.SubMenuItemImagePrefab = Prefab("SubMenuItemImage", typeof(RectTransform), typeof(Image));
-            guide.SubMenuItemTextprefab = Prefab("SubMenuItemText", typeof(RectTransform), typeof(TextMeshProUGUI), typeof(UnityEngine.Localization.Components.LocalizeStringEvent));
+            guide.SubMenuItemTextprefab = Localized(Prefab("SubMenuItemText", typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>()).gameObject;
             guide.font = new Font("Arial");
             guide.tableReference = "SRDPlayerLocals";
             // Each device's guide names its own buttons; the keyboard's move keys follow its preset.
