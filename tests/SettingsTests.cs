@@ -1,0 +1,190 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Paroxe.PdfRenderer;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Settings, passcode, key config and operation guide, manual, debug log: run from the start's
+// scene with typed lines.
+[Collection("Host")]
+public class SettingsTests
+{
+    const string S = "SettingsPanelController/";
+    const string Sr2 = "Panel/UI/BackgroundImage/";
+
+    // The global menu (F1), its fourth entry (settings); each move waits for the menu's animation.
+    static readonly string[] OpenSettings = { "f1", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "enter", "wait 30" };
+
+    static string Click(string path) => "click " + S + path;
+
+    static string Text(string path) => GameObject.Find(path).GetComponent<TMP_Text>().text;
+
+    static T Under<T>(string menu, string path) => MenuController.Instance.transform.Find(menu + "/" + Sr2 + path).GetComponent<T>();
+
+    // Job 21: each setting chosen on its screen is saved and shown again after a restart, the
+    // texts in the chosen language; Cancel discards.
+    [Fact]
+    public void SettingsAreKeptAcrossARestartAndCancelDiscards()
+    {
+        string usage = "click MenuController/srdUsageEnvMenu/" + Sr2, crosstalk = "click MenuController/srdCrosstalkMenu/" + Sr2;
+        string reality = "click MenuController/srdRealityCreationMenu/" + Sr2;
+        var s = new Session();
+        s.Type("wait 40");
+        s.Type(OpenSettings);
+        s.Type(Click("languageDisplayLanguageDropdown"), Click("languageDisplayLanguageDropdown/Dropdown List/Item 3: 日本語"), Click("languageOkButton"), "wait 10");
+        Assert.Equal("パスコードを設定", Text(S + "PasswordButton/_passwordButtonText"));
+        s.Type(OpenSettings);
+        s.Type(Click("gamepadPresetDropdown"), Click("gamepadPresetDropdown/Dropdown List/Item 1: 2"), Click("keyboardPresetDropdown"),
+            Click("keyboardPresetDropdown/Dropdown List/Item 2: 3"), Click("rotateYGamepadToggle"), Click("rotateXKeyboardToggle"), Click("controllerOkButton"), "wait 10");
+        s.Type(OpenSettings);
+        s.Type(Click("OparationGuideSettingButton"), Click("OperationGuideControlToggle_5sec"), Click("OparationGuideOkButton"), "wait 10");
+        s.Type(OpenSettings);
+        s.Type(Click("SRDWMMtoggle"));
+        Assert.Equal("有効", Text(S + "SRDWMMtxt"));
+        s.Type(Click("WallMountModeOkButton"), "wait 10");
+        s.Type("click SRDSR2Settings/usageEnvButton", "wait 10", usage + "Exhibition Mode/Toggle_Radio", usage + "V2_ButtonRegular (1)", "wait 10");
+        s.Type("click SRDSR2Settings/crosstalkButton", "wait 10", crosstalk + "TokyoV2_Toggle", crosstalk + "V2_ButtonRegular (1)", "wait 10");
+        s.Type("click SRDSR2Settings/realityCreationButton", "wait 10", reality + "V2_Dropdown", reality + "V2_Dropdown/Dropdown List/Item 2: 2",
+            reality + "V2_ButtonRegular (1)", "wait 10");
+        s.Type(OpenSettings);
+        s.Type(Click("rotateXGamepadToggle"), Click("keyboardPresetDropdown"), Click("keyboardPresetDropdown/Dropdown List/Item 0: 1"), Click("controllerCancelButton"), "wait 10");
+        Assert.Equal("オフ", Text(S + "rotateXGamepadText"));
+
+        s.Restart();
+        s.Type("wait 40");
+        Assert.Equal("日本語", Text(S + "languageDisplayLanguageDropdown/Label"));
+        Assert.Equal("2", Text(S + "gamepadPresetDropdown/Label"));
+        Assert.Equal("3", Text(S + "keyboardPresetDropdown/Label"));
+        Assert.Equal("オン", Text(S + "rotateYGamepadText"));
+        Assert.Equal("オン", Text(S + "rotateXKeyboardText"));
+        Assert.Equal("オフ", Text(S + "rotateXGamepadText"));
+        Assert.Equal("有効", Text(S + "SRDWMMtxt"));
+        s.Type(OpenSettings);
+        s.Type(Click("OparationGuideSettingButton"));
+        Assert.True(GameObject.Find(S + "OperationGuideControlToggle_always").GetComponent<Toggle>().isOn);
+        Assert.False(GameObject.Find(S + "OperationGuideControlToggle_5sec").GetComponent<Toggle>().isOn);
+        Assert.True(Under<Toggle>("srdUsageEnvMenu", "Exhibition Mode/Toggle_Radio").isOn);
+        Assert.False(Under<Toggle>("srdUsageEnvMenu", "Creation Mode/Toggle_Radio").isOn);
+        Assert.True(Under<Toggle>("srdCrosstalkMenu", "TokyoV2_Toggle").isOn);
+        Assert.Equal(2, Under<TMP_Dropdown>("srdRealityCreationMenu", "V2_Dropdown").value);
+        Assert.True(Object.FindObjectOfType<SRD.Core.SRDManager>().IsWallmountMode);
+    }
+
+    static readonly string[] Digits1234 = { "digit1", "digit2", "digit3", "digit4" };
+
+    // Job 22: a passcode is set (a retype that differs is refused with its message), kept across a
+    // restart, deleted, and a new one set.
+    [Fact]
+    public void PasscodeIsSetKeptDeletedAndSetAnew()
+    {
+        var s = new Session();
+        s.Type("wait 40");
+        s.Type(OpenSettings);
+        s.Type(Click("PasswordButton"), "wait 20");
+        s.Type(Digits1234);
+        s.Type("enter", "wait 20", "digit1", "digit2", "digit3", "digit5", "enter", "wait 3");
+        Assert.True(KeylockController.Instance.pwDoNotMatch_Text.activeSelf);
+        Assert.Equal("Passcodes do not match. Try again.", KeylockController.Instance.pwDoNotMatch_Text.GetComponent<TMP_Text>().text);
+        Assert.Equal(MenuCategory.RETYPENEWPASSWORDMENU, MenuController.Instance.ActiveMenuCategory);
+        s.Type(Digits1234);
+        s.Type("enter", "wait 30");
+        Assert.Equal("Reset Passcode", Text(S + "PasswordButton/_passwordButtonText"));
+
+        s.Restart();
+        s.Type("wait 40");
+        Assert.Equal("1234", PlayerPrefs.GetString("CurrentPassword"));
+        Assert.Equal("Reset Passcode", Text(S + "PasswordButton/_passwordButtonText"));
+        s.Type(OpenSettings);
+        s.Type(Click("PasswordButton"), "wait 20", "enter", "wait 20");
+        Assert.Equal("", PlayerPrefs.GetString("CurrentPassword"));
+        Assert.Equal("Set Passcode", Text(S + "PasswordButton/_passwordButtonText"));
+        s.Type(OpenSettings);
+        s.Type(Click("PasswordButton"), "wait 20", "digit5", "digit6", "digit7", "digit8", "enter", "wait 20", "digit5", "digit6", "digit7", "digit8", "enter", "wait 30");
+        Assert.Equal("5678", SettingsPanelController.settings.security.password);
+    }
+
+    // With a passcode set, the demo options ask for it (MenuController.GoToPasswordMenu, as the
+    // options button in demo play does): a wrong one is refused and the screen stays.
+    [Fact]
+    public void AWrongPasscodeIsRefusedAtTheDemoOptions()
+    {
+        var s = new Session();
+        s.Type("wait 40");
+        PlayerPrefs.SetString("CurrentPassword", "1234");
+        MenuController.Instance.GoToPasswordMenu();
+        s.Type("wait 20", "digit9", "digit8", "digit7", "digit6", "wait 2");
+        Assert.True(KeylockController.Instance._wrongPasswordText.activeSelf);
+        Assert.Equal(MenuCategory.PASSWORDMENU, MenuController.Instance.ActiveMenuCategory);
+        Assert.Equal("", KeylockController.Instance.current_passwordInputField.GetComponent<PasscodeInputFieldHandler>().text);
+    }
+
+    static string[] Subtitles(string rows) => GameObject.Find(S + "KeyConfig/" + rows).GetComponentsInChildren<KeyConfigItemData>().Select(d => d._subtitleText.text).ToArray();
+
+    static string[] GuideItems() =>
+        OperationsGuideManager.Instance.transform.Find("MenuItemPrefab/Panel").GetComponentsInChildren<TMP_Text>().Select(t => t.transform.parent.name + ":" + t.text).ToArray();
+
+    // Job 23: the key config and the operation guide show the keys of the active preset, for the
+    // keyboard and for the gamepad in use.
+    [Fact]
+    public void KeyConfigAndGuideShowTheActiveDeviceAndPreset()
+    {
+        var s = new Session();
+        s.Type("wait 40", "f1", "wait 30");
+        Assert.Equal(new[] { "W A S D E Q", "I K J L O U", "Enter", "Esc" }, Subtitles("KeyboardRows"));
+        Assert.Equal(new[] { "Enter:Select", "Move:Move model", "Esc:Back" }, GuideItems());
+        s.Type("f1", "wait 30", "connect switch", "rightShoulder", "wait 10", "f1", "wait 30");
+        Assert.Equal(new[] { "Left stick", "Right stick", "B button", "A button" }, Subtitles("ControllerRows"));
+        Assert.Equal(new[] { "SWITCH_B:Select", "Move:Move model", "SWITCH_A:Back" }, GuideItems());
+        s.Type("f1", "wait 30", "click " + S + "gamepadPresetDropdown", "click " + S + "gamepadPresetDropdown/Dropdown List/Item 1: 2", "wait 2");
+        Assert.Equal(new[] { "Right stick", "Left stick", "B button", "A button" }, Subtitles("ControllerRows"));
+    }
+
+    // Job 24: the manual shows the chosen language's PDF, kept, and pages through it.
+    [Fact]
+    public void ManualShowsTheChosenLanguageAndPages()
+    {
+        string languages = "click MenuController/ManualMenu/LanguageSelectionPanel/";
+        string[] openManual = { "f1", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "enter", "wait 30" };
+        var s = new Session();
+        s.Type("wait 40");
+        s.Type(openManual);
+        s.Type(languages + "4_Japanese", languages + "SubmitButton", "wait 10");
+        var viewer = Object.FindObjectOfType<PDFViewer>(true);
+        Assert.Equal("Manual_ja.pdf", viewer.FileName);
+        Assert.Equal(3, viewer.PageCount);
+        s.Type("pageDown", "wait 2", "pageDown", "wait 2", "pageDown", "wait 2", "pageUp", "wait 2");
+        Assert.Equal(1, viewer.CurrentPageIndex);
+
+        s.Restart();
+        s.Type("wait 40");
+        s.Type(openManual);
+        Assert.Equal("Manual_ja.pdf", Object.FindObjectOfType<PDFViewer>(true).FileName);
+        Assert.True(GameObject.Find("MenuController/ManualMenu/LanguageSelectionPanel/4_Japanese").GetComponent<Toggle>().isOn);
+    }
+
+    // Job 25: F7 shows the frame counter and writes the log, its header then one entry per
+    // message, until F7 again.
+    [Fact]
+    public void F7ShowsTheFrameCounterAndWritesTheLog()
+    {
+        var s = new Session();
+        s.Type("wait 40", "f7", "wait 2");
+        var fps = GameObject.Find("DebugLogExporter/FPS");
+        Assert.True(fps.GetComponent<MeshRenderer>().enabled);
+        Assert.Equal("FPS 60.0", fps.GetComponent<TextMesh>().text);
+        int messages = 0;
+        Application.LogCallback count = (text, trace, type) => messages++;
+        Application.logMessageReceived += count;
+        s.Type("enter", "wait 30");
+        Application.logMessageReceived -= count;
+        s.Type("f7", "wait 2", "escape", "wait 30");
+        string log = File.ReadAllText(Path.Combine(s.PersistentPath, "DebugLog", "SRDPlayerLog.txt"));
+        Assert.StartsWith("\n================\nSDK Version\n0.0.0\n", log);
+        Assert.True(messages > 0);
+        Assert.Equal(messages, Regex.Matches(log, "\nPlayer Active Category\n").Count);
+        Assert.Contains("FPS 60.0\n\nPlayer Active Category\nSINGLEVIEW", log);
+    }
+}
