@@ -37,7 +37,7 @@ namespace Start
         static readonly Type[] Grid = { typeof(LayoutHandler), typeof(LayoutDataHandler) };
 
         // Managers that sit on the menu they drive (built with the menus).
-        static readonly Type[] OnMenus = { typeof(DynamicDemoSetList) };
+        static readonly Type[] OnMenus = { typeof(DynamicDemoSetList), typeof(LightDataManager) };
 
         static readonly Dictionary<string, MenuCategory> MenuCategories = new Dictionary<string, MenuCategory>
         {
@@ -123,20 +123,26 @@ namespace Start
             Set(Find<DebugLogExporter>(), "fpsObject", FpsObject());
 
             // The viewer: the parent of the models shown in single view, and the stand under them.
+            // Its top is the floor of the grid too: the pointer's ray lands on it, and the ray cast
+            // down from there finds the cell below.
             var stand = Go("ViewerSceneDisplayStand");
+            stand.transform.position = new Vector3(0f, -0.005f, 0.07f);
             stand.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.01f, 0.3f);
             stand.AddComponent<ViewerSceneDisplayStand>();
 
             BuildMenus();
             BuildPanels();
+            BuildDemo();
             BuildViewer();
             BuildGuides();
             BuildLights();
             BuildThemes();
+            BuildLighting();
             BuildGrid();
             BuildNameLabel();
 
             BuildMouseMenus();
+            BuildMouse();
             BuildImport();
 
             BuildSettings();
@@ -240,12 +246,6 @@ namespace Start
             // Animation control: its object is switched on when the menu opens.
             menus.m_AnimationControlMenuGo = Go("AnimationControl", menus.transform, false);
             menus.m_AnimationControlMenu.transform.SetParent(menus.m_AnimationControlMenuGo.transform, false);
-            Find<AnimationControlPanel>().transform.SetParent(menus.m_AnimationControlMenuGo.transform, false);
-
-            // Material settings: the controller is the menu's panel, with its own "Panel".
-            var material = menus.m_MaterialSettingMenu.m_Panel.AddComponent<MaterialParamController>();
-            Go("Panel", material.transform);
-            menus.m_MaterialParamController = material;
 
             Find<DemoSettings>().gameObject.AddComponent<AudioSource>();
 
@@ -328,13 +328,13 @@ namespace Start
             Set(diorama, "ModelCanvasParent", parents);
         }
 
-        // A demo set tile: its button (child 0), thumbnail (child 1) and name.
+        // A demo set tile: its frame (child 0), its thumbnail that is its button (child 1) and name.
         static GameObject DemoSetTile()
         {
             GameObject tile = Prefab("DemoSetTile", typeof(RectTransform), typeof(DemoSetListPrefabContent));
             var content = tile.GetComponent<DemoSetListPrefabContent>();
-            Button("Button", tile.transform);
-            content.thumbnail2DImage = Add<RawImage>("Thumbnail", tile.transform);
+            content.highlightImage = Add<Image>("Frame", tile.transform);
+            content.thumbnail2DImage = ThumbnailButton(tile.transform);
             content.demoNameText = Add<Text>("Name", tile.transform);
             return tile;
         }
@@ -530,7 +530,7 @@ namespace Start
             surfaces.floors = new List<TwoSurfaceThemes.TwoSurfaceParam> { Surface("Wood"), Surface("Nothing") };
             surfaces.walls = new List<TwoSurfaceThemes.TwoSurfaceParam> { Surface("Concrete"), Surface("Nothing") };
 
-            Menu themeMenu = menus.m_ThemesMenu;
+            Menu themeMenu = menus.m_LightingHomeMenu;
             var ui = themeMenu.gameObject.AddComponent<ThemeUIController>();
             Transform themeList = ScrollList("ThemeList", themeMenu.m_Panel.transform);
             Set(ui, "m_themeButtonTemplate", ThemeButton("ThemeButton", themeList, false));
@@ -776,6 +776,9 @@ namespace Start
         static void BuildGrid()
         {
             var layout = Go("Grid").AddComponent<LayoutHandler>();
+            // The project's script execution order: LayoutHandler.Start builds the cells' colliders
+            // from the slots that LayoutDataHandler.Start fills, so it starts after it.
+            Host.ExecutionOrder[typeof(LayoutHandler)] = 1;
             var data = layout.gameObject.AddComponent<LayoutDataHandler>();
             var grid = ScriptableObject.CreateInstance<GridLayout>();
             grid.name = "Grid";
@@ -790,9 +793,12 @@ namespace Start
             layout.exploreMoveHighlightCollider = Go("ExploreMoveHighlightCollider", layout.transform);
             Find<MenuController>().m_LayoutHandler = layout;
 
-            // The mouse picks a cell by the collider under an object named "<index>_...".
+            // The mouse picks a cell by the collider under an object named "<index>_...": a tile
+            // of the cell's size just under the floor.
             GameObject cell = Prefab("GridCell");
-            Go("Collider", cell.transform).AddComponent<BoxCollider>().size = Vector3.one * 0.045f;
+            GameObject tile = Go("Collider", cell.transform);
+            tile.transform.localPosition = new Vector3(0f, -0.015f, 0f);
+            tile.AddComponent<BoxCollider>().size = new Vector3(0.05f, 0.01f, 0.05f);
             Set(Find<GridViewControllerByMouse>(), "m_colliderPrefab", cell);
 
             var prefabs = new List<PrefabDataHandler>();

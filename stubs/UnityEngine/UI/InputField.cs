@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.UI): InputField, keeping its text and focus and raising its events.
+// Stand-in for the Unity engine (UnityEngine.UI): InputField, keeping its text and focus, taking typed text and raising its events.
 // InputFieldBase holds what InputField and TMPro's TMP_InputField share.
 using System;
 using UnityEngine.Events;
@@ -10,7 +10,7 @@ namespace UnityEngine.UI
     {
     }
 
-    public class InputFieldBase : Selectable, IPointerClickHandler, ISubmitHandler
+    public class InputFieldBase : Selectable, IPointerClickHandler, ISubmitHandler, IUpdateSelectedHandler
     {
         [Serializable]
         public class SubmitEvent : UnityEvent<string>
@@ -27,6 +27,8 @@ namespace UnityEngine.UI
         [SerializeField] protected string m_Text = string.Empty;
 
         private bool m_AllowInput;
+        private bool m_SelectAll;
+        private bool m_ShouldActivateNextUpdate;
 
         public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
         public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
@@ -65,9 +67,11 @@ namespace UnityEngine.UI
 
         public void ActivateInputField()
         {
-            if (IsActive() && IsInteractable())
+            if (IsActive() && IsInteractable() && !m_AllowInput)
             {
                 m_AllowInput = true;
+                // Focus selects the whole text (onFocusSelectAll), so the first typed character replaces it.
+                m_SelectAll = true;
             }
         }
 
@@ -79,6 +83,16 @@ namespace UnityEngine.UI
             }
             m_AllowInput = false;
             m_OnEndEdit.Invoke(m_Text);
+        }
+
+        // Typed text while focused, a character at a time at the end of the text, as the keyboard's characters arrive.
+        internal void Type(string input)
+        {
+            foreach (char c in input)
+            {
+                SetText(m_SelectAll ? c.ToString() : m_Text + c, true);
+                m_SelectAll = false;
+            }
         }
 
         public override void OnSelect(BaseEventData eventData)
@@ -101,20 +115,42 @@ namespace UnityEngine.UI
             }
         }
 
+        // Submit on the selected field focuses it on the next update; Enter while it has the focus ends the edit (OnUpdateSelected).
         public virtual void OnSubmit(BaseEventData eventData)
         {
             if (!IsActive() || !IsInteractable())
             {
                 return;
             }
-            if (isFocused)
+            if (!isFocused)
+            {
+                m_ShouldActivateNextUpdate = true;
+            }
+        }
+
+        protected virtual void LateUpdate()
+        {
+            if (m_ShouldActivateNextUpdate)
+            {
+                m_ShouldActivateNextUpdate = false;
+                ActivateInputField();
+            }
+        }
+
+        // The keys reach the focused field here (the input module's update of the selected object): Enter ends the edit.
+        // A focused field uses the event, so the module sends no move or submit while it is being typed in.
+        public virtual void OnUpdateSelected(BaseEventData eventData)
+        {
+            if (!isFocused)
+            {
+                return;
+            }
+            var keyboard = InputSystem.Keyboard.current;
+            if (keyboard != null && (keyboard[InputSystem.Key.Enter].wasPressedThisFrame || keyboard[InputSystem.Key.NumpadEnter].wasPressedThisFrame))
             {
                 DeactivateInputField();
             }
-            else
-            {
-                ActivateInputField();
-            }
+            eventData.Use();
         }
     }
 }
