@@ -1,4 +1,4 @@
-// Stand-in for the player's keyboard, mouse, gamepad and screen: one line of text input a frame drives the stand-in devices; `type` types text into the focused input field; `screen` prints the active objects and their texts.
+// Stand-in for the player's keyboard, mouse, gamepad and screen: one line of text input a frame drives the stand-in devices; `type` types text into the focused input field; `wheel` turns the mouse wheel; `screen` prints the active objects and their texts.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -113,6 +113,9 @@ namespace UnityEngine.InputSystem
                     case "type":
                         TypeText(argument);
                         return;
+                    case "wheel":
+                        Wheel(argument.Length == 0 ? 1f : float.Parse(argument, CultureInfo.InvariantCulture));
+                        return;
                     case "disconnect":
                         foreach (Gamepad pad in Gamepad.all)
                             InputSystem.RemoveDevice(pad);
@@ -154,6 +157,18 @@ namespace UnityEngine.InputSystem
                     break;
                 default:
                     throw new ArgumentException("unknown gamepad kind '" + kind + "'");
+            }
+        }
+
+        // Turns the mouse wheel by notches (up positive) for one frame: a notch is 120, as a wheel reports it; the UI object
+        // under the pointer gets the scroll, as the input module sends it.
+        private static void Wheel(float notches)
+        {
+            InputSystem.QueueValue("<Mouse>/scroll", new Vector2(0f, 120f * notches));
+            if (EventSystem.current != null && EventSystem.current.IsPointerOverGameObject())
+            {
+                PointerEventData data = new PointerEventData(EventSystem.current) { scrollDelta = new Vector2(0f, notches) };
+                ExecuteEvents.ExecuteHierarchy(EventSystem.current.hoveredGameObject, data, ExecuteEvents.scrollHandler);
             }
         }
 
