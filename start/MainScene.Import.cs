@@ -72,6 +72,37 @@ namespace Start
             module.m_UnlitToggle.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = dropdown, selectOnDown = done };
             done.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = module.m_UnlitToggle };
 
+            // The loading bar: the plain canvas, and the one with Cancel that an import shows.
+            var progress = Add<ModelLoadingProgress>("ModelLoadingProgress", menus.transform);
+            progress.gameObject.SetActive(false);
+            menus.progressBar = progress;
+            GameObject plain = UiGo("LoadingCanvas", progress.transform);
+            Set(progress, "LoadingCanvas", plain);
+            Set(progress, "loadingText", Add<TextMeshProUGUI>("LoadingText", plain.transform));
+            Set(progress, "m_progressBar", Add<Image>("ProgressBar", plain.transform));
+            GameObject cancellable = UiGo("LoadingCanvasWithCancelButton", progress.transform, false);
+            Set(progress, "LoadingCanvasWithCancelButton", cancellable);
+            Set(progress, "WithCancel_loadingText", Add<TextMeshProUGUI>("LoadingText", cancellable.transform));
+            Set(progress, "m_WithCancel_progressBar", Add<Image>("ProgressBar", cancellable.transform));
+            Button cancel = Button("CancelButton", cancellable.transform);
+            cancel.onClick.AddListener(cancel.gameObject.AddComponent<CancelLoading>().Cancel);
+            Set(progress, "CancelButton", cancel);
+
+            // The notices: OK closes an unsupported or missing model's notice and goes back to the
+            // grid; the same model twice has its own handler.
+            foreach (GameObject notice in new[] { menus.m_UnsupportedModelCanvas, menus.m_NotFoundFileCanvas })
+            {
+                var menu = notice.GetComponent<Menu>();
+                Button ok = menu.m_FirstSelectedGameObject.GetComponent<Button>();
+                ok.name = "OKButton";
+                ok.onClick.AddListener(menu.DeActivate);
+                ok.onClick.AddListener(menus.GoToExploreMenu);
+            }
+            menus.m_SameModelLoadedMenu = NewMenu("SameModelLoadedMenu", MenuCategory.NULL);
+            Button same = menus.m_SameModelLoadedMenu.m_FirstSelectedGameObject.GetComponent<Button>();
+            same.name = "OKButton";
+            same.onClick.AddListener(menus.SameModelLoadedOKButtonPressed);
+
             // The custom pass volumes: the code turns their first two passes off while it takes a thumbnail.
             Find<Thumbnail2DHandler>().customPassVolume = PassVolume(Find<Thumbnail2DHandler>().transform);
             Find<Diorama_UI>().customPassVolume = PassVolume(Find<Diorama_UI>().transform);

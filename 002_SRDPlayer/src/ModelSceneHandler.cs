@@ -221,14 +221,12 @@ public abstract class ModelSceneHandler : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        // The flag is static and shared by all handlers. The first one whose Update sees it aborts
-        // its own threads and clears it.
+        // The flag is static and shared by all handlers. The first one whose Update sees it lets
+        // its own threads run out, drops their result and clears it.
         if (CancelLoadingProcedure)
         {
             Thread.Sleep(100);
-            mModelLoadingThread?.Abort();
             Thread.Sleep(100);
-            mAnimationLoadingThread?.Abort();
             // Marking both loads as done sends this same frame into the cancelled branch below.
             mModelLoadingCompleted = true;
             mAnimationsLoadingCompleted = true;

@@ -723,6 +723,9 @@ namespace UnityEngine
                 }
                 co.m_Wait = y;
                 co.m_ReadyFrame = FrameCount + 1;
+                // Coroutines ready in the same frame resume in the order they began to wait.
+                s_Coroutines.Remove(co);
+                s_Coroutines.Add(co);
                 if (y is WaitForSeconds w)
                 {
                     co.m_ResumeTime = Time.s_Time + w.m_Seconds;
