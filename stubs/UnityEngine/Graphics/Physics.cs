@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Physics, Collider family, RaycastHit): ray casts with real ray/box, ray/sphere and ray/triangle intersection against the live colliders; no simulation.
+// Stand-in for the Unity engine (UnityEngine.Physics, Collider family, RaycastHit): ray casts with real ray/box, ray/sphere and ray/triangle intersection against the live colliders (a box a ray starts in or on is not hit); no simulation.
 using System;
 using System.Collections.Generic;
 
@@ -120,6 +120,11 @@ namespace UnityEngine
             Vector3 localHit = o + d * tmin;
             Vector3 worldHit = toWorld.MultiplyPoint3x4(localHit);
             distance = (worldHit - ray.origin).magnitude;
+            // A ray that starts on the box (a hit point cast on from) starts inside it, and Unity ignores a collider a ray starts inside.
+            if (distance < 1e-5f)
+            {
+                return false;
+            }
             Vector3 ln = Vector3.zero;
             ln[axis] = sign;
             normal = toLocal.transpose.MultiplyVector(ln).normalized;
