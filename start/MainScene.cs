@@ -161,7 +161,7 @@ namespace Start
         {
             Transform canvas = UiGo("MouseMenus").transform;
             canvas.gameObject.AddComponent<Canvas>();
-            ((RectTransform)canvas).sizeDelta = new Vector2(1920f, 1080f);
+            ((RectTransform)canvas).sizeDelta = new Vector2(3840f, 2160f);
             MouseMenu<ExploreMiniMenuController>(canvas, ActiveScene.EXPLORE, MenuCategory.EXPLORE);
             MouseMenu<SingleViewMiniMenuController>(canvas, ActiveScene.SINGLEVIEW, MenuCategory.SINGLEVIEW);
             MouseMenu<DemoPlayMiniMenuController>(canvas, ActiveScene.DEMOPLAY, MenuCategory.DEMOPLAY);

@@ -8,7 +8,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             RenderTexture.active = null;
-            Screen.SetResolution(1920, 1080, FullScreenMode.FullScreenWindow);
+            Screen.SetResolution(3840, 2160, FullScreenMode.FullScreenWindow);
             Screen.sleepTimeout = SleepTimeout.SystemSetting;
             Cursor.visible = true;
             Cursor.lockState = CursorLockMode.None;

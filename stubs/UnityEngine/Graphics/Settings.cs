@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.Screen, Cursor, QualitySettings, RenderSettings, Gizmos, Graphics): settings kept as state, a 1920x1080 screen by default; nothing is drawn.
+// Stand-in for the Unity engine (UnityEngine.Screen, Cursor, QualitySettings, RenderSettings, Gizmos, Graphics): settings kept as state, the display's 3840x2160 screen by default; nothing is drawn.
 using System;
 using UnityEngine.Rendering;
 
@@ -36,8 +36,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        private static int s_Width = 1920;
-        private static int s_Height = 1080;
+        private static int s_Width = 3840;
+        private static int s_Height = 2160;
 
         public static int width => s_Width;
         public static int height => s_Height;
