@@ -182,19 +182,22 @@ namespace AssimpTests
                 Assert.Equal(1u, animations.mNumAnimations);
                 Assimp.Animation bend = animations.GetAnimation(0);
                 Assimp.Animation.Channel channel = bend.mChannels.Single(c => c.mNodeName == "Spine");
-                Assert.Equal(1f, bend.mDuration, 4);
-                Assert.Equal(new[] { 0f, 1f }, channel.mRotationKeys.Select(k => (float)Math.Round(k.mTime, 4)));
+                // glTF keys come in milliseconds: ticks, with 1000 ticks a second.
+                Assert.Equal((1000f, 1000f), ((float)bend.mTicksPerSecond, bend.mDuration));
+                Assert.Equal(new[] { 0f, 1000f }, channel.mRotationKeys.Select(k => (float)Math.Round(k.mTime, 4)));
                 Matrix end = channel.mRotationKeys[1].mRotationMatrix;
                 Assert.Equal((0f, -1f, 1f, 0f), ((float)Math.Round(end.a1, 4), (float)Math.Round(end.a2, 4), (float)Math.Round(end.b1, 4), (float)Math.Round(end.b2, 4)));
             }
         }
 
-        // Job 1: a missing or broken file fails, and leaves nothing behind for the next load.
+        // Job 1: a missing, broken or meshless file fails, and leaves nothing behind for the next load.
         [Fact]
         public void FailedLoadLeavesNoStateForTheNextLoad()
         {
             File.WriteAllText(Path.Combine(dir, "broken.gltf"), "{ not json");
-            foreach (string bad in new[] { Path.Combine(dir, "missing.obj"), Path.Combine(dir, "broken.gltf") })
+            // An OBJ reader takes anything; a scene without meshes is no model.
+            File.WriteAllText(Path.Combine(dir, "garbage.obj"), "garbage\n");
+            foreach (string bad in new[] { Path.Combine(dir, "missing.obj"), Path.Combine(dir, "broken.gltf"), Path.Combine(dir, "garbage.obj") })
             {
                 using (Model failed = LoadModel(bad, out int result))
                 {

@@ -3,7 +3,7 @@
 // 001_Assimp/src/Managed and Unmanaged. All memory handed over belongs to the plugin and lives
 // until the matching Clean call or the next load on the same thread. State is kept per thread,
 // so a model and its animations (or several models) can load on separate threads at once.
-// Animation key times and durations are handed over in seconds (ticks / ticks per second).
+// Animation key times and durations are handed over in ticks, with the ticks per second beside them.
 #include <assimp/DefaultLogger.hpp>
 #include <assimp/GltfMaterial.h>
 #include <assimp/Importer.hpp>
@@ -667,7 +667,7 @@ static void BuildAnimations(AnimationState& state, const aiScene* scene)
         Animation& out = state.animations[a];
         out.name = arena.String(source->mName.C_Str());
         out.ticksPerSecond = static_cast<float>(ticks);
-        out.duration = static_cast<float>(source->mDuration / ticks);
+        out.duration = static_cast<float>(source->mDuration);
         out.numChannels = source->mNumChannels;
         out.channels = arena.Array<Channel>(source->mNumChannels);
         for (unsigned int c = 0; c < source->mNumChannels; c++)
@@ -680,7 +680,7 @@ static void BuildAnimations(AnimationState& state, const aiScene* scene)
             for (unsigned int k = 0; k < channel->mNumPositionKeys; k++)
             {
                 const aiVectorKey& key = channel->mPositionKeys[k];
-                outChannel.positionKeys[k] = {static_cast<float>(key.mTime / ticks), {key.mValue.x, key.mValue.y, key.mValue.z}};
+                outChannel.positionKeys[k] = {static_cast<float>(key.mTime), {key.mValue.x, key.mValue.y, key.mValue.z}};
             }
             outChannel.numRotationKeys = channel->mNumRotationKeys;
             outChannel.rotationKeys = arena.Array<QuatKey>(channel->mNumRotationKeys);
@@ -689,7 +689,7 @@ static void BuildAnimations(AnimationState& state, const aiScene* scene)
                 const aiQuatKey& key = channel->mRotationKeys[k];
                 aiMatrix4x4 rotation(key.mValue.GetMatrix());
                 QuatKey& outKey = outChannel.rotationKeys[k];
-                outKey.time = static_cast<float>(key.mTime / ticks);
+                outKey.time = static_cast<float>(key.mTime);
                 for (int i = 0; i < 16; i++)
                     outKey.matrix[i] = static_cast<float>(rotation[0][i]);
             }
@@ -698,7 +698,7 @@ static void BuildAnimations(AnimationState& state, const aiScene* scene)
             for (unsigned int k = 0; k < channel->mNumScalingKeys; k++)
             {
                 const aiVectorKey& key = channel->mScalingKeys[k];
-                outChannel.scalingKeys[k] = {static_cast<float>(key.mTime / ticks), {key.mValue.x, key.mValue.y, key.mValue.z}};
+                outChannel.scalingKeys[k] = {static_cast<float>(key.mTime), {key.mValue.x, key.mValue.y, key.mValue.z}};
             }
         }
     }
@@ -729,7 +729,8 @@ EXPORT int32_t LoadModelFromNative(const char16_t* modelPath, ProgressCallback c
         if (path.empty())
             return RETURN_FAILURE;
         Import import(path, callback, preservePivots, flags);
-        if (!import.scene)
+        // A scene without meshes (a file that is no model) is a failed load.
+        if (!import.scene || import.scene->mNumMeshes == 0)
             return RETURN_FAILURE;
         BuildModel(modelState, import.scene, Folder(path));
         if (callback)

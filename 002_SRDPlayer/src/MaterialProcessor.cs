@@ -148,6 +148,10 @@ public static class MaterialProcessor
                     Color transparentCol = aiMaterial.diffuse.ToColor();
                     material.SetColor("_BaseColor", new Color(transparentCol.r, transparentCol.g, transparentCol.b, aiMaterial.opacity));
                 }
+                else
+                {
+                    material.SetColor("_BaseColor", aiMaterial.diffuse.ToColor());
+                }
             }
         }
         else
