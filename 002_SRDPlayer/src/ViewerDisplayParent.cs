@@ -54,13 +54,17 @@ public class ViewerDisplayParent : Singleton<ViewerDisplayParent>
         ModelViewerScenePrefabHandler.prefabEuler[prefab.ModelName] = prefab.transform.localEulerAngles;
         model.AddComponent<ModelViewerScenePrefabHandler>().prefabData = prefab;
         ModelTransformationHandler transformationHandler = GetOrAdd<ModelTransformationHandler>(model);
-        GetOrAdd<ModelOrientationHandler>(model);
+        ModelOrientationHandler orientationHandler = GetOrAdd<ModelOrientationHandler>(model);
         GetOrAdd<ModelAnimationDataHandler>(model);
 
         transformationHandler.refScale = Vector3.one * model.transform.localScale.x;
         transformationHandler.UpdateScaleValues();
         transformationHandler.initialPosition = model.transform.position;
         transformationHandler.initialRotation = model.transform.rotation;
+        // The reference pose that orientation resets return to, as a fitted imported model sets it.
+        orientationHandler.refScale = transformationHandler.refScale;
+        orientationHandler.refPosition = transformationHandler.initialPosition;
+        orientationHandler.refRotation = transformationHandler.initialRotation;
 
         ModelGameObjectList.Add(model);
         ModelRefScale.Add(model.transform.localScale);
