@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using SimpleFileBrowser;
+using TMPro;
 using UnityEngine;
 using UnityEngine.Rendering.HighDefinition;
 using UnityEngine.UI;
@@ -40,6 +42,66 @@ namespace Start
             {
                 highlighted.gameObject.AddComponent<UI_Highlight>();
             }
+
+            // The category step, the browser menu's child: the categories in bit order, the unlit
+            // toggle, and Done, which loads the chosen files.
+            Menu categoryMenu = menus.m_FileBrowserSelectCategoryMenu;
+            menus.m_FileBrowserMenu.m_ChildMenu = categoryMenu;
+            module.m_FileImportSelectCategoryMenu = categoryMenu;
+            Transform panel = categoryMenu.m_Panel.transform;
+            var dropdown = Add<TMP_Dropdown>("CategoryDropdown", panel);
+            dropdown.template = (RectTransform)UiGo("Template", dropdown.transform, false).transform;
+            dropdown.captionText = Add<TextMeshProUGUI>("Label", dropdown.transform);
+            var names = new List<string>();
+            for (int bit = 0; (Category)(1 << bit) <= Category.SCANNED; bit++)
+            {
+                names.Add(CategoryHelper.CategoryNameMap[(Category)(1 << bit)]);
+            }
+            dropdown.AddOptions(names);
+            var categories = dropdown.gameObject.AddComponent<CategoryDropdown>();
+            Set(categories, "dropdownComponent", dropdown);
+            Set(module, "fileBrowserCategoryDropdown", categories);
+            module.m_UnlitToggle = Add<Toggle>("UnlitToggle", panel);
+            Button done = categoryMenu.m_FirstSelectedGameObject.GetComponent<Button>();
+            done.name = "DoneButton";
+            done.transform.SetAsLastSibling();
+            done.onClick.AddListener(module.LoadModel);
+            module.m_FileImportSelectCategoryDoneButton = done;
+            categoryMenu.m_FirstSelectedGameObject = dropdown.gameObject;
+            dropdown.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnDown = module.m_UnlitToggle };
+            module.m_UnlitToggle.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = dropdown, selectOnDown = done };
+            done.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = module.m_UnlitToggle };
+
+            // The loading bar: the plain canvas, and the one with Cancel that an import shows.
+            var progress = Add<ModelLoadingProgress>("ModelLoadingProgress", menus.transform);
+            progress.gameObject.SetActive(false);
+            menus.progressBar = progress;
+            GameObject plain = UiGo("LoadingCanvas", progress.transform);
+            Set(progress, "LoadingCanvas", plain);
+            Set(progress, "loadingText", Add<TextMeshProUGUI>("LoadingText", plain.transform));
+            Set(progress, "m_progressBar", Add<Image>("ProgressBar", plain.transform));
+            GameObject cancellable = UiGo("LoadingCanvasWithCancelButton", progress.transform, false);
+            Set(progress, "LoadingCanvasWithCancelButton", cancellable);
+            Set(progress, "WithCancel_loadingText", Add<TextMeshProUGUI>("LoadingText", cancellable.transform));
+            Set(progress, "m_WithCancel_progressBar", Add<Image>("ProgressBar", cancellable.transform));
+            Button cancel = Button("CancelButton", cancellable.transform);
+            cancel.onClick.AddListener(cancel.gameObject.AddComponent<CancelLoading>().Cancel);
+            Set(progress, "CancelButton", cancel);
+
+            // The notices: OK closes an unsupported or missing model's notice and goes back to the
+            // grid; the same model twice has its own handler.
+            foreach (GameObject notice in new[] { menus.m_UnsupportedModelCanvas, menus.m_NotFoundFileCanvas })
+            {
+                var menu = notice.GetComponent<Menu>();
+                Button ok = menu.m_FirstSelectedGameObject.GetComponent<Button>();
+                ok.name = "OKButton";
+                ok.onClick.AddListener(menu.DeActivate);
+                ok.onClick.AddListener(menus.GoToExploreMenu);
+            }
+            menus.m_SameModelLoadedMenu = NewMenu("SameModelLoadedMenu", MenuCategory.NULL);
+            Button same = menus.m_SameModelLoadedMenu.m_FirstSelectedGameObject.GetComponent<Button>();
+            same.name = "OKButton";
+            same.onClick.AddListener(menus.SameModelLoadedOKButtonPressed);
 
             // The custom pass volumes: the code turns their first two passes off while it takes a thumbnail.
             Find<Thumbnail2DHandler>().customPassVolume = PassVolume(Find<Thumbnail2DHandler>().transform);

@@ -123,12 +123,16 @@ namespace Start
             Set(Find<DebugLogExporter>(), "fpsObject", FpsObject());
 
             // The viewer: the parent of the models shown in single view, and the stand under them.
+            // Its top is the floor of the grid too: the pointer's ray lands on it, and the ray cast
+            // down from there finds the cell below.
             var stand = Go("ViewerSceneDisplayStand");
+            stand.transform.position = new Vector3(0f, -0.005f, 0.07f);
             stand.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.01f, 0.3f);
             stand.AddComponent<ViewerSceneDisplayStand>();
 
             BuildMenus();
             BuildPanels();
+            BuildDemo();
             BuildViewer();
             BuildGuides();
             BuildLights();
@@ -138,6 +142,7 @@ namespace Start
             BuildNameLabel();
 
             BuildMouseMenus();
+            BuildMouse();
             BuildImport();
 
             BuildSettings();
@@ -156,7 +161,7 @@ namespace Start
         {
             Transform canvas = UiGo("MouseMenus").transform;
             canvas.gameObject.AddComponent<Canvas>();
-            ((RectTransform)canvas).sizeDelta = new Vector2(1920f, 1080f);
+            ((RectTransform)canvas).sizeDelta = new Vector2(3840f, 2160f);
             MouseMenu<ExploreMiniMenuController>(canvas, ActiveScene.EXPLORE, MenuCategory.EXPLORE);
             MouseMenu<SingleViewMiniMenuController>(canvas, ActiveScene.SINGLEVIEW, MenuCategory.SINGLEVIEW);
             MouseMenu<DemoPlayMiniMenuController>(canvas, ActiveScene.DEMOPLAY, MenuCategory.DEMOPLAY);
@@ -323,13 +328,13 @@ namespace Start
             Set(diorama, "ModelCanvasParent", parents);
         }
 
-        // A demo set tile: its button (child 0), thumbnail (child 1) and name.
+        // A demo set tile: its frame (child 0), its thumbnail that is its button (child 1) and name.
         static GameObject DemoSetTile()
         {
             GameObject tile = Prefab("DemoSetTile", typeof(RectTransform), typeof(DemoSetListPrefabContent));
             var content = tile.GetComponent<DemoSetListPrefabContent>();
-            Button("Button", tile.transform);
-            content.thumbnail2DImage = Add<RawImage>("Thumbnail", tile.transform);
+            content.highlightImage = Add<Image>("Frame", tile.transform);
+            content.thumbnail2DImage = ThumbnailButton(tile.transform);
             content.demoNameText = Add<Text>("Name", tile.transform);
             return tile;
         }
@@ -371,7 +376,7 @@ namespace Start
             guide.RPanelPrefab = Prefab("RPanel", typeof(RectTransform));
             guide.SubMenuItemPrefab = Prefab("SubMenuItem", typeof(RectTransform));
             guide.SubMenuItemImagePrefab = Prefab("SubMenuItemImage", typeof(RectTransform), typeof(Image));
-            guide.SubMenuItemTextprefab = Prefab("SubMenuItemText", typeof(RectTransform), typeof(TextMeshProUGUI), typeof(UnityEngine.Localization.Components.LocalizeStringEvent));
+            guide.SubMenuItemTextprefab = Localized(Prefab("SubMenuItemText", typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>()).gameObject;
             guide.font = new Font("Arial");
             guide.tableReference = "SRDPlayerLocals";
             // Each device's guide names its own buttons; the keyboard's move keys follow its preset.
@@ -771,6 +776,9 @@ namespace Start
         static void BuildGrid()
         {
             var layout = Go("Grid").AddComponent<LayoutHandler>();
+            // The project's script execution order: LayoutHandler.Start builds the cells' colliders
+            // from the slots that LayoutDataHandler.Start fills, so it starts after it.
+            Host.ExecutionOrder[typeof(LayoutHandler)] = 1;
             var data = layout.gameObject.AddComponent<LayoutDataHandler>();
             var grid = ScriptableObject.CreateInstance<GridLayout>();
             grid.name = "Grid";
@@ -785,9 +793,12 @@ namespace Start
             layout.exploreMoveHighlightCollider = Go("ExploreMoveHighlightCollider", layout.transform);
             Find<MenuController>().m_LayoutHandler = layout;
 
-            // The mouse picks a cell by the collider under an object named "<index>_...".
+            // The mouse picks a cell by the collider under an object named "<index>_...": a tile
+            // of the cell's size just under the floor.
             GameObject cell = Prefab("GridCell");
-            Go("Collider", cell.transform).AddComponent<BoxCollider>().size = Vector3.one * 0.045f;
+            GameObject tile = Go("Collider", cell.transform);
+            tile.transform.localPosition = new Vector3(0f, -0.015f, 0f);
+            tile.AddComponent<BoxCollider>().size = new Vector3(0.05f, 0.01f, 0.05f);
             Set(Find<GridViewControllerByMouse>(), "m_colliderPrefab", cell);
 
             var prefabs = new List<PrefabDataHandler>();
