@@ -23,6 +23,11 @@ namespace Start
             OptionButtons3D(menus.m_ExploreOptionsCommonList, MenuCategory.EXPLOREOPTIONSMENU);
             OptionButtons3D(menus.m_SingleViewOptionsCommonList, MenuCategory.SINGLEVIEWOPTIONSMENU);
             OptionButtons3D(menus.m_DemoPlayOptionsCommonList, MenuCategory.DEMOPLAYOPTIONSMENU);
+
+            // The demo list fades out before it hides, so its tiles (the right-click menu's rects)
+            // stay shown until the next menu is the active one.
+            menus.m_DemoMode.m_Panel.AddComponent<CanvasGroup>();
+            menus.m_DemoMode._dialogBoxFader = menus.m_DemoMode.m_Panel.AddComponent<DialogBoxFader>();
         }
 
         static void OptionButtons3D(commonListScriptv1 list, MenuCategory menu)
