@@ -75,6 +75,12 @@ namespace Start
             {
                 Localized((TextMeshProUGUI)Get(settings, field));
             }
+            // The operation guide: shown for a while or always, one of the two.
+            var guideGroup = (ToggleGroup)Get(settings, "OperationGuideControlToggle");
+            var always = (Toggle)Get(settings, "OperationGuideControlToggle_always");
+            ((Toggle)Get(settings, "OperationGuideControlToggle_5sec")).group = guideGroup;
+            always.group = guideGroup;
+            always.onValueChanged.AddListener(settings.OparationGuidesetting);
             var wallMount = (Toggle)Get(settings, "SRDWMMtoggle");
             wallMount.onValueChanged.AddListener(_ => settings.SRDWallMountModeCheck());
 

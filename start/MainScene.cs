@@ -101,6 +101,8 @@ namespace Start
             var eventSystem = Go("EventSystem").AddComponent<EventSystem>();
             eventSystem.gameObject.AddComponent<SRDStandaloneInputModule>();
 
+            // The settings first: other managers read the saved settings in their Start.
+            Go(nameof(SettingsPanelController)).AddComponent<SettingsPanelController>();
             // Every manager of the scene on its own object, in this order.
             foreach (Type type in typeof(Menu).Assembly.GetTypes())
             {
@@ -370,7 +372,9 @@ namespace Start
             Set(settings, "buildKeyConfig", keyConfig);
 
             var guide = Find<OperationsGuideManager>().gameObject.AddComponent<BuildMenuItem>();
-            guide.MenuItemPrefab = Prefab("MenuItem", typeof(RectTransform));
+            // The guide shows for a while, or always as the settings say.
+            guide.MenuItemPrefab = Prefab("MenuItem", typeof(RectTransform), typeof(CanvasGroup), typeof(DisableAfterOperationsGuide));
+            guide.MenuItemPrefab.GetComponent<DisableAfterOperationsGuide>()._canvasGroup = guide.MenuItemPrefab.GetComponent<CanvasGroup>();
             UiGo("Panel", guide.MenuItemPrefab.transform);
             guide.LPanelPrefab = Prefab("LPanel", typeof(RectTransform));
             guide.RPanelPrefab = Prefab("RPanel", typeof(RectTransform));

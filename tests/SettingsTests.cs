@@ -40,7 +40,7 @@ public class SettingsTests
         s.Type(Click("gamepadPresetDropdown"), Click("gamepadPresetDropdown/Dropdown List/Item 1: 2"), Click("keyboardPresetDropdown"),
             Click("keyboardPresetDropdown/Dropdown List/Item 2: 3"), Click("rotateYGamepadToggle"), Click("rotateXKeyboardToggle"), Click("controllerOkButton"), "wait 10");
         s.Type(OpenSettings);
-        s.Type(Click("OparationGuideSettingButton"), Click("OperationGuideControlToggle_5sec"), Click("OparationGuideOkButton"), "wait 10");
+        s.Type(Click("OparationGuideSettingButton"), Click("OperationGuideControlToggle_always"), Click("OparationGuideOkButton"), "wait 10");
         s.Type(OpenSettings);
         s.Type(Click("SRDWMMtoggle"));
         Assert.Equal("有効", Text(S + "SRDWMMtxt"));
@@ -62,6 +62,7 @@ public class SettingsTests
         Assert.Equal("オン", Text(S + "rotateXKeyboardText"));
         Assert.Equal("オフ", Text(S + "rotateXGamepadText"));
         Assert.Equal("有効", Text(S + "SRDWMMtxt"));
+        Assert.True(OperationsGuideManager.Instance.opGuideTogglestate);
         s.Type(OpenSettings);
         s.Type(Click("OparationGuideSettingButton"));
         Assert.True(GameObject.Find(S + "OperationGuideControlToggle_always").GetComponent<Toggle>().isOn);
