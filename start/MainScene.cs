@@ -580,8 +580,16 @@ namespace Start
             {
                 name = name, nameKey = name, icon = BlankSprite, prefab = prefab, twoSurface = twoSurface, temperatures = new[] { 6500f },
                 globalMenuFaderParam = new GlobalMenuFaderParam(),
-                volumeProfile = new List<UnityEngine.Rendering.VolumeProfile> { Profile() },
+                volumeProfile = new List<UnityEngine.Rendering.VolumeProfile> { EnvironmentProfile("Day"), EnvironmentProfile("Night") },
             };
+        }
+
+        // An environment a theme offers: a volume profile named as the lighting screen lists it.
+        static UnityEngine.Rendering.VolumeProfile EnvironmentProfile(string name)
+        {
+            UnityEngine.Rendering.VolumeProfile profile = Profile();
+            profile.name = name;
+            return profile;
         }
 
         static GameObject SurfacePrefab(string name)
