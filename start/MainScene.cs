@@ -772,10 +772,12 @@ namespace Start
             Set(highlight, "objectsToHideWhenNotInFocus", new GameObject[0]);
         }
 
-        // The Explore grid: five columns, three rows, pages stacked in +Z; the sample models.
+        // The Explore grid: five columns, rows stacked in +Z; the sample models.
         static void BuildGrid()
         {
             var layout = Go("Grid").AddComponent<LayoutHandler>();
+            // Where the grid rests at scroll 0 (LayoutHandler's initDestination).
+            layout.transform.position = new Vector3(0f, 0f, 0.045f);
             // The project's script execution order: LayoutHandler.Start builds the cells' colliders
             // from the slots that LayoutDataHandler.Start fills, so it starts after it.
             Host.ExecutionOrder[typeof(LayoutHandler)] = 1;
@@ -783,10 +785,14 @@ namespace Start
             var grid = ScriptableObject.CreateInstance<GridLayout>();
             grid.name = "Grid";
             Set(grid, "variation", GridLayout.VARIATION.VARIATION_7);
+            // A page is one row: the code counts rows as elements / (columns x rows a page).
+            Set(grid, "rowCount", 1u);
             Set(grid, "cellGap", 0.05f);
             Set(grid, "pageGap", 0.05f);
             layout.LayoutData = grid;
-            layout.ReferencePoint = Go("ReferencePoint", layout.transform).transform;
+            // The grid's own object is its reference point: scrolling moves it, and with it the
+            // models and the cells' colliders that the code puts under it.
+            layout.ReferencePoint = layout.transform;
             layout.Highlight = MeshObject("Highlight", layout.transform, 0.045f).transform;
             layout.lowpassFactor = 10f;
             layout.menuController = Find<MenuController>();
