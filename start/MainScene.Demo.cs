@@ -61,6 +61,21 @@ namespace Start
             Button("CancelButton", panel).onClick.AddListener(settings.CancelButton);
             menus.m_DemoSettings.m_FirstSelectedGameObject = name.gameObject;
 
+            // Where they sit, for the keys to move between them: the slideshow column, the
+            // music, transition, lock and name column, and the buttons under them.
+            string[] left = { "AutoSlideShow", "IntervalDropdown", "Loop", "Shuffle", "ArrangeModelOrder" };
+            string[] right = { "BGMDropdown", "KeepCameraPosition", "TransitionDropdown", "PasswordLock", "DemoNameInputField" };
+            string[] bottom = { "PreviewButton", "CancelButton", "OkButton" };
+            for (int i = 0; i < left.Length; i++)
+            {
+                panel.Find(left[i]).localPosition = new Vector3(-300f, 240f - 80f * i, 0f);
+                panel.Find(right[i]).localPosition = new Vector3(300f, 240f - 80f * i, 0f);
+            }
+            for (int i = 0; i < bottom.Length; i++)
+            {
+                panel.Find(bottom[i]).localPosition = new Vector3(-300f + 300f * i, -240f, 0f);
+            }
+
             // The prompt when the name is taken: overwrite or go back.
             GameObject warning = UiGo("DemoNameWarningPanel", serializer.transform, false);
             warning.AddComponent<Canvas>();

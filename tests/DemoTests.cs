@@ -1,0 +1,237 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("Host")]
+public class DemoTests
+{
+    const string Settings = "MenuController/DemoSettings/Panel/";
+    const string Tiles = "MenuController/DemoMode/Panel/DemoSetList/Content/";
+    const string DemoMode = "MenuController/DemoMode/";
+
+    // The global menu (F1), its third entry: the demo sets list.
+    static void OpenDemoMode(Session s)
+    {
+        s.Type("wait 40", "f1", "wait 40", "rightArrow", "wait 20", "rightArrow", "wait 20", "enter", "wait 60");
+    }
+
+    // From the list: Create Demo (its tile is selected), a pick of each grid cell in turn (the
+    // highlight starts on the first), then the settings (F2) and the name.
+    static void NewSet(Session s, string name, int cells)
+    {
+        s.Type("enter", "wait 60");
+        for (int i = 0; i < cells; i++)
+        {
+            s.Type(i == 0 ? "wait 1" : "rightArrow", "wait 40", "enter", "wait 40");
+        }
+        s.Type("f2", "wait 40", "type " + name, "enter");
+    }
+
+    // Options (Tab) in a playing set, its last row: exit to the list.
+    static void ExitToList(Session s)
+    {
+        s.Type("tab", "wait 40", "downArrow", "wait 20", "downArrow", "wait 20", "downArrow", "wait 20", "enter", "wait 60");
+    }
+
+    static string Pick(string dropdown, int item, string text)
+    {
+        return "click " + Settings + dropdown + "/Dropdown List/Item " + item + ": " + text;
+    }
+
+    static DemoSet SavedSet(Session s, string name)
+    {
+        string json = File.ReadAllText(Path.Combine(s.PersistentPath, "demoModeSerializer_HDRP.json"));
+        return JsonUtility.FromJson<DemoModeContent>(json).Sets.Find(set => set.demoListName == name);
+    }
+
+    static string[] Models(DemoSet set)
+    {
+        return set.selectedModels.Select(m => m.modelname).ToArray();
+    }
+
+    static bool IsOn(string toggle)
+    {
+        return GameObject.Find(Settings + toggle).GetComponent<Toggle>().isOn;
+    }
+
+    // Job 14: a set made with every setting is saved and listed after a restart; editing it refills
+    // the settings, reorders its models and deletes one, and the edit is kept.
+    [Fact]
+    public void CreateAndEditADemoSet()
+    {
+        var s = new Session();
+        OpenDemoMode(s);
+        NewSet(s, "Set A", 3);
+        s.Type("click " + Settings + "AutoSlideShow", "click " + Settings + "Loop", "click " + Settings + "Shuffle",
+            "click " + Settings + "KeepCameraPosition", "click " + Settings + "PasswordLock",
+            "click " + Settings + "IntervalDropdown", Pick("IntervalDropdown", 0, "2 sec"),
+            "click " + Settings + "TransitionDropdown", "downArrow", "wait 20", "enter", "wait 20",
+            "click " + Settings + "BGMDropdown", Pick("BGMDropdown", 1, "Unknown Coast"),
+            "click " + Settings + "OkButton", "wait 30");
+
+        s.Restart();
+        OpenDemoMode(s);
+        Assert.NotNull(GameObject.Find(Tiles + "Set A"));
+        DemoSet saved = SavedSet(s, "Set A");
+        Assert.Equal(new[] { "Couch(Clone)", "RotateTrex(Clone)", "RotateEV Car(Clone)" }, Models(saved));
+        Assert.Equal(("Unknown Coast", 1, "Fade In/Fade Out", "2 sec"), (saved.bgmSelectedName, saved.bgmIndex, saved.transitionName, saved.intervalDropdownName));
+        Assert.True(saved.isAutoSlideShow && saved.isLoop && saved.isShuffle && saved.isPasswordLock && !saved.isKeepCameraPosition);
+
+        // Edit: pick the set (down from its tile), Edit; its settings come back.
+        s.Type("click " + Tiles + "Set A/Thumbnail", "downArrow", "wait 20", "click " + DemoMode + "Panel/EditButton", "wait 60");
+        Assert.Equal("Set A", GameObject.Find(Settings + "DemoNameInputField").GetComponent<InputField>().text);
+        Assert.Equal("Unknown Coast", GameObject.Find(Settings + "BGMDropdown").GetComponent<Dropdown>().captionText.text);
+        Assert.Equal("2 sec", GameObject.Find(Settings + "IntervalDropdown").GetComponent<TMP_Dropdown>().captionText.text);
+        Assert.True(IsOn("AutoSlideShow") && IsOn("Loop") && IsOn("Shuffle") && IsOn("KeepCameraPosition") && IsOn("PasswordLock"));
+
+        // Reorder: take the first model past the second; delete mode (Options) marks it; F2 and
+        // Yes delete it; F2 ends the reorder, OK saves.
+        s.Type("click " + Settings + "ArrangeModelOrder/ReorderButton", "wait 60", "rightArrow", "wait 40",
+            "enter", "wait 40", "rightArrow", "wait 40", "enter", "wait 40",
+            "tab", "wait 40", "f2", "wait 40", "click MenuController/DemoReorderList/DeleteModelsDialog/YesButton", "wait 60",
+            "f2", "wait 60", "click " + Settings + "OkButton", "wait 30");
+
+        s.Restart();
+        s.Type("wait 40");
+        saved = SavedSet(s, "Set A");
+        Assert.Equal(new[] { "RotateTrex(Clone)", "RotateEV Car(Clone)" }, Models(saved));
+        Assert.Equal(("Unknown Coast", 1), (saved.bgmSelectedName, saved.bgmIndex));
+        Assert.True(saved.isLoop && saved.isPasswordLock);
+    }
+
+    // Job 15: the shipped sample plays from the list (next, previous, auto slide) and exits back to
+    // the list; a new locked set with music previews from its settings, with its music playing and
+    // its access level applied (the security settings allow neither moving nor changing models).
+    [Fact]
+    public void PlayAndPreviewDemoSets()
+    {
+        var s = new Session();
+        var errors = new List<string>();
+        Application.logMessageReceived += (message, stack, type) =>
+        {
+            if (type == LogType.Exception && stack.Contains("DemoPlay"))
+            {
+                errors.Add(message);
+            }
+        };
+        DemoPlay play = Singleton<DemoPlay>.Instance;
+        OpenDemoMode(s);
+        s.Type("click " + Tiles + "Demo Sample/Thumbnail", "enter", "wait 60");
+        Assert.Equal(MenuCategory.DEMOPLAY, Singleton<MenuController>.Instance.ActiveMenuCategory);
+        Assert.Equal(AccessLevels.Access4, Singleton<AccessLevelManager>.Instance.m_CurrentAccessLevel);
+        Assert.Equal("Couch(Clone)", play.currentDataTuple.gameObject.name);
+        s.Type("wait 420");
+        Assert.Equal("RotateTrex(Clone)", play.currentDataTuple.gameObject.name);
+        s.Type("period", "wait 150");
+        Assert.Equal("RotateEV Car(Clone)", play.currentDataTuple.gameObject.name);
+        s.Type("comma", "wait 150");
+        Assert.Equal("RotateTrex(Clone)", play.currentDataTuple.gameObject.name);
+        ExitToList(s);
+        Assert.Equal(MenuCategory.SELECTDEMO, Singleton<MenuController>.Instance.ActiveMenuCategory);
+
+        Start.SceneKit.Set(Singleton<AccessLevelManager>.Instance, "m_CanTRS", false);
+        Start.SceneKit.Set(Singleton<AccessLevelManager>.Instance, "m_CanChange", false);
+        NewSet(s, "Set P", 2);
+        s.Type("click " + Settings + "PasswordLock", "click " + Settings + "BGMDropdown", Pick("BGMDropdown", 2, "Simple Idea"),
+            "click " + Settings + "PreviewButton", "wait 60");
+        Assert.Equal(MenuCategory.DEMOPREVIEW, Singleton<MenuController>.Instance.ActiveMenuCategory);
+        Assert.Equal(AccessLevels.Access1, Singleton<AccessLevelManager>.Instance.m_CurrentAccessLevel);
+        AudioSource music = Singleton<DemoSettings>.Instance.audioSource;
+        Assert.True(music.isPlaying);
+        Assert.Same(Singleton<BGMFileBrowser>.Instance.defaultAudios[1], music.clip);
+        s.Type("period", "wait 60");
+        Assert.Equal("Couch(Clone)", play.currentDataTuple.gameObject.name);
+        Assert.Empty(errors);
+        Assert.Null(SavedSet(s, "Preview"));
+    }
+
+    // Job 16: delete two sets from the list (No deletes nothing); they stay gone after a restart.
+    [Fact]
+    public void DeleteTwoDemoSets()
+    {
+        var s = new Session();
+        string file = Path.Combine(s.PersistentPath, "demoModeSerializer_HDRP.json");
+        var sets = JsonUtility.FromJson<DemoModeContent>(File.ReadAllText(file));
+        foreach (string name in new[] { "Set 1", "Set 2" })
+        {
+            DemoSet copy = JsonUtility.FromJson<DemoSet>(JsonUtility.ToJson(sets.Sets[0]));
+            copy.demoListName = name;
+            sets.Sets.Add(copy);
+        }
+        File.WriteAllText(file, JsonUtility.ToJson(sets));
+        s.Restart();
+        OpenDemoMode(s);
+
+        string[] delete = { "downArrow", "wait 20", "click " + DemoMode + "Panel/DeleteButton", "wait 20" };
+        s.Type(new[] { "click " + Tiles + "Set 1/Thumbnail" }.Concat(delete).Concat(new[] { "click " + DemoMode + "DeleteDemoSetsDialog/NoButton", "wait 40" }).ToArray());
+        Assert.NotNull(SavedSet(s, "Set 1"));
+        Assert.NotNull(GameObject.Find(Tiles + "Set 1"));
+        foreach (string name in new[] { "Set 1", "Set 2" })
+        {
+            s.Type(new[] { "click " + Tiles + name + "/Thumbnail" }.Concat(delete).Concat(new[] { "click " + DemoMode + "DeleteDemoSetsDialog/YesButton", "wait 40" }).ToArray());
+            Assert.Null(GameObject.Find(Tiles + name));
+        }
+
+        s.Restart();
+        OpenDemoMode(s);
+        Assert.Null(SavedSet(s, "Set 1"));
+        Assert.Null(SavedSet(s, "Set 2"));
+        Assert.NotNull(SavedSet(s, "Demo Sample"));
+        Assert.Null(GameObject.Find(Tiles + "Set 2"));
+    }
+
+    // Job 17: a track imported through the file browser is chosen in the music dropdown, saved with
+    // a set, listed after a restart and played with the set.
+    [Fact]
+    public void ImportMusicForADemoSet()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "srd-music-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        File.WriteAllBytes(Path.Combine(folder, "song.mp3"), new byte[256]);
+        var s = new Session();
+        OpenDemoMode(s);
+        NewSet(s, "Set M", 1);
+        s.Type("click " + Settings + "BGMDropdown", Pick("BGMDropdown", 4, "Import File"), "wait 60",
+            "click FileBrowser/Path", "type " + folder, "click FileBrowser/Filename", "type song.mp3", "click FileBrowser/SubmitButton", "wait 60");
+        Assert.Equal("song", GameObject.Find(Settings + "BGMDropdown").GetComponent<Dropdown>().captionText.text);
+        s.Type("click " + Settings + "OkButton", "wait 30");
+        Assert.True(File.Exists(Path.Combine(s.PersistentPath, "FileBrowserAudio", "song.mp3")));
+        Assert.Equal(("song", 4), (SavedSet(s, "Set M").bgmSelectedName, SavedSet(s, "Set M").bgmIndex));
+
+        s.Restart();
+        OpenDemoMode(s);
+        var dropdown = Singleton<DemoSettings>.Instance.bgmDropdown;
+        Assert.Equal(new[] { "None", "Unknown Coast", "Simple Idea", "Air Between Us", "song", "Import File" }, dropdown.options.Select(o => o.text));
+        s.Type("click " + Tiles + "Set M/Thumbnail", "enter", "wait 60");
+        Assert.Equal(MenuCategory.DEMOPLAY, Singleton<MenuController>.Instance.ActiveMenuCategory);
+        Assert.Same(Singleton<BGMFileBrowser>.Instance.loadedAudios[0].clip, Singleton<DemoSettings>.Instance.audioSource.clip);
+        Assert.True(Singleton<DemoSettings>.Instance.audioSource.isPlaying);
+    }
+
+    // A set needs models and a name: without models the settings do not open; without a name OK
+    // saves nothing. A new set made after one with music starts with no music.
+    [Fact]
+    public void EmptySetsAndNamesAreRefusedAndANewSetStartsWithoutMusic()
+    {
+        var s = new Session();
+        OpenDemoMode(s);
+        s.Type("enter", "wait 60", "f2", "wait 40");
+        Assert.Equal(MenuCategory.DEMOCREATION, Singleton<MenuController>.Instance.ActiveMenuCategory);
+        s.Type("enter", "wait 40", "f2", "wait 40", "click " + Settings + "BGMDropdown", Pick("BGMDropdown", 3, "Air Between Us"),
+            "click " + Settings + "OkButton", "wait 30");
+        Assert.Equal(MenuCategory.DEMOSETTINGS, Singleton<MenuController>.Instance.ActiveMenuCategory);
+        Assert.Single(JsonUtility.FromJson<DemoModeContent>(File.ReadAllText(Path.Combine(s.PersistentPath, "demoModeSerializer_HDRP.json"))).Sets);
+
+        s.Type("click " + Settings + "DemoNameInputField", "type Set X", "click " + Settings + "OkButton", "wait 30");
+        Assert.Equal(3, SavedSet(s, "Set X").bgmIndex);
+        ExitToList(s);
+        NewSet(s, "Set Y", 2);
+        s.Type("click " + Settings + "OkButton", "wait 30");
+        Assert.Equal(("None", 0), (SavedSet(s, "Set Y").bgmSelectedName, SavedSet(s, "Set Y").bgmIndex));
+    }
+}
