@@ -161,7 +161,7 @@ namespace Start
         {
             Transform canvas = UiGo("MouseMenus").transform;
             canvas.gameObject.AddComponent<Canvas>();
-            ((RectTransform)canvas).sizeDelta = new Vector2(1920f, 1080f);
+            ((RectTransform)canvas).sizeDelta = new Vector2(3840f, 2160f);
             MouseMenu<ExploreMiniMenuController>(canvas, ActiveScene.EXPLORE, MenuCategory.EXPLORE);
             MouseMenu<SingleViewMiniMenuController>(canvas, ActiveScene.SINGLEVIEW, MenuCategory.SINGLEVIEW);
             MouseMenu<DemoPlayMiniMenuController>(canvas, ActiveScene.DEMOPLAY, MenuCategory.DEMOPLAY);
@@ -376,7 +376,7 @@ namespace Start
             guide.RPanelPrefab = Prefab("RPanel", typeof(RectTransform));
             guide.SubMenuItemPrefab = Prefab("SubMenuItem", typeof(RectTransform));
             guide.SubMenuItemImagePrefab = Prefab("SubMenuItemImage", typeof(RectTransform), typeof(Image));
-            guide.SubMenuItemTextprefab = Prefab("SubMenuItemText", typeof(RectTransform), typeof(TextMeshProUGUI), typeof(UnityEngine.Localization.Components.LocalizeStringEvent));
+            guide.SubMenuItemTextprefab = Localized(Prefab("SubMenuItemText", typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>()).gameObject;
             guide.font = new Font("Arial");
             guide.tableReference = "SRDPlayerLocals";
             // Each device's guide names its own buttons; the keyboard's move keys follow its preset.
