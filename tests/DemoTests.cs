@@ -167,7 +167,7 @@ public class DemoTests
         s.Restart();
         OpenDemoMode(s);
 
-        string[] delete = { "downArrow", "wait 20", "click " + DemoMode + "Panel/DeleteButton", "wait 20" };
+        string[] delete = { "downArrow", "wait 20", "click " + DemoMode + "Panel/DeleteButton", "wait 40" };
         s.Type(new[] { "click " + Tiles + "Set 1/Thumbnail" }.Concat(delete).Concat(new[] { "click " + DemoMode + "DeleteDemoSetsDialog/NoButton", "wait 40" }).ToArray());
         Assert.NotNull(SavedSet(s, "Set 1"));
         Assert.NotNull(GameObject.Find(Tiles + "Set 1"));
