@@ -19,10 +19,10 @@ namespace Start
             var ui = home.GetComponent<ThemeUIController>();
             Transform homePanel = home.m_Panel.transform;
             homePanel.Find("ThemeList").localPosition = new Vector3(0f, 200f, 0f);
-            Set(ui, "m_lightSettingsButton", Control<Button>("LightSettingsButton", homePanel, -200f, 0f));
-            Set(ui, "m_backgroundSettingsButton", Control<Button>("BackgroundSettingsButton", homePanel, 200f, 0f));
-            Set(ui, "m_cancelButton", Control<Button>("CancelButton", homePanel, -200f, -300f));
-            Set(ui, "m_okButton", Control<Button>("OkButton", homePanel, 200f, -300f));
+            Set(ui, "m_lightSettingsButton", Control<Button>("LightSettingsButton", homePanel, -200f, 100f));
+            Set(ui, "m_backgroundSettingsButton", Control<Button>("BackgroundSettingsButton", homePanel, 200f, 100f));
+            Set(ui, "m_cancelButton", Control<Button>("CancelButton", homePanel, -200f, 0f));
+            Set(ui, "m_okButton", Control<Button>("OkButton", homePanel, 200f, 0f));
             FirstSelected(home, (Selectable)Get(ui, "m_okButton"));
 
             // The information panel: its picture (or the no-image text), the file name, the on/off

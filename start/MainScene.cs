@@ -646,6 +646,7 @@ namespace Start
         {
             var scroll = Add<ScrollRect>(name, parent);
             scroll.content = (RectTransform)UiGo("Content", scroll.transform).transform;
+            scroll.content.gameObject.AddComponent<HorizontalLayoutGroup>().spacing = 20f;
             scroll.gameObject.AddComponent<SelectThemeMouseScroll>();
             return scroll.content;
         }

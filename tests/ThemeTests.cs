@@ -39,7 +39,8 @@ public class ThemeTests
         return JsonUtility.FromJson<UserTheme>(File.ReadAllText(Path.Combine(s.PersistentPath, "userTheme_HDRP.json")));
     }
 
-    // Job 18: a theme for one model and another for a second model; Escape cancels a choice; both kept.
+    // Job 18: a theme for one model and another for a second model, by keys; Escape cancels a
+    // choice; both kept.
     [Fact]
     public void ThemesChosenPerModelAreAppliedAndKept()
     {
@@ -48,15 +49,17 @@ public class ThemeTests
         s.Type(LightingHome);
         Assert.Equal(MenuCategory.LIGHTHOMEMENU, Singleton<MenuController>.Instance.ActiveMenuCategory);
         Assert.Equal("Studio", GameObject.Find("MenuController/LightingHomeMenu/Panel/ThemeList/Content/Studio 2/Text").GetComponent<TMPro.TMP_Text>().text);
-        s.Type(Home + "ThemeList/Content/Studio 2", "wait 5", Home + "OkButton", "wait 60");
+        s.Type("rightArrow", "wait 10", "enter", "wait 10", "downArrow", "wait 10", "enter", "wait 60");
+        Assert.Equal(MenuCategory.SINGLEVIEW, Singleton<MenuController>.Instance.ActiveMenuCategory);
         Assert.Equal("Studio(Clone)", ActiveTheme());
 
         s.Type("escape", "wait 100", "rightArrow", "wait 20", "enter", "wait 100");
         Assert.Equal("Gallery(Clone)", ActiveTheme());
         s.Type(LightingHome);
-        s.Type(Home + "ThemeList/Content/Custom 3", "wait 5", Home + "OkButton", "wait 60");
+        s.Type("rightArrow", "wait 10", "rightArrow", "wait 10", "enter", "wait 10", "downArrow", "wait 10", "downArrow", "wait 10", "enter", "wait 60");
+        Assert.Equal("Custom(Clone)", ActiveTheme());
         s.Type(LightingHome);
-        s.Type(Home + "ThemeList/Content/Gallery 1", "wait 5");
+        s.Type("leftArrow", "wait 10", "leftArrow", "wait 10", "enter", "wait 40");
         Assert.Equal("Gallery(Clone)", ActiveTheme());
         s.Type("escape", "wait 60");
         Assert.Equal(MenuCategory.SINGLEVIEW, Singleton<MenuController>.Instance.ActiveMenuCategory);
@@ -67,8 +70,7 @@ public class ThemeTests
         Assert.Equal("Studio(Clone)", ActiveTheme());
         s.Type("escape", "wait 100", "rightArrow", "wait 20", "enter", "wait 100");
         Assert.Equal("Custom(Clone)", ActiveTheme());
-        UserTheme saved = SavedThemes(s);
-        Assert.Equal(new[] { 1, 2 }, saved.models.Select(m => m.activeThemeIndex));
+        Assert.Equal(new[] { 1, 2 }, SavedThemes(s).models.Select(m => m.activeThemeIndex));
     }
 
     // Job 19: exposure (auto, manual), environment, and a light's on/off, temperature, colour,
