@@ -90,8 +90,14 @@ namespace Start
             create.restGrid = Prefab("RestGrid");
             MeshObject("Background", create.restGrid.transform, 0.045f);
 
-            // The demo sets list: selecting a tile highlights it; the delete dialog.
+            // The demo sets list: a row of tiles over the Play, Edit and Delete buttons; selecting
+            // a tile highlights it; the delete dialog.
             var sets = Find<DynamicDemoSetList>();
+            TileRow(sets.ListParentObject, sets.ListPrefab);
+            for (int i = 0; i < sets.buttonList.Count; i++)
+            {
+                sets.buttonList[i].transform.localPosition = new Vector3(150f + 420f * i, -800f, 0f);
+            }
             sets.ListPrefab.transform.GetChild(1).gameObject.AddComponent<DemoSetTileEvents>().tile = sets.ListPrefab.GetComponent<DemoSetListPrefabContent>();
             sets.deleteDialogcanvas = DeleteDialog("DeleteDemoSetsDialog", menus.m_DemoMode.transform, sets.DeleteDemoSets, sets.ResetUI);
 
@@ -102,10 +108,18 @@ namespace Start
             reorder._reorderMouseScroll = scroll.gameObject.AddComponent<SRDPlayer.MouseSupport.ReorderMouseScroll>();
             reorder.ListParentObject = scroll.content.gameObject;
             reorder.ListPrefab = ModelTile();
+            TileRow(reorder.ListParentObject, reorder.ListPrefab);
             reorder.reOrderCanvas = menus.m_DemoReorderList.gameObject;
             reorder.deleteDialogcanvas = DeleteDialog("DeleteModelsDialog", menus.m_DemoReorderList.transform, reorder.DeleteSelectedListItems, reorder.DisableDeleteDialogCanavas);
             reorder.tempReorder = new List<LayoutDataTuple>();
             reorder.deletionItem = new List<DemoListItems>();
+        }
+
+        // A list's tiles side by side, each as wide as the scene's.
+        static void TileRow(GameObject content, GameObject tile)
+        {
+            content.AddComponent<HorizontalLayoutGroup>().spacing = 20f;
+            ((RectTransform)tile.transform).sizeDelta = new Vector2(400f, 545f);
         }
 
         static TMP_Dropdown SettingsDropdown(string name, Transform parent, params string[] options)
