@@ -120,6 +120,7 @@ public class ThemeTests
         Assert.Equal(new Color(1f, 0.5f, 1f, 1f), spot.color);
         Assert.Equal(60f, spot.spotAngle);
         Assert.Equal(1000f, SavedThemes(s).models[0].themes[0].lightSettings[0].strength);
+        Assert.Equal(1000f, spot.GetComponent<HDAdditionalLightData>().intensity, 1);
         Assert.False(Light("Spotlight 2").enabled);
         Assert.True(Light("Pointlight 1").enabled);
     }
