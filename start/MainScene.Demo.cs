@@ -111,8 +111,6 @@ namespace Start
             TileRow(reorder.ListParentObject, reorder.ListPrefab);
             reorder.reOrderCanvas = menus.m_DemoReorderList.gameObject;
             reorder.deleteDialogcanvas = DeleteDialog("DeleteModelsDialog", menus.m_DemoReorderList.transform, reorder.DeleteSelectedListItems, reorder.DisableDeleteDialogCanavas);
-            reorder.tempReorder = new List<LayoutDataTuple>();
-            reorder.deletionItem = new List<DemoListItems>();
         }
 
         // A list's tiles side by side, each as wide as the scene's.
