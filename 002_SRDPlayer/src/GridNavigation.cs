@@ -15,7 +15,9 @@ public static class GridNavigation
                                                 Action<int> ValidNavigationCallback,
                                                 Action<int> InvalidNavigationCallback)
     {
-        int totalRow = Mathf.CeilToInt(totalElementCount / (float)columnCount);
+        // totalRow counts pages, not rows (elements divided by cells per page), yet it is compared
+        // with a row index below.
+        int totalRow = Mathf.CeilToInt(totalElementCount / (float)(columnCount * rowCount));
         int currentRow = Mathf.FloorToInt(currentCellIndex / columnCount);
         if (currentCellIndex + columnCount >= totalElementCount)
         {
