@@ -234,4 +234,20 @@ public class DemoTests
         s.Type("click " + Settings + "OkButton", "wait 30");
         Assert.Equal(("None", 0), (SavedSet(s, "Set Y").bgmSelectedName, SavedSet(s, "Set Y").bgmIndex));
     }
+
+    // A name already taken opens the overwrite prompt instead of saving; Overwrite replaces the set.
+    [Fact]
+    public void ATakenNameIsOverwrittenOnlyThroughThePrompt()
+    {
+        var s = new Session();
+        OpenDemoMode(s);
+        NewSet(s, "Demo Sample", 1);
+        s.Type("click " + Settings + "OkButton", "wait 30");
+        Assert.True(Singleton<DemoModeSerializer>.Instance.demoNameWarningPanel.activeSelf);
+        Assert.Equal(7, SavedSet(s, "Demo Sample").selectedModels.Count);
+
+        s.Type("click DemoModeSerializer/DemoNameWarningPanel/OverwriteButton", "wait 30");
+        Assert.Equal(new[] { "Couch(Clone)" }, Models(SavedSet(s, "Demo Sample")));
+        Assert.Single(JsonUtility.FromJson<DemoModeContent>(File.ReadAllText(Path.Combine(s.PersistentPath, "demoModeSerializer_HDRP.json"))).Sets);
+    }
 }
