@@ -38,7 +38,7 @@ namespace Start
 
         static void Buttons3D(GameObject root, MenuCategory menu, Transform[] items, Vector3 size, UnityAction<int> hover, UnityAction<int> click)
         {
-            root.transform.position = new Vector3(0.3f, 0.05f, 0f);
+            root.transform.position = new Vector3(0.25f, 0.05f, 0f);
             var buttons = root.AddComponent<MouseControllerFor3DButtons>();
             var colliders = new BoxCollider[items.Length];
             for (int i = 0; i < items.Length; i++)
