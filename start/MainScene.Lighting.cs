@@ -19,10 +19,10 @@ namespace Start
             var ui = home.GetComponent<ThemeUIController>();
             Transform homePanel = home.m_Panel.transform;
             homePanel.Find("ThemeList").localPosition = new Vector3(0f, 200f, 0f);
-            Set(ui, "m_lightSettingsButton", Control<Button>("LightSettingsButton", homePanel, -200f, 100f));
-            Set(ui, "m_backgroundSettingsButton", Control<Button>("BackgroundSettingsButton", homePanel, 200f, 100f));
-            Set(ui, "m_cancelButton", Control<Button>("CancelButton", homePanel, -200f, 0f));
-            Set(ui, "m_okButton", Control<Button>("OkButton", homePanel, 200f, 0f));
+            Set(ui, "m_lightSettingsButton", Control<Button>("LightSettingsButton", homePanel, 0f, 100f));
+            Set(ui, "m_backgroundSettingsButton", Control<Button>("BackgroundSettingsButton", homePanel, 240f, 100f));
+            Set(ui, "m_cancelButton", Control<Button>("CancelButton", homePanel, 0f, -100f));
+            Set(ui, "m_okButton", Control<Button>("OkButton", homePanel, 240f, -100f));
             FirstSelected(home, (Selectable)Get(ui, "m_okButton"));
 
             // The information panel: its picture (or the no-image text), the file name, the on/off
@@ -36,7 +36,7 @@ namespace Start
             Set(ui, "m_infomationPanelFileName", Add<TextMeshProUGUI>("FileName", infoPanel));
             Set(ui, "m_imfomationPanelButton", Control<Button>("SelectPngButton", infoPanel, -200f, 100f));
             Set(ui, "m_infomationPanelDeleteButton", Control<Button>("DeleteButton", infoPanel, 200f, 100f));
-            Set(ui, "m_imfomationPanelEnableToggle", Control<Toggle>("EnableToggle", infoPanel, 0f, 0f));
+            Set(ui, "m_imfomationPanelEnableToggle", Control<Toggle>("EnableToggle", infoPanel, 0f, -100f));
             Set(ui, "m_infomationPanelCancelButton", Control<Button>("CancelButton", infoPanel, -200f, -300f));
             Set(ui, "m_infomationPanelOkButton", Control<Button>("OkButton", infoPanel, 200f, -300f));
             FirstSelected(info, (Selectable)Get(ui, "m_imfomationPanelButton"));
@@ -99,10 +99,10 @@ namespace Start
             Set(v2, "m_Panel", settings.m_Panel);
             Set(v2, "m_ManualExposurePanel", exposure.m_Panel);
             Set(v2, "m_LightSourcePanel", sources.m_Panel);
-            Set(v2, "m_exposureDropdown", LightDropdown("ExposureDropdown", panel, 0f, 200f));
-            Set(v2, "m_exposureEditButton", Control<Button>("ExposureEditButton", panel, 300f, 200f));
-            Set(v2, "m_skyboxDropdown", LightDropdown("EnvironmentDropdown", panel, 0f, 100f));
-            Set(v2, "m_LightsourceEditButton", Control<Button>("LightSourceEditButton", panel, 0f, 0f));
+            Set(v2, "m_exposureDropdown", LightDropdown("ExposureDropdown", panel, 0f, 300f));
+            Set(v2, "m_exposureEditButton", Control<Button>("ExposureEditButton", panel, 300f, 300f));
+            Set(v2, "m_skyboxDropdown", LightDropdown("EnvironmentDropdown", panel, 0f, 200f));
+            Set(v2, "m_LightsourceEditButton", Control<Button>("LightSourceEditButton", panel, 0f, 100f));
             OkCancel(v2, panel);
             Set(v2, "m_lightHomeMenu", menus.m_LightingHomeMenu);
             FirstSelected(settings, (Selectable)Get(v2, "m_exposureDropdown"));
@@ -113,7 +113,7 @@ namespace Start
             panel = exposure.m_Panel.transform;
             Set(manual, "m_Panel", exposure.m_Panel);
             Set(manual, "m_LightSettingsPanel", settings.m_Panel);
-            Set(manual, "m_exposureSlider", LightSlider("ExposureSlider", panel, 0f, 20f, true));
+            Set(manual, "m_exposureSlider", LightSlider("ExposureSlider", panel, 100f, 20f, true));
             Add<TextMeshProUGUI>("Exposure_Current_Value", panel);
             OkCancel(manual, panel);
             FirstSelected(exposure, (Selectable)Get(manual, "m_exposureSlider"));
@@ -123,6 +123,8 @@ namespace Start
             var source = sources.gameObject.AddComponent<ThemeLightSourceController>();
             var lightData = sources.gameObject.AddComponent<LightDataManager>();
             panel = sources.m_Panel.transform;
+            // The rows stack downwards from the top of the screen.
+            panel.localPosition = new Vector3(0f, 600f, 0f);
             GameObject row = UiGo("LightButton", sources.transform, false);
             var notify = row.AddComponent<LightSorceUINotificationController>();
             Localized(Add<TextMeshProUGUI>("Label", row.transform));
@@ -137,9 +139,9 @@ namespace Start
             Button unused = Button("SpotTopLightAdjustButton", sources.transform);
             unused.gameObject.SetActive(false);
             Set(source, "m_spotTopLightAdjustbutton", unused);
-            Set(source, "m_previewButton", Control<Button>("PreviewButton", panel, 0f, -600f));
-            Set(source, "m_okButton", Control<Button>("OkButton", panel, 200f, -700f));
-            Set(source, "m_cancelButton", Control<Button>("CancelButton", panel, -200f, -700f));
+            Set(source, "m_previewButton", Control<Button>("PreviewButton", panel, 0f, -700f));
+            Set(source, "m_okButton", Control<Button>("OkButton", panel, 200f, -800f));
+            Set(source, "m_cancelButton", Control<Button>("CancelButton", panel, -200f, -800f));
             Set(source, "m_lightPreviewMenu", menus.m_LightingPreviewMenu);
             Set(source, "m_miniMap", BuildMiniMap(sources.transform));
             FirstSelected(sources, (Selectable)Get(source, "m_okButton"));
@@ -165,7 +167,7 @@ namespace Start
             FirstSelected(detail, (Selectable)Get(details, "m_colorTemperatureButton"));
 
             var temperatureUi = LightEditScreen<ThemeColorTemperatureController>(temperature, detail, "ColorTemperature_Value_Text");
-            Set(temperatureUi, "m_temperatureSlider", LightSlider("TemperatureSlider", temperature.m_Panel.transform, 0f, 115f, true));
+            Set(temperatureUi, "m_temperatureSlider", LightSlider("TemperatureSlider", temperature.m_Panel.transform, 100f, 115f, true));
             Set(temperatureUi, "m_temperatureMinValueText", Add<TextMeshProUGUI>("MinValue", temperature.m_Panel.transform));
             Set(temperatureUi, "m_temperatureMaxValueText", Add<TextMeshProUGUI>("MaxValue", temperature.m_Panel.transform));
             FirstSelected(temperature, (Selectable)Get(temperatureUi, "m_temperatureSlider"));
@@ -175,18 +177,18 @@ namespace Start
             string[] channels = { "red", "green", "blue" };
             for (int i = 0; i < channels.Length; i++)
             {
-                Set(colorUi, "m_" + channels[i] + "ColorSlider", LightSlider(channels[i] + "Slider", color.m_Panel.transform, 100f - 100f * i, 1f, false));
+                Set(colorUi, "m_" + channels[i] + "ColorSlider", LightSlider(channels[i] + "Slider", color.m_Panel.transform, 300f - 100f * i, 1f, false));
             }
             FirstSelected(color, (Selectable)Get(colorUi, "m_redColorSlider"));
 
             var intensityUi = LightEditScreen<ThemeIntensityController>(intensity, detail, "Strength_Value");
-            Slider strength = LightSlider("IntensitySlider", intensity.m_Panel.transform, 0f, 1000f, false);
+            Slider strength = LightSlider("IntensitySlider", intensity.m_Panel.transform, 100f, 1000f, false);
             Set(intensityUi, "m_intensitySlider", strength);
             Set(intensityUi, "sliderFillImage", Add<Image>("Fill", strength.transform));
             FirstSelected(intensity, strength);
 
             var angleUi = LightEditScreen<ThemeAngleController>(angle, detail, "Angle_Value_Text");
-            Slider spotAngle = LightSlider("AngleSlider", angle.m_Panel.transform, 0f, 179f, true);
+            Slider spotAngle = LightSlider("AngleSlider", angle.m_Panel.transform, 100f, 179f, true);
             spotAngle.minValue = 1f;
             Set(angleUi, "m_angleSlider", spotAngle);
             FirstSelected(angle, spotAngle);

@@ -49,7 +49,7 @@ public class ThemeTests
         s.Type(LightingHome);
         Assert.Equal(MenuCategory.LIGHTHOMEMENU, Singleton<MenuController>.Instance.ActiveMenuCategory);
         Assert.Equal("Studio", GameObject.Find("MenuController/LightingHomeMenu/Panel/ThemeList/Content/Studio 2/Text").GetComponent<TMPro.TMP_Text>().text);
-        s.Type("rightArrow", "wait 10", "enter", "wait 10", "downArrow", "wait 10", "enter", "wait 60");
+        s.Type("rightArrow", "wait 10", "enter", "wait 10", "downArrow", "wait 10", "downArrow", "wait 10", "rightArrow", "wait 10", "enter", "wait 60");
         Assert.Equal(MenuCategory.SINGLEVIEW, Singleton<MenuController>.Instance.ActiveMenuCategory);
         Assert.Equal("Studio(Clone)", ActiveTheme());
 
