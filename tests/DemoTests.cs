@@ -106,7 +106,8 @@ public class DemoTests
 
     // Job 15: the shipped sample plays from the list (next, previous, auto slide) and exits back to
     // the list; a new locked set with music previews from its settings, with its music playing and
-    // its access level applied (the security settings allow neither moving nor changing models).
+    // its access level applied (the security settings, chosen first, allow neither moving nor
+    // changing models).
     [Fact]
     public void PlayAndPreviewDemoSets()
     {
@@ -119,6 +120,11 @@ public class DemoTests
                 errors.Add(message);
             }
         };
+        // The security settings: neither moving nor changing models while locked; kept.
+        s.Type("wait 40", "f1", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "enter", "wait 30",
+            "click SettingsPanelController/translateModelToggle", "click SettingsPanelController/slideshowControlToggle",
+            "click SettingsPanelController/settingsOkButton", "wait 10");
+        s.Restart();
         DemoPlay play = Singleton<DemoPlay>.Instance;
         OpenDemoMode(s);
         s.Type("click " + Tiles + "Demo Sample/Thumbnail", "enter", "wait 60");
@@ -134,8 +140,6 @@ public class DemoTests
         ExitToList(s);
         Assert.Equal(MenuCategory.SELECTDEMO, Singleton<MenuController>.Instance.ActiveMenuCategory);
 
-        Start.SceneKit.Set(Singleton<AccessLevelManager>.Instance, "m_CanTRS", false);
-        Start.SceneKit.Set(Singleton<AccessLevelManager>.Instance, "m_CanChange", false);
         NewSet(s, "Set P", 2);
         s.Type("click " + Settings + "PasswordLock", "click " + Settings + "BGMDropdown", Pick("BGMDropdown", 2, "Simple Idea"),
             "click " + Settings + "PreviewButton", "wait 60");

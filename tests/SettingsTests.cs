@@ -107,19 +107,30 @@ public class SettingsTests
         Assert.Equal("5678", SettingsPanelController.settings.security.password);
     }
 
-    // With a passcode set, the demo options ask for it (MenuController.GoToPasswordMenu, as the
-    // options button in demo play does): a wrong one is refused and the screen stays.
+    // With a passcode set, the options button in demo play asks for it (MenuController.cs, the
+    // DEMOPLAY case): a wrong one is refused and the screen stays; the right one opens the options.
     [Fact]
     public void AWrongPasscodeIsRefusedAtTheDemoOptions()
     {
         var s = new Session();
         s.Type("wait 40");
-        PlayerPrefs.SetString("CurrentPassword", "1234");
-        MenuController.Instance.GoToPasswordMenu();
-        s.Type("wait 20", "digit9", "digit8", "digit7", "digit6", "wait 2");
+        s.Type(OpenSettings);
+        s.Type(Click("PasswordButton"), "wait 20");
+        s.Type(Digits1234);
+        s.Type("enter", "wait 20");
+        s.Type(Digits1234);
+        s.Type("enter", "wait 30");
+        s.Restart();
+        s.Type("wait 40", "f1", "wait 40", "rightArrow", "wait 20", "rightArrow", "wait 20", "enter", "wait 60");
+        s.Type("click MenuController/DemoMode/Panel/DemoSetList/Content/Demo Sample/Thumbnail", "enter", "wait 60");
+        Assert.Equal(MenuCategory.DEMOPLAY, MenuController.Instance.ActiveMenuCategory);
+        s.Type("tab", "wait 20", "digit9", "digit8", "digit7", "digit6", "wait 2");
         Assert.True(KeylockController.Instance._wrongPasswordText.activeSelf);
         Assert.Equal(MenuCategory.PASSWORDMENU, MenuController.Instance.ActiveMenuCategory);
         Assert.Equal("", KeylockController.Instance.current_passwordInputField.GetComponent<PasscodeInputFieldHandler>().text);
+        s.Type(Digits1234);
+        s.Type("wait 30");
+        Assert.Equal(MenuCategory.DEMOPLAYOPTIONSMENU, MenuController.Instance.ActiveMenuCategory);
     }
 
     static string[] Subtitles(string rows) => GameObject.Find(S + "KeyConfig/" + rows).GetComponentsInChildren<KeyConfigItemData>().Select(d => d._subtitleText.text).ToArray();
