@@ -196,20 +196,22 @@ public class ViewerJobsTests
         return path;
     }
 
-    // Opens the single view on the imported model (the last cell of the grid).
-    Session OpenImported(Session s)
+    // Opens the single view on the imported model, the cell after the samples (five to a row),
+    // where the highlight is after an import.
+    Session OpenImported(Session s, bool navigate)
     {
         Application.logMessageReceived -= Log;
         Application.logMessageReceived += Log;
         s.Type("wait 40");
+        int cell = Start.MainScene.Samples.Length;
         var lines = new List<string>();
-        for (int i = 0; i < Start.MainScene.Samples.Length; i++)
+        for (int i = 0; navigate && i < cell / 5 + cell % 5; i++)
         {
-            lines.Add("rightArrow");
-            lines.Add("wait 10");
+            lines.Add(i < cell / 5 ? "upArrow" : "rightArrow");
+            lines.Add("wait 30");
         }
         s.Type(lines.ToArray());
-        s.Type("enter", "wait 100");
+        s.Type("enter", "wait 200");
         return s;
     }
 
@@ -225,7 +227,7 @@ public class ViewerJobsTests
         s.Type("wait 40", "f1", "wait 30", "rightArrow", "wait 30", "enter", "wait 30",
             "click FileBrowser/Filename", "type " + path, "click FileBrowser/SubmitButton", "wait 30",
             "click " + category + "DoneButton", "wait 200");
-        OpenImported(s);
+        OpenImported(s, false);
         Assert.Equal("turn", Model.name);
         ModelAnimationDataHandler data = ModelAnimationController.Instance.Data;
         Assert.Equal(1, data.TuplesCount);
@@ -246,7 +248,7 @@ public class ViewerJobsTests
         s.Type("escape", "wait 30", "escape", "wait 60");
 
         s.Restart();
-        OpenImported(s);
+        OpenImported(s, true);
         data = ModelAnimationController.Instance.Data;
         Assert.Equal((false, 1.5f, 0.3f), (data.Repeat, data.Speed, data.GetStartPoint()));
         AnimationState state = data.AnimationComponent["Turn"];
