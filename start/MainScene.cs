@@ -101,6 +101,8 @@ namespace Start
             var eventSystem = Go("EventSystem").AddComponent<EventSystem>();
             eventSystem.gameObject.AddComponent<SRDStandaloneInputModule>();
 
+            // The settings first: other managers read the saved settings in their Start.
+            Go(nameof(SettingsPanelController)).AddComponent<SettingsPanelController>();
             // Every manager of the scene on its own object, in this order.
             foreach (Type type in typeof(Menu).Assembly.GetTypes())
             {
@@ -370,7 +372,9 @@ namespace Start
             Set(settings, "buildKeyConfig", keyConfig);
 
             var guide = Find<OperationsGuideManager>().gameObject.AddComponent<BuildMenuItem>();
-            guide.MenuItemPrefab = Prefab("MenuItem", typeof(RectTransform));
+            // The guide shows for a while, or always as the settings say.
+            guide.MenuItemPrefab = Prefab("MenuItem", typeof(RectTransform), typeof(CanvasGroup), typeof(DisableAfterOperationsGuide));
+            guide.MenuItemPrefab.GetComponent<DisableAfterOperationsGuide>()._canvasGroup = guide.MenuItemPrefab.GetComponent<CanvasGroup>();
             UiGo("Panel", guide.MenuItemPrefab.transform);
             guide.LPanelPrefab = Prefab("LPanel", typeof(RectTransform));
             guide.RPanelPrefab = Prefab("RPanel", typeof(RectTransform));
@@ -579,8 +583,16 @@ namespace Start
             {
                 name = name, nameKey = name, icon = BlankSprite, prefab = prefab, twoSurface = twoSurface, temperatures = new[] { 6500f },
                 globalMenuFaderParam = new GlobalMenuFaderParam(),
-                volumeProfile = new List<UnityEngine.Rendering.VolumeProfile> { Profile() },
+                volumeProfile = new List<UnityEngine.Rendering.VolumeProfile> { EnvironmentProfile("Day"), EnvironmentProfile("Night") },
             };
+        }
+
+        // An environment a theme offers: a volume profile named as the lighting screen lists it.
+        static UnityEngine.Rendering.VolumeProfile EnvironmentProfile(string name)
+        {
+            UnityEngine.Rendering.VolumeProfile profile = Profile();
+            profile.name = name;
+            return profile;
         }
 
         static GameObject SurfacePrefab(string name)
@@ -634,6 +646,7 @@ namespace Start
         {
             var scroll = Add<ScrollRect>(name, parent);
             scroll.content = (RectTransform)UiGo("Content", scroll.transform).transform;
+            scroll.content.gameObject.AddComponent<HorizontalLayoutGroup>().spacing = 20f;
             scroll.gameObject.AddComponent<SelectThemeMouseScroll>();
             return scroll.content;
         }
@@ -772,10 +785,12 @@ namespace Start
             Set(highlight, "objectsToHideWhenNotInFocus", new GameObject[0]);
         }
 
-        // The Explore grid: five columns, three rows, pages stacked in +Z; the sample models.
+        // The Explore grid: five columns, rows stacked in +Z; the sample models.
         static void BuildGrid()
         {
             var layout = Go("Grid").AddComponent<LayoutHandler>();
+            // Where the grid rests at scroll 0 (LayoutHandler's initDestination).
+            layout.transform.position = new Vector3(0f, 0f, 0.045f);
             // The project's script execution order: LayoutHandler.Start builds the cells' colliders
             // from the slots that LayoutDataHandler.Start fills, so it starts after it.
             Host.ExecutionOrder[typeof(LayoutHandler)] = 1;
@@ -783,10 +798,14 @@ namespace Start
             var grid = ScriptableObject.CreateInstance<GridLayout>();
             grid.name = "Grid";
             Set(grid, "variation", GridLayout.VARIATION.VARIATION_7);
+            // A page is one row: the code counts rows as elements / (columns x rows a page).
+            Set(grid, "rowCount", 1u);
             Set(grid, "cellGap", 0.05f);
             Set(grid, "pageGap", 0.05f);
             layout.LayoutData = grid;
-            layout.ReferencePoint = Go("ReferencePoint", layout.transform).transform;
+            // The grid's own object is its reference point: scrolling moves it, and with it the
+            // models and the cells' colliders that the code puts under it.
+            layout.ReferencePoint = layout.transform;
             layout.Highlight = MeshObject("Highlight", layout.transform, 0.045f).transform;
             layout.lowpassFactor = 10f;
             layout.menuController = Find<MenuController>();
