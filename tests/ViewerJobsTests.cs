@@ -128,6 +128,9 @@ public class ViewerJobsTests
         Assert.Equal(AxisOrientation.POSITIVE_X_FORWARD, ModelOrientationController.Instance.ForwardAxis);
         Assert.True(Quaternion.Angle(rotation, Model.rotation) < 0.01f);
         Assert.Equal(scale.x, Model.localScale.x, 4);
+        s.Type(Row(2));
+        s.Type("click " + panel + "ApplyButton", "wait 30");
+        Assert.True(Quaternion.Angle(rotation, Model.rotation) < 0.01f);
         NoExceptions();
     }
 
