@@ -47,6 +47,7 @@ namespace Start
             // toggle, and Done, which loads the chosen files.
             Menu categoryMenu = menus.m_FileBrowserSelectCategoryMenu;
             menus.m_FileBrowserMenu.m_ChildMenu = categoryMenu;
+            menus.m_FileBrowserMenu.m_CloseOnChildActivation = true;
             module.m_FileImportSelectCategoryMenu = categoryMenu;
             Transform panel = categoryMenu.m_Panel.transform;
             var dropdown = Add<TMP_Dropdown>("CategoryDropdown", panel);
