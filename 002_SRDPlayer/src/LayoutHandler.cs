@@ -818,7 +818,9 @@ public class LayoutHandler : Singleton<LayoutHandler>
         ReferencePoint.transform.DOMoveZ(tempPosition, 0.1f, false).OnComplete(() =>
         {
             UpdateGridPositions();
-            UpdateHighlightPosition(0, 1);
+            // An empty grid (a filter or search that matched nothing) has no cell to highlight.
+            if (positions.Count > 0)
+                UpdateHighlightPosition(0, 1);
             if (Highlight.position.z != 0.045f)
             {
                 Vector3 cHighlightPosition = Highlight.position;
