@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -165,6 +167,94 @@ public class ViewerJobsTests
         OpenSingleView(s);
         material = Model.GetComponentInChildren<MeshRenderer>().material;
         Assert.Equal((0.5f, smoothness + 0.25f, 0.5f), (material.GetFloat("_Metallic"), material.GetFloat("_Smoothness"), material.color.a));
+        NoExceptions();
+    }
+    // A triangle whose node turns 90 degrees about z in one second (one clip, "Turn").
+    static string WriteAnimatedGltf()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "srd-anim-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        var data = new MemoryStream();
+        var w = new BinaryWriter(data);
+        foreach (float f in new float[] { 0, 0, 0, 1, 0, 0, 0, 1, 0 }) w.Write(f);
+        foreach (ushort i in new ushort[] { 0, 1, 2, 0 }) w.Write(i);
+        foreach (float f in new float[] { 0, 1, 0, 0, 0, 1, 0, 0, 0.70710678f, 0.70710678f }) w.Write(f);
+        w.Flush();
+        string json = "{\"asset\":{\"version\":\"2.0\"},\"scene\":0,\"scenes\":[{\"nodes\":[0]}]," +
+            "\"nodes\":[{\"name\":\"Root\",\"children\":[1]},{\"name\":\"Body\",\"mesh\":0}]," +
+            "\"meshes\":[{\"name\":\"Tri\",\"primitives\":[{\"attributes\":{\"POSITION\":0},\"indices\":1}]}]," +
+            "\"animations\":[{\"name\":\"Turn\",\"samplers\":[{\"input\":2,\"output\":3,\"interpolation\":\"LINEAR\"}],\"channels\":[{\"sampler\":0,\"target\":{\"node\":1,\"path\":\"rotation\"}}]}]," +
+            "\"accessors\":[{\"bufferView\":0,\"componentType\":5126,\"count\":3,\"type\":\"VEC3\",\"min\":[0,0,0],\"max\":[1,1,0]}," +
+            "{\"bufferView\":1,\"componentType\":5123,\"count\":3,\"type\":\"SCALAR\"}," +
+            "{\"bufferView\":2,\"componentType\":5126,\"count\":2,\"type\":\"SCALAR\",\"min\":[0],\"max\":[1]}," +
+            "{\"bufferView\":3,\"componentType\":5126,\"count\":2,\"type\":\"VEC4\"}]," +
+            "\"bufferViews\":[{\"buffer\":0,\"byteOffset\":0,\"byteLength\":36},{\"buffer\":0,\"byteOffset\":36,\"byteLength\":6}," +
+            "{\"buffer\":0,\"byteOffset\":44,\"byteLength\":8},{\"buffer\":0,\"byteOffset\":52,\"byteLength\":32}]," +
+            $"\"buffers\":[{{\"byteLength\":{data.Length},\"uri\":\"data:application/octet-stream;base64,{Convert.ToBase64String(data.ToArray())}\"}}]}}";
+        string path = Path.Combine(dir, "turn.gltf");
+        File.WriteAllText(path, json);
+        return path;
+    }
+
+    // Opens the single view on the imported model, the cell after the samples (five to a row),
+    // where the highlight is after an import.
+    Session OpenImported(Session s, bool navigate)
+    {
+        Application.logMessageReceived -= Log;
+        Application.logMessageReceived += Log;
+        s.Type("wait 40");
+        int cell = Start.MainScene.Samples.Length;
+        var lines = new List<string>();
+        for (int i = 0; navigate && i < cell / 5 + cell % 5; i++)
+        {
+            lines.Add(i < cell / 5 ? "upArrow" : "rightArrow");
+            lines.Add("wait 30");
+        }
+        s.Type(lines.ToArray());
+        s.Type("enter", "wait 200");
+        return s;
+    }
+
+    // Job 7: model animation on an imported glTF: play/pause, seek, repeat, speed, trim, save as
+    // default; after a restart the saved defaults come back, playing at the clip's real speed.
+    [Fact]
+    public void AnimationDefaultsAreKeptAfterARestart()
+    {
+        const string category = "MenuController/FileBrowserSelectCategoryMenu/Panel/";
+        const string panel = "MenuController/AnimationControl/AnimationControlMenu/Panel/AnimationControlPanel/";
+        string path = WriteAnimatedGltf();
+        var s = new Session();
+        s.Type("wait 40", "f1", "wait 30", "rightArrow", "wait 30", "enter", "wait 30",
+            "click FileBrowser/Filename", "type " + path, "click FileBrowser/SubmitButton", "wait 30",
+            "click " + category + "DoneButton", "wait 200");
+        OpenImported(s, false);
+        Assert.Equal("turn", Model.name);
+        ModelAnimationDataHandler data = ModelAnimationController.Instance.Data;
+        Assert.Equal(1, data.TuplesCount);
+        s.Type(Row(4));
+        Assert.Equal(MenuCategory.ANIMATIONCONTROLMENU, MenuController.Instance.ActiveMenuCategory);
+
+        Assert.True(data.IsPlaying);
+        s.Type("click " + panel + "PlayButton", "wait 2");
+        Assert.False(data.IsPlaying);
+        s.Type("click " + panel + "SeekButton", "wait 2");
+        GameObject.Find(panel + "SeekBar/SeekSlider").GetComponent<Slider>().value = 0.5f;
+        Assert.Equal(0.5f, data.AnimationComponent["Turn"].normalizedTime, 3);
+        s.Type("click " + panel + "SeekButton", "click " + panel + "RepeatButton", "click " + panel + "SpeedButton", "click " + panel + "AdjustButton", "wait 2");
+        GameObject.Find(panel + "AdjustSeekBarPanel/DoubleSlider/StartSlider").GetComponent<Slider>().value = 0.3f;
+        s.Type("click " + panel + "SaveAsDefaultButton", "wait 2");
+        Assert.True(data.IsPlaying);
+        Assert.True(GameObject.Find("MenuController/AppliedToDefaultToast").activeSelf);
+        s.Type("escape", "wait 30", "escape", "wait 60");
+
+        s.Restart();
+        OpenImported(s, true);
+        data = ModelAnimationController.Instance.Data;
+        Assert.Equal((false, 1.5f, 0.3f), (data.Repeat, data.Speed, data.GetStartPoint()));
+        AnimationState state = data.AnimationComponent["Turn"];
+        float before = state.normalizedTime;
+        s.Type("wait 6");
+        Assert.Equal(8 * Time.deltaTime * 1.5f / state.length, state.normalizedTime - before, 2);
         NoExceptions();
     }
 }
