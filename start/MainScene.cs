@@ -134,6 +134,8 @@ namespace Start
 
             BuildMenus();
             BuildPanels();
+            BuildCategoryMenus();
+            BuildDioramaPanel();
             BuildDemo();
             BuildViewer();
             BuildGuides();

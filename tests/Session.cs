@@ -13,9 +13,15 @@ public sealed class Session
     public readonly string PersistentPath;
     readonly Queue<string> pending = new Queue<string>();
 
-    public Session()
+    // `saved` writes saved data into the new persistent folder before the first start.
+    public Session(Action<string> saved = null)
     {
         PersistentPath = Path.Combine(Path.GetTempPath(), "srd-test-" + Guid.NewGuid().ToString("N"));
+        if (saved != null)
+        {
+            Directory.CreateDirectory(PersistentPath);
+            saved(PersistentPath);
+        }
         Start();
     }
 
