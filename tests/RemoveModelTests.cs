@@ -7,7 +7,7 @@ public class RemoveModelTests
 {
     static string[] Grid()
     {
-        return Singleton<LayoutDataHandler>.Instance.elements.Select(e => e.prefabData.ModelName).ToArray();
+        return Singleton<LayoutDataHandler>.Instance.elements.Select(e => e.isPrefab ? e.prefabData.ModelName : e.gameObject.name).ToArray();
     }
 
     // The Explore options list (tab), its row chosen by down presses, then enter.
@@ -40,5 +40,34 @@ public class RemoveModelTests
         session.Restart();
         session.Type("wait 40");
         Assert.Equal(Start.MainScene.Samples.Select(s => s.model).OrderBy(n => n), Grid().OrderBy(n => n));
+    }
+
+    // Job 12: Remove on an imported model takes it off the grid, its saved data and its
+    // thumbnails, for good.
+    [Fact]
+    public void RemovedImportedModelIsGoneWithItsDataAndThumbnails()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "srd-remove-" + System.Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        string obj = Path.Combine(dir, "wedge.obj");
+        File.WriteAllText(obj, "v 0 0 0\nv 1 0 0\nv 0 1 0\nv 0 0 1\nf 1 2 3\nf 1 3 4\n");
+        var session = new Session();
+        session.Type("wait 40", "f1", "wait 30", "rightArrow", "wait 30", "enter", "wait 30",
+            "click FileBrowser/Filename", "type " + obj, "click FileBrowser/SubmitButton", "wait 30",
+            "click MenuController/FileBrowserSelectCategoryMenu/Panel/DoneButton", "wait 200");
+        string[] samples = Start.MainScene.Samples.Select(s => s.model).ToArray();
+        Assert.Equal(samples.Append("wedge"), Grid());
+        string thumbnail = Path.Combine(session.PersistentPath, "ThumbnailScreenshots", "wedge.jpg");
+        string thumbnail3D = Path.Combine(session.PersistentPath, "3D_Thumbnails", "wedge");
+        Assert.True(File.Exists(thumbnail) && Directory.Exists(thumbnail3D));
+
+        // The highlight is on the model just imported.
+        ExploreOption(session, 3);
+        Assert.Equal(samples, Grid());
+        Assert.False(File.Exists(thumbnail) || Directory.Exists(thumbnail3D));
+        Assert.DoesNotContain("wedge", File.ReadAllText(Path.Combine(session.PersistentPath, "FileImportData_HDRP.json")));
+        session.Restart();
+        session.Type("wait 40");
+        Assert.Equal(samples, Grid());
     }
 }
