@@ -129,4 +129,18 @@ public class ImportTests
         Assert.Null(OnGrid("garbage"));
         Assert.DoesNotContain("garbage", Saved(session));
     }
+
+    // The browser by keys: a file chosen in the list with Enter, then Right from the list to Submit
+    // (the navigator's rule) and Enter opens the category step.
+    [Fact]
+    public void TheBrowserIsUsedByKeys()
+    {
+        File.WriteAllText(Path.Combine(dir, "tri.obj"), "v 0 0 0\nv 1 0 0\nv 0 1 0\nf 1 2 3\n");
+        var session = new Session();
+        session.Type("wait 40", "f1", "wait 30", "rightArrow", "wait 30", "enter", "wait 30",
+            "click FileBrowser/Path", "type " + dir, "click FileBrowser/Filename", "wait 30", "downArrow", "wait 30", "enter", "wait 30");
+        Assert.Equal("tri.obj", GameObject.Find("FileBrowser/Filename").GetComponent<UnityEngine.UI.InputField>().text);
+        session.Type("rightArrow", "wait 30", "enter", "wait 30");
+        Assert.Equal(MenuCategory.FILEIMPORTSELECTCATEGORY, Singleton<MenuController>.Instance.ActiveMenuCategory);
+    }
 }

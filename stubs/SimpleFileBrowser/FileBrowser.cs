@@ -772,7 +772,21 @@ namespace SimpleFileBrowser
                 cancelButton = CreateButton(transform, "CancelButton", "Cancel");
                 cancelButton.onClick.AddListener(OnCancelButtonClicked);
             }
+            // The bottom row, left to right: the filters, Submit, Cancel.
+            LinkRow(filtersDropdown, submitButton, cancelButton);
             UpdateFiltersDropdown();
+        }
+
+        private static void LinkRow(params Selectable[] row)
+        {
+            for (int i = 0; i < row.Length; i++)
+            {
+                Navigation navigation = new Navigation();
+                navigation.mode = Navigation.Mode.Explicit;
+                navigation.selectOnLeft = i > 0 ? row[i - 1] : null;
+                navigation.selectOnRight = i < row.Length - 1 ? row[i + 1] : null;
+                row[i].navigation = navigation;
+            }
         }
 
         private T CreateItem<T>(Transform parent) where T : FileBrowserItem
