@@ -7,7 +7,8 @@ namespace Start
 {
     // The mouse's part of the main scene: the mouse components that are not managers, and the 3D
     // buttons of the global menu and the options lists (a box on each item, on the OptionsMenu
-    // layer), beside the grid.
+    // layer), beside the grid. A row's box is flat, as its text is: the camera looks down on the
+    // list, so a deep box would catch the clicks meant for the row below it.
     public static partial class MainScene
     {
         static void BuildMouse()
@@ -33,7 +34,7 @@ namespace Start
         static void OptionButtons3D(commonListScriptv1 list, MenuCategory menu)
         {
             Buttons3D(list.gameObject, menu, System.Array.ConvertAll(list._items, i => i.transform),
-                new Vector3(0.1f, 0.01f, 0.01f), list.HighlightOption, list.ClickedOption);
+                new Vector3(0.1f, 0.01f, 0f), list.HighlightOption, list.ClickedOption);
         }
 
         static void Buttons3D(GameObject root, MenuCategory menu, Transform[] items, Vector3 size, UnityAction<int> hover, UnityAction<int> click)

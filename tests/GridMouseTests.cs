@@ -54,8 +54,9 @@ public class GridMouseTests
     }
 
     // Job 26: a click outside the open global menu closes it, a right click opens the screen's
-    // menu; in single view a left drag moves the model, a right drag turns it, the wheel zooms
-    // and a click at the left edge goes to the previous model.
+    // menu; in single view a left drag moves the model, a right drag turns it, the wheel zooms,
+    // a click at the left edge goes to the previous model and a click on the middle of an options
+    // row runs that row.
     [Fact]
     public void MouseClosesMenusOpensContextMenusAndHandlesTheModel()
     {
@@ -82,6 +83,10 @@ public class GridMouseTests
 
         s.Type("move 100 1000", "wait 20", "leftButton", "wait 60");
         Assert.StartsWith("RotateTrex", Shown().name);
+
+        s.Type("tab", "wait 40");
+        s.Type(MoveTo(Singleton<MenuController>.Instance.m_SingleViewOptionsCommonList._items[6].transform.position), "wait 10", "leftButton", "wait 30");
+        Assert.Equal(MenuCategory.EDITCATEGORY, Menu());
     }
 
     // A filter that matches nothing empties the grid: the pointer over where the cells were then
