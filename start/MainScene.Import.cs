@@ -25,8 +25,12 @@ namespace Start
             // Submit goes through the module, which submits the browser itself.
             browser.submitButton.onClick.RemoveListener(browser.OnSubmitButtonClicked);
             browser.submitButton.onClick.AddListener(module.OnSubmit);
-            browser.cancelButton.onClick.AddListener(module.CloseFileBrowserModule);
+            // Cancel: the menu goes back while the music flag still tells a music browse, then the
+            // module closes (and the music browse returns to its menu), then a picture browse
+            // returns to the menu it was opened from.
             browser.cancelButton.onClick.AddListener(menus.FileBrowserCancel);
+            browser.cancelButton.onClick.AddListener(module.CloseFileBrowserModule);
+            browser.cancelButton.onClick.AddListener(Find<PNGFileBrowser>().NoPNGSelected);
 
             var navigator = module.GetComponent<FileBrowserNavigator>();
             navigator.m_FileBrowser = browser;

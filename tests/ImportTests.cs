@@ -71,7 +71,8 @@ public class ImportTests
         Assert.NotNull(box.gameObject.transform.Find("box_Thumbnail"));
     }
 
-    // Job 5: cancel during a large import hides the bar, shows the toast and adds nothing; a later import still works.
+    // Job 5: Cancel in the file browser goes back to the grid; cancel during a large import hides the bar, shows the
+    // toast and adds nothing; a later import still works.
     [Fact]
     public void CancelledImportAddsNothingAndTheNextImportWorks()
     {
@@ -94,8 +95,9 @@ public class ImportTests
         }
         File.WriteAllText(Path.Combine(dir, "big.obj"), big.ToString());
         var session = new Session();
-        session.Type("wait 40");
-        Browse(session, Path.Combine(dir, "big.obj"));
+        session.Type("wait 40", "f1", "wait 30", "rightArrow", "wait 30", "enter", "wait 30", "click FileBrowser/CancelButton", "wait 60");
+        Assert.Equal(MenuCategory.EXPLORE, Singleton<MenuController>.Instance.ActiveMenuCategory);
+        Browse(session, Path.Combine(dir, "big.obj"), false);
         session.Type("click " + CategoryPanel + "DoneButton", "wait 30");
         var menus = Singleton<MenuController>.Instance;
         Transform bar = menus.progressBar.transform;

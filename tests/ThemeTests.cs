@@ -125,8 +125,9 @@ public class ThemeTests
         Assert.True(Light("Pointlight 1").enabled);
     }
 
-    // Job 20: wall and floor chosen from two PNGs of the user's, listed and applied; the
-    // information panel's PNG and its on/off; all kept.
+    // Job 20: wall and floor chosen from two PNGs of the user's, listed and applied (Cancel in the
+    // browser goes back to the picker or the panel menu); the information panel's PNG and its
+    // on/off; all kept.
     [Fact]
     public void UserPicturesOnWallFloorAndInformationPanelAreKept()
     {
@@ -142,6 +143,9 @@ public class ThemeTests
         s.Type(LightingHome);
         s.Type(Home + "ThemeList/Content/Custom 3", "wait 5", Home + "BackgroundSettingsButton", "wait 60");
         s.Type(Background + "WallSelectButton", "wait 60", Click + "WallSelectMenu/Panel/WallList/Content/WallAddPng", "wait 30");
+        s.Type("click FileBrowser/CancelButton", "wait 60");
+        Assert.Equal((MenuCategory.TWOSURFACE_WALL_SELECT, false), (Singleton<MenuController>.Instance.ActiveMenuCategory, Singleton<PNGFileBrowser>.Instance.pngBool));
+        s.Type(Click + "WallSelectMenu/Panel/WallList/Content/WallAddPng", "wait 30");
         s.Type(Pick(pictures, "brick.png"));
         s.Type(Click + "WallSelectMenu/Panel/WallList/Content/brick.png 3", "wait 5", Click + "WallSelectMenu/Panel/OkButton", "wait 60");
         s.Type(Background + "FloorSelectButton", "wait 60", Click + "FloorSelectMenu/Panel/FloorList/Content/FloorAddPng", "wait 30");
@@ -152,6 +156,8 @@ public class ThemeTests
         s.Type(Background + "OkButton", "wait 60", Home + "OkButton", "wait 60");
 
         s.Type(Options(9));
+        s.Type(Click + "InfomationPanelMenu/Panel/SelectPngButton", "wait 30", "click FileBrowser/CancelButton", "wait 60");
+        Assert.Same(Singleton<MenuController>.Instance.infomationPanel, Singleton<MenuController>.Instance.CurrentMenu);
         s.Type(Click + "InfomationPanelMenu/Panel/SelectPngButton", "wait 30");
         s.Type(Pick(pictures, "info.png"));
         s.Type(Click + "InfomationPanelMenu/Panel/EnableToggle", "wait 5", Click + "InfomationPanelMenu/Panel/OkButton", "wait 60");
