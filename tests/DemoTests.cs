@@ -86,6 +86,8 @@ public class DemoTests
         s.Type("click " + Tiles + "Set A/Thumbnail", "downArrow", "wait 20", "click " + DemoMode + "Panel/EditButton", "wait 60");
         Assert.Equal("Set A", GameObject.Find(Settings + "DemoNameInputField").GetComponent<InputField>().text);
         Assert.Equal("Unknown Coast", GameObject.Find(Settings + "BGMDropdown").GetComponent<Dropdown>().captionText.text);
+        s.Type("click " + Settings + "BGMDropdown", Pick("BGMDropdown", 4, "Import File"), "wait 60", "click FileBrowser/CancelButton", "wait 60");
+        Assert.Equal((MenuCategory.DEMOSETTINGS, "Unknown Coast"), (Singleton<MenuController>.Instance.ActiveMenuCategory, GameObject.Find(Settings + "BGMDropdown").GetComponent<Dropdown>().captionText.text));
         Assert.Equal("2 sec", GameObject.Find(Settings + "IntervalDropdown").GetComponent<TMP_Dropdown>().captionText.text);
         Assert.True(IsOn("AutoSlideShow") && IsOn("Loop") && IsOn("Shuffle") && IsOn("KeepCameraPosition") && IsOn("PasswordLock"));
 
@@ -189,8 +191,9 @@ public class DemoTests
         Assert.Null(GameObject.Find(Tiles + "Set 2"));
     }
 
-    // Job 17: a track imported through the file browser is chosen in the music dropdown, saved with
-    // a set, listed after a restart and played with the set.
+    // Job 17: a track imported through the file browser is chosen in the music dropdown (Cancel in
+    // the browser goes back to the settings with the music as it was), saved with a set, listed
+    // after a restart and played with the set.
     [Fact]
     public void ImportMusicForADemoSet()
     {
@@ -200,6 +203,8 @@ public class DemoTests
         var s = new Session();
         OpenDemoMode(s);
         NewSet(s, "Set M", 1);
+        s.Type("click " + Settings + "BGMDropdown", Pick("BGMDropdown", 4, "Import File"), "wait 60", "click FileBrowser/CancelButton", "wait 60");
+        Assert.Equal((MenuCategory.DEMOSETTINGS, "None"), (Singleton<MenuController>.Instance.ActiveMenuCategory, GameObject.Find(Settings + "BGMDropdown").GetComponent<Dropdown>().captionText.text));
         s.Type("click " + Settings + "BGMDropdown", Pick("BGMDropdown", 4, "Import File"), "wait 60",
             "click FileBrowser/Path", "type " + folder, "click FileBrowser/Filename", "type song.mp3", "click FileBrowser/SubmitButton", "wait 60");
         Assert.Equal("song", GameObject.Find(Settings + "BGMDropdown").GetComponent<Dropdown>().captionText.text);

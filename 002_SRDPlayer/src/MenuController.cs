@@ -488,10 +488,11 @@ public class MenuController : Singleton<MenuController>
             if (!BGMFileBrowser.Instance.BGMbool)
                 GoToExploreMenu();
         }
-        else
+        else if (!BGMFileBrowser.Instance.BGMbool)
         {
             // Outside the demo scenes the panel that is still active decides where to return, so
-            // cancelling goes back to the view the browser was opened from.
+            // cancelling goes back to the view the browser was opened from; a music browse (a set
+            // edited from the demo list) stays in place like the one in demo creation.
             if (m_ExploreMenu.m_Panel.activeSelf)
             {
                 GoToExploreMenu();
