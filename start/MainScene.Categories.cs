@@ -47,7 +47,8 @@ namespace Start
             Set(sort, "sortDropdown", sortDropdown);
             Chain(menus.m_SortMenu, new List<Selectable> { sortDropdown });
 
-            // Edit-tag menu: the category dropdown, set to the model's category when the menu opens; OK applies it.
+            // Edit-tag menu: the category dropdown, set to the model's category when the menu opens (its
+            // list's template carries the navigator that hands the menu the open list's item); OK applies it.
             var edit = Find<EditCategoryPanel>();
             Transform tagPanel = MenuPanel(menus.m_EditTagMenu);
             var categoryNames = new string[CategoryHelper.CategoryIndexMap.Count];
@@ -56,6 +57,7 @@ namespace Start
                 categoryNames[entry.Value] = CategoryHelper.CategoryNameMap[entry.Key];
             }
             TMP_Dropdown tagDropdown = OptionsDropdown("CategoryDropdown", tagPanel, categoryNames);
+            Set(tagDropdown.template.gameObject.AddComponent<DropdownNavigator>(), "m_menu", menus.m_EditTagMenu);
             var categoryDropdown = tagDropdown.gameObject.AddComponent<CategoryDropdown>();
             Set(categoryDropdown, "dropdownComponent", tagDropdown);
             Set(edit, "editPanelCategoryDropdown", categoryDropdown);

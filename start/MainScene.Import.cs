@@ -43,7 +43,8 @@ namespace Start
                 highlighted.gameObject.AddComponent<UI_Highlight>();
             }
 
-            // The category step, the browser menu's child: the categories in bit order, the unlit
+            // The category step, the browser menu's child: the categories in bit order (the list's
+            // template carries the navigator that hands the menu the open list's item), the unlit
             // toggle, and Done, which loads the chosen files.
             Menu categoryMenu = menus.m_FileBrowserSelectCategoryMenu;
             menus.m_FileBrowserMenu.m_ChildMenu = categoryMenu;
@@ -52,6 +53,7 @@ namespace Start
             Transform panel = categoryMenu.m_Panel.transform;
             var dropdown = Add<TMP_Dropdown>("CategoryDropdown", panel);
             dropdown.template = (RectTransform)UiGo("Template", dropdown.transform, false).transform;
+            Set(dropdown.template.gameObject.AddComponent<DropdownNavigator>(), "m_menu", categoryMenu);
             dropdown.captionText = Add<TextMeshProUGUI>("Label", dropdown.transform);
             var names = new List<string>();
             for (int bit = 0; (Category)(1 << bit) <= Category.SCANNED; bit++)

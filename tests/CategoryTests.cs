@@ -8,7 +8,6 @@ using Xunit;
 [Collection("Host")]
 public class CategoryTests
 {
-    const string Tag = "MenuController/EditTagMenu/Panel/";
     const string Search = "MenuController/SearchMenu/Panel/";
     const string Sort = "MenuController/SortMenu/Panel/SortDropdown";
 
@@ -37,8 +36,9 @@ public class CategoryTests
         return Singleton<LayoutDataHandler>.Instance.elements.Select(e => e.isPrefab ? e.prefabData.ModelName : e.gameObject.name).ToArray();
     }
 
-    // Single view of the highlighted model, its options, "Tag Select", the category, OK, back to the grid.
-    static string[] EditTag(string item)
+    // Single view of the highlighted model, its options, "Tag Select", by keys the category list opened
+    // on the model's category and moved down the given number of items, picked, down to OK, back to the grid.
+    static string[] EditTag(int down)
     {
         var lines = new List<string> { "enter", "wait 120", "tab", "wait 40" };
         for (int i = 0; i < 6; i++)
@@ -46,7 +46,9 @@ public class CategoryTests
             lines.Add("downArrow");
             lines.Add("wait 20");
         }
-        lines.AddRange(new[] { "enter", "wait 40", "click " + Tag + "CategoryDropdown", "click " + Tag + "CategoryDropdown/Dropdown List/" + item, "click " + Tag + "OKButton", "wait 30", "escape", "wait 60" });
+        lines.AddRange(new[] { "enter", "wait 40", "enter", "wait 40" });
+        lines.AddRange(Enumerable.Repeat(new[] { "downArrow", "wait 10" }, down).SelectMany(l => l));
+        lines.AddRange(new[] { "enter", "wait 40", "downArrow", "wait 40", "enter", "wait 30", "escape", "wait 60" });
         return lines.ToArray();
     }
 
@@ -63,12 +65,12 @@ public class CategoryTests
     public void CategoriesChangedInTheEditTagMenuFilterTheGridAndAreKept()
     {
         Session s = WithImportedModel();
-        s.Type(EditTag("Item 11: Food & Drink"));
+        s.Type(EditTag(4)); // the first sample, Architecture & Home, to Food & Drink
         s.Type(OpenSort);
         s.Type(SortBy("Item 5: Date modified (newest first)"));
         s.Type("escape", "wait 40");
         Assert.Equal("box", Grid()[0]);
-        s.Type(EditTag("Item 12: Scanned"));
+        s.Type(EditTag(11)); // box, Animal, down past the last: Scanned
 
         s.Type(OpenSearch);
         s.Type("click " + Search + "FOOD_DRINK", "click " + Search + "SCANNED", "click " + Search + "FilterButton");

@@ -52,13 +52,18 @@ public class ImportTests
         return Path.Combine(dir, "box.obj");
     }
 
-    // Job 4: import an OBJ with its .mtl and PNG into a chosen category: on the grid with its thumbnail, kept after a restart.
+    // Job 4: import an OBJ with its .mtl and PNG into a chosen category (by keys: the list opened, down
+    // item by item to the last and once more, picked, down past the unlit toggle to Done): on the grid
+    // with its thumbnail, kept after a restart.
     [Fact]
     public void ImportedModelIsOnTheGridInItsCategoryAfterARestart()
     {
         var session = new Session();
         session.Type("wait 40");
-        Import(session, WriteBox(), "Item 2: Animal");
+        Browse(session, WriteBox());
+        session.Type("enter", "wait 40");
+        session.Type(Enumerable.Repeat(new[] { "downArrow", "wait 10" }, 13).SelectMany(l => l).ToArray());
+        session.Type("enter", "wait 40", "downArrow", "wait 40", "downArrow", "wait 40", "enter", "wait 60");
 
         Assert.NotNull(OnGrid("box"));
         Assert.True(File.Exists(Path.Combine(session.PersistentPath, "ThumbnailScreenshots", "box.jpg")));
@@ -67,7 +72,7 @@ public class ImportTests
         session.Restart();
         session.Type("wait 40");
         LayoutDataTuple box = OnGrid("box");
-        Assert.Equal(Category.ANIMAL, box.m_DummyThumbnailHandler.m_FileImportSaveData.category);
+        Assert.Equal(Category.SCANNED, box.m_DummyThumbnailHandler.m_FileImportSaveData.category);
         Assert.NotNull(box.gameObject.transform.Find("box_Thumbnail"));
     }
 

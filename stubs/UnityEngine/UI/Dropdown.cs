@@ -122,7 +122,7 @@ namespace UnityEngine.UI
             {
                 labels.Add(option.text ?? "");
             }
-            m_Dropdown = DropdownList.Create<TLabel>(this, labels, m_Value, (s, t) => SetText(t, s), OnSelectItem, Hide);
+            m_Dropdown = DropdownList.Create<TLabel>(this, m_Template, labels, m_Value, (s, t) => SetText(t, s), OnSelectItem, Hide);
         }
 
         protected abstract void SetText(TCaption text, string value);
