@@ -143,8 +143,8 @@ namespace Start
             panel.transform.SetParent(menu.transform, false);
             Button position = Button("AdjustPositionButton", ui), scale = Button("AdjustScaleButton", ui);
             Button x = Button("RotateXButton", ui), y = Button("RotateYButton", ui), z = Button("RotateZButton", ui);
-            var forward = Dropdown("ForwardAxisDropdown", ui);
-            var up = Dropdown("UpAxisDropdown", ui);
+            var forward = Dropdown("ForwardAxisDropdown", ui, menu);
+            var up = Dropdown("UpAxisDropdown", ui, menu);
             Button preview = Button("PreviewButton", ui), apply = Button("ApplyButton", ui);
             position.onClick.AddListener(menus.GoToAdjustPositionMode);
             scale.onClick.AddListener(menus.GoToAdjustScaleMode);
@@ -164,10 +164,12 @@ namespace Start
             Replace(menu, position);
         }
 
-        static TMP_Dropdown Dropdown(string name, Transform parent)
+        // A menu's dropdown: its list's template carries the navigator that hands the menu the open list's item.
+        static TMP_Dropdown Dropdown(string name, Transform parent, Menu menu)
         {
             var dropdown = Add<TMP_Dropdown>(name, parent);
             dropdown.template = (RectTransform)UiGo("Template", dropdown.transform, false).transform;
+            Set(dropdown.template.gameObject.AddComponent<DropdownNavigator>(), "m_menu", menu);
             dropdown.captionText = Add<TextMeshProUGUI>("Label", dropdown.transform);
             return dropdown;
         }
