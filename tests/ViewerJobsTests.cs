@@ -105,7 +105,9 @@ public class ViewerJobsTests
         Assert.Equal(MenuCategory.ADJUSTORIENTATION, MenuController.Instance.ActiveMenuCategory);
         var forward = GameObject.Find(panel + "ForwardAxisDropdown").GetComponent<TMPro.TMP_Dropdown>();
         Assert.Equal(4, forward.options.Count);
-        forward.value = 2;
+        // By keys: down to the forward axis, its list opened, down two items to +X and picked.
+        s.Type("downArrow", "wait 20", "downArrow", "wait 20", "downArrow", "wait 20", "downArrow", "wait 20", "downArrow", "wait 40", "enter", "wait 40", "downArrow", "wait 20", "downArrow", "wait 20", "enter", "wait 40");
+        Assert.Equal(2, forward.value);
         Assert.Equal(AxisOrientation.POSITIVE_X_FORWARD, ModelOrientationController.Instance.ForwardAxis);
         s.Type("click " + panel + "RotateXButton", "click " + panel + "PreviewButton", "wait 30");
         Assert.Equal(MenuCategory.ADJUSTORIENTATION_PREVIEW, MenuController.Instance.ActiveMenuCategory);
