@@ -240,6 +240,7 @@ public class ViewerJobsTests
         s.Type("click " + panel + "SeekButton", "wait 2");
         GameObject.Find(panel + "SeekBar/SeekSlider").GetComponent<Slider>().value = 0.5f;
         Assert.Equal(0.5f, data.AnimationComponent["Turn"].normalizedTime, 3);
+        Assert.Equal(0.5f, data.GetCurrentPointTimeSeconds(), 3); // the clip's 1 s, not its 1000 ticks
         s.Type("click " + panel + "SeekButton", "click " + panel + "RepeatButton", "click " + panel + "SpeedButton", "click " + panel + "AdjustButton", "wait 2");
         GameObject.Find(panel + "AdjustSeekBarPanel/DoubleSlider/StartSlider").GetComponent<Slider>().value = 0.3f;
         s.Type("click " + panel + "SaveAsDefaultButton", "wait 2");

@@ -65,6 +65,7 @@ public class ModelAnimationDataHandler : Singleton<ModelAnimationDataHandler>
 	/// clip at Speed 0.5 gets state speed 15.
 	/// </summary>
 	private float CurrentClipSpeed => isPrefab ? Speed : CurrentClip.frameRate * Speed;
+	private float CurrentClipLength => isPrefab ? CurrentState.length : CurrentState.length / CurrentClip.frameRate;
 
 	#endregion
 	
@@ -347,17 +348,17 @@ public class ModelAnimationDataHandler : Singleton<ModelAnimationDataHandler>
 	public float GetStartPointTimeSeconds()
 	{
 		// Converts a normalized point to seconds; e.g. 0.25 of a 4 s clip is 1 s.
-		return Mathf.Lerp(0, CurrentState.length, GetStartPoint());
+		return Mathf.Lerp(0, CurrentClipLength, GetStartPoint());
 	}
 
 	public float GetEndPointTimeSeconds()
 	{
-		return Mathf.Lerp(0, CurrentState.length, GetEndPoint());
+		return Mathf.Lerp(0, CurrentClipLength, GetEndPoint());
 	}
 
 	public float GetCurrentPointTimeSeconds()
 	{
-		return Mathf.Lerp(0, CurrentState.length, GetCurrentPoint());
+		return Mathf.Lerp(0, CurrentClipLength, GetCurrentPoint());
 	}
 
 	#endregion
