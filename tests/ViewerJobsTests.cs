@@ -131,8 +131,11 @@ public class ViewerJobsTests
         Assert.True(Quaternion.Angle(rotation, Model.rotation) < 0.01f);
         Assert.Equal(scale.x, Model.localScale.x, 4);
         s.Type(Row(2));
+        Assert.Equal("+X Forward", GameObject.Find(panel + "ForwardAxisDropdown/Label").GetComponent<TMPro.TMP_Text>().text);
         s.Type("click " + panel + "ApplyButton", "wait 30");
         Assert.True(Quaternion.Angle(rotation, Model.rotation) < 0.01f);
+        s.Type("escape", "wait 100", "rightArrow", "wait 20", "enter", "wait 60"); // a model with no saved axes
+        Assert.Equal(AxisOrientation.POSITIVE_Z_FORWARD, ModelOrientationController.Instance.ForwardAxis);
         NoExceptions();
     }
 

@@ -158,6 +158,7 @@ public class ModelOrientationSerializer : Singleton<ModelOrientationSerializer>
                     // AxisOrientation would remap old saves.
                     ModelOrientationController.Instance.ForwardAxis = (AxisOrientation)savedata.ForwardAxis;
                     ModelOrientationController.Instance.UpAxis = (AxisOrientation)savedata.UpAxis;
+                    ModelOrientationController.Instance.UpdateOrientationCombinations();
                     ModelOrientationHandler.Instance.refPosition      = savedata.RefPosition;
                     ModelOrientationHandler.Instance.refScale         = savedata.RefScale;
                     ModelOrientationHandler.Instance.refRotation      = savedata.RefRotation;
@@ -174,6 +175,7 @@ public class ModelOrientationSerializer : Singleton<ModelOrientationSerializer>
                 {
                     ModelOrientationController.Instance.ForwardAxis = (AxisOrientation)savedata.ForwardAxis;
                     ModelOrientationController.Instance.UpAxis = (AxisOrientation)savedata.UpAxis;
+                    ModelOrientationController.Instance.UpdateOrientationCombinations();
                     ModelOrientationHandler.Instance.refPosition = savedata.RefPosition;
                     ModelOrientationHandler.Instance.refScale = savedata.RefScale;
                     ModelOrientationHandler.Instance.refRotation = savedata.RefRotation;
@@ -189,8 +191,11 @@ public class ModelOrientationSerializer : Singleton<ModelOrientationSerializer>
         }
 
 
-        // With no match, listeners are still notified so the model is still laid out with
-        // defaults.
+        // With no match, the axes go back to their defaults and listeners are still notified so
+        // the model is still laid out with defaults.
+        ModelOrientationController.Instance.ForwardAxis = AxisOrientation.POSITIVE_Z_FORWARD;
+        ModelOrientationController.Instance.UpAxis = AxisOrientation.POSITIVE_Y_UP;
+        ModelOrientationController.Instance.UpdateOrientationCombinations();
         OnOrientationAfterDeserializeEvent?.Invoke(tuple);
         return;
     }
