@@ -89,17 +89,17 @@ public class DemoTests
         Assert.Equal("2 sec", GameObject.Find(Settings + "IntervalDropdown").GetComponent<TMP_Dropdown>().captionText.text);
         Assert.True(IsOn("AutoSlideShow") && IsOn("Loop") && IsOn("Shuffle") && IsOn("KeepCameraPosition") && IsOn("PasswordLock"));
 
-        // Reorder: take the first model past the second; delete mode (Options) marks it; F2 and
-        // Yes delete it; F2 ends the reorder, OK saves.
+        // Reorder: take the first model past the second; Right, then delete mode (Options) marks the
+        // third; F2 and Yes delete it; F2 ends the reorder, OK saves the reordered set less that one.
         s.Type("click " + Settings + "ArrangeModelOrder/ReorderButton", "wait 60", "rightArrow", "wait 40",
-            "enter", "wait 40", "rightArrow", "wait 40", "enter", "wait 40",
+            "enter", "wait 40", "rightArrow", "wait 40", "enter", "wait 40", "rightArrow", "wait 40",
             "tab", "wait 40", "f2", "wait 40", "click MenuController/DemoReorderList/DeleteModelsDialog/YesButton", "wait 60",
             "f2", "wait 60", "click " + Settings + "OkButton", "wait 30");
 
         s.Restart();
         s.Type("wait 40");
         saved = SavedSet(s, "Set A");
-        Assert.Equal(new[] { "RotateTrex(Clone)", "RotateEV Car(Clone)" }, Models(saved));
+        Assert.Equal(new[] { "RotateTrex(Clone)", "Couch(Clone)" }, Models(saved));
         Assert.Equal(("Unknown Coast", 1), (saved.bgmSelectedName, saved.bgmIndex));
         Assert.True(saved.isLoop && saved.isPasswordLock);
     }

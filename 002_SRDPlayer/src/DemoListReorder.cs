@@ -516,8 +516,8 @@ public class DemoListReorder : Singleton<DemoListReorder>
 	}
 
 	/// <summary>
-	/// Keeps the sibling order and demoListItems in step, then rebuilds orderIndexList in list
-	/// order by matching names to models.
+	/// Keeps the sibling order, demoListItems, demoListInfo and tempList in step, then rebuilds
+	/// orderIndexList in list order by matching names to models.
 	/// </summary>
 	public void ReorderList(int curIndex, int targetIndex)
 	{
@@ -525,6 +525,12 @@ public class DemoListReorder : Singleton<DemoListReorder>
 		GameObject value = this.demoListItems[curIndex];
 		this.demoListItems.RemoveAt(curIndex);
 		this.demoListItems.Insert(targetIndex, value);
+		DemoListItems info = this.demoListInfo[curIndex - 1];
+		this.demoListInfo.RemoveAt(curIndex - 1);
+		this.demoListInfo.Insert(targetIndex - 1, info);
+		LayoutDataTuple tuple = this.tempList[curIndex - 1];
+		this.tempList.RemoveAt(curIndex - 1);
+		this.tempList.Insert(targetIndex - 1, tuple);
 		CreateDemo.Instance.orderIndexList.Clear();
 		foreach (GameObject gameObject in this.demoListItems)
 		{
