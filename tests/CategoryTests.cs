@@ -127,11 +127,14 @@ public class CategoryTests
         };
         Application.logMessageReceived += log;
         ContentManager.SearchByKeyword("no such model");
-        s.Type("wait 2", "rightArrow", "enter", "wait 10");
+        s.Type("wait 2", "rightArrow", "wait 10", "upArrow", "enter", "wait 10");
         Application.logMessageReceived -= log;
 
         Assert.Empty(Grid());
         Assert.False(Singleton<LayoutHandler>.Instance.Highlight.gameObject.activeSelf);
         Assert.True(errors.Count == 0, string.Join("\n", errors.Take(1)));
+        ContentManager.RestoreUIList(); // the grid back, its highlight and label on the first model
+        s.Type("wait 30");
+        Assert.Equal(("Couch", 0u), (Singleton<HighlightModelData>.Instance.displayName.text, Singleton<LayoutHandler>.Instance.LayoutData.currentCellIndex));
     }
 }

@@ -6,7 +6,7 @@ public static class GridNavigation
 {
     /// <summary>
     /// Moves up by one row. Near the end it snaps to the last element, or refuses the move when
-    /// already on the last row.
+    /// already on the last row or the grid is empty (the snap would wrap around in uint).
     /// </summary>
     public static uint NavigateUp_Variation7(ref uint currentCellIndex,
                                                 uint rowCount,
@@ -21,7 +21,7 @@ public static class GridNavigation
         int currentRow = Mathf.FloorToInt(currentCellIndex / columnCount);
         if (currentCellIndex + columnCount >= totalElementCount)
         {
-            if (currentRow == totalRow - 1)
+            if (currentRow == totalRow - 1 || totalElementCount == 0)
             {
                 InvalidNavigationCallback?.Invoke((int)currentCellIndex);
                 return currentCellIndex;
