@@ -35,6 +35,7 @@ namespace Start
             Set(settings, "shuffle", SettingsToggle("Shuffle", panel));
             Set(settings, "keepCameraPosition", SettingsToggle("KeepCameraPosition", panel));
             Set(settings, "passwordLock", SettingsToggle("PasswordLock", panel));
+            Set(settings, "resetToggle", SettingsToggle("ResetToggle", panel));
 
             // The music: one dropdown, filled by the music browser (built-in tracks, imports, the
             // import entry) and read by the settings.
@@ -61,8 +62,10 @@ namespace Start
             Button("CancelButton", panel).onClick.AddListener(settings.CancelButton);
             menus.m_DemoSettings.m_FirstSelectedGameObject = name.gameObject;
 
-            // Where they sit, for the keys to move between them: the slideshow column, the
-            // music, transition, lock and name column, and the buttons under them.
+            // Where they sit, for the keys to move between them: the slideshow column (the reset
+            // toggle under its rows), the music, transition, lock and name column, and the
+            // buttons under them.
+            panel.Find("ResetToggle").localPosition = new Vector3(-300f, -160f, 0f);
             string[] left = { "AutoSlideShow", "IntervalDropdown", "Loop", "Shuffle", "ArrangeModelOrder" };
             string[] right = { "BGMDropdown", "KeepCameraPosition", "TransitionDropdown", "PasswordLock", "DemoNameInputField" };
             string[] bottom = { "PreviewButton", "CancelButton", "OkButton" };
@@ -110,6 +113,11 @@ namespace Start
             reorder.ListPrefab = ModelTile();
             TileRow(reorder.ListParentObject, reorder.ListPrefab);
             reorder.reOrderCanvas = menus.m_DemoReorderList.gameObject;
+            // Both list menus are canvases (the code calls the reorder menu's object its canvas):
+            // while a delete dialog hides the menu's panel, the mouse menus still find a canvas
+            // above the hidden tiles.
+            menus.m_DemoMode.gameObject.AddComponent<Canvas>();
+            reorder.reOrderCanvas.AddComponent<Canvas>();
             reorder.deleteDialogcanvas = DeleteDialog("DeleteModelsDialog", menus.m_DemoReorderList.transform, reorder.DeleteSelectedListItems, reorder.DisableDeleteDialogCanavas);
         }
 
@@ -154,6 +162,9 @@ namespace Start
             handler.deleteWarningText = Add<TextMeshProUGUI>("WarningText", dialog.transform);
             handler.okButton = Button("YesButton", dialog.transform);
             handler.cancelButton = Button("NoButton", dialog.transform);
+            // Side by side, No on the left as the scene's Cancel buttons are, for the keys.
+            handler.okButton.transform.localPosition = new Vector3(200f, -300f, 0f);
+            handler.cancelButton.transform.localPosition = new Vector3(-200f, -300f, 0f);
             handler.okButton.gameObject.AddComponent<UI_Highlight>();
             handler.cancelButton.gameObject.AddComponent<UI_Highlight>();
             handler.m_EventSystem = Find<EventSystem>();

@@ -36,7 +36,7 @@ namespace Start
             Set(ui, "m_infomationPanelFileName", Add<TextMeshProUGUI>("FileName", infoPanel));
             Set(ui, "m_imfomationPanelButton", Control<Button>("SelectPngButton", infoPanel, -200f, 100f));
             Set(ui, "m_infomationPanelDeleteButton", Control<Button>("DeleteButton", infoPanel, 200f, 100f));
-            Set(ui, "m_imfomationPanelEnableToggle", Control<Toggle>("EnableToggle", infoPanel, 0f, -100f));
+            Set(ui, "m_imfomationPanelEnableToggle", Control<Toggle>("EnableToggle", infoPanel, -200f, -100f));
             Set(ui, "m_infomationPanelCancelButton", Control<Button>("CancelButton", infoPanel, -200f, -300f));
             Set(ui, "m_infomationPanelOkButton", Control<Button>("OkButton", infoPanel, 200f, -300f));
             FirstSelected(info, (Selectable)Get(ui, "m_imfomationPanelButton"));

@@ -44,20 +44,23 @@ namespace Start
             cancel.onClick.AddListener(keylock.OnCancelResetPasswordButtonPressed);
             menus.m_DeletePasswordMenu.m_FirstSelectedGameObject = reset.gameObject;
 
-            // The settings tabs: a button each, as the code selects them and finds their Button.
+            // The settings tabs: a button each, as the code selects them and finds their Button,
+            // on the settings menu's panel like every control of the settings screen, so that keys
+            // reach them only while the screen is open.
             var settings = Find<SettingsPanelController>();
-            Tab(settings, "SRDSettingButton", settings.SelectSRDSettingsPanel);
-            Tab(settings, "WMMSettingsButton", settings.SelectWMMSettingsPanel);
-            Tab(settings, "LanguageSettingButton", settings.SelectLanguagePanel);
-            Tab(settings, "OparationGuideSettingButton", settings.SelectOparationGuidePanel);
-            Button password = Button("PasswordButton", settings.transform);
+            Transform screen = menus.m_SettingsMenu.m_Panel.transform;
+            Tab(settings, screen, "SRDSettingButton", settings.SelectSRDSettingsPanel);
+            Tab(settings, screen, "WMMSettingsButton", settings.SelectWMMSettingsPanel);
+            Tab(settings, screen, "LanguageSettingButton", settings.SelectLanguagePanel);
+            Tab(settings, screen, "OparationGuideSettingButton", settings.SelectOparationGuidePanel);
+            Button password = Button("PasswordButton", screen);
             password.onClick.AddListener(settings.EnableSetPasswordOrResetPasswordCanvas);
             Set(settings, "_passwordButtonText", Localized(Add<TextMeshProUGUI>("_passwordButtonText", password.transform)));
         }
 
-        static void Tab(SettingsPanelController settings, string field, UnityEngine.Events.UnityAction select)
+        static void Tab(SettingsPanelController settings, Transform screen, string field, UnityEngine.Events.UnityAction select)
         {
-            Button tab = Button(field, settings.transform);
+            Button tab = Button(field, screen);
             tab.onClick.AddListener(select);
             Set(settings, field, tab.gameObject);
         }
@@ -67,6 +70,24 @@ namespace Start
         static void WireSettings()
         {
             var settings = Find<SettingsPanelController>();
+            // The rest of the screen's controls and panels, which the placeholders put under the
+            // controller, join them; the key config, which holds no control and builds its rows
+            // from the start, stays with the controller.
+            Transform settingsScreen = Find<MenuController>().m_SettingsMenu.m_Panel.transform;
+            Transform keyConfig = ((BuildKeyConfigItem)Get(settings, "buildKeyConfig")).transform;
+            int kept = 0;
+            while (settings.transform.childCount > kept)
+            {
+                Transform child = settings.transform.GetChild(kept);
+                if (child == keyConfig)
+                {
+                    kept++;
+                }
+                else
+                {
+                    child.SetParent(settingsScreen, false);
+                }
+            }
             // In the order of the settings' language index (LocalSelector maps it to the locales).
             Options(settings, "languageDisplayLanguageDropdown", "English", "中文", "Français (Canada)", "日本語", "English (UK)", "Français (France)");
             Options(settings, "gamepadPresetDropdown", "1", "2");
@@ -100,8 +121,23 @@ namespace Start
             {
                 usageEnv.Find(mode + "/Toggle_Radio").GetComponent<Toggle>().group = group;
             }
-            Transform crosstalk = ((Menu)Get(sr2, "crosstalkMenu")).m_Panel.transform.Find("UI/BackgroundImage");
+            var crosstalkMenu = (Menu)Get(sr2, "crosstalkMenu");
+            Transform crosstalk = crosstalkMenu.m_Panel.transform.Find("UI/BackgroundImage");
             Localized(crosstalk.Find("V2_RegualarText").GetComponent<TextMeshProUGUI>());
+            // The toggle, the slider and OK one under the other, each linked explicitly: the code
+            // relinks the toggle and OK around the slider as the toggle turns it on or off, and
+            // Left and Right on the slider change its value. The value is the display's crosstalk
+            // level in whole steps, 0 while the correction is off (the code casts it to an int,
+            // shows it as one and saves it as one); the code gives no top, 10 is the scene's.
+            var crosstalkToggle = crosstalk.Find("TokyoV2_Toggle").GetComponent<Toggle>();
+            var crosstalkSlider = crosstalk.Find("V2_Slider").GetComponent<Slider>();
+            var crosstalkOk = crosstalk.Find("V2_ButtonRegular (1)").GetComponent<Button>();
+            crosstalkSlider.wholeNumbers = true;
+            crosstalkSlider.maxValue = 10f;
+            crosstalkToggle.navigation = new Navigation { mode = Navigation.Mode.Explicit };
+            crosstalkSlider.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = crosstalkToggle, selectOnDown = crosstalkOk };
+            crosstalkOk.navigation = new Navigation { mode = Navigation.Mode.Explicit };
+            FirstSelected(crosstalkMenu, crosstalkToggle);
             Transform realityCreation = ((Menu)Get(sr2, "realityCreationMenu")).m_Panel.transform.Find("UI/BackgroundImage");
             // The levels the display takes (0 to 2).
             realityCreation.Find("V2_Dropdown").GetComponent<TMP_Dropdown>().AddOptions(new List<string> { "0", "1", "2" });

@@ -152,9 +152,17 @@ namespace Start
             BuildSettings();
             FillAll();
             WireSettings();
+            // The legacy catalogue's path field is on its own object, hidden as the catalogue is.
+            var catalogue = Find<GameController>();
+            catalogue.modelPathInputField.transform.SetParent(catalogue.modelPathInputFieldGameObject.transform, false);
             foreach (MiniMenuController mini in Object.FindObjectsOfType<MiniMenuController>(true))
             {
                 var panel = (RectTransform)Get(mini, "m_panel");
+                // Its buttons are on its panel (the code counts them there), shown with it.
+                foreach (Button button in mini.GetComponentsInChildren<Button>(true))
+                {
+                    button.transform.SetParent(panel, false);
+                }
                 panel.gameObject.SetActive(false);
                 panel.gameObject.AddComponent<GridLayoutGroup>();
             }
@@ -237,6 +245,13 @@ namespace Start
             Transform animationRow = menus.m_SingleViewOptionsPanel.transform.Find("AnimationControlPanel");
             menus.textFader_tm_animPanel1 = animationRow.Find("Label").GetComponent<textFader_tm>();
             menus.textFader_tm_animPanel2 = animationRow.Find("Selected").GetComponent<textFader_tm>();
+            // The views and the options lists take their keys in code (the grid, the model, the
+            // rows): what they focus is no place for the keys to move to from the screens that
+            // open over them.
+            foreach (Menu view in new[] { menus.m_ExploreMenu, menus.m_SingleViewMenu, menus.m_ExploreOptionsMenu, menus.m_SingleViewOptionsMenu, menus.m_DemoPlayOptionsMenu })
+            {
+                view.m_FirstSelectedGameObject.GetComponent<Selectable>().navigation = new Navigation { mode = Navigation.Mode.None };
+            }
             var black = UiGo("BlackScreen", menus.transform, false);
             black.AddComponent<CanvasGroup>();
             Find<SingleViewScroll>().blackScreen = black;
@@ -278,7 +293,7 @@ namespace Start
             navigator.enabled = false;
 
             var manual = menus.m_ManualMenu.GetComponent<ManualController>();
-            var pdf = Add<Paroxe.PdfRenderer.PDFViewer>("PDFViewer", menus.m_ManualMenu.transform);
+            var pdf = Add<Paroxe.PdfRenderer.PDFViewer>("PDFViewer", menus.m_ManualMenu.m_Panel.transform);
             var pdfScroll = Add<ScrollRect>("ScrollView", pdf.transform);
             pdfScroll.content = (RectTransform)UiGo("Content", pdfScroll.transform).transform;
             pdfScroll.verticalScrollbar = Add<Scrollbar>("Scrollbar", pdfScroll.transform);
@@ -311,9 +326,10 @@ namespace Start
             Set(sr2, "realityCreationMenu", Sr2Menu((Menu)Get(menus, "srdRealityCreationMenu"),
                 "V2_Dropdown:Dropdown", "V2_ButtonRegular (1):Button"));
 
+            // Their buttons are on the settings screen, which opens them and which they return to.
             foreach (string field in new[] { "usageEnvButton", "crosstalkButton", "realityCreationButton" })
             {
-                Set(sr2, field, Button(field, sr2.transform));
+                Set(sr2, field, Button(field, menus.m_SettingsMenu.m_Panel.transform));
             }
 
             var diorama = Find<Diorama_EditUI>();

@@ -90,11 +90,14 @@ public class DemoTests
         Assert.True(IsOn("AutoSlideShow") && IsOn("Loop") && IsOn("Shuffle") && IsOn("KeepCameraPosition") && IsOn("PasswordLock"));
 
         // Reorder: take the first model past the second; delete mode (Options) marks it; F2 and
-        // Yes delete it; F2 ends the reorder, OK saves.
+        // Yes delete it (nothing throws while its dialog is open); F2 ends the reorder, OK saves.
+        int exceptions = 0;
+        Application.logMessageReceived += (text, trace, type) => exceptions += type == LogType.Exception ? 1 : 0;
         s.Type("click " + Settings + "ArrangeModelOrder/ReorderButton", "wait 60", "rightArrow", "wait 40",
             "enter", "wait 40", "rightArrow", "wait 40", "enter", "wait 40",
             "tab", "wait 40", "f2", "wait 40", "click MenuController/DemoReorderList/DeleteModelsDialog/YesButton", "wait 60",
             "f2", "wait 60", "click " + Settings + "OkButton", "wait 30");
+        Assert.Equal(0, exceptions);
 
         s.Restart();
         s.Type("wait 40");
@@ -122,8 +125,8 @@ public class DemoTests
         };
         // The security settings: neither moving nor changing models while locked; kept.
         s.Type("wait 40", "f1", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "enter", "wait 30",
-            "click SettingsPanelController/translateModelToggle", "click SettingsPanelController/slideshowControlToggle",
-            "click SettingsPanelController/settingsOkButton", "wait 10");
+            "click SettingsMenu/Panel/translateModelToggle", "click SettingsMenu/Panel/slideshowControlToggle",
+            "click SettingsMenu/Panel/settingsOkButton", "wait 10");
         s.Restart();
         DemoPlay play = Singleton<DemoPlay>.Instance;
         OpenDemoMode(s);
@@ -171,6 +174,9 @@ public class DemoTests
         s.Restart();
         OpenDemoMode(s);
 
+        // Nothing throws while the delete dialog hides the list (the mouse menu tests the tiles).
+        int exceptions = 0;
+        Application.logMessageReceived += (text, trace, type) => exceptions += type == LogType.Exception ? 1 : 0;
         string[] delete = { "downArrow", "wait 20", "click " + DemoMode + "Panel/DeleteButton", "wait 40" };
         s.Type(new[] { "click " + Tiles + "Set 1/Thumbnail" }.Concat(delete).Concat(new[] { "click " + DemoMode + "DeleteDemoSetsDialog/NoButton", "wait 40" }).ToArray());
         Assert.NotNull(SavedSet(s, "Set 1"));
@@ -180,6 +186,7 @@ public class DemoTests
             s.Type(new[] { "click " + Tiles + name + "/Thumbnail" }.Concat(delete).Concat(new[] { "click " + DemoMode + "DeleteDemoSetsDialog/YesButton", "wait 40" }).ToArray());
             Assert.Null(GameObject.Find(Tiles + name));
         }
+        Assert.Equal(0, exceptions);
 
         s.Restart();
         OpenDemoMode(s);

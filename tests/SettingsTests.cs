@@ -12,11 +12,15 @@ using Xunit;
 [Collection("Host")]
 public class SettingsTests
 {
-    const string S = "SettingsPanelController/";
+    const string S = "SettingsMenu/Panel/";
     const string Sr2 = "Panel/UI/BackgroundImage/";
 
-    // The global menu (F1), its fourth entry (settings); each move waits for the menu's animation.
-    static readonly string[] OpenSettings = { "f1", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "enter", "wait 30" };
+    // The global menu (F1), its fourth entry (settings): it opens on the entry chosen last, so to
+    // the last and one back; each move waits for the menu's animation.
+    static readonly string[] OpenSettings =
+    {
+        "f1", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "leftArrow", "wait 30", "enter", "wait 30",
+    };
 
     static string Click(string path) => "click " + S + path;
 
@@ -29,14 +33,14 @@ public class SettingsTests
     [Fact]
     public void SettingsAreKeptAcrossARestartAndCancelDiscards()
     {
-        string usage = "click MenuController/srdUsageEnvMenu/" + Sr2, crosstalk = "click MenuController/srdCrosstalkMenu/" + Sr2;
+        string usage = "click MenuController/srdUsageEnvMenu/" + Sr2;
         string reality = "click MenuController/srdRealityCreationMenu/" + Sr2;
         var s = new Session();
         s.Type("wait 40");
         s.Type(OpenSettings);
         s.Type(Click("languageDisplayLanguageDropdown"), Click("languageDisplayLanguageDropdown/Dropdown List/Item 3: 日本語"), Click("languageOkButton"), "wait 10");
-        Assert.Equal("パスコードを設定", Text(S + "PasswordButton/_passwordButtonText"));
         s.Type(OpenSettings);
+        Assert.Equal("パスコードを設定", Text(S + "PasswordButton/_passwordButtonText"));
         s.Type(Click("gamepadPresetDropdown"), Click("gamepadPresetDropdown/Dropdown List/Item 1: 2"), Click("keyboardPresetDropdown"),
             Click("keyboardPresetDropdown/Dropdown List/Item 2: 3"), Click("rotateYGamepadToggle"), Click("rotateXKeyboardToggle"), Click("controllerOkButton"), "wait 10");
         s.Type(OpenSettings);
@@ -45,16 +49,21 @@ public class SettingsTests
         s.Type(Click("SRDWMMtoggle"));
         Assert.Equal("有効", Text(S + "SRDWMMtxt"));
         s.Type(Click("WallMountModeOkButton"), "wait 10");
-        s.Type("click SRDSR2Settings/usageEnvButton", "wait 10", usage + "Exhibition Mode/Toggle_Radio", usage + "V2_ButtonRegular (1)", "wait 10");
-        s.Type("click SRDSR2Settings/crosstalkButton", "wait 10", crosstalk + "TokyoV2_Toggle", crosstalk + "V2_ButtonRegular (1)", "wait 10");
-        s.Type("click SRDSR2Settings/realityCreationButton", "wait 10", reality + "V2_Dropdown", reality + "V2_Dropdown/Dropdown List/Item 2: 2",
+        s.Type(OpenSettings);
+        s.Type(Click("usageEnvButton"), "wait 10", usage + "Exhibition Mode/Toggle_Radio", usage + "V2_ButtonRegular (1)", "wait 10");
+        // The crosstalk by keys: the toggle on, down to the slider, three steps right, down to OK.
+        s.Type(Click("crosstalkButton"), "wait 40", "enter", "wait 40", "downArrow", "wait 40", "rightArrow", "wait 10", "rightArrow", "wait 10",
+            "rightArrow", "wait 40", "downArrow", "wait 40", "enter", "wait 40");
+        s.Type(Click("realityCreationButton"), "wait 10", reality + "V2_Dropdown", reality + "V2_Dropdown/Dropdown List/Item 2: 2",
             reality + "V2_ButtonRegular (1)", "wait 10");
         s.Type(OpenSettings);
         s.Type(Click("rotateXGamepadToggle"), Click("keyboardPresetDropdown"), Click("keyboardPresetDropdown/Dropdown List/Item 0: 1"), Click("controllerCancelButton"), "wait 10");
+        s.Type(OpenSettings);
         Assert.Equal("オフ", Text(S + "rotateXGamepadText"));
 
         s.Restart();
         s.Type("wait 40");
+        s.Type(OpenSettings);
         Assert.Equal("日本語", Text(S + "languageDisplayLanguageDropdown/Label"));
         Assert.Equal("2", Text(S + "gamepadPresetDropdown/Label"));
         Assert.Equal("3", Text(S + "keyboardPresetDropdown/Label"));
@@ -63,13 +72,14 @@ public class SettingsTests
         Assert.Equal("オフ", Text(S + "rotateXGamepadText"));
         Assert.Equal("有効", Text(S + "SRDWMMtxt"));
         Assert.True(OperationsGuideManager.Instance.opGuideTogglestate);
-        s.Type(OpenSettings);
         s.Type(Click("OparationGuideSettingButton"));
         Assert.True(GameObject.Find(S + "OperationGuideControlToggle_always").GetComponent<Toggle>().isOn);
         Assert.False(GameObject.Find(S + "OperationGuideControlToggle_5sec").GetComponent<Toggle>().isOn);
         Assert.True(Under<Toggle>("srdUsageEnvMenu", "Exhibition Mode/Toggle_Radio").isOn);
         Assert.False(Under<Toggle>("srdUsageEnvMenu", "Creation Mode/Toggle_Radio").isOn);
         Assert.True(Under<Toggle>("srdCrosstalkMenu", "TokyoV2_Toggle").isOn);
+        Assert.Equal(3f, Under<Slider>("srdCrosstalkMenu", "V2_Slider").value);
+        Assert.Equal(3, Object.FindObjectOfType<SRD.Core.SRDManager>().XtalkAdjustParam);
         Assert.Equal(2, Under<TMP_Dropdown>("srdRealityCreationMenu", "V2_Dropdown").value);
         Assert.True(Object.FindObjectOfType<SRD.Core.SRDManager>().IsWallmountMode);
     }
@@ -97,8 +107,8 @@ public class SettingsTests
         s.Restart();
         s.Type("wait 40");
         Assert.Equal("1234", PlayerPrefs.GetString("CurrentPassword"));
-        Assert.Equal("Reset Passcode", Text(S + "PasswordButton/_passwordButtonText"));
         s.Type(OpenSettings);
+        Assert.Equal("Reset Passcode", Text(S + "PasswordButton/_passwordButtonText"));
         s.Type(Click("PasswordButton"), "wait 20", "enter", "wait 20");
         Assert.Equal("", PlayerPrefs.GetString("CurrentPassword"));
         Assert.Equal("Set Passcode", Text(S + "PasswordButton/_passwordButtonText"));
@@ -133,7 +143,7 @@ public class SettingsTests
         Assert.Equal(MenuCategory.DEMOPLAYOPTIONSMENU, MenuController.Instance.ActiveMenuCategory);
     }
 
-    static string[] Subtitles(string rows) => GameObject.Find(S + "KeyConfig/" + rows).GetComponentsInChildren<KeyConfigItemData>().Select(d => d._subtitleText.text).ToArray();
+    static string[] Subtitles(string rows) => GameObject.Find("SettingsPanelController/KeyConfig/" + rows).GetComponentsInChildren<KeyConfigItemData>().Select(d => d._subtitleText.text).ToArray();
 
     static string[] GuideItems() =>
         OperationsGuideManager.Instance.transform.Find("MenuItemPrefab/Panel").GetComponentsInChildren<TMP_Text>().Select(t => t.transform.parent.name + ":" + t.text).ToArray();
@@ -150,7 +160,9 @@ public class SettingsTests
         s.Type("f1", "wait 30", "connect switch", "rightShoulder", "wait 10", "f1", "wait 30");
         Assert.Equal(new[] { "Left stick", "Right stick", "B button", "A button" }, Subtitles("ControllerRows"));
         Assert.Equal(new[] { "SWITCH_B:Select", "Move:Move model", "SWITCH_A:Back" }, GuideItems());
-        s.Type("f1", "wait 30", "click " + S + "gamepadPresetDropdown", "click " + S + "gamepadPresetDropdown/Dropdown List/Item 1: 2", "wait 2");
+        s.Type("f1", "wait 30");
+        s.Type(OpenSettings);
+        s.Type("click " + S + "gamepadPresetDropdown", "click " + S + "gamepadPresetDropdown/Dropdown List/Item 1: 2", "wait 2");
         Assert.Equal(new[] { "Right stick", "Left stick", "B button", "A button" }, Subtitles("ControllerRows"));
     }
 

@@ -140,7 +140,8 @@ public class ThemeTests
         const string Background = Click + "TwoSurfaceMenu/Panel/";
         s.Type(OpenFirstModel);
         s.Type(LightingHome);
-        s.Type(Home + "ThemeList/Content/Custom 3", "wait 5", Home + "BackgroundSettingsButton", "wait 60");
+        s.Type(Home + "ThemeList/Content/Custom 3", "wait 5", Home + "BackgroundSettingsButton", "wait 60", "rightArrow", "wait 40");
+        Assert.Equal("FloorSelectButton", UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name);
         s.Type(Background + "WallSelectButton", "wait 60", Click + "WallSelectMenu/Panel/WallList/Content/WallAddPng", "wait 30");
         s.Type(Pick(pictures, "brick.png"));
         s.Type(Click + "WallSelectMenu/Panel/WallList/Content/brick.png 3", "wait 5", Click + "WallSelectMenu/Panel/OkButton", "wait 60");
