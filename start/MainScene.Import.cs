@@ -88,6 +88,9 @@ namespace Start
             Button cancel = Button("CancelButton", cancellable.transform);
             cancel.onClick.AddListener(cancel.gameObject.AddComponent<CancelLoading>().Cancel);
             Set(progress, "CancelButton", cancel);
+            // The loading canvas that Controls watches: the player's input is off while the bar is
+            // up, and the bar's Hide turns it back on.
+            Set(Find<Controls>(), "m_LoadingCanvas", progress.gameObject);
 
             // The notices: OK closes an unsupported or missing model's notice and goes back to the
             // grid; the same model twice has its own handler.

@@ -71,7 +71,7 @@ public class ImportTests
         Assert.NotNull(box.gameObject.transform.Find("box_Thumbnail"));
     }
 
-    // Job 5: cancel during a large import hides the bar, shows the toast and adds nothing; a later import still works.
+    // Job 5: cancel during a large import hides the bar, shows the toast and adds nothing, also after a quit soon after it; a later import still works, and a late Cancel keeps it.
     [Fact]
     public void CancelledImportAddsNothingAndTheNextImportWorks()
     {
@@ -101,14 +101,21 @@ public class ImportTests
         Transform bar = menus.progressBar.transform;
         Assert.True(bar.Find("LoadingCanvasWithCancelButton").gameObject.activeInHierarchy);
 
-        session.Type("click MenuController/ModelLoadingProgress/LoadingCanvasWithCancelButton/CancelButton", "wait 200");
+        session.Type("click MenuController/ModelLoadingProgress/LoadingCanvasWithCancelButton/CancelButton", "wait 70");
         Assert.False(bar.gameObject.activeSelf);
         Assert.True(menus.loadingCancelledToastMessage.activeSelf);
         Assert.Null(OnGrid("big"));
+        // A quit soon after the cancel, while the cancelled load runs on.
+        session.Restart();
         Assert.DoesNotContain("big", Saved(session));
 
-        Import(session, WriteBox(), "Item 0: Human & Characters", false);
+        session.Type("wait 40");
+        Import(session, WriteBox(), "Item 0: Human & Characters");
         Assert.NotNull(OnGrid("box"));
+        // Cancel, still up while the thumbnail is made, keeps a model whose load is done.
+        session.Type("click MenuController/ModelLoadingProgress/LoadingCanvasWithCancelButton/CancelButton", "wait 100");
+        Assert.NotNull(OnGrid("box"));
+        Assert.True(File.Exists(Path.Combine(session.PersistentPath, "ThumbnailScreenshots", "box.jpg")));
     }
 
     // A file that is no model shows the unsupported notice, which OK closes back to the grid; nothing is kept.

@@ -86,6 +86,10 @@ public abstract class ModelSceneHandler : MonoBehaviour
 
     private void UpdateProgress()
     {
+        // A cancelled load's threads run on (Thread.Abort is not supported on .NET) and report no
+        // more, as an aborted thread would not.
+        if (mIsLoadingCancelled) return;
+
         // Each side reports up to 4 (AfterModelLoaded and AfterAnimationsLoaded both finish at 4),
         // so dividing the sum by 8 maps two finished loads to 1.0. For example, model 3.5 plus
         // animation 0 gives 0.4375.
@@ -127,6 +131,8 @@ public abstract class ModelSceneHandler : MonoBehaviour
         OnModelLoadingProcessStartedEvent?.Invoke();
 
         mPacket = packet;
+        // A cancel pressed while no load was running does not carry over to this one.
+        CancelLoadingProcedure = false;
 
         Singleton<MenuController>.Instance.ShowModelProgressBar();
 
@@ -221,9 +227,9 @@ public abstract class ModelSceneHandler : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        // The flag is static and shared by all handlers. The first one whose Update sees it lets
-        // its own threads run out, drops their result and clears it.
-        if (CancelLoadingProcedure)
+        // The flag is static and shared by all handlers. The first one whose Update sees it while
+        // its own threads are running lets them run out, drops their result and clears it.
+        if (CancelLoadingProcedure && mModelLoadingThread != null)
         {
             Thread.Sleep(100);
             Thread.Sleep(100);
