@@ -105,7 +105,9 @@ public class ViewerJobsTests
         Assert.Equal(MenuCategory.ADJUSTORIENTATION, MenuController.Instance.ActiveMenuCategory);
         var forward = GameObject.Find(panel + "ForwardAxisDropdown").GetComponent<TMPro.TMP_Dropdown>();
         Assert.Equal(4, forward.options.Count);
-        forward.value = 2;
+        // By keys: down to the forward axis, its list opened, down two items to +X and picked.
+        s.Type("downArrow", "wait 20", "downArrow", "wait 20", "downArrow", "wait 20", "downArrow", "wait 20", "downArrow", "wait 40", "enter", "wait 40", "downArrow", "wait 20", "downArrow", "wait 20", "enter", "wait 40");
+        Assert.Equal(2, forward.value);
         Assert.Equal(AxisOrientation.POSITIVE_X_FORWARD, ModelOrientationController.Instance.ForwardAxis);
         s.Type("click " + panel + "RotateXButton", "click " + panel + "PreviewButton", "wait 30");
         Assert.Equal(MenuCategory.ADJUSTORIENTATION_PREVIEW, MenuController.Instance.ActiveMenuCategory);
@@ -131,8 +133,11 @@ public class ViewerJobsTests
         Assert.True(Quaternion.Angle(rotation, Model.rotation) < 0.01f);
         Assert.Equal(scale.x, Model.localScale.x, 4);
         s.Type(Row(2));
+        Assert.Equal("+X Forward", GameObject.Find(panel + "ForwardAxisDropdown/Label").GetComponent<TMPro.TMP_Text>().text);
         s.Type("click " + panel + "ApplyButton", "wait 30");
         Assert.True(Quaternion.Angle(rotation, Model.rotation) < 0.01f);
+        s.Type("escape", "wait 100", "rightArrow", "wait 20", "enter", "wait 60"); // a model with no saved axes
+        Assert.Equal(AxisOrientation.POSITIVE_Z_FORWARD, ModelOrientationController.Instance.ForwardAxis);
         NoExceptions();
     }
 
@@ -240,6 +245,7 @@ public class ViewerJobsTests
         s.Type("click " + panel + "SeekButton", "wait 2");
         GameObject.Find(panel + "SeekBar/SeekSlider").GetComponent<Slider>().value = 0.5f;
         Assert.Equal(0.5f, data.AnimationComponent["Turn"].normalizedTime, 3);
+        Assert.Equal(0.5f, data.GetCurrentPointTimeSeconds(), 3); // the clip's 1 s, not its 1000 ticks
         s.Type("click " + panel + "SeekButton", "click " + panel + "RepeatButton", "click " + panel + "SpeedButton", "click " + panel + "AdjustButton", "wait 2");
         GameObject.Find(panel + "AdjustSeekBarPanel/DoubleSlider/StartSlider").GetComponent<Slider>().value = 0.3f;
         s.Type("click " + panel + "SaveAsDefaultButton", "wait 2");
