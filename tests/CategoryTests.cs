@@ -38,9 +38,10 @@ public class CategoryTests
 
     // Single view of the highlighted model, its options, "Tag Select", by keys the category list opened
     // on the model's category and moved down the given number of items, picked, down to OK, back to the grid.
+    // Keys wait for the loading bar of a model that single view loads to be gone (input is off while it is up).
     static string[] EditTag(int down)
     {
-        var lines = new List<string> { "enter", "wait 120", "tab", "wait 40" };
+        var lines = new List<string> { "enter", "wait 160", "tab", "wait 40" };
         for (int i = 0; i < 6; i++)
         {
             lines.Add("downArrow");
