@@ -53,6 +53,12 @@ namespace Start
             Tab(settings, screen, "WMMSettingsButton", settings.SelectWMMSettingsPanel);
             Tab(settings, screen, "LanguageSettingButton", settings.SelectLanguagePanel);
             Tab(settings, screen, "OparationGuideSettingButton", settings.SelectOparationGuidePanel);
+            // The Security and Controls tabs, and the Controls tab's gamepad and keyboard tabs, which
+            // the code keeps no field for: buttons that show their panels.
+            Button("SecuritySettingButton", screen).onClick.AddListener(settings.SelectSecurityPanel);
+            Button("ControlsSettingButton", screen).onClick.AddListener(settings.SelectControlsPanel);
+            Button("DpadButton", screen).onClick.AddListener(settings.SelectDpadPanel);
+            Button("KeyboardButton", screen).onClick.AddListener(settings.SelectKeyboardPanel);
             Button password = Button("PasswordButton", screen);
             password.onClick.AddListener(settings.EnableSetPasswordOrResetPasswordCanvas);
             Set(settings, "_passwordButtonText", Localized(Add<TextMeshProUGUI>("_passwordButtonText", password.transform)));
@@ -88,6 +94,38 @@ namespace Start
                     child.SetParent(settingsScreen, false);
                 }
             }
+            // The tabs in a column on the left, Language last, in the slot below the operation guide's
+            // that SR1 moves it to once the wall-mount and display tabs are hidden; the screen opens
+            // on the first. Each tab's controls on the panel its Select method shows, one under the
+            // other right of the tabs (a label beside its control), OK with Cancel beside it below:
+            // automatic navigation then moves along the tabs, right into the open tab and back left.
+            string[] tabs = { "SecuritySettingButton", "ControlsSettingButton", "OparationGuideSettingButton", "WMMSettingsButton", "SRDSettingButton", "LanguageSettingButton" };
+            for (int i = 0; i < tabs.Length; i++)
+            {
+                Put(settingsScreen.Find(tabs[i]), settingsScreen, -1400f, 500f - 150f * i);
+            }
+            FirstSelected(Find<MenuController>().m_SettingsMenu, settingsScreen.Find(tabs[0]).GetComponent<Button>());
+            Lay(settings, "SecurityPanel", 0, "translateModelToggle translateModelText", "slideshowControlToggle slideshowControlText");
+            Put(settingsScreen.Find("PasswordButton"), Member(settings, "SecurityPanel"), -600f, 200f);
+            Lay(settings, "SecurityPanel", 3, "settingsOkButton settingsCancelButton");
+            Put(settingsScreen.Find("DpadButton"), Member(settings, "ControlsPanel"), -600f, 500f);
+            Put(settingsScreen.Find("KeyboardButton"), Member(settings, "ControlsPanel"), -600f, 350f);
+            Put(Member(settings, "DpadPanel"), Member(settings, "ControlsPanel"), 0f, 0f);
+            Put(Member(settings, "KeyboardPanel"), Member(settings, "ControlsPanel"), 0f, 0f);
+            Lay(settings, "DpadPanel", 2, "rotateYGamepadToggle rotateYGamepadText", "rotateXGamepadToggle rotateXGamepadText", "gamepadPresetDropdown");
+            Lay(settings, "KeyboardPanel", 2, "rotateYKeyboardToggle rotateYKeyboardText", "rotateXKeyboardToggle rotateXKeyboardText", "keyboardPresetDropdown");
+            Lay(settings, "ControlsPanel", 5, "controllerOkButton controllerCancelButton");
+            Lay(settings, "OparationGuideSettingPanel", 0, "OperationGuideControlToggle_5sec", "OperationGuideControlToggle_always", "OparationGuideOkButton OparationGuideCancelButton");
+            Lay(settings, "WallMountModeSettingPanel", 0, "SRDWMMtoggle SRDWMMtxt", "WallMountModeOkButton WallMountModeCancelButton");
+            Lay(settings, "LanguagePanel", 0, "languageDisplayLanguageDropdown", "languageOkButton languageCancelButton");
+            var sr2 = Find<SRDSR2Settings>();
+            string[] displayButtons = { "usageEnvButton", "crosstalkButton", "realityCreationButton" };
+            for (int i = 0; i < displayButtons.Length; i++)
+            {
+                Put(Member(sr2, displayButtons[i]), Member(settings, "SRDSettingPanel"), -600f, 500f - 150f * i);
+            }
+            Lay(settings, "SRDSettingPanel", 3, "srdOkButton srdCancelButton");
+
             // In the order of the settings' language index (LocalSelector maps it to the locales).
             Options(settings, "languageDisplayLanguageDropdown", "English", "中文", "Français (Canada)", "日本語", "English (UK)", "Français (France)");
             Options(settings, "gamepadPresetDropdown", "1", "2");
@@ -114,13 +152,31 @@ namespace Start
                 }
             }
 
-            var sr2 = Find<SRDSR2Settings>();
-            Transform usageEnv = ((Menu)Get(sr2, "usageEnvMenu")).m_Panel.transform.Find("UI/BackgroundImage");
+            var usageEnvMenu = (Menu)Get(sr2, "usageEnvMenu");
+            Transform usageEnv = usageEnvMenu.m_Panel.transform.Find("UI/BackgroundImage");
             var group = usageEnv.gameObject.AddComponent<ToggleGroup>();
-            foreach (string mode in new[] { "Creation Mode", "Exhibition Mode", "Viewer Switching Mode" })
+            string[] modes = { "Creation Mode", "Exhibition Mode", "Viewer Switching Mode" };
+            var modeToggles = new Toggle[modes.Length];
+            for (int i = 0; i < modes.Length; i++)
             {
-                usageEnv.Find(mode + "/Toggle_Radio").GetComponent<Toggle>().group = group;
+                Put(usageEnv.Find(modes[i]), usageEnv, 0f, 300f - 150f * i);
+                modeToggles[i] = usageEnv.Find(modes[i] + "/Toggle_Radio").GetComponent<Toggle>();
+                modeToggles[i].group = group;
             }
+            // The three modes one under the other, the viewer-switching button and OK side by side
+            // below, linked explicitly: the code links the last mode down to the button or OK and
+            // OK left to the button as that mode turns the button on or off. The menu opens on the
+            // first mode.
+            var viewerSwitching = usageEnv.Find("V2_ButtonLong").GetComponent<Button>();
+            var usageEnvOk = usageEnv.Find("V2_ButtonRegular (1)").GetComponent<Button>();
+            Put(viewerSwitching.transform, usageEnv, -200f, -150f);
+            Put(usageEnvOk.transform, usageEnv, 200f, -150f);
+            modeToggles[0].navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnDown = modeToggles[1] };
+            modeToggles[1].navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = modeToggles[0], selectOnDown = modeToggles[2] };
+            modeToggles[2].navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = modeToggles[1] };
+            viewerSwitching.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = modeToggles[2], selectOnRight = usageEnvOk };
+            usageEnvOk.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = modeToggles[2] };
+            FirstSelected(usageEnvMenu, modeToggles[0]);
             var crosstalkMenu = (Menu)Get(sr2, "crosstalkMenu");
             Transform crosstalk = crosstalkMenu.m_Panel.transform.Find("UI/BackgroundImage");
             Localized(crosstalk.Find("V2_RegualarText").GetComponent<TextMeshProUGUI>());
@@ -138,9 +194,14 @@ namespace Start
             crosstalkSlider.navigation = new Navigation { mode = Navigation.Mode.Explicit, selectOnUp = crosstalkToggle, selectOnDown = crosstalkOk };
             crosstalkOk.navigation = new Navigation { mode = Navigation.Mode.Explicit };
             FirstSelected(crosstalkMenu, crosstalkToggle);
-            Transform realityCreation = ((Menu)Get(sr2, "realityCreationMenu")).m_Panel.transform.Find("UI/BackgroundImage");
-            // The levels the display takes (0 to 2).
-            realityCreation.Find("V2_Dropdown").GetComponent<TMP_Dropdown>().AddOptions(new List<string> { "0", "1", "2" });
+            var realityCreationMenu = (Menu)Get(sr2, "realityCreationMenu");
+            Transform realityCreation = realityCreationMenu.m_Panel.transform.Find("UI/BackgroundImage");
+            // The levels the display takes (0 to 2), above OK; the menu opens on them.
+            var realityCreationDropdown = realityCreation.Find("V2_Dropdown").GetComponent<TMP_Dropdown>();
+            realityCreationDropdown.AddOptions(new List<string> { "0", "1", "2" });
+            Put(realityCreationDropdown.transform, realityCreation, 0f, 150f);
+            Put(realityCreation.Find("V2_ButtonRegular (1)"), realityCreation, 0f, 0f);
+            FirstSelected(realityCreationMenu, realityCreationDropdown);
 
             // The manual's languages: one on at a time.
             var manual = Find<ManualController>();
@@ -151,6 +212,32 @@ namespace Start
             }
 
             ((GameObject)Get(Find<DebugLogExporter>(), "fpsObject")).AddComponent<FrameCounter>();
+        }
+
+        // The named members of a panel, a row each from the given row on (a row's members side by
+        // side).
+        static void Lay(object owner, string panel, int row, params string[] rows)
+        {
+            for (int i = 0; i < rows.Length; i++)
+            {
+                string[] members = rows[i].Split(' ');
+                for (int j = 0; j < members.Length; j++)
+                {
+                    Put(Member(owner, members[j]), Member(owner, panel), -600f + 400f * j, 500f - 150f * (row + i));
+                }
+            }
+        }
+
+        static Transform Member(object owner, string field)
+        {
+            object value = Get(owner, field);
+            return value is GameObject go ? go.transform : ((Component)value).transform;
+        }
+
+        static void Put(Transform t, Transform parent, float x, float y)
+        {
+            t.SetParent(parent, false);
+            t.localPosition = new Vector3(x, y, 0f);
         }
 
         static void Options(SettingsPanelController settings, string field, params string[] options)

@@ -245,10 +245,10 @@ namespace Start
             Transform animationRow = menus.m_SingleViewOptionsPanel.transform.Find("AnimationControlPanel");
             menus.textFader_tm_animPanel1 = animationRow.Find("Label").GetComponent<textFader_tm>();
             menus.textFader_tm_animPanel2 = animationRow.Find("Selected").GetComponent<textFader_tm>();
-            // The views and the options lists take their keys in code (the grid, the model, the
-            // rows): what they focus is no place for the keys to move to from the screens that
-            // open over them.
-            foreach (Menu view in new[] { menus.m_ExploreMenu, menus.m_SingleViewMenu, menus.m_ExploreOptionsMenu, menus.m_SingleViewOptionsMenu, menus.m_DemoPlayOptionsMenu })
+            // The views, the options lists and the global menu take their keys in code (the grid,
+            // the model, the rows, the entries): what they focus is no place for the keys to move
+            // to from the screens that open over them.
+            foreach (Menu view in new[] { menus.m_ExploreMenu, menus.m_SingleViewMenu, menus.m_ExploreOptionsMenu, menus.m_SingleViewOptionsMenu, menus.m_DemoPlayOptionsMenu, menus.m_GlobalMenu })
             {
                 view.m_FirstSelectedGameObject.GetComponent<Selectable>().navigation = new Navigation { mode = Navigation.Mode.None };
             }

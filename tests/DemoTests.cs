@@ -128,8 +128,8 @@ public class DemoTests
         };
         // The security settings: neither moving nor changing models while locked; kept.
         s.Type("wait 40", "f1", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "enter", "wait 30",
-            "click SettingsMenu/Panel/translateModelToggle", "click SettingsMenu/Panel/slideshowControlToggle",
-            "click SettingsMenu/Panel/settingsOkButton", "wait 10");
+            "click SettingsMenu/Panel/SecurityPanel/translateModelToggle", "click SettingsMenu/Panel/SecurityPanel/slideshowControlToggle",
+            "click SettingsMenu/Panel/SecurityPanel/settingsOkButton", "wait 10");
         s.Restart();
         DemoPlay play = Singleton<DemoPlay>.Instance;
         OpenDemoMode(s);

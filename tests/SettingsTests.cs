@@ -24,6 +24,9 @@ public class SettingsTests
 
     static string Click(string path) => "click " + S + path;
 
+    // Keys as a player presses them, each given time for the menus to follow.
+    static string[] Keys(params string[] keys) => keys.SelectMany(key => new[] { key, "wait 40" }).ToArray();
+
     static string Text(string path) => GameObject.Find(path).GetComponent<TMP_Text>().text;
 
     static T Under<T>(string menu, string path) => MenuController.Instance.transform.Find(menu + "/" + Sr2 + path).GetComponent<T>();
@@ -33,48 +36,60 @@ public class SettingsTests
     [Fact]
     public void SettingsAreKeptAcrossARestartAndCancelDiscards()
     {
-        string usage = "click MenuController/srdUsageEnvMenu/" + Sr2;
         string reality = "click MenuController/srdRealityCreationMenu/" + Sr2;
         var s = new Session();
         s.Type("wait 40");
         s.Type(OpenSettings);
-        s.Type(Click("languageDisplayLanguageDropdown"), Click("languageDisplayLanguageDropdown/Dropdown List/Item 3: 日本語"), Click("languageOkButton"), "wait 10");
+        // The language by keys: down the tabs to the last (Language), open it, right into it (OK),
+        // up to the list, open it, down to the fourth, pick it, down to OK.
+        s.Type(Keys("downArrow", "downArrow", "downArrow", "downArrow", "downArrow", "enter", "rightArrow", "upArrow", "enter", "downArrow", "downArrow", "downArrow", "enter", "downArrow", "enter"));
         s.Type(OpenSettings);
-        Assert.Equal("パスコードを設定", Text(S + "PasswordButton/_passwordButtonText"));
-        s.Type(Click("gamepadPresetDropdown"), Click("gamepadPresetDropdown/Dropdown List/Item 1: 2"), Click("keyboardPresetDropdown"),
-            Click("keyboardPresetDropdown/Dropdown List/Item 2: 3"), Click("rotateYGamepadToggle"), Click("rotateXKeyboardToggle"), Click("controllerOkButton"), "wait 10");
+        s.Type(Click("SecuritySettingButton"));
+        Assert.Equal("パスコードを設定", Text(S + "SecurityPanel/PasswordButton/_passwordButtonText"));
+        s.Type(Click("ControlsSettingButton"), Click("ControlsPanel/DpadPanel/gamepadPresetDropdown"), Click("ControlsPanel/DpadPanel/gamepadPresetDropdown/Dropdown List/Item 1: 2"),
+            Click("ControlsPanel/DpadPanel/rotateYGamepadToggle"), Click("ControlsPanel/KeyboardButton"), Click("ControlsPanel/KeyboardPanel/keyboardPresetDropdown"),
+            Click("ControlsPanel/KeyboardPanel/keyboardPresetDropdown/Dropdown List/Item 2: 3"), Click("ControlsPanel/KeyboardPanel/rotateXKeyboardToggle"), Click("ControlsPanel/controllerOkButton"), "wait 10");
         s.Type(OpenSettings);
-        s.Type(Click("OparationGuideSettingButton"), Click("OperationGuideControlToggle_always"), Click("OparationGuideOkButton"), "wait 10");
+        s.Type(Click("OparationGuideSettingButton"), Click("OparationGuideSettingPanel/OperationGuideControlToggle_always"), Click("OparationGuideSettingPanel/OparationGuideOkButton"), "wait 10");
         s.Type(OpenSettings);
-        s.Type(Click("SRDWMMtoggle"));
-        Assert.Equal("有効", Text(S + "SRDWMMtxt"));
-        s.Type(Click("WallMountModeOkButton"), "wait 10");
+        s.Type(Click("WMMSettingsButton"), Click("WallMountModeSettingPanel/SRDWMMtoggle"));
+        Assert.Equal("有効", Text(S + "WallMountModeSettingPanel/SRDWMMtxt"));
+        s.Type(Click("WallMountModeSettingPanel/WallMountModeOkButton"), "wait 10");
         s.Type(OpenSettings);
-        s.Type(Click("usageEnvButton"), "wait 10", usage + "Exhibition Mode/Toggle_Radio", usage + "V2_ButtonRegular (1)", "wait 10");
+        // The usage environment by keys: down from the first mode to the second, on, down past the
+        // third to OK.
+        s.Type(Click("SRDSettingButton"), Click("SRDSettingPanel/usageEnvButton"), "wait 40");
+        s.Type(Keys("downArrow", "enter", "downArrow", "downArrow", "enter"));
         // The crosstalk by keys: the toggle on, down to the slider, three steps right, down to OK.
-        s.Type(Click("crosstalkButton"), "wait 40", "enter", "wait 40", "downArrow", "wait 40", "rightArrow", "wait 10", "rightArrow", "wait 10",
+        s.Type(Click("SRDSettingPanel/crosstalkButton"), "wait 40", "enter", "wait 40", "downArrow", "wait 40", "rightArrow", "wait 10", "rightArrow", "wait 10",
             "rightArrow", "wait 40", "downArrow", "wait 40", "enter", "wait 40");
-        s.Type(Click("realityCreationButton"), "wait 10", reality + "V2_Dropdown", reality + "V2_Dropdown/Dropdown List/Item 2: 2",
+        s.Type(Click("SRDSettingPanel/realityCreationButton"), "wait 10", reality + "V2_Dropdown", reality + "V2_Dropdown/Dropdown List/Item 2: 2",
             reality + "V2_ButtonRegular (1)", "wait 10");
         s.Type(OpenSettings);
-        s.Type(Click("rotateXGamepadToggle"), Click("keyboardPresetDropdown"), Click("keyboardPresetDropdown/Dropdown List/Item 0: 1"), Click("controllerCancelButton"), "wait 10");
+        s.Type(Click("ControlsSettingButton"), Click("ControlsPanel/DpadPanel/rotateXGamepadToggle"), Click("ControlsPanel/KeyboardButton"), Click("ControlsPanel/KeyboardPanel/keyboardPresetDropdown"),
+            Click("ControlsPanel/KeyboardPanel/keyboardPresetDropdown/Dropdown List/Item 0: 1"), Click("ControlsPanel/controllerCancelButton"), "wait 10");
         s.Type(OpenSettings);
-        Assert.Equal("オフ", Text(S + "rotateXGamepadText"));
+        s.Type(Click("ControlsSettingButton"));
+        Assert.Equal("オフ", Text(S + "ControlsPanel/DpadPanel/rotateXGamepadText"));
 
         s.Restart();
         s.Type("wait 40");
         s.Type(OpenSettings);
-        Assert.Equal("日本語", Text(S + "languageDisplayLanguageDropdown/Label"));
-        Assert.Equal("2", Text(S + "gamepadPresetDropdown/Label"));
-        Assert.Equal("3", Text(S + "keyboardPresetDropdown/Label"));
-        Assert.Equal("オン", Text(S + "rotateYGamepadText"));
-        Assert.Equal("オン", Text(S + "rotateXKeyboardText"));
-        Assert.Equal("オフ", Text(S + "rotateXGamepadText"));
-        Assert.Equal("有効", Text(S + "SRDWMMtxt"));
+        s.Type(Click("LanguageSettingButton"));
+        Assert.Equal("日本語", Text(S + "LanguagePanel/languageDisplayLanguageDropdown/Label"));
+        s.Type(Click("ControlsSettingButton"));
+        Assert.Equal("2", Text(S + "ControlsPanel/DpadPanel/gamepadPresetDropdown/Label"));
+        Assert.Equal("オン", Text(S + "ControlsPanel/DpadPanel/rotateYGamepadText"));
+        Assert.Equal("オフ", Text(S + "ControlsPanel/DpadPanel/rotateXGamepadText"));
+        s.Type(Click("ControlsPanel/KeyboardButton"));
+        Assert.Equal("3", Text(S + "ControlsPanel/KeyboardPanel/keyboardPresetDropdown/Label"));
+        Assert.Equal("オン", Text(S + "ControlsPanel/KeyboardPanel/rotateXKeyboardText"));
+        s.Type(Click("WMMSettingsButton"));
+        Assert.Equal("有効", Text(S + "WallMountModeSettingPanel/SRDWMMtxt"));
         Assert.True(OperationsGuideManager.Instance.opGuideTogglestate);
         s.Type(Click("OparationGuideSettingButton"));
-        Assert.True(GameObject.Find(S + "OperationGuideControlToggle_always").GetComponent<Toggle>().isOn);
-        Assert.False(GameObject.Find(S + "OperationGuideControlToggle_5sec").GetComponent<Toggle>().isOn);
+        Assert.True(GameObject.Find(S + "OparationGuideSettingPanel/OperationGuideControlToggle_always").GetComponent<Toggle>().isOn);
+        Assert.False(GameObject.Find(S + "OparationGuideSettingPanel/OperationGuideControlToggle_5sec").GetComponent<Toggle>().isOn);
         Assert.True(Under<Toggle>("srdUsageEnvMenu", "Exhibition Mode/Toggle_Radio").isOn);
         Assert.False(Under<Toggle>("srdUsageEnvMenu", "Creation Mode/Toggle_Radio").isOn);
         Assert.True(Under<Toggle>("srdCrosstalkMenu", "TokyoV2_Toggle").isOn);
@@ -94,7 +109,8 @@ public class SettingsTests
         var s = new Session();
         s.Type("wait 40");
         s.Type(OpenSettings);
-        s.Type(Click("PasswordButton"), "wait 20");
+        // The passcode button by keys: the first tab (Security) open, right into it, down twice.
+        s.Type(Keys("enter", "rightArrow", "downArrow", "downArrow", "enter"));
         s.Type(Digits1234);
         s.Type("enter", "wait 20", "digit1", "digit2", "digit3", "digit5", "enter", "wait 3");
         Assert.True(KeylockController.Instance.pwDoNotMatch_Text.activeSelf);
@@ -102,18 +118,18 @@ public class SettingsTests
         Assert.Equal(MenuCategory.RETYPENEWPASSWORDMENU, MenuController.Instance.ActiveMenuCategory);
         s.Type(Digits1234);
         s.Type("enter", "wait 30");
-        Assert.Equal("Reset Passcode", Text(S + "PasswordButton/_passwordButtonText"));
+        Assert.Equal("Reset Passcode", Text(S + "SecurityPanel/PasswordButton/_passwordButtonText"));
 
         s.Restart();
         s.Type("wait 40");
         Assert.Equal("1234", PlayerPrefs.GetString("CurrentPassword"));
         s.Type(OpenSettings);
-        Assert.Equal("Reset Passcode", Text(S + "PasswordButton/_passwordButtonText"));
-        s.Type(Click("PasswordButton"), "wait 20", "enter", "wait 20");
+        Assert.Equal("Reset Passcode", Text(S + "SecurityPanel/PasswordButton/_passwordButtonText"));
+        s.Type(Click("SecurityPanel/PasswordButton"), "wait 20", "enter", "wait 20");
         Assert.Equal("", PlayerPrefs.GetString("CurrentPassword"));
-        Assert.Equal("Set Passcode", Text(S + "PasswordButton/_passwordButtonText"));
-        s.Type(OpenSettings);
-        s.Type(Click("PasswordButton"), "wait 20", "digit5", "digit6", "digit7", "digit8", "enter", "wait 20", "digit5", "digit6", "digit7", "digit8", "enter", "wait 30");
+        Assert.Equal("Set Passcode", Text(S + "SecurityPanel/PasswordButton/_passwordButtonText"));
+        // The delete returns to the settings screen, open on its first tab.
+        s.Type(Click("SecurityPanel/PasswordButton"), "wait 20", "digit5", "digit6", "digit7", "digit8", "enter", "wait 20", "digit5", "digit6", "digit7", "digit8", "enter", "wait 30");
         Assert.Equal("5678", SettingsPanelController.settings.security.password);
     }
 
@@ -125,7 +141,7 @@ public class SettingsTests
         var s = new Session();
         s.Type("wait 40");
         s.Type(OpenSettings);
-        s.Type(Click("PasswordButton"), "wait 20");
+        s.Type(Click("SecurityPanel/PasswordButton"), "wait 20");
         s.Type(Digits1234);
         s.Type("enter", "wait 20");
         s.Type(Digits1234);
@@ -162,7 +178,7 @@ public class SettingsTests
         Assert.Equal(new[] { "SWITCH_B:Select", "Move:Move model", "SWITCH_A:Back" }, GuideItems());
         s.Type("f1", "wait 30");
         s.Type(OpenSettings);
-        s.Type("click " + S + "gamepadPresetDropdown", "click " + S + "gamepadPresetDropdown/Dropdown List/Item 1: 2", "wait 2");
+        s.Type(Click("ControlsSettingButton"), Click("ControlsPanel/DpadPanel/gamepadPresetDropdown"), Click("ControlsPanel/DpadPanel/gamepadPresetDropdown/Dropdown List/Item 1: 2"), "wait 2");
         Assert.Equal(new[] { "Right stick", "Left stick", "B button", "A button" }, Subtitles("ControllerRows"));
     }
 
