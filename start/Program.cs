@@ -12,7 +12,10 @@ namespace Start
         {
             MainScene.Load();
             ConsoleDevices.Attach(new AfterFirstFrame(Console.In));
-            return Host.Run();
+            // The player's process ends at quit, as Unity's does, without waiting for the threads
+            // that a model load has left running.
+            Environment.Exit(Host.Run());
+            return 0;
         }
 
         // The first frame is drawn before anything typed is read, as a window opens before it
