@@ -55,10 +55,7 @@ namespace Start
             menus.m_FileBrowserMenu.m_CloseOnChildActivation = true;
             module.m_FileImportSelectCategoryMenu = categoryMenu;
             Transform panel = categoryMenu.m_Panel.transform;
-            var dropdown = Add<TMP_Dropdown>("CategoryDropdown", panel);
-            dropdown.template = (RectTransform)UiGo("Template", dropdown.transform, false).transform;
-            Set(dropdown.template.gameObject.AddComponent<DropdownNavigator>(), "m_menu", categoryMenu);
-            dropdown.captionText = Add<TextMeshProUGUI>("Label", dropdown.transform);
+            var dropdown = Dropdown("CategoryDropdown", panel, categoryMenu);
             var names = new List<string>();
             for (int bit = 0; (Category)(1 << bit) <= Category.SCANNED; bit++)
             {
