@@ -254,6 +254,7 @@ public class ViewerJobsTests
         s.Type("escape", "wait 30", "escape", "wait 60");
 
         s.Restart();
+        s.Type("wait 40", "enter", "wait 200", "escape", "wait 100"); // a static sample first: its tuple must not take the glTF's defaults
         OpenImported(s, true);
         data = ModelAnimationController.Instance.Data;
         Assert.Equal((false, 1.5f, 0.3f), (data.Repeat, data.Speed, data.GetStartPoint()));
@@ -261,6 +262,12 @@ public class ViewerJobsTests
         float before = state.normalizedTime;
         s.Type("wait 6");
         Assert.Equal(8 * Time.deltaTime * 1.5f / state.length, state.normalizedTime - before, 2);
+        s.Type(Row(4));
+        s.Type("click " + panel + "SeekButton", "wait 2"); // opened on the stopped clip, the bar shows its times; a seek moves them
+        var current = GameObject.Find(panel + "SeekBar/CurrentTime").GetComponent<TMPro.TMP_Text>();
+        Assert.Equal("00:00:01", current.text);
+        GameObject.Find(panel + "SeekBar/SeekSlider").GetComponent<Slider>().value = 0.5f;
+        Assert.Equal("00:00:00", current.text);
         NoExceptions();
     }
 }

@@ -108,6 +108,7 @@ public class AnimationControlPanel : Singleton<AnimationControlPanel>
         // UpdateSeekBar and OnPlayPolled both listen to the play poll, so every poll tick
         // refreshes the bar and the pause sprite.
         ModelAnimationController.OnPlayPolledEvent += UpdateSeekBar;
+        ModelAnimationController.OnCurrentPointChangeEvent += UpdateSeekBar;
         ModelAnimationController.OnStoppedEvent += OnAnimationStopped;
         ModelAnimationController.OnSeekBarToggleEvent += OnSeekBarToggle;
         ModelAnimationController.OnSpeedChangeEvent += OnSpeedChange;
@@ -123,6 +124,7 @@ public class AnimationControlPanel : Singleton<AnimationControlPanel>
     private void DeregisterListeners()
     {
         ModelAnimationController.OnPlayPolledEvent -= UpdateSeekBar;
+        ModelAnimationController.OnCurrentPointChangeEvent -= UpdateSeekBar;
         ModelAnimationController.OnStoppedEvent -= OnAnimationStopped;
         ModelAnimationController.OnSeekBarToggleEvent -= OnSeekBarToggle;
         ModelAnimationController.OnSpeedChangeEvent -= OnSpeedChange;

@@ -65,6 +65,7 @@ public class ModelAnimationController : Singleton<ModelAnimationController>
 		OnSeekBarToggleEvent += OnSeekBarToggle;
 		OnPlayPolledEvent += OnPlayPolled;
 		OnPausePolledEvent += OnPausePolled;
+		SwitchScene.OnGridSceneLoaded += ClearAnimeLoadData;
 	}
 
 	private void DeregisterListeners()
@@ -75,6 +76,7 @@ public class ModelAnimationController : Singleton<ModelAnimationController>
 		OnSeekBarToggleEvent -= OnSeekBarToggle;
 		OnPlayPolledEvent -= OnPlayPolled;
 		OnPausePolledEvent -= OnPausePolled;
+		SwitchScene.OnGridSceneLoaded -= ClearAnimeLoadData;
 	}
 
 	/// <summary>
@@ -193,6 +195,7 @@ public class ModelAnimationController : Singleton<ModelAnimationController>
 			temp = Data.Repeat;
 			Data.SetRepeat(false);
 			Data.Pause();
+			Data.SetCurrentPoint(Data.GetCurrentPoint());
 		}
 		else{
 			Data.Play();
