@@ -122,8 +122,10 @@ public class ViewerJobsTests
 
         // Back reverts what was not set.
         s.Type(Row(2));
+        forward.value = 3;
         s.Type("click " + panel + "RotateYButton", "escape", "wait 30");
         Assert.Equal(MenuCategory.SINGLEVIEW, MenuController.Instance.ActiveMenuCategory);
+        Assert.Equal(AxisOrientation.POSITIVE_X_FORWARD, ModelOrientationController.Instance.ForwardAxis);
         Assert.True(Quaternion.Angle(rotation, Model.rotation) < 0.01f);
 
         s.Type("escape", "wait 60");
@@ -172,6 +174,8 @@ public class ViewerJobsTests
         OpenSingleView(s);
         material = Model.GetComponentInChildren<MeshRenderer>().material;
         Assert.Equal((0.5f, smoothness + 0.25f, 0.5f), (material.GetFloat("_Metallic"), material.GetFloat("_Smoothness"), material.color.a));
+        s.Type(Row(10).Concat(new[] { "click " + panel + "UnlitToggle", "escape", "wait 30" }).Concat(Row(10)).Concat(new[] { "escape", "wait 30" }).ToArray()); // unlit ticked and cancelled, then Back with no change
+        Assert.False(MaterialDataSerializer.Instance.GetModelSavedMaterialParameter(0).UnlitFlag);
         NoExceptions();
     }
     // A triangle whose node turns 90 degrees about z in one second (one clip, "Turn").

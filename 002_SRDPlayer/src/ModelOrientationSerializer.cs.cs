@@ -156,8 +156,8 @@ public class ModelOrientationSerializer : Singleton<ModelOrientationSerializer>
                 {
                     // Axes are stored as integers and cast back to the enum, so reordering
                     // AxisOrientation would remap old saves.
-                    ModelOrientationController.Instance.ForwardAxis = (AxisOrientation)savedata.ForwardAxis;
-                    ModelOrientationController.Instance.UpAxis = (AxisOrientation)savedata.UpAxis;
+                    ModelOrientationController.Instance.ForwardAxis = ModelOrientationController.Instance.ReferenceForwardAxis = (AxisOrientation)savedata.ForwardAxis;
+                    ModelOrientationController.Instance.UpAxis = ModelOrientationController.Instance.ReferenceUpAxis = (AxisOrientation)savedata.UpAxis;
                     ModelOrientationController.Instance.UpdateOrientationCombinations();
                     ModelOrientationHandler.Instance.refPosition      = savedata.RefPosition;
                     ModelOrientationHandler.Instance.refScale         = savedata.RefScale;
@@ -173,8 +173,8 @@ public class ModelOrientationSerializer : Singleton<ModelOrientationSerializer>
                 }
                 else if (!tuple.isPrefab && tuple.externalHandler && tuple.externalHandler.ModelReference.FilePath == savedata.Filepath)
                 {
-                    ModelOrientationController.Instance.ForwardAxis = (AxisOrientation)savedata.ForwardAxis;
-                    ModelOrientationController.Instance.UpAxis = (AxisOrientation)savedata.UpAxis;
+                    ModelOrientationController.Instance.ForwardAxis = ModelOrientationController.Instance.ReferenceForwardAxis = (AxisOrientation)savedata.ForwardAxis;
+                    ModelOrientationController.Instance.UpAxis = ModelOrientationController.Instance.ReferenceUpAxis = (AxisOrientation)savedata.UpAxis;
                     ModelOrientationController.Instance.UpdateOrientationCombinations();
                     ModelOrientationHandler.Instance.refPosition = savedata.RefPosition;
                     ModelOrientationHandler.Instance.refScale = savedata.RefScale;
@@ -193,8 +193,8 @@ public class ModelOrientationSerializer : Singleton<ModelOrientationSerializer>
 
         // With no match, the axes go back to their defaults and listeners are still notified so
         // the model is still laid out with defaults.
-        ModelOrientationController.Instance.ForwardAxis = AxisOrientation.POSITIVE_Z_FORWARD;
-        ModelOrientationController.Instance.UpAxis = AxisOrientation.POSITIVE_Y_UP;
+        ModelOrientationController.Instance.ForwardAxis = ModelOrientationController.Instance.ReferenceForwardAxis = AxisOrientation.POSITIVE_Z_FORWARD;
+        ModelOrientationController.Instance.UpAxis = ModelOrientationController.Instance.ReferenceUpAxis = AxisOrientation.POSITIVE_Y_UP;
         ModelOrientationController.Instance.UpdateOrientationCombinations();
         OnOrientationAfterDeserializeEvent?.Invoke(tuple);
         return;

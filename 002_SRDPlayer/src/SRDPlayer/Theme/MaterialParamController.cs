@@ -99,10 +99,11 @@ namespace SRDPlayer.Theme
             // Only update the values when the menus are initialized
             if (Singleton<MaterialDataSerializer>.Instance.isMaterialAdjustMenuSetup)
             {
+                isUnlit = Singleton<MaterialDataSerializer>.Instance.GetModelSavedMaterialParameter(0).UnlitFlag;
                 foreach (FileImportSaveData element in Singleton<FileImportDataSerializer>.Instance.m_DataBlob.m_ExternalModelDataList)
                 {
                     // When several entries share the name, the last one wins; with none, isUnlit
-                    // keeps its old value.
+                    // keeps the model's saved flag.
                     if (element.modelName == Singleton<ViewerDisplayParent>.Instance.ModelGameObjectList[0].name)
                     {
                         isUnlit = element.isUnlit;
