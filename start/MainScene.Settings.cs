@@ -42,6 +42,10 @@ namespace Start
             Localized(cancel.GetComponentInChildren<TextMeshProUGUI>(), "Back");
             reset.onClick.AddListener(keylock.OnResetPasswordButtonPressed);
             cancel.onClick.AddListener(keylock.OnCancelResetPasswordButtonPressed);
+            // Side by side below the field, Back on the left as the yes/no dialogs' No, so that keys
+            // reach both.
+            Put(reset.transform, menus.m_DeletePasswordMenu.m_Panel.transform, 200f, -300f);
+            Put(cancel.transform, menus.m_DeletePasswordMenu.m_Panel.transform, -200f, -300f);
             menus.m_DeletePasswordMenu.m_FirstSelectedGameObject = reset.gameObject;
 
             // The settings tabs: a button each, as the code selects them and finds their Button,
@@ -142,6 +146,9 @@ namespace Start
             always.onValueChanged.AddListener(settings.OparationGuidesetting);
             var wallMount = (Toggle)Get(settings, "SRDWMMtoggle");
             wallMount.onValueChanged.AddListener(_ => settings.SRDWallMountModeCheck());
+            // The security toggles' Enable/Disable labels follow them.
+            ((Toggle)Get(settings, "translateModelToggle")).onValueChanged.AddListener(_ => settings.UpdateSecurityPanelToggleText());
+            ((Toggle)Get(settings, "slideshowControlToggle")).onValueChanged.AddListener(_ => settings.UpdateSecurityPanelToggleText());
 
             var keylock = Find<KeylockController>();
             foreach (string device in new[] { "KB", "PS", "XBOX", "SWITCH" })

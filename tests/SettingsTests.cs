@@ -46,6 +46,11 @@ public class SettingsTests
         s.Type(OpenSettings);
         s.Type(Click("SecuritySettingButton"));
         Assert.Equal("パスコードを設定", Text(S + "SecurityPanel/PasswordButton/_passwordButtonText"));
+        // The security toggles off, the first by keys (right from its tab), the other by click: each label follows.
+        s.Type(Keys("rightArrow", "enter"));
+        Assert.Equal("無効", Text(S + "SecurityPanel/translateModelText"));
+        s.Type(Click("SecurityPanel/slideshowControlToggle"));
+        Assert.Equal("無効", Text(S + "SecurityPanel/slideshowControlText"));
         s.Type(Click("ControlsSettingButton"), Click("ControlsPanel/DpadPanel/gamepadPresetDropdown"), Click("ControlsPanel/DpadPanel/gamepadPresetDropdown/Dropdown List/Item 1: 2"),
             Click("ControlsPanel/DpadPanel/rotateYGamepadToggle"), Click("ControlsPanel/KeyboardButton"), Click("ControlsPanel/KeyboardPanel/keyboardPresetDropdown"),
             Click("ControlsPanel/KeyboardPanel/keyboardPresetDropdown/Dropdown List/Item 2: 3"), Click("ControlsPanel/KeyboardPanel/rotateXKeyboardToggle"), Click("ControlsPanel/controllerOkButton"), "wait 10");
@@ -125,6 +130,9 @@ public class SettingsTests
         Assert.Equal("1234", PlayerPrefs.GetString("CurrentPassword"));
         s.Type(OpenSettings);
         Assert.Equal("Reset Passcode", Text(S + "SecurityPanel/PasswordButton/_passwordButtonText"));
+        // Back, left of Reset by keys, keeps the passcode.
+        s.Type(Click("SecurityPanel/PasswordButton"), "wait 20", "leftArrow", "wait 20", "enter", "wait 20");
+        Assert.Equal("1234", PlayerPrefs.GetString("CurrentPassword"));
         s.Type(Click("SecurityPanel/PasswordButton"), "wait 20", "enter", "wait 20");
         Assert.Equal("", PlayerPrefs.GetString("CurrentPassword"));
         Assert.Equal("Set Passcode", Text(S + "SecurityPanel/PasswordButton/_passwordButtonText"));
