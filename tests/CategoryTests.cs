@@ -53,6 +53,14 @@ public class CategoryTests
         return lines.ToArray();
     }
 
+    // The model under the highlight and the model its label names.
+    static string[] HighlightAndLabel()
+    {
+        LayoutHandler grid = Singleton<LayoutHandler>.Instance;
+        int under = Enumerable.Range(0, Grid().Length).FirstOrDefault(i => Vector3.Distance(grid.GetPositionForIndex(i), grid.Highlight.position) < 0.01f, -1);
+        return new[] { under < 0 ? "none" : Grid()[under], Singleton<HighlightModelData>.Instance.displayName.text };
+    }
+
     static readonly string[] OpenSearch = { "tab", "wait 40", "enter", "wait 30" };
     static readonly string[] OpenSort = { "tab", "wait 40", "downArrow", "wait 20", "enter", "wait 30" };
 
@@ -73,11 +81,16 @@ public class CategoryTests
         Assert.Equal("box", Grid()[0]);
         s.Type(EditTag(11)); // box, Animal, down past the last: Scanned
 
+        // The mouse over the 7th cell first: the filter and Clear put the highlight on the first model, which the label names.
+        Vector3 seventh = Camera.main.WorldToScreenPoint(Singleton<LayoutDataHandler>.Instance.elements[6].gameObject.transform.position);
+        s.Type($"move {seventh.x:0} {seventh.y:0}", "wait 10");
         s.Type(OpenSearch);
-        s.Type("click " + Search + "FOOD_DRINK", "click " + Search + "SCANNED", "click " + Search + "FilterButton");
+        s.Type("click " + Search + "FOOD_DRINK", "click " + Search + "SCANNED", "click " + Search + "FilterButton", "wait 30");
         Assert.Equal(new[] { "box", "Couch" }, Grid().OrderBy(n => n));
-        s.Type("click " + Search + "ClearButton");
+        Assert.Equal(new[] { Grid()[0], Grid()[0] }, HighlightAndLabel());
+        s.Type("click " + Search + "ClearButton", "wait 30");
         Assert.Equal(8, Grid().Length);
+        Assert.Equal(new[] { Grid()[0], Grid()[0] }, HighlightAndLabel());
 
         s.Restart();
         s.Type("wait 60");

@@ -160,7 +160,7 @@ public class DemoTests
         Assert.Null(SavedSet(s, "Preview"));
     }
 
-    // Job 16: delete two sets from the list (No deletes nothing); they stay gone after a restart.
+    // Job 16: delete two sets from the list, the first by keys (No deletes nothing); they stay gone after a restart.
     [Fact]
     public void DeleteTwoDemoSets()
     {
@@ -184,11 +184,11 @@ public class DemoTests
         s.Type(new[] { "click " + Tiles + "Set 1/Thumbnail" }.Concat(delete).Concat(new[] { "click " + DemoMode + "DeleteDemoSetsDialog/NoButton", "wait 40" }).ToArray());
         Assert.NotNull(SavedSet(s, "Set 1"));
         Assert.NotNull(GameObject.Find(Tiles + "Set 1"));
-        foreach (string name in new[] { "Set 1", "Set 2" })
-        {
-            s.Type(new[] { "click " + Tiles + name + "/Thumbnail" }.Concat(delete).Concat(new[] { "click " + DemoMode + "DeleteDemoSetsDialog/YesButton", "wait 40" }).ToArray());
-            Assert.Null(GameObject.Find(Tiles + name));
-        }
+        // Set 1 by keys: Right x2 to it, Down picks it, Right to Set 2's tile, Down to Delete, Enter, Enter on Yes.
+        s.Type("rightArrow", "wait 20", "rightArrow", "wait 20", "downArrow", "wait 20", "rightArrow", "wait 20", "downArrow", "wait 20", "enter", "wait 40", "enter", "wait 40");
+        Assert.Null(GameObject.Find(Tiles + "Set 1"));
+        s.Type(new[] { "click " + Tiles + "Set 2/Thumbnail" }.Concat(delete).Concat(new[] { "click " + DemoMode + "DeleteDemoSetsDialog/YesButton", "wait 40" }).ToArray());
+        Assert.Null(GameObject.Find(Tiles + "Set 2"));
         Assert.Equal(0, exceptions);
 
         s.Restart();

@@ -453,6 +453,7 @@ public class DynamicDemoSetList : Singleton<DynamicDemoSetList>
         deleteDialogcanvas.SetActive(false);
         GetComponent<Menu>().m_Panel.SetActive(true);
         selectedHighlightedIndex = 0;
+        currentHighlightedIndex = 0;
         SetButtonNavigationFlag = true;
         CreateDymanicUI();
     }
