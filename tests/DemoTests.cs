@@ -216,6 +216,7 @@ public class DemoTests
         s.Type("click " + Settings + "BGMDropdown", Pick("BGMDropdown", 4, "Import File"), "wait 60",
             "click FileBrowser/Path", "type " + folder, "click FileBrowser/Filename", "type song.mp3", "click FileBrowser/SubmitButton", "wait 60");
         Assert.Equal("song", GameObject.Find(Settings + "BGMDropdown").GetComponent<Dropdown>().captionText.text);
+        Assert.False(Singleton<MenuController>.Instance.m_FileBrowserMenu.m_Panel.activeSelf);
         s.Type("click " + Settings + "OkButton", "wait 30");
         Assert.True(File.Exists(Path.Combine(s.PersistentPath, "FileBrowserAudio", "song.mp3")));
         Assert.Equal(("song", 4), (SavedSet(s, "Set M").bgmSelectedName, SavedSet(s, "Set M").bgmIndex));

@@ -148,6 +148,8 @@ public class ThemeTests
         Assert.Equal((MenuCategory.TWOSURFACE_WALL_SELECT, false), (Singleton<MenuController>.Instance.ActiveMenuCategory, Singleton<PNGFileBrowser>.Instance.pngBool));
         s.Type(Click + "WallSelectMenu/Panel/WallList/Content/WallAddPng", "wait 30");
         s.Type(Pick(pictures, "brick.png"));
+        s.Type("downArrow", "wait 20");
+        Assert.Same(GameObject.Find("MenuController/WallSelectMenu/Panel/OkButton"), UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
         s.Type(Click + "WallSelectMenu/Panel/WallList/Content/brick.png 3", "wait 5", Click + "WallSelectMenu/Panel/OkButton", "wait 60");
         s.Type(Background + "FloorSelectButton", "wait 60", Click + "FloorSelectMenu/Panel/FloorList/Content/FloorAddPng", "wait 30");
         s.Type(Pick(pictures, "tile.png"));

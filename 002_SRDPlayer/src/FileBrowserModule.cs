@@ -171,6 +171,7 @@ public class FileBrowserModule : Singleton<FileBrowserModule>
               
                     var audioFileName = m_FileBrowser.filenameInputField.text.Trim();
                                       
+                m_FileBrowserMenu.DeActivate();
                 DemoModeSerializer.Instance.InitializeStringAudio(AudioFilePath, audioFileName);
       
 
@@ -193,6 +194,7 @@ public class FileBrowserModule : Singleton<FileBrowserModule>
             m_FileBrowser.OnSubmitButtonClicked();
             pngFilePath = m_FileBrowser.m_currentPath;
             var pngFileName = m_FileBrowser.filenameInputField.text.Trim();
+            m_FileBrowserMenu.DeActivate();
             PNGFileBrowser.Instance.AddPng(pngFilePath, pngFileName);
 
             if (ViewerDisplayParent.Instance != null)
