@@ -81,13 +81,17 @@ public class CategoryTests
         Assert.Equal("box", Grid()[0]);
         s.Type(EditTag(11)); // box, Animal, down past the last: Scanned
 
-        // The mouse over the 7th cell first: the filter and Clear put the highlight on the first model, which the label names.
+        // A click on the 7th cell first (it locks the cell): the filter and Clear put the highlight on the first model, which the label names.
         Vector3 seventh = Camera.main.WorldToScreenPoint(Singleton<LayoutDataHandler>.Instance.elements[6].gameObject.transform.position);
-        s.Type($"move {seventh.x:0} {seventh.y:0}", "wait 10");
+        s.Type($"move {seventh.x:0} {seventh.y:0}", "wait 10", "leftButton", "wait 40");
         s.Type(OpenSearch);
         s.Type("click " + Search + "FOOD_DRINK", "click " + Search + "SCANNED", "click " + Search + "FilterButton", "wait 30");
         Assert.Equal(new[] { "box", "Couch" }, Grid().OrderBy(n => n));
         Assert.Equal(new[] { Grid()[0], Grid()[0] }, HighlightAndLabel());
+        Vector3 second = Camera.main.WorldToScreenPoint(Singleton<LayoutHandler>.Instance.GetPositionForIndex(1));
+        s.Type("escape", "wait 40", $"move {second.x:0} {second.y:0}", "wait 10"); // the hover, not the old lock, moves the highlight
+        Assert.Equal(new[] { Grid()[1], Grid()[1] }, HighlightAndLabel());
+        s.Type(OpenSearch);
         s.Type("click " + Search + "ClearButton", "wait 30");
         Assert.Equal(8, Grid().Length);
         Assert.Equal(new[] { Grid()[0], Grid()[0] }, HighlightAndLabel());

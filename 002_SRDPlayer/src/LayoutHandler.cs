@@ -673,6 +673,7 @@ public class LayoutHandler : Singleton<LayoutHandler>
         positions = new List<Vector3>();
         LayoutData.totalElementCount = 0;
         pointerHoverIndex = 0;
+        ResetDoubleClick();
     }
 
     public void UpdateHighlightPosition(int index = 0, int currentRowIndex = 5)
