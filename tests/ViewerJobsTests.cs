@@ -272,6 +272,10 @@ public class ViewerJobsTests
         Assert.Equal("00:00:01", current.text);
         GameObject.Find(panel + "SeekBar/SeekSlider").GetComponent<Slider>().value = 0.5f;
         Assert.Equal("00:00:00", current.text);
+        s.Type("click " + panel + "SeekButton", "click " + panel + "RepeatButton", "click " + panel + "SeekButton", "click " + panel + "SaveAsDefaultButton", "escape", "wait 30"); // repeat on, saved and left with the bar open
+        Assert.True(data.Repeat && File.ReadAllText(Path.Combine(s.PersistentPath, "animationData_HDRP.json")).Contains("\"isRepeat\": true"));
+        s.Type(Row(4).Concat(new[] { "click " + panel + "SeekButton", "wait 2" }).ToArray());
+        Assert.NotNull(GameObject.Find(panel + "SeekBar")); // the first Seek opens the bar
         NoExceptions();
     }
 }

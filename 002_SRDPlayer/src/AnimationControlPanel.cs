@@ -254,11 +254,12 @@ public class AnimationControlPanel : Singleton<AnimationControlPanel>
     }
 
     /// <summary>
-    /// Called on disable so both sub-panels and their navigation start closed next time.
+    /// Called on disable so both sub-panels, their navigation and the controller's toggle states
+    /// start closed next time.
     /// </summary>
     public void ResetChildPanels()
     {
-        DisableSeekBarPanel();
-        DisableAdjustSeekBarPanel();
+        ModelAnimationController.Instance.DisableSeekBarPanel();
+        ModelAnimationController.Instance.DisableAdjustSeekBarPanel();
     }
 }

@@ -251,7 +251,11 @@ public class ModelAnimationController : Singleton<ModelAnimationController>
 
 	public void ApplyToDefault()
 	{
+		// With the seek bar open, the user's repeat is the one set aside in temp.
+		bool repeat = Data.Repeat;
+		if(seekBarToggleState) Data.Repeat = temp;
 		Singleton<AnimationSaveSystem>.Instance.SaveAnimationData(Data, Singleton<LayoutDataHandler>.Instance.CurrentTuple);
+		Data.Repeat = repeat;
 
 		Singleton<AnimationControlPanel>.Instance.appliedToDefault_toastMessage.SetActive(true);
 	}
@@ -265,6 +269,7 @@ public class ModelAnimationController : Singleton<ModelAnimationController>
 	public void DisableSeekBarPanel()
 	{
 		Singleton<AnimationControlPanel>.Instance.DisableSeekBarPanel();
+		if(seekBarToggleState) Data.SetRepeat(temp);
 		seekBarToggleState = false;
 	}
 	#endregion
