@@ -113,11 +113,12 @@ public class DemoTests
     // Job 15: the shipped sample plays from the list (next, previous, auto slide) and exits back to
     // the list; a new locked set with music previews from its settings, with its music playing and
     // its access level applied (the security settings, chosen first, allow neither moving nor
-    // changing models).
+    // changing models); its imported glTF plays with its saved speed, repeat and trim each time.
     [Fact]
     public void PlayAndPreviewDemoSets()
     {
-        var s = new Session();
+        string gltf = ViewerJobsTests.WriteAnimatedGltf(); // saved as default: speed 0.5, repeat off, trimmed at 0.3
+        var s = new Session(p => File.WriteAllText(Path.Combine(p, "animationData_HDRP.json"), "{\"models\":[{\"name\":\"" + gltf + "\",\"animations\":[{\"name\":\"Turn\",\"isPlaying\":true,\"speed\":0.5,\"startTime\":0.3,\"endTime\":0.99999}]}]}"));
         var errors = new List<string>();
         Application.logMessageReceived += (message, stack, type) =>
         {
@@ -130,6 +131,8 @@ public class DemoTests
         s.Type("wait 40", "f1", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "rightArrow", "wait 30", "enter", "wait 30",
             "click SettingsMenu/Panel/SecurityPanel/translateModelToggle", "click SettingsMenu/Panel/SecurityPanel/slideshowControlToggle",
             "click SettingsMenu/Panel/SecurityPanel/settingsOkButton", "wait 10");
+        s.Type("f1", "wait 30", "leftArrow", "wait 30", "leftArrow", "wait 30", "enter", "wait 30", "click FileBrowser/Filename", "type " + gltf,
+            "click FileBrowser/SubmitButton", "wait 30", "click MenuController/FileBrowserSelectCategoryMenu/Panel/DoneButton", "wait 200");
         s.Restart();
         DemoPlay play = Singleton<DemoPlay>.Instance;
         OpenDemoMode(s);
@@ -146,8 +149,8 @@ public class DemoTests
         ExitToList(s);
         Assert.Equal(MenuCategory.SELECTDEMO, Singleton<MenuController>.Instance.ActiveMenuCategory);
 
-        NewSet(s, "Set P", 2);
-        s.Type("click " + Settings + "PasswordLock", "click " + Settings + "BGMDropdown", Pick("BGMDropdown", 2, "Simple Idea"),
+        s.Type("enter", "wait 60", "enter", "wait 40", "upArrow", "wait 40", "rightArrow", "wait 40", "rightArrow", "wait 40", "enter", "wait 40", "f2", "wait 40", "type Set P", "enter"); // Couch and the glTF
+        s.Type("click " + Settings + "AutoSlideShow", "click " + Settings + "Loop", "click " + Settings + "PasswordLock", "click " + Settings + "BGMDropdown", Pick("BGMDropdown", 2, "Simple Idea"),
             "click " + Settings + "PreviewButton", "wait 60");
         Assert.Equal(MenuCategory.DEMOPREVIEW, Singleton<MenuController>.Instance.ActiveMenuCategory);
         Assert.Equal(AccessLevels.Access1, Singleton<AccessLevelManager>.Instance.m_CurrentAccessLevel);
@@ -156,6 +159,9 @@ public class DemoTests
         Assert.Same(Singleton<BGMFileBrowser>.Instance.defaultAudios[1], music.clip);
         s.Type("period", "wait 60");
         Assert.Equal("Couch(Clone)", play.currentDataTuple.gameObject.name);
+        s.Type("wait 900"); // the glTF's second turn, after the Couch
+        ModelAnimationDataHandler data = ModelAnimationController.Instance.Data;
+        Assert.Equal(("turn", false, 0.5f, 0.3f), (play.currentDataTuple.gameObject.name, data.Repeat, data.Speed, data.GetStartPoint()));
         Assert.Empty(errors);
         Assert.Null(SavedSet(s, "Preview"));
     }

@@ -179,7 +179,7 @@ public class ViewerJobsTests
         NoExceptions();
     }
     // A triangle whose node turns 90 degrees about z in one second (one clip, "Turn").
-    static string WriteAnimatedGltf()
+    internal static string WriteAnimatedGltf()
     {
         string dir = Path.Combine(Path.GetTempPath(), "srd-anim-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);

@@ -415,6 +415,7 @@ public class DemoPlay : Singleton<DemoPlay>
                 done = false;
             }
 
+            ModelAnimationController.Instance.ClearAnimeLoadData();
             currentDataTuple = m_DemoModels[i];
 
             // Non-diorama thumbnails go through the explore scene and are turned into external

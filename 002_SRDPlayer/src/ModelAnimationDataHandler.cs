@@ -72,7 +72,7 @@ public class ModelAnimationDataHandler : Singleton<ModelAnimationDataHandler>
 	#region Monobehaviour methods
 	private void OnDisable()
 	{
-		if(Singleton<ModelAnimationController>.Instance && Singleton<ModelAnimationController>.Instance.Data)
+		if(Singleton<ModelAnimationController>.Instance && Singleton<ModelAnimationController>.Instance.Data == this)
 		{
 			Singleton<ModelAnimationController>.Instance.Data = null;
 		}
