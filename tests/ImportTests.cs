@@ -66,6 +66,9 @@ public class ImportTests
         session.Type("enter", "wait 40", "downArrow", "wait 40", "downArrow", "wait 40", "enter", "wait 60");
 
         Assert.NotNull(OnGrid("box"));
+        session.Type("wait 60");
+        LayoutHandler grid = Singleton<LayoutHandler>.Instance;
+        Assert.Equal(("box", true), (Singleton<HighlightModelData>.Instance.displayName.text, Vector3.Distance(grid.Highlight.position, grid.GetPositionForIndex((int)grid.LayoutData.currentCellIndex)) < 0.01f));
         Assert.True(File.Exists(Path.Combine(session.PersistentPath, "ThumbnailScreenshots", "box.jpg")));
         Assert.Contains("\"modelName\": \"box\"", Saved(session));
 

@@ -1058,6 +1058,7 @@ public class LayoutHandler : Singleton<LayoutHandler>
             return;
 
         Singleton<LayoutHandler>.Instance.LayoutData.currentCellIndex = (uint)index;
+        pointerHoverIndex = index;
 
         GridLayout gridLayout = (GridLayout)LayoutData;
 
