@@ -69,6 +69,9 @@ public class ViewerJobsTests
         s.Type("comma", "wait 150");
         Assert.StartsWith("RotateTrex", Model.name);
         Assert.Equal(scale, Model.localScale);
+        s.Type("hold minus", "wait 10", "release minus", "wait 2"); float zoomed = Model.localScale.x;
+        s.Type("move 1920 1080", "wheel 1", "wheel 1", "wheel 1", "wheel 1", "wheel 1", "wheel 1", "wait 5");
+        Assert.True(zoomed < scale.x && Model.localScale.x > zoomed); scale = Model.localScale;
         s.Type(Row(1));
         Assert.True(Model.GetComponent<ModelTransformationHandler>().ShouldAutoRotate);
         s.Type("escape", "wait 60");

@@ -359,6 +359,7 @@ public class ModelTransformationHandler : Singleton<ModelTransformationHandler> 
                 cameraZoomReverse *
                 refScale.x *
                 UnityEngine.Time.deltaTime;
+        position = GeneralExtensions.Clamp(UnityEngine.Vector3.one * finalScale, minScale, maxScale);
         if (Singleton<ViewerDisplayParent>.Instance.SelectedGameObject != null)
         {
           if (Singleton<ViewerDisplayParent>.Instance.flag_SelectVDP)
@@ -405,6 +406,7 @@ public class ModelTransformationHandler : Singleton<ModelTransformationHandler> 
                cameraZoomReverse *
                refScale.x *
                UnityEngine.Time.deltaTime;
+      position = GeneralExtensions.Clamp(UnityEngine.Vector3.one * finalScale, minScale, maxScale);
       if (Singleton<ViewerDisplayParent>.Instance.SelectedGameObject != null)
       {
         if (Singleton<ViewerDisplayParent>.Instance.flag_SelectVDP)
