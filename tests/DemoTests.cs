@@ -220,14 +220,17 @@ public class DemoTests
         s.Type("click " + Settings + "OkButton", "wait 30");
         Assert.True(File.Exists(Path.Combine(s.PersistentPath, "FileBrowserAudio", "song.mp3")));
         Assert.Equal(("song", 4), (SavedSet(s, "Set M").bgmSelectedName, SavedSet(s, "Set M").bgmIndex));
+        // Another set's track with an older file date: listed before song after the restart.
+        File.WriteAllBytes(Path.Combine(s.PersistentPath, "FileBrowserAudio", "older.mp3"), new byte[256]);
+        File.SetLastWriteTime(Path.Combine(s.PersistentPath, "FileBrowserAudio", "older.mp3"), new DateTime(2000, 1, 1));
 
         s.Restart();
         OpenDemoMode(s);
         var dropdown = Singleton<DemoSettings>.Instance.bgmDropdown;
-        Assert.Equal(new[] { "None", "Unknown Coast", "Simple Idea", "Air Between Us", "song", "Import File" }, dropdown.options.Select(o => o.text));
+        Assert.Equal(new[] { "None", "Unknown Coast", "Simple Idea", "Air Between Us", "older", "song", "Import File" }, dropdown.options.Select(o => o.text));
         s.Type("click " + Tiles + "Set M/Thumbnail", "enter", "wait 60");
         Assert.Equal(MenuCategory.DEMOPLAY, Singleton<MenuController>.Instance.ActiveMenuCategory);
-        Assert.Same(Singleton<BGMFileBrowser>.Instance.loadedAudios[0].clip, Singleton<DemoSettings>.Instance.audioSource.clip);
+        Assert.Same(Singleton<BGMFileBrowser>.Instance.loadedAudios[1].clip, Singleton<DemoSettings>.Instance.audioSource.clip);
         Assert.True(Singleton<DemoSettings>.Instance.audioSource.isPlaying);
     }
 

@@ -707,8 +707,8 @@ public class DemoSettings : Singleton<DemoSettings>
         audioSource.Play();
     }
     /// <summary>
-    /// Index 0 means no music. Indices 1-3 are built-in clips, then the browser's loaded clips
-    /// follow after all defaults, and any other index loads "&lt;audioName&gt;.mp3" from AudioPath.
+    /// Index 0 means no music. Indices 1-3 are built-in clips, then a loaded clip of the browser
+    /// named audioName, else "&lt;audioName&gt;.mp3" is loaded from AudioPath.
     /// </summary>
     public void LoadAudioViaIndex(int index, string audioName)
     {
@@ -716,16 +716,18 @@ public class DemoSettings : Singleton<DemoSettings>
         if (index == 0)
             return;
         // The upper bound is fixed at 4 rather than taken from defaultAudios.Length, so it assumes
-        // three defaults; with 3 defaults and 2 loaded clips, indices 4-5 map to loaded clips 0-1.
+        // three defaults.
         if(index <4 && index >=1)
         {
             AudioClip  clip = Singleton<BGMFileBrowser>.Instance.defaultAudios[index-1];
             PlayAudio(clip);
             return;
         }
-        if (index >= Singleton<BGMFileBrowser>.Instance.defaultAudios.Length+1 && index < Singleton<BGMFileBrowser>.Instance.loadedAudios.Count+Singleton<BGMFileBrowser>.Instance.defaultAudios.Length+1)
+        // By name: at start the browser lists its files by date, not in the order they were imported.
+        int loaded = Singleton<BGMFileBrowser>.Instance.loadedAudios.FindIndex(a => Path.GetFileNameWithoutExtension(a.path) == audioName);
+        if (loaded != -1)
         {
-            AudioClip clip = Singleton<BGMFileBrowser>.Instance.loadedAudios[index-Singleton<BGMFileBrowser>.Instance.defaultAudios.Length-1].clip;
+            AudioClip clip = Singleton<BGMFileBrowser>.Instance.loadedAudios[loaded].clip;
             PlayAudio(clip);
             return;
         }
