@@ -119,6 +119,8 @@ namespace Start
             menus.m_DemoMode.gameObject.AddComponent<Canvas>();
             reorder.reOrderCanvas.AddComponent<Canvas>();
             reorder.deleteDialogcanvas = DeleteDialog("DeleteModelsDialog", menus.m_DemoReorderList.transform, reorder.DeleteSelectedListItems, reorder.DisableDeleteDialogCanavas);
+            // No also shows the list again, that the dialog hid.
+            reorder.deleteDialogcanvas.GetComponent<DeleteDialogBoxHandler>().cancelButton.onClick.AddListener(reorder.EnableRedorder);
         }
 
         // A list's tiles side by side, each as wide as the scene's.

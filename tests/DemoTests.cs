@@ -96,7 +96,10 @@ public class DemoTests
         // reorder, OK saves the reordered set less that one.
         int exceptions = 0;
         Application.logMessageReceived += (text, trace, type) => exceptions += type == LogType.Exception ? 1 : 0;
-        s.Type("click " + Settings + "ArrangeModelOrder/ReorderButton", "wait 60", "rightArrow", "wait 40",
+        // Delete mode marks the second; by keys, No (left of Yes) keeps it and shows the list again.
+        s.Type("click " + Settings + "ArrangeModelOrder/ReorderButton", "wait 60", "rightArrow", "wait 40", "rightArrow", "wait 40", "tab", "wait 40", "f2", "wait 40", "leftArrow", "wait 20", "enter", "wait 60");
+        Assert.NotNull(GameObject.Find("MenuController/DemoReorderList/Panel/ModelList/Content/Trex"));
+        s.Type("rightArrow", "wait 40",
             "enter", "wait 40", "rightArrow", "wait 40", "enter", "wait 40", "rightArrow", "wait 40",
             "tab", "wait 40", "f2", "wait 40", "click MenuController/DemoReorderList/DeleteModelsDialog/YesButton", "wait 60",
             "f2", "wait 60", "click " + Settings + "OkButton", "wait 30");

@@ -2047,7 +2047,10 @@ public class MenuController : Singleton<MenuController>
                 break;
 
             case MenuCategory.DEMOREORDER:
-                DemoListReorder.Instance.NavigateLeft();
+                if (!DemoListReorder.Instance.deleteDialogcanvas.activeSelf)
+                {
+                    DemoListReorder.Instance.NavigateLeft();
+                }
                 break;
         }
     }
@@ -2093,7 +2096,10 @@ public class MenuController : Singleton<MenuController>
                 break;
 
             case MenuCategory.DEMOREORDER:
-                DemoListReorder.Instance.NavigateRight();
+                if (!DemoListReorder.Instance.deleteDialogcanvas.activeSelf)
+                {
+                    DemoListReorder.Instance.NavigateRight();
+                }
                 break;
         }
     }
