@@ -135,10 +135,13 @@ public class ViewerJobsTests
         Assert.True(Quaternion.Angle(rotation, Model.rotation) < 0.01f);
         Assert.Equal(scale.x, Model.localScale.x, 4);
         s.Type(Row(2));
+        GameObject.Find(panel + "ForwardAxisDropdown").GetComponent<TMPro.TMP_Dropdown>().value = 3; s.Type(new[] { "click " + panel + "ApplyButton", "wait 30" }.Concat(Row(2)).ToArray()); // another pair applied without Set, then the menu again
         Assert.Equal("+X Forward", GameObject.Find(panel + "ForwardAxisDropdown/Label").GetComponent<TMPro.TMP_Text>().text);
         s.Type("click " + panel + "ApplyButton", "wait 30");
         Assert.True(Quaternion.Angle(rotation, Model.rotation) < 0.01f);
         s.Type("escape", "wait 100", "rightArrow", "wait 20", "enter", "wait 60"); // a model with no saved axes
+        Assert.Equal(AxisOrientation.POSITIVE_Z_FORWARD, ModelOrientationController.Instance.ForwardAxis);
+        s.Type(Row(2)); GameObject.Find(panel + "ForwardAxisDropdown").GetComponent<TMPro.TMP_Dropdown>().value = 1; s.Type(new[] { "click " + panel + "ApplyButton", "wait 30" }.Concat(Row(2)).ToArray()); // no entry: -Z applied without Set, then the menu again
         Assert.Equal(AxisOrientation.POSITIVE_Z_FORWARD, ModelOrientationController.Instance.ForwardAxis);
         NoExceptions();
     }

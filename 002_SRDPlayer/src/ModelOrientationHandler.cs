@@ -173,6 +173,8 @@ public class ModelOrientationHandler : Singleton<ModelOrientationHandler>
                 if (isPrefab == true && _prefabComponent.prefabData != null && _prefabComponent.prefabData.ModelName == _data.Name)
                 {
                     isFound = true;
+                    ModelOrientationController.Instance.ForwardAxis = ModelOrientationController.Instance.ReferenceForwardAxis = (AxisOrientation)_data.ForwardAxis;
+                    ModelOrientationController.Instance.UpAxis = ModelOrientationController.Instance.ReferenceUpAxis = (AxisOrientation)_data.UpAxis;
                     
                     var _modelTransformationHandler = ViewerDisplayParent.Instance.ModelGameObjectList[ViewerDisplayParent.Instance.ModelGameObjectList.Count - 1].gameObject.GetComponent<ModelTransformationHandler>();
                     // Each saved value is set on this transform and on the model's handler so both
@@ -199,6 +201,8 @@ public class ModelOrientationHandler : Singleton<ModelOrientationHandler>
                 if (isModel == true && _modelComponent.ModelReference.FilePath == _data.Filepath)
                 {
                     isFound = true;
+                    ModelOrientationController.Instance.ForwardAxis = ModelOrientationController.Instance.ReferenceForwardAxis = (AxisOrientation)_data.ForwardAxis;
+                    ModelOrientationController.Instance.UpAxis = ModelOrientationController.Instance.ReferenceUpAxis = (AxisOrientation)_data.UpAxis;
                     transform.localRotation = (Quaternion)_data.RefRotation;
                     
                     var _modelTransformationHandler = ViewerDisplayParent.Instance.ModelGameObjectList[ViewerDisplayParent.Instance.ModelGameObjectList.Count - 1].gameObject.GetComponent<ModelTransformationHandler>();
@@ -227,6 +231,8 @@ public class ModelOrientationHandler : Singleton<ModelOrientationHandler>
         {
             transform.position = refPosition;
             transform.localScale = refScale;
+            ModelOrientationController.Instance.ForwardAxis = ModelOrientationController.Instance.ReferenceForwardAxis = AxisOrientation.POSITIVE_Z_FORWARD;
+            ModelOrientationController.Instance.UpAxis = ModelOrientationController.Instance.ReferenceUpAxis = AxisOrientation.POSITIVE_Y_UP;
 
             if (isPrefab == true)
             {
@@ -242,6 +248,7 @@ public class ModelOrientationHandler : Singleton<ModelOrientationHandler>
             ViewerDisplayParent.Instance.ModelGameObjectList[ViewerDisplayParent.Instance.ModelGameObjectList.Count - 1].gameObject.GetComponent<ModelTransformationHandler>().ResetPosition(refPosition);
         }
 
+        ModelOrientationController.Instance.UpdateOrientationCombinations();
         if (_switchScene == true)
         {
             MenuController.Instance.GoToSingleViewMenu();
