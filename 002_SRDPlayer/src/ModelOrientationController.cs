@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Keeps the forward and up axes being edited apart from the Reference pair, which a model's load
-/// and Apply set and Revert restores.
+/// Keeps the forward and up axes being edited apart from the Reference pair, which a model's load,
+/// Apply and the handler's reset to the saved state set.
 /// </summary>
 public class ModelOrientationController : Singleton<ModelOrientationController>
 {
@@ -77,9 +77,6 @@ public class ModelOrientationController : Singleton<ModelOrientationController>
 
     public void RevertOrientationValues()
     {
-        ForwardAxis = ReferenceForwardAxis;
-        UpAxis = ReferenceUpAxis;
-        UpdateOrientationCombinations();
         ModelOrientationHandler.Instance.RevertPositionAndScale();
     }
 
