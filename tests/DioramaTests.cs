@@ -68,7 +68,7 @@ public class DioramaTests
         s.Type(Down(8));
         s.Type("enter", "wait 70");
         Assert.True(Singleton<Diorama_UI>.Instance.createDioramaPanel.m_Panel.activeSelf);
-        s.Type("downArrow", "wait 20", "upArrow", "wait 20");
+        s.Type("click " + Panel + "SaveAsNewButton", "wait 30", "click " + Panel + "DioramaNameInputField", "wait 5"); // "Alpha" refused, then the name clicked
         Assert.True(Singleton<Diorama_UI>.Instance.inputFieldDioramaName.isFocused);
         s.Type("type Beta", "enter", "wait 5", "click " + Panel + "SaveAsNewButton", "wait 120");
         Assert.Equal(3, Saved(s, "Alpha").Length);

@@ -282,6 +282,11 @@ public class ViewerJobsTests
         Assert.True(data.Repeat && File.ReadAllText(Path.Combine(s.PersistentPath, "animationData_HDRP.json")).Contains("\"isRepeat\": true"));
         s.Type(Row(4).Concat(new[] { "click " + panel + "SeekButton", "wait 2" }).ToArray());
         Assert.NotNull(GameObject.Find(panel + "SeekBar")); // the first Seek opens the bar
+        s.Type("click " + panel + "AdjustButton", "wait 2"); // trims moved but not saved, then the clip reopened: the old end must not clamp its saved start
+        GameObject.Find(panel + "AdjustSeekBarPanel/DoubleSlider/StartSlider").GetComponent<Slider>().value = 0f;
+        GameObject.Find(panel + "AdjustSeekBarPanel/DoubleSlider/EndSlider").GetComponent<Slider>().value = 0.1f;
+        s.Type(new[] { "escape", "wait 30", "escape", "wait 60", "enter", "wait 200" }.Concat(Row(4)).ToArray());
+        Assert.Equal(0.3f, ModelAnimationController.Instance.Data.GetStartPoint(), 3);
         NoExceptions();
     }
 }

@@ -44,14 +44,15 @@ public class SingleSlider : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Bounds are set before value so the value is clamped to the new range. Listeners are attached
-	/// afterwards, so the initial value never reaches valueChanged. Each call adds them again.
+	/// Bounds are set before value so the value is clamped to the new range. The value is set without
+	/// notifying, so the initial value never reaches valueChanged, not even the listeners an earlier
+	/// call attached. Each call adds them again.
 	/// </summary>
 	public void Setup(float value, float minValue, float maxValue, UnityAction<float> valueChanged)
 	{
 		_slider.minValue = minValue;
 		_slider.maxValue = maxValue;
-		_slider.value    = value;
+		_slider.SetValueWithoutNotify(value);
 		_slider.onValueChanged.AddListener(Slider_OnValueChanged);
 		_slider.onValueChanged.AddListener(valueChanged);
 	}

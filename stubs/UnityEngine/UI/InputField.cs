@@ -107,6 +107,15 @@ namespace UnityEngine.UI
             base.OnDeselect(eventData);
         }
 
+        // A press on the field selects it whatever its navigation mode, which focuses it (OnSelect).
+        public override void OnPointerDown(PointerEventData eventData)
+        {
+            if (eventData.button == PointerEventData.InputButton.Left && IsInteractable() && EventSystem.current != null)
+            {
+                EventSystem.current.SetSelectedGameObject(gameObject, eventData);
+            }
+        }
+
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (eventData.button == PointerEventData.InputButton.Left)
