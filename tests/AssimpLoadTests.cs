@@ -13,6 +13,8 @@ namespace AssimpTests
     using Model = Assimp.Model;
     using Node = Assimp.Managed.Node;
 
+    // In the sessions' collection: the native loader's state is shared, so these loads don't run beside a session's imports.
+    [Collection("Host")]
     public class AssimpLoadTests : IDisposable
     {
         // ModelSceneHandler.PFLAGS: MakeLeftHanded | Triangulate | ImproveCacheLocality | FlipWindingOrder.
