@@ -310,14 +310,14 @@ namespace Assimp
             managedMaterial.diffuse = unmanagedMaterial.diffuse;
             managedMaterial.specular = unmanagedMaterial.specular;
             managedMaterial.emissive = unmanagedMaterial.emissiveColor;
-            // Clamp takes max first, then min; these values are limited to the range 0 to 1.
+            // Clamp takes max first, then min; the clamped values are limited to the range 0 to 1.
             managedMaterial.opacity = Clamp(unmanagedMaterial.opacity, 1, 0);
             managedMaterial.reflectivityMetallicNormalized = Clamp(unmanagedMaterial.reflectivityMetallicNormalized, 1, 0);
             managedMaterial.transparencyFactor = Clamp(unmanagedMaterial.transparencyFactor, 1, 0);
-            managedMaterial.shininess = Clamp(unmanagedMaterial.shininess, 1, 0);
+            managedMaterial.shininess = unmanagedMaterial.shininess;
             managedMaterial.shininessNormalized = Clamp(unmanagedMaterial.shininessNormalized, 1, 0);
             managedMaterial.shinpercent = Clamp(unmanagedMaterial.shinpercent, 1, 0);
-            managedMaterial.refracti = Clamp(unmanagedMaterial.refracti, 1, 0);
+            managedMaterial.refracti = unmanagedMaterial.refracti;
             managedMaterial.globalBackgroundImage = unmanagedMaterial.globalBackgroundImage;
             
             managedMaterial.useColorMap = unmanagedMaterial.useColorMap;
