@@ -140,7 +140,7 @@ public class BGMFileBrowser : Singleton<BGMFileBrowser>
                 // Once all audios have been loaded
                 if (++_count == _loadedAudios.Length)
                 {
-                    loadedAudios.AddRange(_loadedAudios);
+                    loadedAudios.AddRange(_loadedAudios.Where(a => a.clip != null));
                     UpdateDropdownOptions();
                 }
             }));
@@ -189,11 +189,11 @@ public class BGMFileBrowser : Singleton<BGMFileBrowser>
             yield return www.SendWebRequest();
 
 
-            // Only connection errors are filtered; other failures still pass whatever GetContent
-            // returns to the callback.
-            if (www.result == UnityWebRequest.Result.ConnectionError)
+            // Only successful requests pass their content to the callback; failed ones pass null.
+            if (www.result != UnityWebRequest.Result.Success)
             {
                 Debug.LogError(www.error);
+                _OnLoad?.Invoke(null);
             }
             else
             {
@@ -344,6 +344,7 @@ public class BGMFileBrowser : Singleton<BGMFileBrowser>
             // Load it
             StartCoroutine(ILoadAudioClipFromPath(_path, (_clip) =>
             {
+                if (_clip == null) return;
                 AddAudioClip(_path, _clip);
 
                 // Set the newly added audio as the selected one
