@@ -6,12 +6,14 @@ public class ChangeIntensity : MonoBehaviour
 {
     private Light spotLight;
     private float revertTimer;
+    private float baseIntensity;
 
     public FocusLightMover focusLightMover;
 
     void Start()
     {
         spotLight = GetComponent<Light>();
+        baseIntensity = spotLight.intensity;
     }
 
     public void ChangePosition()
@@ -24,11 +26,11 @@ public class ChangeIntensity : MonoBehaviour
     {
         StartCoroutine(ChangeSpotlightAngle());
 
-        // Tweens intensity to a value taken from the inner spot angle, then back after 0.2
+        // Tweens intensity slightly above its value at Start, then back after 0.2
         // seconds. Intensity is set to 0 right away, so each tween starts from 0.
-        spotLight.DOIntensity(spotLight.innerSpotAngle + 0.04f, 0.1f).OnComplete(() =>
+        spotLight.DOIntensity(baseIntensity + 0.04f, 0.1f).OnComplete(() =>
         {
-            spotLight.DOIntensity(spotLight.innerSpotAngle, 0.1f).SetDelay(0.2f);
+            spotLight.DOIntensity(baseIntensity, 0.1f).SetDelay(0.2f);
         });
 
         //Reset To 0
