@@ -196,11 +196,13 @@ public static class ContentManager
     public static void SortByCategory()
     {
         // OrderBy is a stable sort, so entries in the same category keep their previous relative
-        // order. A non-prefab with no externalHandler would throw here.
+        // order. A non-prefab with no externalHandler takes its category from the dummy thumbnail data.
         operationalList = operationalList.OrderBy(o =>
                 o.isPrefab
                     ? o.dataTuple.prefabData.Category
-                    : o.dataTuple.externalHandler.ModelReference.Category)
+                    : o.dataTuple.externalHandler
+                        ? o.dataTuple.externalHandler.ModelReference.Category
+                        : o.dataTuple.m_DummyThumbnailHandler.m_FileImportSaveData.category)
             .ToList();
 
         // OnSortEvent is raised before the specific sort event, so general subscribers always see
