@@ -358,9 +358,8 @@ public class DemoListReorder : Singleton<DemoListReorder>
 					GameObject modelToDelete = this.demoListItems[num];
 					this.demoListItems.RemoveAt(num);
 					int num2 = DemoModeSerializer.Instance.demoSets.Sets.FindIndex((DemoSet x) => x.demoListName == DemoPlay.Instance.m_CurrentDemoSet.demoListName);
-					// The match is by substring of the model name, so one name contained in
-					// another can hit the wrong entry; a miss gives -1 and RemoveAt throws.
-					int index = this.tempList.FindIndex((LayoutDataTuple x) => x.gameObject.name.Contains(modelToDelete.name));
+					// The tempList entry sits at the same position as the item in demoListInfo.
+					int index = num - 1;
 					this.tempList.RemoveAt(index);
 					// Uses the tempList index for demoListInfo too, which relies on both lists
 					// being filled in the same order by CreateDemoModelInfoList.
