@@ -716,10 +716,10 @@ public class DemoModeSerializer : Singleton<DemoModeSerializer>
                     if (obj.selectedModel.gameObject.name == removedTuple.gameObject.name)
                     {
                         string currentName = obj.modelname;
-                        var objectToRemove = selectedModelsDemoMode.Find(obj => obj.modelname == currentName);
-                        int indexToRemove = selectedModelsDemoMode.IndexOf(objectToRemove);
-                        // The index is taken from the copy, which matches the stored list only
-                        // while one item is removed per demo.
+                        var objectToRemove = demoSets.Sets[demoSetIndex].selectedModels.Find(obj => obj.modelname == currentName);
+                        int indexToRemove = demoSets.Sets[demoSetIndex].selectedModels.IndexOf(objectToRemove);
+                        // The index is taken from the stored list, so earlier removals in this
+                        // demo do not shift it.
                         demoSets.Sets[demoSetIndex].selectedModels.RemoveAt(indexToRemove);
 
                         if (demoSets.Sets[demoSetIndex].selectedModels.Count == 0)
@@ -786,13 +786,13 @@ public class DemoModeSerializer : Singleton<DemoModeSerializer>
                         // dummy or diorama external
                         else
                         {
-                            // Dioramas are matched on modelname, other imported models on the
-                            // external path; the last match wins.
+                            // Dioramas are matched on modelname, other imported models on their
+                            // file path; the last match wins.
                             for (int i = 0; i < filteredList.Count; i++)
                             {
                                 if(!filteredList[i].selectedModel.isDiorama)
                                 {
-                                    if (currentModelFilePath == filteredList[i].selectedModel.externalHandler.ModelReference.FilePath )
+                                    if (currentModelFilePath == (filteredList[i].selectedModel.externalHandler ? filteredList[i].selectedModel.externalHandler.ModelReference.FilePath : filteredList[i].selectedModel.m_DummyThumbnailHandler.m_FileImportSaveData.filepath))
                                     {
                                         objectToRemove = filteredList[i]; 
                                     }
@@ -807,7 +807,7 @@ public class DemoModeSerializer : Singleton<DemoModeSerializer>
                             }
                         }
 
-                        int indexToRemove = selectedModelsDemoMode.IndexOf(objectToRemove);
+                        int indexToRemove = demoSets.Sets[demoSetIndex].selectedModels.IndexOf(obj);
                         demoSets.Sets[demoSetIndex].selectedModels.RemoveAt(indexToRemove);
 
                         if (demoSets.Sets[demoSetIndex].selectedModels.Count == 0)
