@@ -112,7 +112,7 @@ public class DioramaDataSerializer : Singleton<DioramaDataSerializer>
     /// <summary>
     /// Appends one record for the model at the given index. The saved position has the theme offset
     /// subtracted, and auto-rotate is always saved as false. If no layout tuple matches,
-    /// target_tuple stays null.
+    /// target_tuple stays null and no record is appended.
     /// </summary>
     private void UpdateDataListTuple(int ModelGameObjListIndex)
     {
@@ -145,6 +145,11 @@ public class DioramaDataSerializer : Singleton<DioramaDataSerializer>
                     break;
                 }
             }
+        }
+
+        if (target_tuple == null)
+        {
+            return;
         }
 
         DataBlob.DataList.Add(new DioramaTransformationSaveData
