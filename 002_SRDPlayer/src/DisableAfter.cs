@@ -12,6 +12,7 @@ public class DisableAfter : MonoBehaviour
 {
     [SerializeField]
     private float mLifePassed;
+    private bool mFading;
     [Header("Canvas group")]
     public CanvasGroup _canvasGroup;
 
@@ -24,18 +25,23 @@ public class DisableAfter : MonoBehaviour
     }
     void OnEnable()
     {
+        _canvasGroup.DOKill();
         ResetAlpha();
 
         mLifePassed = 0;
+        mFading = false;
     }
 
     void Update()
     {
-        // Past the lifetime, this branch runs every frame until the fade completes and disables
-        // the object, so FadeOut can be called more than once.
+        // Past the lifetime, the fade is started once; when it completes it disables the object.
         if (mLifePassed >= m_LifeTime)
         {
-            FadeOut();
+            if (!mFading)
+            {
+                mFading = true;
+                FadeOut();
+            }
             return;
         }
 

@@ -91,6 +91,11 @@ namespace DG.Tweening
             return Targeted(DOTween.To(() => target.intensity, x => target.intensity = x, endValue, duration), target);
         }
 
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return DOTween.Kill(target, complete);
+        }
+
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
             return Targeted(DOTween.To(() => target.alpha, x => target.alpha = x, endValue, duration), target);

@@ -343,6 +343,13 @@ namespace DG.Tweening
                 (e, end) => setter(end ? endValue : Quaternion.SlerpUnclamped(from, endValue, e))));
         }
 
+        public static int Kill(object targetOrId, bool complete = false)
+        {
+            List<Tween> targeted = tweens.FindAll(t => !t.killed && Equals(t.target, targetOrId));
+            targeted.ForEach(t => t.DoKill(complete));
+            return targeted.Count;
+        }
+
         internal static T Register<T>(T tween) where T : Tween
         {
             EnsureRunner();
