@@ -308,8 +308,9 @@ public class DynamicDemoSetList : Singleton<DynamicDemoSetList>
         rect.sizeDelta = new Vector2(rect.sizeDelta.x, DemoSetListItemSizeDeltaYAxis);
         uiSets = new List<DemoSetListPrefabContent>();
         uiSets.Add(newList.GetComponent<DemoSetListPrefabContent>());
-        // Sets with no selected models are skipped, so they never get a list item. The thumbnail
-        // comes from the first model's screenshot under persistentDataPath.
+        // Sets with no selected models get a list item with no thumbnail, so list index stays
+        // serializer index plus one. The thumbnail comes from the first model's screenshot under
+        // persistentDataPath.
         for (int i = 0; i < Singleton<DemoModeSerializer>.Instance.demoSets.Sets.Count; i++)
         {
             if (Singleton<DemoModeSerializer>.Instance.demoSets.Sets[i].selectedModels.Count > 0)
@@ -329,6 +330,12 @@ public class DynamicDemoSetList : Singleton<DynamicDemoSetList>
                 Texture2D texture = Thumbnail2D_Handler.LoadTextureViaPath(Application.persistentDataPath + "/ThumbnailScreenshots/" + thumbnailName + ".jpg");
                 demoListItems.thumbnail2D = texture;
                 demoSetListInfo.Add(demoListItems);
+            }
+            else
+            {
+                DemoListItems emptyItem = new DemoListItems();
+                emptyItem.ModelName = Singleton<DemoModeSerializer>.Instance.demoSets.Sets[i].demoListName;
+                demoSetListInfo.Add(emptyItem);
             }
         }
         Invoke(nameof(PopulateIcons), DemoSetListIconsPopulateDelayTime);
