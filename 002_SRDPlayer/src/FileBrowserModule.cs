@@ -160,8 +160,8 @@ public class FileBrowserModule : Singleton<FileBrowserModule>
             return;
         }
 
-        // Unlike the PNG check below, this check is case-sensitive.
-        if (m_FileBrowserInputField.text.Contains(".mp3"))
+        // Like the PNG check below, this check ignores case.
+        if (m_FileBrowserInputField.text.ToLower().Contains(".mp3"))
         {
             m_FileBrowser.OnSubmitButtonClicked();
           
