@@ -18,6 +18,13 @@ public class FocusBehavior : MonoBehaviour
         _gameInputs.Enable();
     }
 
+    void OnDestroy()
+    {
+        _gameInputs.Player.Fire.performed -= BackToPreviousPage;
+        _gameInputs.Disable();
+        _gameInputs.Dispose();
+    }
+
     void BackToPreviousPage(InputAction.CallbackContext context)
     {
         SceneManager.LoadScene("OptionD");
