@@ -38,6 +38,12 @@ public class FocusMover : MonoBehaviour
         _gameInputs.Enable();
     }
 
+    void OnDestroy()
+    {
+        _gameInputs.Disable();
+        _gameInputs.Dispose();
+    }
+
     /// <summary>
     /// A held stick fires performed once, so each push moves at most one cell per axis; canceled
     /// also arrives here but is ignored.
