@@ -623,9 +623,8 @@ public class GameController : Singleton<GameController>
 
         }
 
-        // Lists files of initDirPath, not directoryPath, so a recursive call counts the initial
-        // folder's files.
-        DirectoryInfo diParent = new DirectoryInfo(initDirPath);
+        // Lists files of directoryPath, so a recursive call counts that sub-folder's files.
+        DirectoryInfo diParent = new DirectoryInfo(directoryPath);
         foreach (string extension in extensions)
         {
             FileInfo[] files = diParent.GetFiles(extension);
