@@ -130,10 +130,14 @@ public class Helper
         computeShader.Dispatch(combinePackKernel, outRT.width / 8, outRT.height / 8, 1);
 
         // ReadPixels copies from the active render texture, so this must be set before the read.
+        RenderTexture previousActive = RenderTexture.active;
         RenderTexture.active = outRT;
         Texture2D encodedOutTexture = new Texture2D((int)outRT.width, (int)outRT.height, TextureFormat.RGBA32, false, true);
         encodedOutTexture.ReadPixels(new Rect(0, 0, outRT.width, outRT.height), 0, 0);
         encodedOutTexture.Apply();
+        RenderTexture.active = previousActive;
+        outRT.Release();
+        UnityEngine.Object.Destroy(outRT);
 
         return encodedOutTexture;
     }
