@@ -30,7 +30,7 @@ public class InteractableButton : MonoBehaviour, IPointerEnterHandler, IPointerE
                 if (UIGameObj.GetComponent<Image>())
                 {
                     mNormalColor = UIGameObj.GetComponent<Image>().color;
-                    continue;
+                    break;
                 }
 
                 if (UIGameObj.GetComponent<TMPro.TextMeshProUGUI>())
