@@ -810,7 +810,7 @@ public class KeylockController : Singleton<KeylockController>
                 }
                 else
                 {
-                    currentPasswordInputFieldText = currentPasswordInputFieldText.Remove(currentPasswordInputFieldText.Length - 1, 1);
+                    if (currentPasswordInputFieldText.Length > 0) currentPasswordInputFieldText = currentPasswordInputFieldText.Remove(currentPasswordInputFieldText.Length - 1, 1);
                 }
                 break;
             case MenuCategory.NEWPASSWORDMENU:
@@ -821,7 +821,7 @@ public class KeylockController : Singleton<KeylockController>
                 }
                 else
                 {
-                    newPasswordInputFieldText = newPasswordInputFieldText.Remove(newPasswordInputFieldText.Length - 1, 1);
+                    if (newPasswordInputFieldText.Length > 0) newPasswordInputFieldText = newPasswordInputFieldText.Remove(newPasswordInputFieldText.Length - 1, 1);
                 }
                 break;
             case MenuCategory.RETYPENEWPASSWORDMENU:
@@ -832,7 +832,7 @@ public class KeylockController : Singleton<KeylockController>
                 }
                 else
                 {
-                    retypePasswordInputFieldText = retypePasswordInputFieldText.Remove(retypePasswordInputFieldText.Length - 1, 1);
+                    if (retypePasswordInputFieldText.Length > 0) retypePasswordInputFieldText = retypePasswordInputFieldText.Remove(retypePasswordInputFieldText.Length - 1, 1);
                 }
                 break;
         }
