@@ -301,33 +301,27 @@ public class LightManager : MonoBehaviour
 
     void OnUpdateLightIntensity (float sliderMultiplication)
     {
-        if (Debug.isDebugBuild && showDebug)
+        if (currentLight != null && currentLight.light != null)
         {
-            if (currentLight != null && currentLight.light != null)
-            {
-                currentLight.UpdateIntensity(sliderMultiplication);
-                currentLight.intensitySliderValue = sliderMultiplication;
-            }
+            currentLight.UpdateIntensity(sliderMultiplication);
+            currentLight.intensitySliderValue = sliderMultiplication;
         }
     }
 
     public void OnUpdateLightRotation(float value)
     {
-        if (Debug.isDebugBuild && showDebug)
+        if (currentLight != null && currentLight.light != null && currentLight.type == SceneLightType.FOCUS)
         {
-            if (currentLight != null && currentLight.light != null && currentLight.type == SceneLightType.FOCUS)
+            currentLight.UpdateAngle(value);
+
+            if (currentLight.type != SceneLightType.CANDLE)
             {
-                currentLight.UpdateAngle(value);
-
-                if (currentLight.type != SceneLightType.CANDLE)
-                {
-                    currentLight.rotateSliderValue = value;
-                }
+                currentLight.rotateSliderValue = value;
             }
-
-
-            GameController.Instance.uiManager.HighlightLightOption(3);
         }
+
+
+        GameController.Instance.uiManager.HighlightLightOption(3);
     }
 
     public void ResetLightUI()
@@ -373,6 +367,11 @@ public class LightManager : MonoBehaviour
     // When switching target
     public void SetLightUI(SceneLight sceneLight)
     {
+        // currentLight is switched before any slider or picker assignment below. Any change
+        // callback those assignments raise then writes to the new light rather than the previous
+        // one.
+        currentLight = sceneLight;
+
         // Only the focus light can be aimed, so the angle slider is locked and zeroed for sun and
         // candle.
         if (sceneLight.type == SceneLightType.CANDLE || sceneLight.type == SceneLightType.SUN)
@@ -384,11 +383,6 @@ public class LightManager : MonoBehaviour
         {
             lightRotateSlider.interactable = true;
         }
-
-        // currentLight is switched before any slider or picker assignment below. Any change
-        // callback those assignments raise then writes to the new light rather than the previous
-        // one.
-        currentLight = sceneLight;
 
         // Snapshot taken before the UI assignments below, which can re-enter OnUpdateBoxSlider or
         // OnUpdateHueSlider and overwrite the stored values on sceneLight.
@@ -681,8 +675,7 @@ public class LightManager : MonoBehaviour
 
     public void ToggleSunLight()
     {
-        if (Debug.isDebugBuild && showDebug)
-            sunLight.ToggleLight();
+        sunLight.ToggleLight();
 
         if (sunLight.IsOn)
         {
@@ -737,8 +730,7 @@ public class LightManager : MonoBehaviour
 
     public void ToggleCandleLight()
     {
-        if (Debug.isDebugBuild && showDebug)
-            candleLight.ToggleLight();
+        candleLight.ToggleLight();
 
         if (candleLight.IsOn)
         {
