@@ -308,7 +308,7 @@ public class Menu : MonoBehaviour
                 {
                     // A Dropdown with exactly three children is treated as open, as the down
                     // handler's comment says. While it is closed, up does nothing.
-                    if (m_CurrentSelectable.transform.childCount == 3)
+                    if (m_CurrentSelectable.transform.childCount == 3 && m_CurrentSelectable.navigation.selectOnUp)
                     {
                         m_CurrentSelectable = m_CurrentSelectable.navigation.selectOnUp;
                         m_CurrentSelectable.Select();
@@ -347,7 +347,7 @@ public class Menu : MonoBehaviour
                 if (m_CurrentSelectable.GetComponent<Dropdown>())
                 {
                     //When its an open dropdown:
-                    if (m_CurrentSelectable.transform.childCount == 3)
+                    if (m_CurrentSelectable.transform.childCount == 3 && m_CurrentSelectable.navigation.selectOnDown)
                     {
                         m_CurrentSelectable = m_CurrentSelectable.navigation.selectOnDown;
                         m_CurrentSelectable.Select();
