@@ -270,7 +270,7 @@ public class ModelAnimationDataHandler : Singleton<ModelAnimationDataHandler>
 	{
 		float oldSpeed = Speed;
 		Speed = value;
-		AnimationComponent[CurrentClipName].speed = CurrentClipSpeed;
+		if(IsPlaying) AnimationComponent[CurrentClipName].speed = CurrentClipSpeed;
 
 		// The last argument is the speed the next toggle will pick, for display.
 		ModelAnimationController.OnSpeedChangeEvent?.Invoke(CurrentClip, CurrentClipName, CurrentIndex, oldSpeed, Speed, Speed.LoopNext(0.5f, 2f, 0.5f));
