@@ -169,15 +169,17 @@ public class ModelInfo : MonoBehaviour, System.IDisposable
     {
         mMeshRenderers = gameObject.GetComponentsInChildren<MeshRenderer>();
         mSkinnedMeshRenderers = gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
-        // A default Bounds holds the origin, so Encapsulate always keeps the world origin inside
-        // the result.
+        // The first renderer's bounds seed the result so the world origin is not included unless
+        // a renderer covers it.
         mModelBounds = new Bounds();
+        bool hasBounds = false;
 
         if (mMeshRenderers.Length > 0)
         {
             foreach (MeshRenderer renderer in mMeshRenderers)
             {
-                mModelBounds.Encapsulate(renderer.bounds);
+                if (!hasBounds) { mModelBounds = renderer.bounds; hasBounds = true; }
+                else mModelBounds.Encapsulate(renderer.bounds);
             }
         }
         else if (mSkinnedMeshRenderers.Length > 0)
@@ -186,7 +188,8 @@ public class ModelInfo : MonoBehaviour, System.IDisposable
             {
                 // Uses bind-pose vertices in mesh space, not world-space renderer bounds.
                 Bounds meshBounds = GetMeshBounds(skinnedMeshRenderer.sharedMesh.vertices);
-                mModelBounds.Encapsulate(meshBounds);
+                if (!hasBounds) { mModelBounds = meshBounds; hasBounds = true; }
+                else mModelBounds.Encapsulate(meshBounds);
             }
         }
         mMeshRenderers = null;
