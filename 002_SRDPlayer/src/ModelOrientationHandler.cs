@@ -234,7 +234,7 @@ public class ModelOrientationHandler : Singleton<ModelOrientationHandler>
             ModelOrientationController.Instance.ForwardAxis = ModelOrientationController.Instance.ReferenceForwardAxis = AxisOrientation.POSITIVE_Z_FORWARD;
             ModelOrientationController.Instance.UpAxis = ModelOrientationController.Instance.ReferenceUpAxis = AxisOrientation.POSITIVE_Y_UP;
 
-            if (isPrefab == true)
+            if (isPrefab == true && _prefabComponent.prefabData != null)
             {
                 // Throws if the prefab's ModelName has no entry in prefabEuler.
                 transform.localRotation = Quaternion.Euler(ModelViewerScenePrefabHandler.prefabEuler[_prefabComponent.prefabData.ModelName]);
