@@ -150,6 +150,7 @@ public class ModelViewerSceneHandler : ModelSceneHandler {
       combine[i].transform = _matrix[i];
     }
     UnityEngine.Mesh combinedMesh = new UnityEngine.Mesh();
+    combinedMesh.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
     combinedMesh.CombineMeshes(combine, true);
     return combinedMesh;
   }
