@@ -80,10 +80,12 @@ public class PresetManager : MonoBehaviour
 
     public void OnDeleteActivePresetButtonPressed()
     {
-        // ActivePresetIndex starts at -1, so a delete before any preset is highlighted throws.
-        presetsImages[ActivePresetIndex].texture = null;
-
-        GameController.Instance.ResetTRSInfoJSON();
+        // ActivePresetIndex starts at -1 until a preset is highlighted.
+        if (ActivePresetIndex >= 0)
+        {
+            presetsImages[ActivePresetIndex].texture = null;
+            GameController.Instance.ResetTRSInfoJSON();
+        }
         GameController.Instance.OnClickResetTransforms();
     }
 
