@@ -29,6 +29,7 @@ namespace SRDPlayer.MouseSupport
 
         private void Awake()
         {
+            m_menuButton.onClick.AddListener(ClickedMenuButton);
             m_optionButton.onClick.AddListener(ClickedOptionButton);
             m_cancelButton.onClick.AddListener(ClickedCancelButton);
             m_playPauseButton.onClick.AddListener(ClickedPlayPauseButton);
