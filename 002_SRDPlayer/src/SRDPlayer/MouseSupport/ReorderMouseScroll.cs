@@ -100,9 +100,9 @@ namespace SRDPlayer.MouseSupport
                 m_ScrollRect.content.GetComponentsInChildren(m_Selectables);
 
             // One cell step in normalized scroll units: with 12 items there are 5 hidden cells, so
-            // each step is 1 / (12 - 7) = 0.2. The result is infinite with exactly seven items and
-            // negative with fewer.
-            m_CellScrollDifference = 1f / (m_Selectables.Count - 7);
+            // each step is 1 / (12 - 7) = 0.2. With seven or fewer items nothing scrolls, so the
+            // step is zero.
+            m_CellScrollDifference = m_Selectables.Count > 7 ? 1f / (m_Selectables.Count - 7) : 0f;
 
             AddClickListenersOnSelectables();
         }
