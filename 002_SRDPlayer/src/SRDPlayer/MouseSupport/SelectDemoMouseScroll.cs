@@ -78,9 +78,9 @@ namespace SRDPlayer.MouseSupport
             if(m_ScrollRect)
                 m_ScrollRect.content.GetComponentsInChildren(m_Selectables);
 
-            // With 10 items each cell step is 1 / (10 - 6) = 0.25; exactly six items would give an
-            // infinite step.
-            m_CellScrollDifference = 1f / (m_Selectables.Count - 6);
+            // With 10 items each cell step is 1 / (10 - 6) = 0.25; six items or fewer give a zero
+            // step.
+            m_CellScrollDifference = m_Selectables.Count > 6 ? 1f / (m_Selectables.Count - 6) : 0f;
         }
 
         private void KeyboardControllerScroll(bool quickScroll)
@@ -120,8 +120,7 @@ namespace SRDPlayer.MouseSupport
 
         private void MouseWheelScroll(float _scrollInput)
         {
-            // Skips wheel scrolling when every item already fits, which also avoids using the
-            // infinite step at six items.
+            // Skips wheel scrolling when every item already fits.
             if (m_Selectables.Count < 7)
                 return;
 
