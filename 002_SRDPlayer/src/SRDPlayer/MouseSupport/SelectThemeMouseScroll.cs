@@ -63,9 +63,8 @@ namespace SRDPlayer.MouseSupport
             if (m_ScrollRect)
                 m_ScrollRect.content.GetComponentsInChildren(m_Selectables);
 
-            // Exactly four items give a zero step so nothing divides by zero; fewer than four give
-            // a negative step.
-            if(m_Selectables.Count != 4)
+            // Four items or fewer fit in view and give a zero step.
+            if(m_Selectables.Count > 4)
             {
                 m_CellScrollDifference = 1f / (m_Selectables.Count - 4);
             }
@@ -84,8 +83,8 @@ namespace SRDPlayer.MouseSupport
                
                 if(uIMouseOver.mouseOver)
                 {
-                    // Sensitivity scales the raw wheel axis before the int cast, so a notch of 0.1
-                    // times 5 = 0.5 still truncates to zero.
+                    // Sensitivity scales the raw wheel axis, so a notch of 0.1 times 5 = 0.5 aims
+                    // half a cell away; MouseWheelScroll covers part of that each frame.
                     float _scrollInput = Input.GetAxis("Mouse ScrollWheel") * this.m_scrollSensitivity;
                     if (_scrollInput != 0)
                     {
@@ -121,7 +120,7 @@ namespace SRDPlayer.MouseSupport
             if (_fetchSelectables)
             {
                 m_ScrollRect.content.GetComponentsInChildren(m_Selectables);
-                m_CellScrollDifference = m_Selectables.Count != 4 ? 1f / (m_Selectables.Count - 4) : 0;
+                m_CellScrollDifference = m_Selectables.Count > 4 ? 1f / (m_Selectables.Count - 4) : 0;
 
             }
 
@@ -159,7 +158,7 @@ namespace SRDPlayer.MouseSupport
         {
             // Subtracts the wheel value, so scrolling runs the opposite way to the demo lists.
             m_ScrollRect.normalizedPosition = Vector2.Lerp(m_ScrollRect.normalizedPosition, 
-                new Vector2(m_ScrollRect.normalizedPosition.x - m_CellScrollDifference * (int)_scrollInput, 0), m_scrollSpeed * Time.deltaTime);
+                new Vector2(m_ScrollRect.normalizedPosition.x - m_CellScrollDifference * _scrollInput, 0), m_scrollSpeed * Time.deltaTime);
         }
 
         private void NavigateLeftOrRight()
