@@ -42,6 +42,7 @@ namespace SRDPlayer.Theme
             volumeProfileIndex                  = _themeSetting.volumeProfileIndex;
             selectedExposureMode                = _SkyBoxAndExposureSettings[_themeSetting.volumeProfileIndex].selectedExposureMode;
             currentExposureValue                = _SkyBoxAndExposureSettings[_themeSetting.volumeProfileIndex].exposureValue;
+            selectedSkyboxMode                  = _SkyBoxAndExposureSettings[_themeSetting.volumeProfileIndex].selectedSkyboxMode;
 
             SetValueForSkyBoxAndExposureSetting();
         }
