@@ -37,6 +37,7 @@ namespace SRDPlayer.Theme
 
         private AddLocalization m_localization;
         private ThemeUIController m_themeUIController;
+        private bool m_listenersAdded;
 
         /// <summary>
         /// Exposure mode index as used by the dropdown: 0 is Auto, 1 is Manual.
@@ -173,8 +174,7 @@ namespace SRDPlayer.Theme
         }
 
         /// <summary>
-        /// AddListeners also runs from Start, so calling Initialize as well registers every handler
-        /// twice.
+        /// AddListeners also runs from Start; handlers are registered only once either way.
         /// </summary>
         public void Initialize(AddLocalization _localization, ThemeUIController _themeUIController)
         {
@@ -190,6 +190,8 @@ namespace SRDPlayer.Theme
         /// </summary>
         void AddListeners()
         {
+            if (m_listenersAdded) return;
+            m_listenersAdded = true;
             m_exposureDropdown.onValueChanged.AddListener(ExposureDropdownChanged);
             m_exposureEditButton.onClick.AddListener(ClickedExposureEditButton);
             m_skyboxDropdown.onValueChanged.AddListener(SkyBoxDropdownChanged);
