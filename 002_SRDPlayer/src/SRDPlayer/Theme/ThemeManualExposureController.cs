@@ -121,8 +121,7 @@ namespace SRDPlayer.Theme
 
 
         /// <summary>
-        /// Only currentExposureValue is reverted; the value pushed to the scene by SetExposureValue
-        /// is not reapplied here.
+        /// Reverts currentExposureValue; SaveSkyBoxAndExposureSetting then reapplies it to the scene.
         /// </summary>
         void ClickedCancelButton()
         {
