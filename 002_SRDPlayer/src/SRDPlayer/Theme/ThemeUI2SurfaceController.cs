@@ -802,6 +802,11 @@ namespace SRDPlayer.Theme
             UpdateThemeUI(m_initialWallThemeIndex, m_wallThemeButtons);
             UpdateThemeUI(m_initialFloorThemeIndex, m_floorThemeButtons);
 
+            m_activeWallSurfaceType = m_initialWallSurfaceType;
+            m_activeWallFilePath = m_initialWallFilePath;
+            m_activeFloorSurfaceType = m_initialFloorSurfaceType;
+            m_activeFloorFilePath = m_initialFloorFilePath;
+
             if (m_initialWallSurfaceType == TWOSURFACE.UserPngWall)
             {
                 Singleton<PNGFileBrowser>.Instance.ApplyTwoSurfacePNG(m_initialWallFilePath, m_initialWallSurfaceType);
@@ -831,6 +836,8 @@ namespace SRDPlayer.Theme
                 m_activeFloorThemeIndex = m_initialFloorThemeIndex;
                 SetTwoSurfaceIconAndFileName(m_initialFloorSurfaceType, m_activeFloorThemeIndex);
             }
+            WallButtonInteractableJudge();
+            FloorButtonInteractableJudge();
             
             themeUIController.SetCustomThemeIcon(m_floorThemeButtons, m_wallThemeButtons, m_activeFloorThemeIndex,
                 m_activeWallThemeIndex);
@@ -928,6 +935,9 @@ namespace SRDPlayer.Theme
                 // The ticks follow the restored index, so choices made in the menu are cleared
                 // from the list.
                 UpdateThemeUI(m_prevWallThemeIndex, m_wallThemeButtons);
+                m_activeWallSurfaceType = m_prevWallSurfaceType;
+                m_activeWallFilePath = m_prevWallFilePath;
+                WallButtonInteractableJudge();
                 
                 m_wallSelectMenu.DeActivate();
             }
@@ -947,6 +957,9 @@ namespace SRDPlayer.Theme
                 
                 SetTwoSurfaceIconAndFileName(m_prevFloorSurfaceType, m_activeFloorThemeIndex);
                 UpdateThemeUI(m_prevFloorThemeIndex, m_floorThemeButtons);
+                m_activeFloorSurfaceType = m_prevFloorSurfaceType;
+                m_activeFloorFilePath = m_prevFloorFilePath;
+                FloorButtonInteractableJudge();
                 
                 m_floorSelectMenu.DeActivate();
             }
