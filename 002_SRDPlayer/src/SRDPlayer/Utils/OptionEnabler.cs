@@ -412,6 +412,11 @@ namespace SRDPlayer.Utils
                     }
                 case "UsageEnvironmentSetting":
                     {
+                        if (Controls.SRTypeCheck() == Controls.SRDType.SR1)
+                        {
+                            gameObject.SetActive(false);
+                            break;
+                        }
                         EnableTexts();
                         transform.position = DemoPlayOptionsGameObjectList[0].transform.position;
                         break;
