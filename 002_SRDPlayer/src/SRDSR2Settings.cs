@@ -211,7 +211,8 @@ public class SRDSR2Settings : Singleton<SRDSR2Settings> {
         usageEnvViewerSwitchingButton.interactable = usageEnvToggles[2].isOn;
         textColorSwitch.ButtonTextColorSwitch();
         SetUsageEnvNavigation(usageEnvToggles[2].isOn);
-        _srdManager.SetSensorRangeMode(index);
+        if (_srdManager)
+            _srdManager.SetSensorRangeMode(index);
     }
 
     /// <summary>
