@@ -28,6 +28,7 @@ public class SkyboxController : MonoBehaviour
     public string[] skybox_name;
     public Texture texture;
     public bool isVideoOn;
+    private Texture2D loadedTexture;
     void Start()
     {
         videoName = @"360ImagesAndVideo\Video\space.mp4";
@@ -78,8 +79,12 @@ public class SkyboxController : MonoBehaviour
         foreach (string skyboxName in skybox_name)
         {
             imagePath = Path.Combine(Application.streamingAssetsPath, imageName + skyboxName);
-            texture = GetTexture(imagePath);
+            Texture2D previousTexture = loadedTexture;
+            loadedTexture = GetTexture(imagePath);
+            texture = loadedTexture;
             SetTexture(texture);
+            if (previousTexture != null)
+                Destroy(previousTexture);
             yield return new WaitForSeconds(10f);
         }
     }
@@ -88,6 +93,12 @@ public class SkyboxController : MonoBehaviour
     {
         // All three skyboxes share ImageMaterial, so one call changes every view.
         ImageMaterial.SetTexture("_MainTex", texture);
+    }
+
+    void OnDestroy()
+    {
+        if (loadedTexture != null)
+            Destroy(loadedTexture);
     }
 
     public static Texture2D GetTexture(string path)
