@@ -125,8 +125,8 @@ public class TextAnimation : MonoBehaviour
         LayoutHandler.OnInvalidUpNavigationOperationEvent += OnInvalidInput;
         LayoutDataHandler.OnGridRearrangeEvent += OnValidInput;
         text_legacy = GetComponent<Text>();
-        // originalText is never assigned in this class, so this sets the label to whatever that
-        // field holds at Start.
+        // originalText is captured from the label at Start, so the label keeps its scene text.
+        originalText = text_legacy.text;
         text_legacy.text = originalText;
         rectTransform = GetComponent<RectTransform>();
         parentRectTransform = transform.parent.GetComponent<RectTransform>();
@@ -230,6 +230,11 @@ public class TextAnimation : MonoBehaviour
             if (animCoroutine != null)
             {
                 StopCoroutine(animCoroutine);
+            }
+            if (pauseCoroutine != null)
+            {
+                StopCoroutine(pauseCoroutine);
+                pauseCoroutine = null;
             }
             animCoroutine = StartCoroutine(CheckForAnimation());
         }
