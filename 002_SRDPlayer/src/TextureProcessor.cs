@@ -105,6 +105,7 @@ public static class TextureProcessor
                 loadedTexMap[batch.flags.HasSpecAndGloss() ? TextureType.SPECULAR : TextureType.REFLECTION],
                 loadedTexMap[TextureType.SHININESS],
                 batch.flags.HasMetalAndGloss());
+            CurrentModelTexture[batch.uuid].Add(loadedTexMap[batch.flags.HasSpecAndGloss() ? TextureType.SPECULAR : TextureType.REFLECTION]);
         }
 
         bool maskGenerated = false;
@@ -167,7 +168,10 @@ public static class TextureProcessor
                 }
             }
 
-            batch.material.SetTexture("_MaskMap", packer.Create());
+            UnityEngine.Texture2D maskTexture = packer.Create();
+            LoadedTextures.Add(maskTexture);
+            CurrentModelTexture[batch.uuid].Add(maskTexture);
+            batch.material.SetTexture("_MaskMap", maskTexture);
 
             batch.material.EnableKeyword("_MASKMAP");
         }
@@ -198,10 +202,15 @@ public static class TextureProcessor
 
         // ReadPixels copies from the active render target, so the packed result must be active
         // first.
+        UnityEngine.RenderTexture previousActive = UnityEngine.RenderTexture.active;
         UnityEngine.RenderTexture.active = rt;
         UnityEngine.Texture2D resultTexturee = new UnityEngine.Texture2D(rt.width, rt.height, UnityEngine.TextureFormat.RGBA32, false, true);
         resultTexturee.ReadPixels(new UnityEngine.Rect(0, 0, rt.width, rt.height), 0, 0);
         resultTexturee.Apply();
+        UnityEngine.RenderTexture.active = previousActive;
+        rt.Release();
+        UnityEngine.Object.Destroy(rt);
+        LoadedTextures.Add(resultTexturee);
 
         return resultTexturee;
     }
