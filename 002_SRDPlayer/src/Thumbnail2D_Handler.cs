@@ -59,7 +59,10 @@ public class Thumbnail2D_Handler : Singleton<Thumbnail2D_Handler>
         var renderResult = new Texture2D(rt.width, rt.height, TextureFormat.RGB24, false);
         var rect = new Rect(0, 0, rt.width, rt.height);
 
+        RenderTexture previousActive = RenderTexture.active;
+        RenderTexture.active = rt;
         renderResult.ReadPixels(rect, 0, 0);
+        RenderTexture.active = previousActive;
         byte[] byteArray = renderResult.EncodeToJPG();
 
         filePath = Path.Combine(combinedPath + "\\" + activeModelName + activePresetIndex.ToString() + ".jpg");
