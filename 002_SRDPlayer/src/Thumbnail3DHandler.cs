@@ -281,6 +281,8 @@ public class Thumbnail3DHandler : Singleton<Thumbnail3DHandler>
         convertedTexture.ReadPixels(new Rect(0, 0, texture.width, texture.height), 0, 0);
         convertedTexture.Apply();
         RenderTexture.active = currentRT;
+        renderTexture.Release();
+        Destroy(renderTexture);
         return convertedTexture;
     }
     /// <summary>
@@ -301,11 +303,15 @@ public class Thumbnail3DHandler : Singleton<Thumbnail3DHandler>
         }
         if (_baseTexture != null)
         {
-            File.WriteAllBytes(Path.Combine(_directoryPath, "baseTexture.png"), GetTexture2DFromTexture(_baseTexture).EncodeToPNG());
+            var _baseTexture2D = GetTexture2DFromTexture(_baseTexture);
+            File.WriteAllBytes(Path.Combine(_directoryPath, "baseTexture.png"), _baseTexture2D.EncodeToPNG());
+            Destroy(_baseTexture2D);
         }
         if (_normalTexture != null)
         {
-            File.WriteAllBytes(Path.Combine(_directoryPath, "normalTexture.png"), GetTexture2DFromTexture(_normalTexture).EncodeToPNG());
+            var _normalTexture2D = GetTexture2DFromTexture(_normalTexture);
+            File.WriteAllBytes(Path.Combine(_directoryPath, "normalTexture.png"), _normalTexture2D.EncodeToPNG());
+            Destroy(_normalTexture2D);
         }
     }
     #endregion
