@@ -37,15 +37,15 @@ namespace nUtil {
         protected float targetRatio;
         /// <summary>
         /// Starts a fade from the current ratio to any ratio. With fitDuration the time is scaled
-        /// by the distance left to full show, not to the target: from 0.2 with duration 2, it takes
-        /// (1 - 0.2) * 2 = 1.6 s whatever ratio is asked for.
+        /// by the distance to the target: from 0.2 to 1 with duration 2, it takes
+        /// (1 - 0.2) * 2 = 1.6 s.
         /// </summary>
         public virtual void fadeToInRatio(float ratio = 0.5f, float delay = 0, bool fitDuration = true) {
             duration_internal = duration;
             if (fitDuration) {
                 // Scaling by the remaining distance keeps the speed steady when a fade is reversed
                 // midway.
-                duration_internal = (1 - currentRatio) * duration;
+                duration_internal = Mathf.Abs(ratio - currentRatio) * duration;
             }
             duration_internal = Mathf.Max(duration_internal, MINIMUM);
             t = 0;
@@ -64,9 +64,8 @@ namespace nUtil {
         /// <param name="delay"></param>
         /// <param name="fitDuration"></param>
         public virtual void show(float delay = 0, bool fitDuration = true, float timeScale = 1) {
-            // Exact float comparison; this only matches once a fade has finished or
-            // showImmediately has run, because fadeProcedure clamps t at the end.
-            if (currentRatio == 1) {
+            // Exact float comparison; returns only when fully shown with no other fade pending.
+            if (currentRatio == 1 && targetRatio == 1) {
                 return;
             }
             duration_internal = duration;
@@ -85,10 +84,10 @@ namespace nUtil {
             targetRatio = 1;
         }
         /// <summary>
-        /// Starts a fade to ratio 0. Returns early when already at exactly 0.
+        /// Starts a fade to ratio 0. Returns early when already at exactly 0 with no show pending.
         /// </summary>
         public virtual void hide(float delay = 0, bool fitDuration = true) {
-            if (currentRatio == 0) {
+            if (currentRatio == 0 && targetRatio == 0) {
                 return;
             }
             duration_internal = duration;
