@@ -253,7 +253,7 @@ namespace nUtil
             if (kelvin <= 66)
             {
                 G = kelvin;
-                G = 99.4708025861f * Mathf.Log10(G) - 161.1195681661f;
+                G = 99.4708025861f * Mathf.Log(G) - 161.1195681661f;
             }
             else
             {
@@ -266,7 +266,7 @@ namespace nUtil
             else
             {
                 B = kelvin - 10;
-                B = 138.5177312231f * Mathf.Log10(B) - 305.0447927307f;
+                B = 138.5177312231f * Mathf.Log(B) - 305.0447927307f;
             }
             // Each channel is clamped because the curve fits can overshoot 0..255.
             return new Color(Mathf.Clamp(R / 255, 0, 1), Mathf.Clamp(G / 255, 0, 1), Mathf.Clamp(B / 255, 0, 1));
@@ -315,6 +315,8 @@ namespace nUtil
             _tex2d.Apply();
 
             RenderTexture.active = backupTexture;
+            renderTexture.Release();
+            UnityEngine.Object.Destroy(renderTexture);
         }
 
         public static Color[] RenderTexture2Colors(RenderTexture _renderTexture, ref Texture2D _tex2d, enumScale _scale)
