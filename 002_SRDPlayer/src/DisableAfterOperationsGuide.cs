@@ -11,6 +11,7 @@ public class DisableAfterOperationsGuide : MonoBehaviour
 {
     [SerializeField]
     private float mLifePassed;
+    private bool mFading;
     [Header("Canvas group")]
     public CanvasGroup _canvasGroup;
 
@@ -23,9 +24,11 @@ public class DisableAfterOperationsGuide : MonoBehaviour
     }
     void OnEnable()
     {
+        _canvasGroup.DOKill();
         ResetAlpha();
 
         mLifePassed = 0;
+        mFading = false;
     }
 
     void Update()
@@ -49,9 +52,10 @@ public class DisableAfterOperationsGuide : MonoBehaviour
     private void FadeOut()
     {
         // No fade starts while the guide is toggled on, so the guide stays on screen past its
-        // lifetime.
-        if (Singleton<OperationsGuideManager>.Instance.opGuideTogglestate == false)
+        // lifetime. Once started, the fade is not started again.
+        if (Singleton<OperationsGuideManager>.Instance.opGuideTogglestate == false && !mFading)
         {
+            mFading = true;
             _canvasGroup.DOFade(0, 0.5f)
                 .OnComplete(DisableGameObject);
         }
