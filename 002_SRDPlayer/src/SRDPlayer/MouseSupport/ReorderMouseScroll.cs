@@ -151,10 +151,9 @@ namespace SRDPlayer.MouseSupport
 
         private void MouseWheelScroll(float _scrollInput)
         {
-            // The wheel value is cast to int, so any input between -1 and 1 moves nothing; each
-            // frame covers only part of the gap, scaled by scrollSpeed and the frame time.
+            // Each frame covers only part of the gap, scaled by scrollSpeed and the frame time.
             m_ScrollRect.normalizedPosition = Vector2.Lerp(m_ScrollRect.normalizedPosition, 
-                new Vector2(m_ScrollRect.normalizedPosition.x + m_CellScrollDifference * (int)_scrollInput, 0), scrollSpeed * Time.deltaTime);
+                new Vector2(m_ScrollRect.normalizedPosition.x + m_CellScrollDifference * _scrollInput, 0), scrollSpeed * Time.deltaTime);
         }
 
         private void NavigateLeftOrRight()

@@ -124,9 +124,8 @@ namespace SRDPlayer.MouseSupport
             if (m_Selectables.Count < 7)
                 return;
 
-            // Fractional wheel values below 1 are cut to zero by the int cast.
             m_ScrollRect.normalizedPosition = Vector2.Lerp(m_ScrollRect.normalizedPosition, 
-                new Vector2(m_ScrollRect.normalizedPosition.x + m_CellScrollDifference * (int)_scrollInput, 0), scrollSpeed * Time.deltaTime);
+                new Vector2(m_ScrollRect.normalizedPosition.x + m_CellScrollDifference * _scrollInput, 0), scrollSpeed * Time.deltaTime);
         }
 
         private void NavigateLeftOrRight()
