@@ -588,8 +588,8 @@ public class DemoSettings : Singleton<DemoSettings>
         using (var www = UnityWebRequestMultimedia.GetAudioClip(_path, AudioType.MPEG))
         {
             yield return www.SendWebRequest();
-            // Only connection errors are logged; other failures still reach the callback.
-            if (www.result == UnityWebRequest.Result.ConnectionError)
+            // Only successful requests pass their content to the callback.
+            if (www.result != UnityWebRequest.Result.Success)
                 Debug.LogError(www.error);
             else
                 _OnLoad?.Invoke(DownloadHandlerAudioClip.GetContent(www));
