@@ -735,6 +735,7 @@ public class LayoutDataHandler : Singleton<LayoutDataHandler>
         //combine meshs
         // ReSharper disable once UseObjectOrCollectionInitializer
         var instance = new Mesh();
+        instance.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
         // Passing true merges everything into one submesh and applies each instance transform, so
         // the vertices come out in world space.
         instance.CombineMeshes(combines, true);
