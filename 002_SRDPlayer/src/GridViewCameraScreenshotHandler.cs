@@ -54,6 +54,7 @@ public class GridViewCameraScreenshotHandler : Singleton<GridViewCameraScreensho
         screenshotTexture.Apply();
 
         File.WriteAllBytes(absolutePath, screenshotTexture.EncodeToJPG());
+        Destroy(screenshotTexture);
 
         // Reset the render texture.
         RenderTexture.active = previousRenderTexture;

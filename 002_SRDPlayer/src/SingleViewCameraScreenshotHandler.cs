@@ -69,6 +69,7 @@ public class SingleViewCameraScreenshotHandler : Singleton<SingleViewCameraScree
         screenshotTexture.Apply();
 
         File.WriteAllBytes(absolutePath, screenshotTexture.EncodeToJPG());
+        Destroy(screenshotTexture);
 
         // Reset the render texture.
         RenderTexture.active = previousRenderTexture;

@@ -91,6 +91,7 @@ public class Thumbnail2DHandler : Singleton<Thumbnail2DHandler>
 
         // Save the byte array to a file
         File.WriteAllBytes(filePath, screenshot.EncodeToJPG());
+        Destroy(screenshot);
 
         RenderTexture.active = _currentActiveRT;
         myCamera.targetTexture = null;
