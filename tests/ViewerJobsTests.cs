@@ -252,11 +252,15 @@ public class ViewerJobsTests
         Assert.True(data.IsPlaying);
         s.Type("click " + panel + "PlayButton", "wait 2");
         Assert.False(data.IsPlaying);
+        float paused = data.AnimationComponent["Turn"].time;
+        s.Type("click " + panel + "SpeedButton", "wait 10"); // a speed change on a paused clip keeps it paused where it was
+        Assert.False(data.IsPlaying);
+        Assert.Equal(paused, data.AnimationComponent["Turn"].time);
         s.Type("click " + panel + "SeekButton", "wait 2");
         GameObject.Find(panel + "SeekBar/SeekSlider").GetComponent<Slider>().value = 0.5f;
         Assert.Equal(0.5f, data.AnimationComponent["Turn"].normalizedTime, 3);
         Assert.Equal(0.5f, data.GetCurrentPointTimeSeconds(), 3); // the clip's 1 s, not its 1000 ticks
-        s.Type("click " + panel + "SeekButton", "click " + panel + "RepeatButton", "click " + panel + "SpeedButton", "click " + panel + "AdjustButton", "wait 2");
+        s.Type("click " + panel + "SeekButton", "click " + panel + "RepeatButton", "click " + panel + "AdjustButton", "wait 2");
         GameObject.Find(panel + "AdjustSeekBarPanel/DoubleSlider/StartSlider").GetComponent<Slider>().value = 0.3f;
         s.Type("click " + panel + "SaveAsDefaultButton", "wait 2");
         Assert.True(data.IsPlaying);
