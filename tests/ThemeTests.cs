@@ -150,6 +150,14 @@ public class ThemeTests
         s.Type(Pick(pictures, "brick.png"));
         s.Type("downArrow", "wait 20");
         Assert.Same(GameObject.Find("MenuController/WallSelectMenu/Panel/OkButton"), UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
+        // A picture picked then cancelled in the picker leaves the built-in wall undeletable: Delete and its prompt do nothing.
+        int exceptions = 0;
+        Application.LogCallback log = (text, trace, type) => exceptions += type == LogType.Exception ? 1 : 0;
+        Application.logMessageReceived += log;
+        s.Type(Click + "WallSelectMenu/Panel/WallList/Content/brick.png 3", "wait 5", Click + "WallSelectMenu/Panel/CancelButton", "wait 60", Background + "WallSelectButton", "wait 60");
+        s.Type(Click + "WallSelectMenu/Panel/DeleteButton", "wait 30", Click + "WallDeleteMenu/Panel/DeleteButton", "wait 60");
+        Application.logMessageReceived -= log;
+        Assert.Equal((MenuCategory.TWOSURFACE_WALL_SELECT, 0, true), (Singleton<MenuController>.Instance.ActiveMenuCategory, exceptions, GameObject.Find("MenuController/WallSelectMenu/Panel/WallList/Content/brick.png 3") != null));
         s.Type(Click + "WallSelectMenu/Panel/WallList/Content/brick.png 3", "wait 5", Click + "WallSelectMenu/Panel/OkButton", "wait 60");
         s.Type(Background + "FloorSelectButton", "wait 60", Click + "FloorSelectMenu/Panel/FloorList/Content/FloorAddPng", "wait 30");
         s.Type(Pick(pictures, "tile.png"));
