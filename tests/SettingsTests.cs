@@ -136,6 +136,13 @@ public class SettingsTests
         s.Type(Click("SecurityPanel/PasswordButton"), "wait 20", "enter", "wait 20");
         Assert.Equal("", PlayerPrefs.GetString("CurrentPassword"));
         Assert.Equal("Set Passcode", Text(S + "SecurityPanel/PasswordButton/_passwordButtonText"));
+        // With a pad, back on two frames in a row after one digit clears it without an exception; a later back leaves to the settings.
+        int exceptions = 0;
+        Application.logMessageReceived += (text, trace, type) => exceptions += type == LogType.Exception ? 1 : 0;
+        s.Type(Click("SecurityPanel/PasswordButton"), "wait 20", "connect xbox", "dpad/up", "wait 10", "buttonEast", "buttonEast", "wait 20");
+        Assert.Equal((0, MenuCategory.NEWPASSWORDMENU, ""), (exceptions, MenuController.Instance.ActiveMenuCategory, KeylockController.Instance.new_passwordInputField.GetComponent<PasscodeInputFieldHandler>().text));
+        s.Type("buttonEast", "wait 20");
+        Assert.Equal((0, MenuCategory.SETTINGSMENU), (exceptions, MenuController.Instance.ActiveMenuCategory));
         // The delete returns to the settings screen, open on its first tab.
         s.Type(Click("SecurityPanel/PasswordButton"), "wait 20", "digit5", "digit6", "digit7", "digit8", "enter", "wait 20", "digit5", "digit6", "digit7", "digit8", "enter", "wait 30");
         Assert.Equal("5678", SettingsPanelController.settings.security.password);
