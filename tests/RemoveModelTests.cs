@@ -69,5 +69,22 @@ public class RemoveModelTests
         session.Restart();
         session.Type("wait 40");
         Assert.Equal(samples, Grid());
+
+        // Imported again and put in a demo set, then removed after a restart (before it is opened):
+        // it leaves the grid and the saved set.
+        session.Type("f1", "wait 30", "rightArrow", "wait 30", "enter", "wait 30",
+            "click FileBrowser/Filename", "type " + obj, "click FileBrowser/SubmitButton", "wait 30",
+            "click MenuController/FileBrowserSelectCategoryMenu/Panel/DoneButton", "wait 200");
+        session.Restart();
+        session.Type("wait 40", "f1", "wait 40", "rightArrow", "wait 20", "rightArrow", "wait 20", "enter", "wait 60", "enter", "wait 60",
+            "upArrow", "wait 40", "rightArrow", "wait 40", "rightArrow", "wait 40", "enter", "wait 40", "f2", "wait 40", "type Set W", "enter",
+            "click MenuController/DemoSettings/Panel/OkButton", "wait 30");
+        string demoFile = Path.Combine(session.PersistentPath, "demoModeSerializer_HDRP.json");
+        Assert.Contains("wedge", File.ReadAllText(demoFile));
+        session.Restart();
+        session.Type("wait 40", "upArrow", "wait 20", "rightArrow", "wait 20", "rightArrow", "wait 20");
+        ExploreOption(session, 3);
+        Assert.Equal(samples, Grid());
+        Assert.DoesNotContain("wedge", File.ReadAllText(demoFile));
     }
 }
