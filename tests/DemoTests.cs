@@ -206,6 +206,19 @@ public class DemoTests
         Assert.Null(SavedSet(s, "Set 2"));
         Assert.NotNull(SavedSet(s, "Demo Sample"));
         Assert.Null(GameObject.Find(Tiles + "Set 2"));
+
+        // A saved set with no models (not looping) ahead of the sample: the sample's tile still plays the sample.
+        sets = JsonUtility.FromJson<DemoModeContent>(File.ReadAllText(file));
+        DemoSet empty = JsonUtility.FromJson<DemoSet>(JsonUtility.ToJson(sets.Sets[0]));
+        (empty.demoListName, empty.isLoop) = ("Empty", false);
+        empty.selectedModels.Clear();
+        sets.Sets.Insert(0, empty);
+        File.WriteAllText(file, JsonUtility.ToJson(sets));
+        s.Restart();
+        OpenDemoMode(s);
+        s.Type("click " + Tiles + "Demo Sample/Thumbnail", "enter", "wait 60");
+        DemoPlay play = Singleton<DemoPlay>.Instance;
+        Assert.Equal(("Demo Sample", "Couch(Clone)"), (play.m_CurrentDemoSet.demoListName, play.currentDataTuple?.gameObject.name));
     }
 
     // Job 17: a track imported through the file browser is chosen in the music dropdown (Cancel in
