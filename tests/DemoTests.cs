@@ -254,6 +254,15 @@ public class DemoTests
         Assert.Equal(MenuCategory.DEMOPLAY, Singleton<MenuController>.Instance.ActiveMenuCategory);
         Assert.Same(Singleton<BGMFileBrowser>.Instance.loadedAudios[1].clip, Singleton<DemoSettings>.Instance.audioSource.clip);
         Assert.True(Singleton<DemoSettings>.Instance.audioSource.isPlaying);
+
+        // A track whose name has an upper-case extension is imported and chosen as well.
+        File.WriteAllBytes(Path.Combine(folder, "LOUD.MP3"), new byte[256]);
+        ExitToList(s);
+        NewSet(s, "Set U", 1);
+        s.Type("click " + Settings + "BGMDropdown", Pick("BGMDropdown", 6, "Import File"), "wait 60",
+            "click FileBrowser/Path", "type " + folder, "click FileBrowser/Filename", "type LOUD.MP3", "click FileBrowser/SubmitButton", "wait 60");
+        Assert.True(File.Exists(Path.Combine(s.PersistentPath, "FileBrowserAudio", "LOUD.MP3")));
+        Assert.Equal(("LOUD", "LOUD"), (dropdown.options[^2].text, dropdown.captionText.text));
     }
 
     // A set needs models and a name: without models the settings do not open; without a name OK
