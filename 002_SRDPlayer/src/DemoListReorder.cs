@@ -316,18 +316,18 @@ public class DemoListReorder : Singleton<DemoListReorder>
 		}
 		if (this.demoListItems.Count > 0)
 		{
-			foreach (GameObject gameObject2 in this.demoListItems)
+			foreach (GameObject listItem in this.demoListItems)
 			{
-				gameObject2.GetComponent<DemoListPrefabContent>().DeHighlight();
+				listItem.GetComponent<DemoListPrefabContent>().DeHighlight();
 			}
 			this.currentHighlightedIndex = DemoPlay.Instance.m_CurrentModelIndex;
 			// m_CurrentModelIndex is used directly as a list index even though slot 0 is "Add", so
 			// a model index of 2 selects the second model tile.
-			GameObject gameObject3 = this.demoListItems[DemoPlay.Instance.m_CurrentModelIndex].transform.GetChild(1).gameObject;
+			GameObject highlightTarget = this.demoListItems[DemoPlay.Instance.m_CurrentModelIndex].transform.GetChild(1).gameObject;
 			this.demoListItems[DemoPlay.Instance.m_CurrentModelIndex].transform.GetComponentInChildren<Button>().Select();
-			MenuController.Instance.GetComponent<UiElementHighlighter>().m_LastHighlightedGameObject = gameObject3;
-			MenuController.Instance.GetComponent<UiElementHighlighter>().m_CurrentHighlightedGameObject = gameObject3;
-			EventSystem.current.SetSelectedGameObject(gameObject3);
+			MenuController.Instance.GetComponent<UiElementHighlighter>().m_LastHighlightedGameObject = highlightTarget;
+			MenuController.Instance.GetComponent<UiElementHighlighter>().m_CurrentHighlightedGameObject = highlightTarget;
+			EventSystem.current.SetSelectedGameObject(highlightTarget);
 			this.currentHighlightedIndex = DemoPlay.Instance.m_CurrentModelIndex;
 		}
 		this.InitSetup();
@@ -353,13 +353,13 @@ public class DemoListReorder : Singleton<DemoListReorder>
 				{
 					DemoListItems item = enumerator.Current;
 					// The +1 skips the "Add" tile to reach the matching list GameObject.
-					int num = this.demoListInfo.IndexOf(item) + 1;
-					UnityEngine.Object.Destroy(this.demoListItems[num]);
-					GameObject modelToDelete = this.demoListItems[num];
-					this.demoListItems.RemoveAt(num);
-					int num2 = DemoModeSerializer.Instance.demoSets.Sets.FindIndex((DemoSet x) => x.demoListName == DemoPlay.Instance.m_CurrentDemoSet.demoListName);
+					int tileIndex = this.demoListInfo.IndexOf(item) + 1;
+					UnityEngine.Object.Destroy(this.demoListItems[tileIndex]);
+					GameObject modelToDelete = this.demoListItems[tileIndex];
+					this.demoListItems.RemoveAt(tileIndex);
+					int demoSetIndex = DemoModeSerializer.Instance.demoSets.Sets.FindIndex((DemoSet x) => x.demoListName == DemoPlay.Instance.m_CurrentDemoSet.demoListName);
 					// The tempList entry sits at the same position as the item in demoListInfo.
-					int index = num - 1;
+					int index = tileIndex - 1;
 					this.tempList.RemoveAt(index);
 					// Uses the tempList index for demoListInfo too, which relies on both lists
 					// being filled in the same order by CreateDemoModelInfoList.
@@ -368,18 +368,18 @@ public class DemoListReorder : Singleton<DemoListReorder>
 					// file, then leaves demo mode for explore mode.
 					if (this.tempList.Count == 0)
 					{
-						if (num2 != -1)
+						if (demoSetIndex != -1)
 						{
-							DemoModeSerializer.Instance.demoSets.Sets.RemoveAt(num2);
+							DemoModeSerializer.Instance.demoSets.Sets.RemoveAt(demoSetIndex);
 						}
 						else
 						{
 							// Falls back to the name stored before preview when the current set's
 							// name has no match.
-							num2 = DemoModeSerializer.Instance.demoSets.Sets.FindIndex((DemoSet x) => x.demoListName == DemoModeSerializer.Instance.demoNameUpdatedBeforePreview);
-							if (num2 != -1)
+							demoSetIndex = DemoModeSerializer.Instance.demoSets.Sets.FindIndex((DemoSet x) => x.demoListName == DemoModeSerializer.Instance.demoNameUpdatedBeforePreview);
+							if (demoSetIndex != -1)
 							{
-								DemoModeSerializer.Instance.demoSets.Sets.RemoveAt(num2);
+								DemoModeSerializer.Instance.demoSets.Sets.RemoveAt(demoSetIndex);
 							}
 						}
 						File.WriteAllText(DemoModeSerializer.demoSerializerFilePath, JsonUtility.ToJson(DemoModeSerializer.Instance.demoSets));
@@ -458,15 +458,15 @@ public class DemoListReorder : Singleton<DemoListReorder>
 		{
 			if (this.DeleteMode)
 			{
-				bool flag = false;
+				bool anyMarkedForDeletion = false;
 				foreach (GameObject gameObject in this.demoListItems)
 				{
 					if (gameObject.GetComponent<DemoListPrefabContent>().canDelete)
 					{
-						flag = true;
+						anyMarkedForDeletion = true;
 					}
 				}
-				if (!flag)
+				if (!anyMarkedForDeletion)
 				{
 					this.reOrderMode = true;
 					this.DeleteMode = false;
@@ -485,15 +485,15 @@ public class DemoListReorder : Singleton<DemoListReorder>
 		{
 			if (this.DeleteMode)
 			{
-				bool flag2 = false;
-				foreach (GameObject gameObject2 in this.demoListItems)
+				bool anyMarkedForDeletion = false;
+				foreach (GameObject listItem in this.demoListItems)
 				{
-					if (gameObject2.GetComponent<DemoListPrefabContent>().canDelete)
+					if (listItem.GetComponent<DemoListPrefabContent>().canDelete)
 					{
-						flag2 = true;
+						anyMarkedForDeletion = true;
 					}
 				}
-				if (!flag2)
+				if (!anyMarkedForDeletion)
 				{
 					this.reOrderMode = true;
 					this.DeleteMode = false;
@@ -556,18 +556,18 @@ public class DemoListReorder : Singleton<DemoListReorder>
 
 	public int GetDeleteModelsCount()
 	{
-		int num = 0;
+		int markedCount = 0;
 		if (this.DeleteMode)
 		{
 			for (int i = 0; i < this.demoListItems.Count; i++)
 			{
 				if (this.demoListItems[i].GetComponent<DemoListPrefabContent>().canDelete)
 				{
-					num++;
+					markedCount++;
 				}
 			}
 		}
-		return num;
+		return markedCount;
 	}
 
 	public void EnableDeleteDialogCanavas()
@@ -602,12 +602,12 @@ public class DemoListReorder : Singleton<DemoListReorder>
 		this.demoListItems.RemoveAt(0);
 		foreach (GameObject gameObject in this.demoListItems)
 		{
-			string b = gameObject.name;
+			string tileName = gameObject.name;
 			for (int i = 0; i < this.tempList.Count; i++)
 			{
 				if (this.tempList[i].prefabData)
 				{
-					if (this.tempList[i].prefabData.ModelName == b)
+					if (this.tempList[i].prefabData.ModelName == tileName)
 					{
 						// index is a field and is not reset, so a tile with no match reuses the
 						// previous match (or 0) and adds a duplicate.
@@ -617,13 +617,13 @@ public class DemoListReorder : Singleton<DemoListReorder>
 				}
 				else if (this.tempList[i].externalHandler != null && this.tempList[i].externalHandler.ModelReference)
 				{
-					if (this.tempList[i].externalHandler.ModelReference.ModelName == b)
+					if (this.tempList[i].externalHandler.ModelReference.ModelName == tileName)
 					{
 						this.index = i;
 						break;
 					}
 				}
-				else if (this.tempList[i].m_DummyThumbnailHandler && this.tempList[i].m_DummyThumbnailHandler.name == b)
+				else if (this.tempList[i].m_DummyThumbnailHandler && this.tempList[i].m_DummyThumbnailHandler.name == tileName)
 				{
 					this.index = i;
 					break;
@@ -729,15 +729,15 @@ public class DemoListReorder : Singleton<DemoListReorder>
 		}
 		else
 		{
-			using (List<GameObject>.Enumerator enumerator2 = this.demoListItems.GetEnumerator())
+			using (List<GameObject>.Enumerator enumerator = this.demoListItems.GetEnumerator())
 			{
-				while (enumerator2.MoveNext())
+				while (enumerator.MoveNext())
 				{
-					GameObject gameObject2 = enumerator2.Current;
-					gameObject2.GetComponent<DemoListPrefabContent>().canDelete = false;
-					gameObject2.GetComponent<DemoListPrefabContent>().selectedFadeImage.enabled = false;
-					gameObject2.GetComponent<DemoListPrefabContent>().deleteIconImage.enabled = false;
-					gameObject2.GetComponent<DemoListPrefabContent>().DeHighlight();
+					GameObject listItem = enumerator.Current;
+					listItem.GetComponent<DemoListPrefabContent>().canDelete = false;
+					listItem.GetComponent<DemoListPrefabContent>().selectedFadeImage.enabled = false;
+					listItem.GetComponent<DemoListPrefabContent>().deleteIconImage.enabled = false;
+					listItem.GetComponent<DemoListPrefabContent>().DeHighlight();
 				}
 			}
 			this.DeleteMode = false;
