@@ -83,34 +83,34 @@ public class ScrollRectAutoScrollHorizontal : MonoBehaviour, IPointerEnterHandle
 	/// </summary>
 	public void ScrollToSelected(bool quickScroll)
 	{
-		int num = -1;
+		int selectedIndex = -1;
 		Selectable selectable = (EventSystem.current.currentSelectedGameObject != null) ? EventSystem.current.currentSelectedGameObject.GetComponent<Selectable>() : null;
 
 		if (selectable != null)
 		{
-			num = m_Selectables.IndexOf(selectable);
+			selectedIndex = m_Selectables.IndexOf(selectable);
 		}
 
-		if (num > -1)
+		if (selectedIndex > -1)
 		{
 			// With a single item the divisor is 1, which avoids dividing by zero.
 			float divisor = m_Selectables.Count > 1 ? (float)m_Selectables.Count - 1f : 1f;
 			if (quickScroll)
 			{
-				m_ScrollRect.normalizedPosition = new Vector2(num / divisor, 0f);
+				m_ScrollRect.normalizedPosition = new Vector2(selectedIndex / divisor, 0f);
 				m_NextScrollPosition = m_ScrollRect.normalizedPosition;
 			}
 			else
 			{
-				m_NextScrollPosition = new Vector2(num / divisor, 0f);
+				m_NextScrollPosition = new Vector2(selectedIndex / divisor, 0f);
 			}
 
 			// Fires OnSelectableChanged only when the selection actually changes, not on every
 			// frame.
-			if (activeSelectable != m_Selectables[num])
+			if (activeSelectable != m_Selectables[selectedIndex])
 			{
-				activeSelectable = m_Selectables[num];
-				OnSelectableChanged?.Invoke(m_Selectables[num]);
+				activeSelectable = m_Selectables[selectedIndex];
+				OnSelectableChanged?.Invoke(m_Selectables[selectedIndex]);
 			}
 		}
 	}
