@@ -466,41 +466,41 @@ public class DemoModeSerializer : Singleton<DemoModeSerializer>
             }
         }
 
-        string str2 = null;
-        string str3 = null;
+        string savedSuffix = null;
+        string toastText = null;
         // Builds the localized "<name> Saved" toast; unlisted language values use English.
         switch (SettingsPanelController.settings.language.languageToUse)
         {
             case 0: // English 
-                str2 = " Saved";
-                str3 = demoNameTextField + str2;
+                savedSuffix = " Saved";
+                toastText = demoNameTextField + savedSuffix;
                 break;
             case 1:
-                 str2 = " 已保存";
-                str3 = demoNameTextField + str2;
+                 savedSuffix = " 已保存";
+                toastText = demoNameTextField + savedSuffix;
                 break;
             case 2: // French
-                str2 = " Enregistré";
-                str3 = demoNameTextField + str2;
+                savedSuffix = " Enregistré";
+                toastText = demoNameTextField + savedSuffix;
                 break;
             case 3: // Japanese
-                str2 = " を保存しました";
-                str3 = demoNameTextField + str2;
+                savedSuffix = " を保存しました";
+                toastText = demoNameTextField + savedSuffix;
                 break;
             case 4:
-                str2 = " Saved";
-                str3 = demoNameTextField + str2;
+                savedSuffix = " Saved";
+                toastText = demoNameTextField + savedSuffix;
                 break;
             case 5:
-                str2 = " Enregistré";
-                str3 = demoNameTextField + str2;
+                savedSuffix = " Enregistré";
+                toastText = demoNameTextField + savedSuffix;
                 break;
             default:
-                str2 = " Saved";
-                str3 = demoNameTextField + str2;
+                savedSuffix = " Saved";
+                toastText = demoNameTextField + savedSuffix;
                 break;
         }
-        Singleton<DemoModeToastMessages>.Instance.EnableToastMessages(DemoToast.DEMONAMESAVED, str3);
+        Singleton<DemoModeToastMessages>.Instance.EnableToastMessages(DemoToast.DEMONAMESAVED, toastText);
         // Playback takes the set index plus one.
         Singleton<DemoPlay>.Instance.StartDemoPlay(m_CurrentDemoSetIndex+1);
     }
