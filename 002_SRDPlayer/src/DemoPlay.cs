@@ -53,18 +53,18 @@ public class DemoPlay : Singleton<DemoPlay>
         // The argument is 1-based; 1 selects Sets[0], and 0 or a value past the count throws.
         m_CurrentDemoSet = DemoModeSerializer.Instance.demoSets.Sets[i - 1];
 
-        foreach (SelectedModelsForDemo i1 in m_CurrentDemoSet.selectedModels)
+        foreach (SelectedModelsForDemo selectedModelEntry in m_CurrentDemoSet.selectedModels)
         {
-            m_DemoModels.Add(i1.selectedModel);
+            m_DemoModels.Add(selectedModelEntry.selectedModel);
         }
         // Only non-prefab dioramas set demoListHaveDiorama; the flag is never cleared here, so it
         // stays true across later sets.
-        for (int i1 = 0; i1 < m_DemoModels.Count; i1++)
+        for (int modelIndex = 0; modelIndex < m_DemoModels.Count; modelIndex++)
         {
-            if (m_DemoModels[i1].isDiorama && !m_DemoModels[i1].isPrefab)
+            if (m_DemoModels[modelIndex].isDiorama && !m_DemoModels[modelIndex].isPrefab)
             {
                 demoListHaveDiorama = true;
-                DioramaDataSerializer.Instance.GetModelsNameOnDiorama(m_DemoModels[i1].m_DummyThumbnailHandler.m_FileImportSaveData.modelName);
+                DioramaDataSerializer.Instance.GetModelsNameOnDiorama(m_DemoModels[modelIndex].m_DummyThumbnailHandler.m_FileImportSaveData.modelName);
             }
         }
 
