@@ -716,10 +716,10 @@ public class LayoutDataHandler : Singleton<LayoutDataHandler>
     /// </summary>
     private static ModelBoundary GetBounds(GameObject obj)
     {
-        var interiorMeshs = GetMeshRecursive(obj);
+        var interiorMeshes = GetMeshRecursive(obj);
         var interiorMatrix = GetTransformRecursive(obj);
 
-        return ModelBoundary.Calculate(GetCombinedMesh(interiorMeshs, interiorMatrix).vertices);
+        return ModelBoundary.Calculate(GetCombinedMesh(interiorMeshes, interiorMatrix).vertices);
     }
 
     static Mesh GetCombinedMesh(List<Mesh> meshs, List<Matrix4x4> matrix)
@@ -847,10 +847,10 @@ public class LayoutDataHandler : Singleton<LayoutDataHandler>
 
         var cubeBound = holdingObj.GetComponent<Renderer>().bounds;
         var newCenter = cubeBound.center;
-        var temPos2 = new Vector3(newCenter.x, cubeBound.min.y, newCenter.z);
+        var bottomCenter = new Vector3(newCenter.x, cubeBound.min.y, newCenter.z);
         // Offset from the bounds' bottom-center up to the pivot. Adding it moves the object so
         // that its lowest point sits at the original pivot height, resting it on the grid cell.
-        var sinkPos = holdingObj.transform.position - temPos2;
+        var sinkPos = holdingObj.transform.position - bottomCenter;
 
         impostorTransform.SetParent(holdingObj.transform);
         holdingObj.transform.position += sinkPos;
@@ -898,8 +898,8 @@ public class LayoutDataHandler : Singleton<LayoutDataHandler>
         var newCenter = cubeBound.center;
         // The same bottom-alignment as in ImpostorRePositioningAndScaling, but measured on the
         // baked mesh bounds of the model. yMin is the lowest point.
-        var temPos2 = new Vector3(newCenter.x, cubeBound.yMin, newCenter.z);
-        var sinkPos = targetOBJ.transform.position - temPos2;
+        var bottomCenter = new Vector3(newCenter.x, cubeBound.yMin, newCenter.z);
+        var sinkPos = targetOBJ.transform.position - bottomCenter;
         targetOBJ.transform.position += sinkPos;
 
         // With reScale false, the object is only grounded. Its size is left unchanged.
