@@ -195,12 +195,12 @@ public class SettingsPanelController : Singleton<SettingsPanelController>
             // Navigation is a struct, so the copies are edited and then assigned back. The new
             // up/down links let the gamepad jump between the operation guide and language buttons,
             // past the hidden ones.
-            Navigation buttons1 = OparationGuideSettingButton.GetComponent<Button>().navigation;
-            Navigation buttons2 = LanguageSettingButton.GetComponent<Button>().navigation;
-            buttons1.selectOnDown = LanguageSettingButton.GetComponent<Button>();
-            buttons2.selectOnUp = OparationGuideSettingButton.GetComponent<Button>();
-            OparationGuideSettingButton.GetComponent<Button>().navigation = buttons1;
-            LanguageSettingButton.GetComponent<Button>().navigation = buttons2;
+            Navigation guideNavigation = OparationGuideSettingButton.GetComponent<Button>().navigation;
+            Navigation languageNavigation = LanguageSettingButton.GetComponent<Button>().navigation;
+            guideNavigation.selectOnDown = LanguageSettingButton.GetComponent<Button>();
+            languageNavigation.selectOnUp = OparationGuideSettingButton.GetComponent<Button>();
+            OparationGuideSettingButton.GetComponent<Button>().navigation = guideNavigation;
+            LanguageSettingButton.GetComponent<Button>().navigation = languageNavigation;
         }
     }
 
