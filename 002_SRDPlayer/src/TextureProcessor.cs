@@ -204,15 +204,15 @@ public static class TextureProcessor
         // first.
         UnityEngine.RenderTexture previousActive = UnityEngine.RenderTexture.active;
         UnityEngine.RenderTexture.active = rt;
-        UnityEngine.Texture2D resultTexturee = new UnityEngine.Texture2D(rt.width, rt.height, UnityEngine.TextureFormat.RGBA32, false, true);
-        resultTexturee.ReadPixels(new UnityEngine.Rect(0, 0, rt.width, rt.height), 0, 0);
-        resultTexturee.Apply();
+        UnityEngine.Texture2D resultTexture = new UnityEngine.Texture2D(rt.width, rt.height, UnityEngine.TextureFormat.RGBA32, false, true);
+        resultTexture.ReadPixels(new UnityEngine.Rect(0, 0, rt.width, rt.height), 0, 0);
+        resultTexture.Apply();
         UnityEngine.RenderTexture.active = previousActive;
         rt.Release();
         UnityEngine.Object.Destroy(rt);
-        LoadedTextures.Add(resultTexturee);
+        LoadedTextures.Add(resultTexture);
 
-        return resultTexturee;
+        return resultTexture;
     }
 
     /// <summary>
