@@ -12,18 +12,18 @@ namespace Assimp
         /// The array passed in is always replaced; length 0 gives an empty array and unmanagedArray
         /// is never read.
         /// </summary>
-        public static void MarshalUnmananagedArrayToStruct<T>(IntPtr unmanagedArray, uint length, out T[] mangagedArray)
+        public static void MarshalUnmananagedArrayToStruct<T>(IntPtr unmanagedArray, uint length, out T[] managedArray)
         {
             // Marshal.SizeOf gives the unmanaged size, which is the stride; a mismatched T layout
             // reads shifted data.
             var size = Marshal.SizeOf(typeof(T));
-            mangagedArray = new T[length];
+            managedArray = new T[length];
 
             for (uint i = 0; i < length; i++)
             {
                 // Example: with a 64-byte T, element 2 starts at base + 128.
                 IntPtr ins = new System.IntPtr(unmanagedArray.ToInt64() + (i * size));
-                mangagedArray[i] = Marshal.PtrToStructure<T>(ins);
+                managedArray[i] = Marshal.PtrToStructure<T>(ins);
             }
         }
     }
