@@ -245,13 +245,13 @@ namespace Assimp
             node.isBone = unmanagedNode.isBone;
             node.relativePath = unmanagedNode.relativePath;
 
-            Assimp.Unmanaged.Node[] unmanagedChildrens = new Assimp.Unmanaged.Node[unmanagedNode.numChildren];
-            Helper.MarshalUnmananagedArrayToStruct(unmanagedNode.children, unmanagedNode.numChildren, out unmanagedChildrens);
+            Assimp.Unmanaged.Node[] unmanagedChildren = new Assimp.Unmanaged.Node[unmanagedNode.numChildren];
+            Helper.MarshalUnmananagedArrayToStruct(unmanagedNode.children, unmanagedNode.numChildren, out unmanagedChildren);
             node.children = new Node[unmanagedNode.numChildren];
 
             for (uint i = 0; i < unmanagedNode.numChildren; i++)
             {
-                node.children[i] = ProcessNodes(unmanagedChildrens[i], node);
+                node.children[i] = ProcessNodes(unmanagedChildren[i], node);
             }
 
             return node;
