@@ -21,7 +21,7 @@ public class SRDSR2Settings : Singleton<SRDSR2Settings> {
 
     private List<Toggle> usageEnvToggles = new List<Toggle>();
     private Button usageEnvViewerSwitchingButton = null;
-    private Button usageEnvOkButon = null;
+    private Button usageEnvOkButton = null;
 
     private TextColorSwitch textColorSwitch;
 
@@ -116,7 +116,7 @@ public class SRDSR2Settings : Singleton<SRDSR2Settings> {
         // exhibition, 2 viewer switching, as sent to SetSensorRangeMode and ApplyUsageEnv.
         usageEnvToggles.Add(usageEnvMenu.transform.Find("Panel/UI/BackgroundImage/Viewer Switching Mode/Toggle_Radio").GetComponent<Toggle>());
         usageEnvViewerSwitchingButton = usageEnvMenu.transform.Find("Panel/UI/BackgroundImage/V2_ButtonLong").GetComponent<Button>();
-        usageEnvOkButon = usageEnvMenu.transform.Find("Panel/UI/BackgroundImage/V2_ButtonRegular (1)").GetComponent<Button>();
+        usageEnvOkButton = usageEnvMenu.transform.Find("Panel/UI/BackgroundImage/V2_ButtonRegular (1)").GetComponent<Button>();
         textColorSwitch = usageEnvMenu.transform.Find("Panel/UI/BackgroundImage/V2_ButtonLong/Text (TMP)").GetComponent<TextColorSwitch>();
 
         crosstalkToggle = crosstalkMenu.transform.Find("Panel/UI/BackgroundImage/TokyoV2_Toggle").GetComponent<Toggle>();
@@ -140,7 +140,7 @@ public class SRDSR2Settings : Singleton<SRDSR2Settings> {
 
         usageEnvToggles.ForEach(x => x.onValueChanged.AddListener(UsageEnvToggleChanged));
         usageEnvViewerSwitchingButton.onClick.AddListener(ClickedUsageEnvViewerSwitchingButton);
-        usageEnvOkButon.onClick.AddListener(ClickedUsageEnvOkButton);
+        usageEnvOkButton.onClick.AddListener(ClickedUsageEnvOkButton);
         crosstalkToggle.onValueChanged.AddListener(CrosstalkToggleChanged);
         crosstalkSlider.onValueChanged.AddListener(CrosstalkSliderChanged);
         crosstalkOkButton.onClick.AddListener(ClickedCrosstalkOkButton);
@@ -221,21 +221,21 @@ public class SRDSR2Settings : Singleton<SRDSR2Settings> {
     /// </summary>
     private void SetUsageEnvNavigation(bool _isOn) {
         if (_isOn) {
-            var nav = usageEnvOkButon.navigation;
+            var nav = usageEnvOkButton.navigation;
             nav.selectOnLeft = usageEnvViewerSwitchingButton;
-            usageEnvOkButon.navigation = nav;
+            usageEnvOkButton.navigation = nav;
 
             nav = usageEnvToggles[2].navigation;
             nav.selectOnDown = usageEnvViewerSwitchingButton;
             usageEnvToggles[2].navigation = nav;
         }
         else {
-            var nav = usageEnvOkButon.navigation;
+            var nav = usageEnvOkButton.navigation;
             nav.selectOnLeft = null;
-            usageEnvOkButon.navigation = nav;
+            usageEnvOkButton.navigation = nav;
 
             nav = usageEnvToggles[2].navigation;
-            nav.selectOnDown = usageEnvOkButon;
+            nav.selectOnDown = usageEnvOkButton;
             usageEnvToggles[2].navigation = nav;
         }
     }
@@ -335,10 +335,10 @@ public class SRDSR2Settings : Singleton<SRDSR2Settings> {
     /// Pushes saved settings into the controls without firing their listeners, then calls each
     /// handler directly so the device and dependent UI match.
     /// </summary>
-    private void SettingsUpdated(UserSettings _setttigs) {
-        SetUsageEnv(_setttigs.srd.usageEnv);
-        SetCrosstalk(_setttigs.srd.crosstalkEnabled, _setttigs.srd.crosstalk);
-        SetRealityCreation(_setttigs.srd.realityCreation);
+    private void SettingsUpdated(UserSettings _settings) {
+        SetUsageEnv(_settings.srd.usageEnv);
+        SetCrosstalk(_settings.srd.crosstalkEnabled, _settings.srd.crosstalk);
+        SetRealityCreation(_settings.srd.realityCreation);
     }
 
     private void SetUsageEnv(int _value) {
