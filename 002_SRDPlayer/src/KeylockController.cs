@@ -81,7 +81,7 @@ public class KeylockController : Singleton<KeylockController>
     /// Fetched in Start. The text properties below read and write through these handlers, so
     /// nothing touching them may run before Start.
     /// </summary>
-    private PasscodeInputFieldHandler currentPasswordHandler, newPasswordHandler, retyperentPasswordHandler, deletePasswordHandler;
+    private PasscodeInputFieldHandler currentPasswordHandler, newPasswordHandler, retypePasswordHandler, deletePasswordHandler;
 
     [Header("Font")]
     [SerializeField]
@@ -119,11 +119,11 @@ public class KeylockController : Singleton<KeylockController>
     private string retypePasswordInputFieldText { 
         get 
         { 
-            return retyperentPasswordHandler.text;
+            return retypePasswordHandler.text;
         }
         set
         { 
-            retyperentPasswordHandler.text = value;
+            retypePasswordHandler.text = value;
         }
     }
 
@@ -151,7 +151,7 @@ public class KeylockController : Singleton<KeylockController>
     {
         currentPasswordHandler = current_passwordInputField.GetComponent<PasscodeInputFieldHandler>();
         newPasswordHandler = new_passwordInputField.GetComponent<PasscodeInputFieldHandler>();
-        retyperentPasswordHandler = retype_passwordInputField.GetComponent<PasscodeInputFieldHandler>();
+        retypePasswordHandler = retype_passwordInputField.GetComponent<PasscodeInputFieldHandler>();
         deletePasswordHandler = delete_passwordInputField.GetComponent<PasscodeInputFieldHandler>();
 
         // Init must run after the handlers are fetched, because it reads the active input device
