@@ -19,11 +19,11 @@ public class DemoSet
     /// _bgmSelectedDropdownName is stored as bgmSelectedName. The list is kept by reference, not
     /// copied.
     /// </summary>
-    public DemoSet(string _demoListName, string _bgmSelectedDropdownName,string _transitioName, string _intervalDropdownName, bool _isLoop, bool _isShuffle,bool _isAutoSlideShow,bool _isKeepCameraPosition,bool _isPasswordLock, List<SelectedModelsForDemo> _selectedModels , int _bgmIndex)
+    public DemoSet(string _demoListName, string _bgmSelectedDropdownName,string _transitionName, string _intervalDropdownName, bool _isLoop, bool _isShuffle,bool _isAutoSlideShow,bool _isKeepCameraPosition,bool _isPasswordLock, List<SelectedModelsForDemo> _selectedModels , int _bgmIndex)
     {
         demoListName = _demoListName;
         bgmSelectedName = _bgmSelectedDropdownName;
-        transitionName = _transitioName;
+        transitionName = _transitionName;
         intervalDropdownName = _intervalDropdownName;
         isLoop = _isLoop;
         isShuffle = _isShuffle;
