@@ -48,8 +48,8 @@ public class AddLocalization : MonoBehaviour
         {
             LocalizeStringEvent localizeStringEvent = text.transform.gameObject.GetComponent<LocalizeStringEvent>();
             localizeStringEvent.SetTable(tableReference);
-            TableEntryReference refereceKeyEntry = text.text;
-            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString(tableReference, refereceKeyEntry);
+            TableEntryReference referenceKeyEntry = text.text;
+            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString(tableReference, referenceKeyEntry);
             // Only replaces an existing reference; the table set above still applies either way.
             if (localizeStringEvent.StringReference != null)
             {
@@ -61,8 +61,8 @@ public class AddLocalization : MonoBehaviour
         {
             LocalizeStringEvent localizeStringEvent = text.transform.gameObject.GetComponent<LocalizeStringEvent>();
             localizeStringEvent.SetTable(tableReference);
-            TableEntryReference refereceKeyEntry = text.text;
-            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString(tableReference, refereceKeyEntry);
+            TableEntryReference referenceKeyEntry = text.text;
+            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString(tableReference, referenceKeyEntry);
             if (localizeStringEvent.StringReference != null)
             {
                 localizeStringEvent.StringReference = localizedString;
@@ -73,8 +73,8 @@ public class AddLocalization : MonoBehaviour
         {
             LocalizeStringEvent localizeStringEvent = text.transform.gameObject.GetComponent<LocalizeStringEvent>();
             localizeStringEvent.SetTable(tableReference);
-            TableEntryReference refereceKeyEntry = text.text;
-            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString(tableReference, refereceKeyEntry);
+            TableEntryReference referenceKeyEntry = text.text;
+            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString(tableReference, referenceKeyEntry);
             if (localizeStringEvent.StringReference != null)
             {
                 localizeStringEvent.StringReference = localizedString;
@@ -180,8 +180,8 @@ public class AddLocalization : MonoBehaviour
         if (text.transform.gameObject.GetComponent<LocalizeStringEvent>() != null)
         {
             LocalizeStringEvent localizeStringEvent = text.transform.gameObject.GetComponent<LocalizeStringEvent>();
-            TableEntryReference refereceKeyEntry = key;
-            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", refereceKeyEntry);
+            TableEntryReference referenceKeyEntry = key;
+            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", referenceKeyEntry);
             localizeStringEvent.StringReference = localizedString;
         }
     }
@@ -190,8 +190,8 @@ public class AddLocalization : MonoBehaviour
         if (text.transform.gameObject.GetComponent<LocalizeStringEvent>() != null)
         {
             LocalizeStringEvent localizeStringEvent = text.transform.gameObject.GetComponent<LocalizeStringEvent>();
-            TableEntryReference refereceKeyEntry = key;
-            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", refereceKeyEntry);
+            TableEntryReference referenceKeyEntry = key;
+            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", referenceKeyEntry);
             localizeStringEvent.StringReference = localizedString;
         }
     }
@@ -202,8 +202,8 @@ public class AddLocalization : MonoBehaviour
         if (text.transform.gameObject.GetComponent<LocalizeStringEvent>() != null)
         {
             LocalizeStringEvent localizeStringEvent = text.transform.gameObject.GetComponent<LocalizeStringEvent>();
-            TableEntryReference refereceKeyEntry = key;
-            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", refereceKeyEntry);
+            TableEntryReference referenceKeyEntry = key;
+            UnityEngine.Localization.LocalizedString localizedString = new UnityEngine.Localization.LocalizedString("SRDPlayerLocals", referenceKeyEntry);
             localizeStringEvent.StringReference = localizedString;
         }
     }
