@@ -197,12 +197,12 @@ namespace SRDPlayer.Theme
         /// both lists into the theme controller and builds the buttons. Calling it again adds the
         /// listeners a second time.
         /// </summary>
-        public void Initialize(ThemeController _themesController, AddLocalization _locatization, Themes _themes)
+        public void Initialize(ThemeController _themesController, AddLocalization _localization, Themes _themes)
         {
 
             m_menu = GetComponent<Menu>();
             m_themesController = _themesController;
-            m_localization = _locatization;
+            m_localization = _localization;
             m_themes = _themes;
 
             // The templates stay inactive and only serve as copies; the clones are switched on one

@@ -109,11 +109,11 @@ namespace SRDPlayer.Theme
             }
         }
 
-        public void Initialize(ThemeController _themesController, AddLocalization _locatization,Themes _themes)
+        public void Initialize(ThemeController _themesController, AddLocalization _localization,Themes _themes)
         {
             m_menu = GetComponent<Menu>();
             m_themesController = _themesController;
-            m_localization = _locatization;
+            m_localization = _localization;
             m_themes = _themes;
             // Templates stay hidden and only serve as sources for Instantiate; the clones are
             // activated individually.
@@ -122,7 +122,7 @@ namespace SRDPlayer.Theme
 
             AddListeners();
             PopulateThemes(_themes);
-            themeLightV2Controller.Initialize(_locatization,this);
+            themeLightV2Controller.Initialize(_localization,this);
         }
 
         private void AddListeners()
