@@ -98,13 +98,13 @@ public class BuildKeyConfigItem : MonoBehaviour {
     /// Titles are always localized. Subtitles go through localization only when the flag is set;
     /// otherwise the raw string is shown, as in the keyboard list.
     /// </summary>
-    private void SpawnKeyConfigs(List<KeyConfigSubMenuItem> _keyconfigs, GameObject _prefab, Transform _parent, bool _applyTextLocailzation) {
+    private void SpawnKeyConfigs(List<KeyConfigSubMenuItem> _keyconfigs, GameObject _prefab, Transform _parent, bool _applyTextLocalization) {
         for(int i = 0; i < _keyconfigs.Count; i++) {
             var data = Instantiate(_prefab, _parent).GetComponent<KeyConfigItemData>();
 
             localization.setTextProperties(data._titleText, _keyconfigs[i].titleValue);
 
-            if (_applyTextLocailzation) {
+            if (_applyTextLocalization) {
                 localization.setTextProperties(data._subtitleText, _keyconfigs[i].subtitleValue);
             }
             else {
