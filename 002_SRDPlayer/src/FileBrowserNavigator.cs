@@ -171,7 +171,7 @@ public class FileBrowserNavigator : MonoBehaviour
         if (m_CurrentHighlightedSelectable)
         {
             SimpleFileBrowser.FileBrowserItem _fileBrowserItem = m_CurrentHighlightedSelectable.GetComponent<SimpleFileBrowser.FileBrowserItem>();
-            Toggle _dropdwonToggle = m_CurrentHighlightedSelectable.GetComponent<Toggle>();
+            Toggle _dropdownToggle = m_CurrentHighlightedSelectable.GetComponent<Toggle>();
 
             if (_fileBrowserItem != null)
             {
@@ -181,7 +181,7 @@ public class FileBrowserNavigator : MonoBehaviour
             }
 
             // Selecting a Toggle sends focus back to the filter dropdown.
-            if (_dropdwonToggle != null)
+            if (_dropdownToggle != null)
             {
                 m_CurrentHighlightedSelectable = m_FilterDropdownSelectable;
             }
