@@ -71,7 +71,7 @@ public class MenuController : Singleton<MenuController>
     #region Sort and Filter
 
     private Dictionary<int, System.Action> sortDropdownOptions;
-    private Dictionary<int, System.Action> filterDropwdownActions;
+    private Dictionary<int, System.Action> filterDropdownActions;
     private Dictionary<int, GameObject> filterUIParents;
     private HashSet<string> extensionFilters;
 
@@ -863,7 +863,7 @@ public class MenuController : Singleton<MenuController>
 
 
     }
-    IEnumerator CheckActiveAndExecuteSelectSRDSetting(GameObject m_SettingsMenubak)
+    IEnumerator CheckActiveAndExecuteSelectSRDSetting(GameObject firstSelected)
     {
         // The first-selected object is restored only after the panel is active, since activation
         // must read the SRD button first.
@@ -871,7 +871,7 @@ public class MenuController : Singleton<MenuController>
         {
             yield return null;
         }
-        m_SettingsMenu.m_FirstSelectedGameObject = m_SettingsMenubak;
+        m_SettingsMenu.m_FirstSelectedGameObject = firstSelected;
 
     }
 
