@@ -689,11 +689,11 @@ public class LayoutHandler : Singleton<LayoutHandler>
         {
             // The target is taken from the scroll destination, not the reference point's current
             // position, so it is right even in the middle of a tween.
-            Vector3 targetHighlighPos = LayoutData.GenerateLayoutPositions(onInvalidDestination, (int)LayoutData.totalElementCount)[index];
+            Vector3 targetHighlightPos = LayoutData.GenerateLayoutPositions(onInvalidDestination, (int)LayoutData.totalElementCount)[index];
 
             if (currentRowIndex == 1)
             {
-                targetHighlighPos.z = 0.045f;
+                targetHighlightPos.z = 0.045f;
             }
 
             if (moveHighlight)
@@ -705,11 +705,11 @@ public class LayoutHandler : Singleton<LayoutHandler>
                     moveHighlight = false;
                 }
 
-                moveCoroutine = CoroutineHandler.Instance.StartCoroutine(MoveHighlight(targetHighlighPos));
+                moveCoroutine = CoroutineHandler.Instance.StartCoroutine(MoveHighlight(targetHighlightPos));
             }
             else
             {
-                moveCoroutine = CoroutineHandler.Instance.StartCoroutine(MoveHighlight(targetHighlighPos));
+                moveCoroutine = CoroutineHandler.Instance.StartCoroutine(MoveHighlight(targetHighlightPos));
             }
         }
     }
@@ -719,11 +719,11 @@ public class LayoutHandler : Singleton<LayoutHandler>
     /// fixed update. It quits at once if a scroll moved the hovered cell elsewhere and the move did
     /// not come from the keyboard.
     /// </summary>
-    public IEnumerator MoveHighlight(Vector3 targetHighlighPos)
+    public IEnumerator MoveHighlight(Vector3 targetHighlightPos)
     {
         moveHighlight = true;
 
-        currentHighlightPos = targetHighlighPos;
+        currentHighlightPos = targetHighlightPos;
 
         //scroll occurs but not keyboard input
         if(LayoutData.GenerateLayoutPositions(onInvalidDestination, (int)LayoutData.totalElementCount)[pointerHoverIndex] != currentHighlightPos && !keyInput)
@@ -745,7 +745,7 @@ public class LayoutHandler : Singleton<LayoutHandler>
                 break;
             }
 
-            Highlight.position = Vector3.Lerp(Highlight.position, targetHighlighPos, highlightTime);
+            Highlight.position = Vector3.Lerp(Highlight.position, targetHighlightPos, highlightTime);
 
             yield return new WaitForFixedUpdate();
         }
