@@ -36,17 +36,17 @@ public class HighlightModelData : Singleton<HighlightModelData>
     {
         // Checked every frame because nothing here reacts to a menu change; it toggles renderers
         // and canvases rather than deactivating the objects.
-        var isVisble = Singleton<MenuController>.Instance.ActiveMenuCategory == MenuCategory.HOME || Singleton<MenuController>.Instance.ActiveMenuCategory == MenuCategory.DEMOCREATION;
+        var isVisible = Singleton<MenuController>.Instance.ActiveMenuCategory == MenuCategory.HOME || Singleton<MenuController>.Instance.ActiveMenuCategory == MenuCategory.DEMOCREATION;
         foreach (var gameObj in objectsToHideWhenNotInFocus)
         {
             foreach (var renderer in gameObj.GetComponentsInChildren<Renderer>())
             {
-                renderer.enabled = isVisble;
+                renderer.enabled = isVisible;
             }
 
             foreach (var g in gameObj.GetComponentsInChildren<Canvas>())
             {
-                g.enabled = isVisble;
+                g.enabled = isVisible;
             }
         }
     }
