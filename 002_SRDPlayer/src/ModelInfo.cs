@@ -81,7 +81,7 @@ public class ModelInfo : MonoBehaviour, System.IDisposable
 
     
     public Override[] overrides;
-    private Map<string, Material> overridedMats = new Map<string, Material>();
+    private Map<string, Material> overriddenMats = new Map<string, Material>();
 
     public bool m_Dynamic;
 
@@ -136,7 +136,7 @@ public class ModelInfo : MonoBehaviour, System.IDisposable
 
     public void Dispose()
     {
-        overridedMats.Clear();
+        overriddenMats.Clear();
     }
     /// <summary>
     /// Axis-aligned box of the raw mesh vertices in mesh space; points (0,0,0) and (2,4,6) give
