@@ -326,9 +326,9 @@ public abstract class ModelSceneHandler : MonoBehaviour
             UnityEngine.Debug.LogError($"<color=red>Loading Time : {ts.Hours:00}:{ts.Minutes:00}:{ts.Seconds:00}</color>");
             // The threshold is in seconds, so the default of 10 flags loads that take longer than
             // ten seconds.
-            string isOvertTime = ts > TimeSpan.FromSeconds(loadingTimeThreshold) ?
+            string overTimeMessage = ts > TimeSpan.FromSeconds(loadingTimeThreshold) ?
                 "<color=red>Over Threshold</color>" : "Under Threshold";
-            UnityEngine.Debug.LogError($"{isOvertTime}");
+            UnityEngine.Debug.LogError($"{overTimeMessage}");
 
             // Only file-browser loads are timed. The result is passed on as a boolean saying
             // whether the threshold was exceeded.
