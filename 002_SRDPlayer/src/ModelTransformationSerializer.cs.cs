@@ -159,15 +159,15 @@ public class ModelTransformationSerializer : Singleton<ModelTransformationSerial
     {
         // Assumes the first model in the list is the one on screen; it must carry one of these two
         // handlers.
-        ModelViewerSceneHandler extThandler    = ViewerDisplayParent.Instance.ModelGameObjectList[0].GetComponent<ModelViewerSceneHandler>();
-        ModelViewerScenePrefabHandler prefabThandler = ViewerDisplayParent.Instance.ModelGameObjectList[0].GetComponent<ModelViewerScenePrefabHandler>();
+        ModelViewerSceneHandler externalHandler    = ViewerDisplayParent.Instance.ModelGameObjectList[0].GetComponent<ModelViewerSceneHandler>();
+        ModelViewerScenePrefabHandler prefabHandler = ViewerDisplayParent.Instance.ModelGameObjectList[0].GetComponent<ModelViewerScenePrefabHandler>();
         
         LayoutDataTuple tuple = null;
 
-        if (extThandler)
+        if (externalHandler)
         {
             // Assumes the reference prints as text that Guid.Parse accepts; anything else throws.
-            Guid guid = Guid.Parse(extThandler.ModelReference.ToString());
+            Guid guid = Guid.Parse(externalHandler.ModelReference.ToString());
             foreach (LayoutDataTuple t in LayoutDataHandler.Instance.elements)
             {
                 if (!t.isPrefab && t.externalHandler != null && t.externalHandler.ModelReference == guid)
@@ -177,9 +177,9 @@ public class ModelTransformationSerializer : Singleton<ModelTransformationSerial
                 }
             }
         }
-        else if (prefabThandler)
+        else if (prefabHandler)
         {
-            PrefabDataHandler pdh = prefabThandler.prefabData;
+            PrefabDataHandler pdh = prefabHandler.prefabData;
 
             foreach (LayoutDataTuple t in LayoutDataHandler.Instance.elements)
             {
