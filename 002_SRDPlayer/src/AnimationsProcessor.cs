@@ -44,7 +44,7 @@ public static class AnimationsProcessor
             legacy = true,
             name = aiAnimation.mName,
             wrapMode = WrapMode.Loop,
-            frameRate = (float)aiAnimation.mTicksPerSecond,
+            frameRate = aiAnimation.mTicksPerSecond,
         };
 
         List<Node> nodes = ModelDataRegistry.modelNodeMap[uuid];
