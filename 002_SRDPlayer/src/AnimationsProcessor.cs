@@ -100,9 +100,9 @@ public static class AnimationsProcessor
                             }
                         }
                     }
-                    curveZ.AddKey(new Keyframe((float)key.mTime, key.mValue.z));
-                    curveX.AddKey(new Keyframe((float)key.mTime, key.mValue.x));
-                    curveY.AddKey(new Keyframe((float)key.mTime, key.mValue.y));
+                    curveZ.AddKey(new Keyframe(key.mTime, key.mValue.z));
+                    curveX.AddKey(new Keyframe(key.mTime, key.mValue.x));
+                    curveY.AddKey(new Keyframe(key.mTime, key.mValue.y));
                 }
 
                 animationClip.SetCurve(path, typeof(Transform), "m_LocalPosition.x", curveX);
@@ -121,10 +121,10 @@ public static class AnimationsProcessor
                     // Rotation comes from the key's matrix rather than a quaternion field.
                     var rotation = key.mRotationMatrix.ToUnityMatrix().GetRotation();
 
-                    curveX.AddKey(new Keyframe((float)key.mTime, rotation.x));
-                    curveY.AddKey(new Keyframe((float)key.mTime, rotation.y));
-                    curveZ.AddKey(new Keyframe((float)key.mTime, rotation.z));
-                    curveA.AddKey(new Keyframe((float)key.mTime, rotation.w));
+                    curveX.AddKey(new Keyframe(key.mTime, rotation.x));
+                    curveY.AddKey(new Keyframe(key.mTime, rotation.y));
+                    curveZ.AddKey(new Keyframe(key.mTime, rotation.z));
+                    curveA.AddKey(new Keyframe(key.mTime, rotation.w));
                 }
                 animationClip.SetCurve(path, typeof(Transform), "m_LocalRotation.x", curveX);
                 animationClip.SetCurve(path, typeof(Transform), "m_LocalRotation.y", curveY);
@@ -140,9 +140,9 @@ public static class AnimationsProcessor
 
                 foreach (VectorKey key in channel.mScalingKeys)
                 {
-                    curveX.AddKey(new Keyframe((float)key.mTime, key.mValue.x));
-                    curveY.AddKey(new Keyframe((float)key.mTime, key.mValue.y));
-                    curveZ.AddKey(new Keyframe((float)key.mTime, key.mValue.z));
+                    curveX.AddKey(new Keyframe(key.mTime, key.mValue.x));
+                    curveY.AddKey(new Keyframe(key.mTime, key.mValue.y));
+                    curveZ.AddKey(new Keyframe(key.mTime, key.mValue.z));
                 }
                 animationClip.SetCurve(path, typeof(Transform), "m_LocalScale.x", curveX);
                 animationClip.SetCurve(path, typeof(Transform), "m_LocalScale.y", curveY);
