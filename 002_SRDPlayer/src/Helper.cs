@@ -132,7 +132,7 @@ public class Helper
         // ReadPixels copies from the active render texture, so this must be set before the read.
         RenderTexture previousActive = RenderTexture.active;
         RenderTexture.active = outRT;
-        Texture2D encodedOutTexture = new Texture2D((int)outRT.width, (int)outRT.height, TextureFormat.RGBA32, false, true);
+        Texture2D encodedOutTexture = new Texture2D(outRT.width, outRT.height, TextureFormat.RGBA32, false, true);
         encodedOutTexture.ReadPixels(new Rect(0, 0, outRT.width, outRT.height), 0, 0);
         encodedOutTexture.Apply();
         RenderTexture.active = previousActive;
