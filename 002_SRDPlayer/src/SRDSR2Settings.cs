@@ -305,7 +305,7 @@ public class SRDSR2Settings : Singleton<SRDSR2Settings> {
         // device.
         int value = (int)_value;
         crosstalkSliderText.text = value.ToString("f0");
-        _srdManager.SetXtalkAdjustParam((int)value);
+        _srdManager.SetXtalkAdjustParam(value);
     }
 
     private void ClickedCrosstalkOkButton() {
