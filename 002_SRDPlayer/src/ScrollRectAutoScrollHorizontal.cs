@@ -94,7 +94,7 @@ public class ScrollRectAutoScrollHorizontal : MonoBehaviour, IPointerEnterHandle
 		if (selectedIndex > -1)
 		{
 			// With a single item the divisor is 1, which avoids dividing by zero.
-			float divisor = m_Selectables.Count > 1 ? (float)m_Selectables.Count - 1f : 1f;
+			float divisor = m_Selectables.Count > 1 ? m_Selectables.Count - 1f : 1f;
 			if (quickScroll)
 			{
 				m_ScrollRect.normalizedPosition = new Vector2(selectedIndex / divisor, 0f);
