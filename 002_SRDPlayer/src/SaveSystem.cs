@@ -40,7 +40,7 @@ public class SaveSystem
             // Yields null if the file holds JSON that is not a string.
             var jsonObject = JsonConvert.DeserializeObject(jsonString, settings) as String;
 
-            return jsonObject as string;
+            return jsonObject;
         }
         else
         {
