@@ -122,8 +122,7 @@ public class DataManager : MonoBehaviour {
 		{
 			using (StreamReader reader = new StreamReader(path))
 			{
-                string json = reader.ReadToEnd();
-                return json;
+                return reader.ReadToEnd();
 			}
 
 		}

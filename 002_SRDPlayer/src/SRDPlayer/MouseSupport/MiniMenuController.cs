@@ -213,9 +213,8 @@ namespace SRDPlayer.MouseSupport
             var _width = Vector3.Distance(_corners[0], _corners[3]);
             var _height = Vector3.Distance(_corners[0], _corners[1]);
             var _center = Vector3.Lerp(_corners[0], _corners[2], 0.5f);
-            var _isMouseOnrect = IsMouseInsidePanel(_center, _width, _height);
 
-            return _isMouseOnrect;
+            return IsMouseInsidePanel(_center, _width, _height);
         }
 
         private void RightMouseClicked(RectTransform _rect, bool _isMouseOnRect)
