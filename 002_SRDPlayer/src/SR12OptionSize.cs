@@ -27,12 +27,12 @@ public class SR12OptionSize : MonoBehaviour
     void Start()
     {
         // True only when the display reports SR1. Any other type uses the SR2 presets.
-        SR12Flg = Controls.SRTypeCheck() == Controls.SRDType.SR1 ? true : false;
+        SR12Flg = Controls.SRTypeCheck() == Controls.SRDType.SR1;
     }
     public void Sizecheck()
     {
         // The display type is read again on every call, so a change after Start is picked up.
-        SR12Flg = Controls.SRTypeCheck() == Controls.SRDType.SR1 ? true : false;
+        SR12Flg = Controls.SRTypeCheck() == Controls.SRDType.SR1;
         // Does nothing unless this object's category is the active one.
         if (Singleton<MenuController>.Instance.ActiveMenuCategory == m_MenuCategory)
         {

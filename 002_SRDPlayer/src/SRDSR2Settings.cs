@@ -343,7 +343,7 @@ public class SRDSR2Settings : Singleton<SRDSR2Settings> {
 
     private void SetUsageEnv(int _value) {
         for (int i = 0; i < usageEnvToggles.Count; i++) {
-            usageEnvToggles[i].SetIsOnWithoutNotify(i == _value ? true : false);
+            usageEnvToggles[i].SetIsOnWithoutNotify(i == _value);
         }
 
         UsageEnvToggleChanged(true);

@@ -529,7 +529,7 @@ namespace SRDPlayer.Theme
             // A one-second delay precedes the fade, which happens only when a thumbnail selection
             // set the flag. The flag is cleared afterwards in both cases.
             yield return new WaitForSeconds(1);
-            if (MenuController.selectThumbnail ? true : false) Singleton<LightFadingController>.Instance.FastFadeInSingleView();
+            if (MenuController.selectThumbnail) Singleton<LightFadingController>.Instance.FastFadeInSingleView();
             MenuController.selectThumbnail = false;
         }
 
