@@ -17,9 +17,6 @@ namespace AssimpTests
     [Collection("Host")]
     public class AssimpLoadTests : IDisposable
     {
-        // ModelSceneHandler.PFLAGS: MakeLeftHanded | Triangulate | ImproveCacheLocality | FlipWindingOrder.
-        const aiPostProcessSteps PFLAGS = (aiPostProcessSteps)0x100080C;
-
         static readonly byte[] Png = Convert.FromBase64String(
             "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
 
@@ -48,7 +45,7 @@ namespace AssimpTests
         Model LoadModel(string path, out int result)
         {
             Model model = new Model();
-            model.SetModelLoaderParams(path, new ProgressDelegate(ReceiveProgress), false, PFLAGS);
+            model.SetModelLoaderParams(path, new ProgressDelegate(ReceiveProgress), false, ModelSceneHandler.PFLAGS);
             result = model.LoadModel();
             return model;
         }
@@ -57,7 +54,7 @@ namespace AssimpTests
         Animations LoadAnimations(string path)
         {
             Animations animations = new Animations();
-            animations.SetLoadAnimationParams(path, new ProgressDelegate(ReceiveProgress), false, PFLAGS);
+            animations.SetLoadAnimationParams(path, new ProgressDelegate(ReceiveProgress), false, ModelSceneHandler.PFLAGS);
             animations.LoadAnimations();
             return animations;
         }
@@ -185,7 +182,7 @@ namespace AssimpTests
                 Assimp.Animation bend = animations.GetAnimation(0);
                 Assimp.Animation.Channel channel = bend.mChannels.Single(c => c.mNodeName == "Spine");
                 // glTF keys come in milliseconds: ticks, with 1000 ticks a second.
-                Assert.Equal((1000f, 1000f), ((float)bend.mTicksPerSecond, bend.mDuration));
+                Assert.Equal((1000f, 1000f), (bend.mTicksPerSecond, bend.mDuration));
                 Assert.Equal(new[] { 0f, 1000f }, channel.mRotationKeys.Select(k => (float)Math.Round(k.mTime, 4)));
                 Matrix end = channel.mRotationKeys[1].mRotationMatrix;
                 Assert.Equal((0f, -1f, 1f, 0f), ((float)Math.Round(end.a1, 4), (float)Math.Round(end.a2, 4), (float)Math.Round(end.b1, 4), (float)Math.Round(end.b2, 4)));
