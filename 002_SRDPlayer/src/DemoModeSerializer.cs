@@ -471,19 +471,19 @@ public class DemoModeSerializer : Singleton<DemoModeSerializer>
         // Builds the localized "<name> Saved" toast; unlisted language values use English.
         switch (SettingsPanelController.settings.language.languageToUse)
         {
-            case 0: // English 
+            case Language.ENGLISH: // English 
                 savedSuffix = " Saved";
                 toastText = demoNameTextField + savedSuffix;
                 break;
-            case 1:
+            case Language.CHINESE_T:
                  savedSuffix = " 已保存";
                 toastText = demoNameTextField + savedSuffix;
                 break;
-            case 2: // French
+            case Language.FRENCH: // French
                 savedSuffix = " Enregistré";
                 toastText = demoNameTextField + savedSuffix;
                 break;
-            case 3: // Japanese
+            case Language.JAPANESE: // Japanese
                 savedSuffix = " を保存しました";
                 toastText = demoNameTextField + savedSuffix;
                 break;
