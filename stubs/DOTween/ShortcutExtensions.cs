@@ -1,4 +1,4 @@
-// Stand-in for DOTween (DG.Tweening): the shortcut tweens on Unity components that 002 calls.
+// Stand-in for DOTween (DG.Tweening): the shortcut tweens on Unity components that the player calls.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

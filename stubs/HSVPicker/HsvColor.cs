@@ -1,4 +1,4 @@
-// Stand-in for the HSV Color Picker asset: the HSV colour value that 002's HSVUtil returns.
+// Stand-in for the HSV Color Picker asset: the HSV colour value that the player's HSVUtil returns.
 namespace HSVPicker
 {
     public struct HsvColor

@@ -1,6 +1,6 @@
-// NativePlugin: the native side of the 001_Assimp wrapper (Model.cs, Animations.cs, Animation.cs).
+// NativePlugin: the native side of the Assimp wrapper (Model.cs, Animations.cs, Animation.cs).
 // Loads a model file with Assimp and hands it over in the layouts of the C# structs in
-// 001_Assimp/src/Managed and Unmanaged. All memory handed over belongs to the plugin and lives
+// Assimp/src/Managed and Unmanaged. All memory handed over belongs to the plugin and lives
 // until the matching Clean call or the next load on the same thread. State is kept per thread,
 // so a model and its animations (or several models) can load on separate threads at once.
 // Animation key times and durations are handed over in ticks, with the ticks per second beside them.
