@@ -113,7 +113,7 @@ namespace AssimpTests
             return Path.Combine(dir, "skin.gltf");
         }
 
-        // Job 1: load a model file into managed data (an OBJ with its texture, a skinned animated glTF).
+        // Load a model file into managed data (an OBJ with its texture, a skinned animated glTF).
         [Fact]
         public void LoadsObjWithTextureAndSkinnedAnimatedGltf()
         {
@@ -189,7 +189,7 @@ namespace AssimpTests
             }
         }
 
-        // Job 1: a missing, broken or meshless file fails, and leaves nothing behind for the next load.
+        // A missing, broken or meshless file fails, and leaves nothing behind for the next load.
         [Fact]
         public void FailedLoadLeavesNoStateForTheNextLoad()
         {

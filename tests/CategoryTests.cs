@@ -69,7 +69,7 @@ public class CategoryTests
         return new[] { "click " + Sort, "click " + Sort + "/Dropdown List/" + item, "wait 5" };
     }
 
-    // Job 10: change the category of a sample and of an imported model; filter by two categories, then clear; kept after a restart.
+    // Change the category of a sample and of an imported model; filter by two categories, then clear; kept after a restart.
     [Fact]
     public void CategoriesChangedInTheEditTagMenuFilterTheGridAndAreKept()
     {
@@ -103,7 +103,7 @@ public class CategoryTests
         Assert.Equal(new[] { "box", "Couch" }, Grid().OrderBy(n => n));
     }
 
-    // Job 11: sort by each of the code's orders, samples and the imported model together; a keyword search narrows the grid, restoring brings it back.
+    // Sort by each of the code's orders, samples and the imported model together; a keyword search narrows the grid, restoring brings it back.
     [Fact]
     public void SortOrdersPlaceSamplesAndImportedModelsAndASearchNarrowsTheGrid()
     {

@@ -59,7 +59,7 @@ public class DemoTests
         return GameObject.Find(Settings + toggle).GetComponent<Toggle>().isOn;
     }
 
-    // Job 14: a set made with every setting is saved and listed after a restart; editing it refills
+    // A set made with every setting is saved and listed after a restart; editing it refills
     // the settings, reorders its models and deletes one, and the edit is kept.
     [Fact]
     public void CreateAndEditADemoSet()
@@ -113,7 +113,7 @@ public class DemoTests
         Assert.True(saved.isLoop && saved.isPasswordLock);
     }
 
-    // Job 15: the shipped sample plays from the list (next, previous, auto slide) and exits back to
+    // The shipped sample plays from the list (next, previous, auto slide) and exits back to
     // the list; a new locked set with music previews from its settings, with its music playing and
     // its access level applied (the security settings, chosen first, allow neither moving nor
     // changing models); its imported glTF plays with its saved speed, repeat and trim each time.
@@ -169,7 +169,7 @@ public class DemoTests
         Assert.Null(SavedSet(s, "Preview"));
     }
 
-    // Job 16: delete two sets from the list, the first by keys (No deletes nothing); they stay gone after a restart.
+    // Delete two sets from the list, the first by keys (No deletes nothing); they stay gone after a restart.
     [Fact]
     public void DeleteTwoDemoSets()
     {
@@ -221,7 +221,7 @@ public class DemoTests
         Assert.Equal(("Demo Sample", "Couch(Clone)"), (play.m_CurrentDemoSet.demoListName, play.currentDataTuple?.gameObject.name));
     }
 
-    // Job 17: a track imported through the file browser is chosen in the music dropdown (Cancel in
+    // A track imported through the file browser is chosen in the music dropdown (Cancel in
     // the browser goes back to the settings with the music as it was), saved with a set, listed
     // after a restart and played with the set.
     [Fact]

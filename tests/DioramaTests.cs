@@ -30,7 +30,7 @@ public class DioramaTests
         return JsonUtility.FromJson<DioramaTransformationSaveList>(File.ReadAllText(file)).DataList.Where(d => d.DioramaName == name).ToArray();
     }
 
-    // Job 13: three models put together, the parent and a child chosen by keys, one moved, saved under a name (an
+    // Three models put together, the parent and a child chosen by keys, one moved, saved under a name (an
     // empty name refused first), saved as new under another; after a restart both are on the grid, and opening one
     // brings its models back where they were.
     [Fact]

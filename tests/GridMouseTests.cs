@@ -33,7 +33,7 @@ public class GridMouseTests
         return Singleton<ViewerDisplayParent>.Instance.transform.GetChild(0);
     }
 
-    // Job 3: the pointer's hover moves the highlight and the name label, a double click on empty
+    // The pointer's hover moves the highlight and the name label, a double click on empty
     // floor opens nothing, the keys move on (up from EV Car to the last model, the one above
     // refused), a double click on a model opens it.
     [Fact]
@@ -53,7 +53,7 @@ public class GridMouseTests
         Assert.StartsWith("RotateTrex", Shown().name);
     }
 
-    // Job 26: a click outside the open global menu closes it, a right click opens the screen's
+    // A click outside the open global menu closes it, a right click opens the screen's
     // menu; in single view a left drag moves the model, a right drag turns it, the wheel zooms,
     // a click at the left edge goes to the previous model and a click on the middle of an options
     // row runs that row.

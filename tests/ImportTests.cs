@@ -52,7 +52,7 @@ public class ImportTests
         return Path.Combine(dir, "box.obj");
     }
 
-    // Job 4: import an OBJ with its .mtl and PNG into a chosen category (by keys: the list opened, down
+    // Import an OBJ with its .mtl and PNG into a chosen category (by keys: the list opened, down
     // item by item to the last and once more, picked, down past the unlit toggle to Done): on the grid
     // with its thumbnail, kept after a restart.
     [Fact]
@@ -79,7 +79,7 @@ public class ImportTests
         Assert.NotNull(box.gameObject.transform.Find("box_Thumbnail"));
     }
 
-    // Job 5: Cancel in the file browser goes back to the grid; cancel during a large import hides the bar, shows the
+    // Cancel in the file browser goes back to the grid; cancel during a large import hides the bar, shows the
     // toast and adds nothing, also after a quit soon after it; a later import still works, and a late Cancel keeps it.
     [Fact]
     public void CancelledImportAddsNothingAndTheNextImportWorks()

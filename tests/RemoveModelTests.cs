@@ -21,7 +21,7 @@ public class RemoveModelTests
         session.Type("enter", "wait 40");
     }
 
-    // Job 12: Remove on a sample hides it, kept after a restart; re-importing the samples brings it back.
+    // Remove on a sample hides it, kept after a restart; re-importing the samples brings it back.
     [Fact]
     public void HiddenSampleStaysHiddenUntilTheSamplesAreReimported()
     {
@@ -42,7 +42,7 @@ public class RemoveModelTests
         Assert.Equal(Start.MainScene.Samples.Select(s => s.model).OrderBy(n => n), Grid().OrderBy(n => n));
     }
 
-    // Job 12: Remove on an imported model takes it off the grid, its saved data and its
+    // Remove on an imported model takes it off the grid, its saved data and its
     // thumbnails, for good.
     [Fact]
     public void RemovedImportedModelIsGoneWithItsDataAndThumbnails()

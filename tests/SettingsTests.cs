@@ -31,7 +31,7 @@ public class SettingsTests
 
     static T Under<T>(string menu, string path) => MenuController.Instance.transform.Find(menu + "/" + Sr2 + path).GetComponent<T>();
 
-    // Job 21: each setting chosen on its screen is saved and shown again after a restart, the
+    // Each setting chosen on its screen is saved and shown again after a restart, the
     // texts in the chosen language; Cancel discards.
     [Fact]
     public void SettingsAreKeptAcrossARestartAndCancelDiscards()
@@ -106,7 +106,7 @@ public class SettingsTests
 
     static readonly string[] Digits1234 = { "digit1", "digit2", "digit3", "digit4" };
 
-    // Job 22: a passcode is set (a retype that differs is refused with its message), kept across a
+    // A passcode is set (a retype that differs is refused with its message), kept across a
     // restart, deleted, and a new one set.
     [Fact]
     public void PasscodeIsSetKeptDeletedAndSetAnew()
@@ -179,7 +179,7 @@ public class SettingsTests
     static string[] GuideItems() =>
         OperationsGuideManager.Instance.transform.Find("MenuItemPrefab/Panel").GetComponentsInChildren<TMP_Text>().Select(t => t.transform.parent.name + ":" + t.text).ToArray();
 
-    // Job 23: the key config and the operation guide show the keys of the active preset, for the
+    // The key config and the operation guide show the keys of the active preset, for the
     // keyboard and for the gamepad in use.
     [Fact]
     public void KeyConfigAndGuideShowTheActiveDeviceAndPreset()
@@ -197,7 +197,7 @@ public class SettingsTests
         Assert.Equal(new[] { "Right stick", "Left stick", "B button", "A button" }, Subtitles("ControllerRows"));
     }
 
-    // Job 24: the manual shows the chosen language's PDF, kept, and pages through it.
+    // The manual shows the chosen language's PDF, kept, and pages through it.
     [Fact]
     public void ManualShowsTheChosenLanguageAndPages()
     {
@@ -220,7 +220,7 @@ public class SettingsTests
         Assert.True(GameObject.Find("MenuController/ManualMenu/LanguageSelectionPanel/4_Japanese").GetComponent<Toggle>().isOn);
     }
 
-    // Job 25: F7 shows the frame counter and writes the log, its header then one entry per
+    // F7 shows the frame counter and writes the log, its header then one entry per
     // message, until F7 again.
     [Fact]
     public void F7ShowsTheFrameCounterAndWritesTheLog()

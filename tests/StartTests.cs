@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 2: the program starts on the Explore grid with the sample models, and quits.
+// The program starts on the Explore grid with the sample models, and quits.
 [Collection("Host")]
 public class StartTests
 {

@@ -39,7 +39,7 @@ public class ThemeTests
         return JsonUtility.FromJson<UserTheme>(File.ReadAllText(Path.Combine(s.PersistentPath, "userTheme_HDRP.json")));
     }
 
-    // Job 18: a theme for one model and another for a second model, by keys; Escape cancels a
+    // A theme for one model and another for a second model, by keys; Escape cancels a
     // choice; both kept.
     [Fact]
     public void ThemesChosenPerModelAreAppliedAndKept()
@@ -73,7 +73,7 @@ public class ThemeTests
         Assert.Equal(new[] { 1, 2 }, SavedThemes(s).models.Select(m => m.activeThemeIndex));
     }
 
-    // Job 19: exposure (auto, manual), environment, and a light's on/off, temperature, colour,
+    // Exposure (auto, manual), environment, and a light's on/off, temperature, colour,
     // intensity and angle reach the volume and the lights, are saved and kept.
     [Fact]
     public void LightingReachesTheVolumeAndTheLightsAndIsKept()
@@ -125,7 +125,7 @@ public class ThemeTests
         Assert.True(Light("Pointlight 1").enabled);
     }
 
-    // Job 20: wall and floor chosen from two PNGs of the user's, listed and applied (Cancel in the
+    // Wall and floor chosen from two PNGs of the user's, listed and applied (Cancel in the
     // browser goes back to the picker or the panel menu); the information panel's PNG and its
     // on/off; all kept.
     [Fact]

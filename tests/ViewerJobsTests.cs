@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Single view and its menus (jobs 6 to 9), through the start's scene and typed lines.
+// Single view and its menus, through the start's scene and typed lines.
 [Collection("Host")]
 public class ViewerJobsTests
 {
@@ -52,7 +52,7 @@ public class ViewerJobsTests
         Assert.Empty(exceptions);
     }
 
-    // Job 6: single view: move, rotate, zoom (its toast shows the scale), next/previous model and
+    // Single view: move, rotate, zoom (its toast shows the scale), next/previous model and
     // auto-rotate; kept after a restart.
     [Fact]
     public void SingleViewTransformsAreKeptAfterARestart()
@@ -97,7 +97,7 @@ public class ViewerJobsTests
         NoExceptions();
     }
 
-    // Job 8: adjust orientation: rotate, axes, scale, preview, apply, set as the model's composition;
+    // Adjust orientation: rotate, axes, scale, preview, apply, set as the model's composition;
     // Back reverts what was not set; kept after a restart.
     [Fact]
     public void OrientationIsAppliedAndKeptAfterARestart()
@@ -149,7 +149,7 @@ public class ViewerJobsTests
         NoExceptions();
     }
 
-    // Job 9: material settings: metallic, alpha, then a second edit of smoothness in the same single
+    // Material settings: metallic, alpha, then a second edit of smoothness in the same single
     // view; Back restores; kept after a restart.
     [Fact]
     public void MaterialEditsAreKeptAfterARestart()
@@ -230,7 +230,7 @@ public class ViewerJobsTests
         return s;
     }
 
-    // Job 7: model animation on an imported glTF: play/pause, seek, repeat, speed, trim, save as
+    // Model animation on an imported glTF: play/pause, seek, repeat, speed, trim, save as
     // default; after a restart the saved defaults come back, playing at the clip's real speed.
     [Fact]
     public void AnimationDefaultsAreKeptAfterARestart()
