@@ -215,11 +215,11 @@ public class DemoListReorder : Singleton<DemoListReorder>
 			if (this.editorderIndexList.Count > 0)
 			{
 				DemoPlay.Instance.m_DemoModels.Clear();
-				foreach (int num in this.editorderIndexList)
+				foreach (int gridIndex in this.editorderIndexList)
 				{
 					foreach (LayoutDataTuple layoutDataTuple in LayoutDataHandler.Instance.elements)
 					{
-						if (num == layoutDataTuple.gridIndex)
+						if (gridIndex == layoutDataTuple.gridIndex)
 						{
 							DemoPlay.Instance.m_DemoModels.Add(layoutDataTuple);
 						}
