@@ -111,6 +111,26 @@ public class DemoTests
         Assert.Equal(new[] { "RotateTrex(Clone)", "Couch(Clone)" }, Models(saved));
         Assert.Equal(("Unknown Coast", 1), (saved.bgmSelectedName, saved.bgmIndex));
         Assert.True(saved.isLoop && saved.isPasswordLock);
+
+        // A set of EV Car then an imported Car (a name inside the sample's object name): deleting
+        // Car in the reorder list saves the set with EV Car only.
+        string dir = Path.Combine(Path.GetTempPath(), "srd-car-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "Car.obj"), "v 0 0 0\nv 1 0 0\nv 0 1 0\nf 1 2 3\n");
+        s.Type("f1", "wait 30", "rightArrow", "wait 30", "enter", "wait 30", "click FileBrowser/Filename", "type " + Path.Combine(dir, "Car.obj"),
+            "click FileBrowser/SubmitButton", "wait 30", "click MenuController/FileBrowserSelectCategoryMenu/Panel/DoneButton", "wait 200");
+        s.Restart();
+        OpenDemoMode(s);
+        // Create Demo: Right x2 picks EV Car, Up (to the last row) picks Car.
+        s.Type("enter", "wait 60", "rightArrow", "wait 40", "rightArrow", "wait 40", "enter", "wait 40", "upArrow", "wait 40", "enter", "wait 40",
+            "f2", "wait 40", "type Set C", "enter", "click " + Settings + "OkButton", "wait 30");
+        Assert.Equal(new[] { "RotateEV Car(Clone)", "Car" }, Models(SavedSet(s, "Set C")));
+        ExitToList(s);
+        s.Type("click " + Tiles + "Set C/Thumbnail", "downArrow", "wait 20", "click " + DemoMode + "Panel/EditButton", "wait 60",
+            "click " + Settings + "ArrangeModelOrder/ReorderButton", "wait 60", "rightArrow", "wait 40", "rightArrow", "wait 40",
+            "tab", "wait 40", "f2", "wait 40", "click MenuController/DemoReorderList/DeleteModelsDialog/YesButton", "wait 60",
+            "f2", "wait 60", "click " + Settings + "OkButton", "wait 30");
+        Assert.Equal(new[] { "RotateEV Car(Clone)" }, Models(SavedSet(s, "Set C")));
     }
 
     // The shipped sample plays from the list (next, previous, auto slide) and exits back to
