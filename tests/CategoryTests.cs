@@ -39,9 +39,15 @@ public class CategoryTests
     // Single view of the highlighted model, its options, "Tag Select", by keys the category list opened
     // on the model's category and moved down the given number of items, picked, down to OK, back to the grid.
     // Keys wait for the loading bar of a model that single view loads to be gone (input is off while it is up).
-    static string[] EditTag(int down)
+    static void EditTag(Session s, int down)
     {
-        var lines = new List<string> { "enter", "wait 160", "tab", "wait 40" };
+        s.Type("enter", "wait 160");
+        // A first load in the process can take longer than that: the native loader's threads run beside the frames.
+        for (int i = 0; i < 500 && MenuController.Instance.progressBar.gameObject.activeSelf; i++)
+        {
+            s.Type("wait 2");
+        }
+        var lines = new List<string> { "tab", "wait 40" };
         for (int i = 0; i < 6; i++)
         {
             lines.Add("downArrow");
@@ -50,7 +56,7 @@ public class CategoryTests
         lines.AddRange(new[] { "enter", "wait 40", "enter", "wait 40" });
         lines.AddRange(Enumerable.Repeat(new[] { "downArrow", "wait 10" }, down).SelectMany(l => l));
         lines.AddRange(new[] { "enter", "wait 40", "downArrow", "wait 40", "enter", "wait 30", "escape", "wait 60" });
-        return lines.ToArray();
+        s.Type(lines.ToArray());
     }
 
     // The model under the highlight and the model its label names.
@@ -74,12 +80,12 @@ public class CategoryTests
     public void CategoriesChangedInTheEditTagMenuFilterTheGridAndAreKept()
     {
         Session s = WithImportedModel();
-        s.Type(EditTag(4)); // the first sample, Architecture & Home, to Food & Drink
+        EditTag(s, 4); // the first sample, Architecture & Home, to Food & Drink
         s.Type(OpenSort);
         s.Type(SortBy("Item 5: Date modified (newest first)"));
         s.Type("escape", "wait 40");
         Assert.Equal("box", Grid()[0]);
-        s.Type(EditTag(11)); // box, Animal, down past the last: Scanned
+        EditTag(s, 11); // box, Animal, down past the last: Scanned
 
         // A click on the 7th cell first (it locks the cell): the filter and Clear put the highlight on the first model, which the label names.
         Vector3 seventh = Camera.main.WorldToScreenPoint(Singleton<LayoutDataHandler>.Instance.elements[6].gameObject.transform.position);
