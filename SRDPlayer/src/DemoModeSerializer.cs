@@ -755,7 +755,7 @@ public class DemoModeSerializer : Singleton<DemoModeSerializer>
                     }
                     List<SelectedModelsForDemo> filteredList = new List<SelectedModelsForDemo>();
 
-                    foreach (var loadedData in selectedModelsDemoMode)
+                    foreach (var loadedData in demoSets.Sets[demoSetIndex].selectedModels)
                     {
                         if (!loadedData.selectedModel.isPrefab)
                             filteredList.Add(loadedData);
@@ -807,7 +807,7 @@ public class DemoModeSerializer : Singleton<DemoModeSerializer>
                             }
                         }
 
-                        int indexToRemove = demoSets.Sets[demoSetIndex].selectedModels.IndexOf(obj);
+                        int indexToRemove = demoSets.Sets[demoSetIndex].selectedModels.IndexOf(objectToRemove);
                         demoSets.Sets[demoSetIndex].selectedModels.RemoveAt(indexToRemove);
 
                         if (demoSets.Sets[demoSetIndex].selectedModels.Count == 0)
