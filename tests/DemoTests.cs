@@ -307,7 +307,8 @@ public class DemoTests
         Assert.Equal(("None", 0), (SavedSet(s, "Set Y").bgmSelectedName, SavedSet(s, "Set Y").bgmIndex));
     }
 
-    // A name already taken opens the overwrite prompt instead of saving; Overwrite replaces the set.
+    // A name already taken opens the overwrite prompt instead of saving; Overwrite replaces the set,
+    // also when an edited set takes the name.
     [Fact]
     public void ATakenNameIsOverwrittenOnlyThroughThePrompt()
     {
@@ -321,5 +322,15 @@ public class DemoTests
         s.Type("click DemoModeSerializer/DemoNameWarningPanel/OverwriteButton", "wait 30");
         Assert.Equal(new[] { "Couch(Clone)" }, Models(SavedSet(s, "Demo Sample")));
         Assert.Single(JsonUtility.FromJson<DemoModeContent>(File.ReadAllText(Path.Combine(s.PersistentPath, "demoModeSerializer_HDRP.json"))).Sets);
+
+        // An edited set renamed to a taken name: after Overwrite its models are saved once.
+        ExitToList(s);
+        NewSet(s, "Set B", 2);
+        s.Type("click " + Settings + "OkButton", "wait 30");
+        ExitToList(s);
+        s.Type("click " + Tiles + "Set B/Thumbnail", "downArrow", "wait 20", "click " + DemoMode + "Panel/EditButton", "wait 60",
+            "click " + Settings + "DemoNameInputField", "type Demo Sample", "enter", "click " + Settings + "OkButton", "wait 30",
+            "click DemoModeSerializer/DemoNameWarningPanel/OverwriteButton", "wait 30");
+        Assert.Equal(new[] { "Couch(Clone)", "RotateTrex(Clone)" }, Models(SavedSet(s, "Demo Sample")));
     }
 }

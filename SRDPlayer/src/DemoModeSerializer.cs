@@ -322,7 +322,13 @@ public class DemoModeSerializer : Singleton<DemoModeSerializer>
     {
         if(isOverwrite)
         {      
-            // Removes every demo with this name before OkButton saves the replacement.
+            // Removes every demo with this name before OkButton saves the replacement. A set removed
+            // ahead of the highlighted one moves it up a place, so its 1-based index follows.
+            int takenIndex = demoSets.Sets.FindIndex(x => x.demoListName == demoNameTextField);
+            if (takenIndex != -1 && takenIndex < Singleton<DynamicDemoSetList>.Instance.selectedHighlightedIndex - 1)
+            {
+                Singleton<DynamicDemoSetList>.Instance.selectedHighlightedIndex--;
+            }
             demoSets.Sets.RemoveAll(x => x.demoListName == demoNameTextField);
 
             if(Singleton<DemoSettings>.Instance.fromPreview)

@@ -390,8 +390,9 @@ public class DemoSettings : Singleton<DemoSettings>
         if(Singleton<DynamicDemoSetList>.Instance.selectedHighlightedIndex != 0)
         {
             // selectedHighlightedIndex is 1-based with 0 meaning no selection, hence the -1; the
-            // set's models are appended to m_DemoModels without clearing it first.
+            // set's models replace what m_DemoModels held, so a second OK does not add them again.
             Singleton<DemoPlay>.Instance.m_CurrentDemoSet = Singleton<DemoModeSerializer>.Instance.demoSets.Sets[Singleton<DynamicDemoSetList>.Instance.selectedHighlightedIndex - 1];
+            Singleton<DemoPlay>.Instance.m_DemoModels.Clear();
 
             foreach (SelectedModelsForDemo selectedModels in Singleton<DemoPlay>.Instance.m_CurrentDemoSet.selectedModels)
             {
