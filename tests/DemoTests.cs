@@ -131,6 +131,11 @@ public class DemoTests
             "tab", "wait 40", "f2", "wait 40", "click MenuController/DemoReorderList/DeleteModelsDialog/YesButton", "wait 60",
             "f2", "wait 60", "click " + Settings + "OkButton", "wait 30");
         Assert.Equal(new[] { "RotateEV Car(Clone)" }, Models(SavedSet(s, "Set C")));
+
+        // On an SR1 display the rows above the first one shown are hidden: Up keeps the highlight.
+        SRD.Utils.SRDSceneEnvironment.GetSRDManager().Presence.localScale = Vector3.one;
+        s.Type("tab", "wait 40", "upArrow", "wait 20");
+        Assert.Equal((MenuCategory.DEMOPLAYOPTIONSMENU, 0), (Singleton<MenuController>.Instance.ActiveMenuCategory, exceptions));
     }
 
     // The shipped sample plays from the list (next, previous, auto slide) and exits back to

@@ -191,11 +191,17 @@ public class commonListScriptv1 : MonoBehaviour
 
             while (_flag)
             {
-                // Skips inactive rows upward; if every row from here to 0 is inactive, index goes
-                // below 0 and the next lookup throws.
+                // Skips inactive rows upward; with none active above, the highlight stays where it
+                // was.
                 if (!_items[index].isActiveAndEnabled)
                 {
-                    index = Mathf.Min(index - 1, _items.Length - 1);
+                    if (index == 0)
+                    {
+                        index = lastIndex;
+                        _flag = false;
+                    }
+                    else
+                        index = Mathf.Min(index - 1, _items.Length - 1);
                 }
                 else
                 {
@@ -240,7 +246,13 @@ public class commonListScriptv1 : MonoBehaviour
             {
                 if (!_items[index].isActiveAndEnabled)
                 {
-                    index = Mathf.Min(index - 1, _items.Length - 1);
+                    if (index == 0)
+                    {
+                        index = lastIndex;
+                        _flag = false;
+                    }
+                    else
+                        index = Mathf.Min(index - 1, _items.Length - 1);
                 }
                 else
                 {
