@@ -120,10 +120,10 @@ public class Diorama_EditUI : Singleton<Diorama_EditUI>
                     Image[i].GetComponent<Image>().color = Color.white;
                     ModelText[i].SetText(modelName);
                     ModelCanvasParent[i].SetActive(true);
-
-                    //バウンディングボックスを表示
-                    ModelBoundingBox.Add(Singleton<ReScaleBound>.Instance.SetBoundingBox(viewerDisplayParent.ModelGameObjectList[i].gameObject));
                 }
+
+                //バウンディングボックスを表示
+                ModelBoundingBox.Add(Singleton<ReScaleBound>.Instance.SetBoundingBox(viewerDisplayParent.ModelGameObjectList[i].gameObject));
             }
 
             //ハイライト
