@@ -801,6 +801,7 @@ public class DemoSettings : Singleton<DemoSettings>
 		// least 1).
 		Singleton<DemoModeSerializer>.Instance.RefillDemoData(Singleton<DynamicDemoSetList>.Instance.selectedHighlightedIndex - 1);
 		Singleton<DemoPlay>.Instance.m_CurrentDemoSet = Singleton<DemoModeSerializer>.Instance.demoSets.Sets[Singleton<DynamicDemoSetList>.Instance.selectedHighlightedIndex - 1];
+		Singleton<DemoPlay>.Instance.m_DemoModels.Clear();
 
 		foreach (SelectedModelsForDemo selectedModels in Singleton<DemoPlay>.Instance.m_CurrentDemoSet.selectedModels)
 		{
