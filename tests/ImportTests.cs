@@ -65,6 +65,7 @@ public class ImportTests
         session.Type(Enumerable.Repeat(new[] { "downArrow", "wait 10" }, 13).SelectMany(l => l).ToArray());
         session.Type("enter", "wait 40", "downArrow", "wait 40", "downArrow", "wait 40", "enter", "wait 60");
 
+        session.WaitFor(() => OnGrid("box") != null);
         Assert.NotNull(OnGrid("box"));
         session.Type("wait 60");
         LayoutHandler grid = Singleton<LayoutHandler>.Instance;
@@ -121,6 +122,7 @@ public class ImportTests
 
         session.Type("wait 40");
         Import(session, WriteBox(), "Item 0: Human & Characters");
+        session.WaitFor(() => OnGrid("box") != null);
         Assert.NotNull(OnGrid("box"));
         // Cancel, still up while the thumbnail is made, keeps a model whose load is done.
         session.Type("click MenuController/ModelLoadingProgress/LoadingCanvasWithCancelButton/CancelButton", "wait 100");
@@ -138,6 +140,7 @@ public class ImportTests
         Import(session, Path.Combine(dir, "garbage.obj"), "Item 1: Robot");
         var menus = Singleton<MenuController>.Instance;
         Menu notice = menus.m_UnsupportedModelCanvas.GetComponent<Menu>();
+        session.WaitFor(() => notice.m_Panel.activeSelf);
         Assert.True(notice.m_Panel.activeSelf);
 
         session.Type("click MenuController/UnsupportedModelCanvas/Panel/OKButton", "wait 100");

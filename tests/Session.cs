@@ -56,6 +56,16 @@ public sealed class Session
         Host.Step(2);
     }
 
+    // A model loads on threads of its own, in wall time, while these frames run as fast as they
+    // can: runs frames, ten at a time and up to a bound, until the load's result is there.
+    public void WaitFor(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+        {
+            Type("wait 10");
+        }
+    }
+
     // Quits as a closed window does, then starts again over the same saved data.
     public void Restart()
     {
